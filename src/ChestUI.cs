@@ -1,0 +1,643 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Moves items between the backpack slots and chest slots. The backpack is a working copy that is
+/// loaded from mainInventoryItems on open and written back on close.
+/// </summary>
+public class ChestUI : MonoBehaviour {
+
+	public List<HUDItem> mainInventoryItems;
+	public List<HUDItem> inventoryItems;
+	public List<HUDItem> chestItem;
+	public UITweener popUpTween;
+	public GameObject colliderMask;
+	public UI2DSprite selectedItemSprite;
+	public bool isPlaying;
+	public bool isopen;
+
+	[Header("Hower Informaition Dialog")]
+	public UILabel HID_Title;
+	public UILabel HID_Type;
+	public UILabel HID_Detail;
+
+	public UISprite HID_SP;
+	public UISprite HID_SU;
+	public UISprite HID_FA;
+	public UISprite HID_SS;
+
+	public Color HID_ActiveColor;
+	public Color HID_DeactiveColor;
+	public Vector3 HID_offSet;
+
+	/// <summary>
+	/// A press held longer than this many seconds, with no hover target yet and no right button,
+	/// starts a drag in Update.
+	/// </summary>
+	float longPress = 0.01f;
+	public static ChestUI intance;
+	float pressTime;
+
+	HUDItem lastSelect;
+	HUDItem pressedItem;
+	HUDItem howerItem;
+
+	Vector2 selectedItemPosition;
+
+	string _selectedItem;
+
+	Action<string[]> onChestUIClose;
+	/// <summary>
+	/// The getter reads only _selectedItem. The setter only toggles the mask and drag sprite and
+	/// leaves the selection string unchanged.
+	/// </summary>
+	public bool isItemSelected {
+		get {
+			return !_selectedItem.Equals (string.Empty);
+		} set {
+			colliderMask.SetActive (value);
+			selectedItemSprite.gameObject.SetActive (value);
+		}
+	}
+
+	/// <summary>
+	/// Holds the save string of the dragged stack. Setting it non-empty loads the item's sprite and
+	/// sizes the drag. Right+Shift takes half (7 of 15, rounded down), right alone takes 1,
+	/// otherwise the whole stack.
+	/// </summary>
+	string selectedItem {
+		get {
+			return _selectedItem;
+		} set {
+			// The Equals call runs before the null test, so assigning null throws instead of
+			// clearing.
+			if (value.Equals (string.Empty) || value == null) {
+				_selectedItem = string.Empty;
+				colliderMask.SetActive (false);
+				selectedItemSprite.gameObject.SetActive (false);
+				noOfSelectedItem = 0;
+			} else {
+				_selectedItem = value;
+				GameObject itemPrefab = Resources.Load<GameObject> (JsonUtility.FromJson<DataHUDItem> (value).itemType + @"\" + JsonUtility.FromJson<DataHUDItem> (value).itemId);
+				selectedItemSprite.sprite2D = itemPrefab.GetComponentInChildren<SpriteRenderer> ().sprite;
+				colliderMask.SetActive (true);
+				selectedItemSprite.gameObject.SetActive (true);
+				// This reads lastSelect, so lastSelect must be assigned before selectedItem on
+				// every path.
+				noOfSelectedItem = isRightClick && isShiftClicked ? lastSelect.NoOfItem / 2 : isRightClick ? 1 : lastSelect.NoOfItem;
+			}
+		}
+	}
+	bool ctrlClicked;
+	bool isRightClick;
+	bool isShiftClicked;
+
+	int noOfSelectedItem;
+
+	/// <summary>
+	/// Takes the static instance only if none is set. It replaces NGUI trigger handlers on every
+	/// non-tool slot so only the handlers below run.
+	/// </summary>
+	public void Start ()
+	{
+		if (ChestUI.intance == null) {
+			ChestUI.intance = this;
+		}
+		_selectedItem = string.Empty;
+		EventDelegate.Add (popUpTween.onFinished, () => {
+			isPlaying = false;
+		});
+		for (int i = 0; i < inventoryItems.Count; i++) {
+			var temp = inventoryItems [i];
+			if (!temp.isTool && temp.GetComponent<UIEventTrigger> () != null) {
+
+				temp.GetComponent<UIEventTrigger> ().onDragStart.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onDrag.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onDragEnd.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onDragOut.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onDoubleClick.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onDragOver.Clear ();
+				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onDragOver, () => {
+					howerItem = temp;
+				});
+				temp.GetComponent<UIEventTrigger> ().onPress.Clear ();
+				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onPress, () => {
+					pressTime = Time.time;
+					pressedItem = temp;
+					// Ctrl+press quick-moves the whole stack into the chest. It tops up matching
+					// stacks below BAG_MAX_LIMIT or fills empty slots, whichever List.Find meets
+					// first.
+					if (ctrlClicked && temp.NoOfItem > 0) {
+						bool isTransfered = false;
+						int chunk = temp.NoOfItem;
+						while (chunk > 0) {
+							HUDItem tempItem = chestItem.Find ((obj) => {
+								return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty));
+							});
+							if (tempItem == null) {
+								break;
+							}
+							// This caps the amount so the target never goes above BAG_MAX_LIMIT.
+							// For example, with a limit of 99, a target of 95 and a chunk of 10, 4
+							// are moved and 6 stay in the chunk.
+							int size = (tempItem.NoOfItem + chunk > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - tempItem.NoOfItem : chunk);
+							if (tempItem.isEmpty) {
+								tempItem.setSavaString (temp.getSaveString ());
+								tempItem.NoOfItem = size;
+							} else {
+								tempItem.NoOfItem += size;
+							}
+							chunk -= size;
+							isTransfered = true;
+						}
+						// The source is zeroed even when the chunk ran out of targets partway. Any
+						// units still left in the chunk are dropped.
+						if (isTransfered) {
+							temp.NoOfItem = 0;
+						} else {
+							MessageToast.intance.showToast ("All chest bag  is Full !!", 2, 0.5f, 0.25f);
+						}
+					}
+				        
+				});
+				temp.GetComponent<UIEventTrigger> ().onRelease.Clear ();
+				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onRelease, () => {
+					if (isItemSelected) {
+						// A right-button release over the source slot picks up one more unit, up
+						// to the stack size, and keeps the drag alive.
+						if (isRightClick && howerItem.Equals (lastSelect)) {
+							DataHUDItem currentSelected = JsonUtility.FromJson<DataHUDItem> (selectedItem);
+							noOfSelectedItem = noOfSelectedItem < currentSelected.noOfItem ? noOfSelectedItem + 1 : noOfSelectedItem;
+							return;
+						} else {
+							MonoBehaviour.print ("ON release inventory items");
+							if (howerItem != null && !howerItem.Equals (lastSelect)) {
+								// Each item type belongs to one bag. First-bag types may land only
+								// in slots below FirstBagSize. Others may land only in slots 14 up
+								// to 14+SecondBagSize.
+								bool firstBag = HUDItem.firstBagTypes.Contains (lastSelect.itemType);
+								var firstBagLimit = HUDBagPack.intance.FirstBagSize ;
+								var secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+								var hoverItemIndex = inventoryItems.IndexOf (howerItem);
+								if (inventoryItems.Contains (howerItem)) {
+									if (((firstBag) && (hoverItemIndex < firstBagLimit)) || ((!firstBag) && (hoverItemIndex >= 14) && (hoverItemIndex < secondBagLimit))) {
+										firstBag = HUDItem.firstBagTypes.Contains (lastSelect.itemType);
+										var keepHoverItemIndex = inventoryItems.IndexOf (howerItem);
+										if (((firstBag) && (keepHoverItemIndex < firstBagLimit)) || ((!firstBag) && (keepHoverItemIndex >= 14) && (keepHoverItemIndex < secondBagLimit))) {
+											if (howerItem.isEmpty) {
+												// A right or shift drag onto an empty slot places
+												// only the picked count. The remainder stays in
+												// lastSelect, because Update keeps it at the
+												// original count minus the picked count.
+												if (isRightClick || isShiftClicked) {
+													howerItem.setSavaString (selectedItem);
+													howerItem.NoOfItem = noOfSelectedItem;
+													selectedItem = string.Empty;
+													goto JUMP;
+												}
+											}
+											var tempItem = howerItem.getSaveString ();
+											if (howerItem.itemType.Equals (lastSelect.itemType) && howerItem.itemId.Equals (lastSelect.itemId)) {
+												// Strict less-than: a merge that would reach exactly
+												// the limit is also refused. The units go back to
+												// the source.
+												if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT) {
+													howerItem.NoOfItem += noOfSelectedItem;
+												} else {
+													lastSelect.NoOfItem += noOfSelectedItem;
+
+												}
+
+											} else {
+												// Drops onto a different item swap the two save
+												// strings.
+												howerItem.setSavaString (selectedItem);
+												selectedItem = string.Empty;
+												lastSelect.setSavaString (tempItem);
+											}
+										JUMP:
+											;
+										} else {
+											// A drop outside the allowed bag range returns the
+											// drag to its source slot.
+											lastSelect.setSavaString (selectedItem);
+											selectedItem = string.Empty;
+										}
+									} else {
+										lastSelect.setSavaString (selectedItem);
+										selectedItem = string.Empty;
+									}
+
+								} else {
+									if (howerItem.isEmpty) {
+										if (isRightClick || isShiftClicked) {
+											howerItem.setSavaString (selectedItem);
+											howerItem.NoOfItem = noOfSelectedItem;
+											selectedItem = string.Empty;
+											goto JUMP;
+										}
+									}
+									var tempItem = howerItem.getSaveString ();
+									if (howerItem.itemType.Equals (lastSelect.itemType) && howerItem.itemId.Equals (lastSelect.itemId)) {
+										if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT) {
+											howerItem.NoOfItem += noOfSelectedItem;
+										} else {
+											lastSelect.NoOfItem += noOfSelectedItem;
+
+										}
+									} else {
+										howerItem.setSavaString (selectedItem);
+										selectedItem = string.Empty;
+										lastSelect.setSavaString (tempItem);
+									}
+								JUMP:
+									;
+								}
+							} else {
+
+								lastSelect.setSavaString (selectedItem);
+								selectedItem = string.Empty;
+							}
+						}
+						isRightClick = false;
+						isShiftClicked = false;
+					}
+					// Every release ends the drag, even one that a swap already cleared.
+					howerItem = null;
+					selectedItem = string.Empty;
+					pressedItem = null;
+				});
+
+				temp.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
+				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onHoverOver, () => {
+					if (!temp.isEmpty && !temp.isTool) {
+						BasicObject prefab = Resources.Load<BasicObject> (temp.itemType + @"\" + temp.itemId);
+						if (prefab != null) {
+							temp.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.1f,1.1f,0);
+							resetHIDDetail (temp.transform,prefab.hudInformation, temp);
+						} 
+						// Hovering with the right button held starts a drag from the hovered slot
+						// without a press.
+						if (isRightClick && !isItemSelected) {
+							lastSelect = temp;
+							pressedItem = temp;
+							selectedItem = temp.getSaveString ();
+						}
+					} 
+					if (isRightClick) {
+						howerItem = temp;
+					}
+				});
+				temp.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
+				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onHoverOut, () => {
+					temp.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.0f,1.0f,0);
+					HideHID ();
+				});
+
+			}
+		}
+
+		for (int i = 0; i < chestItem.Count; i++) {
+			var temp = chestItem [i];
+			if (!temp.isTool && temp.GetComponent<UIEventTrigger> () != null) {
+
+				temp.GetComponent<UIEventTrigger> ().onDragStart.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onDrag.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onDragEnd.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onDragOut.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onDoubleClick.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
+				temp.GetComponent<UIEventTrigger> ().onDragOver.Clear ();
+				EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onDragOver, () => {
+					print(temp.name);
+					howerItem = temp;
+				});
+				temp.GetComponent<UIEventTrigger> ().onPress.Clear ();
+				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onPress, () => {
+					pressTime = Time.time;
+					pressedItem = temp;
+					print ("=== ON PRESS" + ctrlClicked);
+					if (ctrlClicked && temp.NoOfItem > 0) {
+						bool isTransfered = false;
+						// Going the other way, the chest-to-backpack quick move must respect the
+						// item's bag range. Matching stacks, however, are accepted from any index.
+						bool firstBag = HUDItem.firstBagTypes.Contains (temp.itemType);
+						var firstBagLimit = HUDBagPack.intance.FirstBagSize ;
+						var secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+						int chunk = temp.NoOfItem;
+						while (chunk > 0) {
+							HUDItem tempItem = null;
+							if (firstBag) {
+								tempItem = inventoryItems.Find ((obj) => {
+									return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) < firstBagLimit));
+								});
+							} else {
+								tempItem = inventoryItems.Find ((obj) => {
+									return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) >= 14 && inventoryItems.IndexOf (obj) < secondBagLimit));
+								});
+							}
+							if (tempItem == null) {
+								break;
+							}
+							int size = (tempItem.NoOfItem + chunk > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - tempItem.NoOfItem : chunk);
+							if (tempItem.isEmpty) {
+								tempItem.setSavaString (temp.getSaveString ());
+								tempItem.NoOfItem = size;
+							} else {
+								tempItem.NoOfItem += size;
+							}
+							chunk -= size;
+							isTransfered = true;
+						}
+						if (isTransfered) {
+							temp.NoOfItem = 0;
+						} else {
+							MessageToast.intance.showToast ("Your " + (firstBag ? "First" : "Second") + " Bag inventory is Full !!", 2, 0.5f, 0.25f);
+						}
+					}
+
+				});
+				temp.GetComponent<UIEventTrigger> ().onRelease.Clear ();
+				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onRelease, () => {
+					MonoBehaviour.print ("ON release chest items");
+					if (isItemSelected) {
+						print ("HOVER ITEM " + (howerItem == null ? string.Empty : howerItem.getSaveString ()));
+						print ("LAST ITEM " + (lastSelect == null ? string.Empty : lastSelect.getSaveString ()));
+						if (isRightClick && howerItem.Equals (lastSelect)) {
+							DataHUDItem currentSelected = JsonUtility.FromJson<DataHUDItem> (selectedItem);
+							noOfSelectedItem = noOfSelectedItem < currentSelected.noOfItem ? noOfSelectedItem + 1 : noOfSelectedItem;
+							return;
+						} else {
+							if (howerItem != null && !howerItem.Equals (lastSelect)) {
+								bool firstBag = HUDItem.firstBagTypes.Contains (lastSelect.itemType);
+								var firstBagLimit = HUDBagPack.intance.FirstBagSize ;
+								var secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+								print ("Bag Limits ===>" + firstBagLimit + "secondBagLimit==>" + secondBagLimit);
+								var hoverItemIndex = inventoryItems.IndexOf (howerItem);
+								if (inventoryItems.Contains (howerItem)) {
+									print ("inside farming hoverItemIndex" + hoverItemIndex);
+									print ("===> (firstBag && hoverItemIndex < firstBagLimit) " + ((firstBag) && (hoverItemIndex < firstBagLimit)));
+									print ("===> (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit) " + ((!firstBag) && (hoverItemIndex >= 14) && (hoverItemIndex < secondBagLimit)));
+									if (((firstBag) && (hoverItemIndex < firstBagLimit)) || ((!firstBag) && (hoverItemIndex >= 14) && (hoverItemIndex < secondBagLimit))) {
+										if (howerItem.isEmpty) {
+											if (isRightClick || isShiftClicked) {
+												howerItem.setSavaString (selectedItem);
+												howerItem.NoOfItem = noOfSelectedItem;
+												selectedItem = string.Empty;
+												goto JUMP;
+											}
+										}
+										var tempItem = howerItem.getSaveString ();
+										if (howerItem.itemType.Equals (lastSelect.itemType) && howerItem.itemId.Equals (lastSelect.itemId)) {
+											if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT) {
+												howerItem.NoOfItem += noOfSelectedItem;
+											} else {
+												lastSelect.NoOfItem += noOfSelectedItem;
+											}
+										} else {
+											howerItem.setSavaString (selectedItem);
+											selectedItem = string.Empty;
+											lastSelect.setSavaString (tempItem);  
+										}
+									JUMP:
+										;
+									} else {
+										lastSelect.setSavaString (selectedItem);
+										selectedItem = string.Empty;
+									}
+
+								} else {
+									if (howerItem.isEmpty) {
+										if (isRightClick || isShiftClicked) {
+											howerItem.setSavaString (selectedItem);
+											howerItem.NoOfItem = noOfSelectedItem;
+											selectedItem = string.Empty;
+											goto JUMP;
+										}
+									}
+									var tempItem = howerItem.getSaveString ();
+									if (howerItem.itemType.Equals (lastSelect.itemType) && howerItem.itemId.Equals (lastSelect.itemId)) {
+										if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT) {
+											howerItem.NoOfItem += noOfSelectedItem;
+										} else {
+											lastSelect.NoOfItem += noOfSelectedItem;
+										}
+									} else {
+										howerItem.setSavaString (selectedItem);
+										selectedItem = string.Empty;
+										lastSelect.setSavaString (tempItem);
+
+									}
+								JUMP:
+									;
+								}
+
+							} else {
+								lastSelect.setSavaString (selectedItem);
+								selectedItem = string.Empty;
+							}
+						}
+						isRightClick = false;
+						isShiftClicked = false;
+					}
+					howerItem = null;
+					selectedItem = string.Empty;
+					pressedItem = null;
+				});
+
+				temp.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
+				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onHoverOver, () => {
+					if (!temp.isEmpty && !temp.isTool) {
+						BasicObject prefab = Resources.Load<BasicObject> (temp.itemType + @"\" + temp.itemId);
+						if (prefab != null) {
+							resetHIDDetail (temp.transform, prefab.hudInformation, temp);
+							temp.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.1f,1.1f,0);
+						} 
+						if (isRightClick && !isItemSelected) {
+							lastSelect = temp;
+							pressedItem = temp;
+							selectedItem = temp.getSaveString ();
+						}
+					} 
+					if (isRightClick) {
+						howerItem = temp;
+					}
+				});
+				temp.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
+				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onHoverOut, () => {
+					HideHID ();
+				
+					temp.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.0f,1.0f,0);
+				});
+
+			}
+		}
+
+	}
+
+	/// <summary>
+	/// Ignored while the fade tween runs or the chest is open. onend receives the chest contents on
+	/// close.
+	/// </summary>
+	public void openChest(string[] citem, Action<string[]> onend){
+		if (isPlaying || isopen) {
+			return;
+		}
+		isopen = true;
+		GameManager.isMenuOpen = isopen;
+		GetComponent<TweenAlpha> ().Toggle ();
+		isPlaying = true;
+
+		onChestUIClose = onend;
+		OnLoadItem (citem);
+	}
+	public void closeChest(){
+		isopen = false;
+		GameManager.isMenuOpen = isopen;
+		OnUnloadItem ();
+		GetComponent<TweenAlpha> ().Toggle ();
+		// This is set to true so a reopen is blocked until the fade's onFinished resets it.
+		isPlaying = true;
+	}
+
+	/// <summary>
+	/// Runs only while a menu is open. It promotes a long press to a drag, then either moves the
+	/// drag sprite or samples the modifier keys.
+	/// </summary>
+	void Update ()
+	{
+		if (!GameManager.isMenuOpen) {
+			return;
+		}
+
+		if (Time.time - pressTime > longPress && !isItemSelected && pressedItem != null && !pressedItem.isEmpty && howerItem == null && !isRightClick) {
+			lastSelect = pressedItem;
+			selectedItem = pressedItem.getSaveString ();
+			pressedItem = null;
+		} 
+
+		if (isItemSelected) {
+			selectedItemPosition = GameManager.uiCameraMousePosition;
+			selectedItemPosition.x -= 0.05f;
+			selectedItemPosition.y += 0.05f;
+			selectedItemSprite.transform.position = selectedItemPosition;
+
+			int tempNOI = 0;
+			if (lastSelect != null) {
+				tempNOI = noOfSelectedItem;
+				DataHUDItem currentSelected = JsonUtility.FromJson<DataHUDItem> (selectedItem);
+				// The source slot shows what is left: for example, with 10 stored and 3 picked, it
+				// shows 7. Rewriting this every frame keeps the count right after right-click
+				// increments.
+				lastSelect.NoOfItem = currentSelected.noOfItem - tempNOI;
+			}
+			selectedItemSprite.GetComponentInChildren<UILabel> ().text = string.Empty + tempNOI;
+			// Modifier flags are not refreshed during a drag, so the split mode chosen at pick-up
+			// holds until release.
+			return;
+
+		} else if (Input.anyKey) {
+			if (!(Input.GetKey (KeyCode.LeftControl) || Input.GetKey (KeyCode.RightControl))) { 
+				HideHID();
+			}
+		}
+		ctrlClicked = (Input.GetKey (KeyCode.LeftControl) || Input.GetKey (KeyCode.RightControl));
+		isRightClick = Input.GetMouseButton (1);
+		isShiftClicked = (Input.GetKey (KeyCode.LeftShift) || Input.GetKey (KeyCode.RightShift));
+
+	}
+
+	public void LateUpdate(){
+		if (isopen && Input.GetKeyUp (KeyCode.Escape)) {
+			closeChest ();
+		}
+	}
+
+	public void resetHIDDetail(Transform pos, HUDBasicInformation obj, HUDItem temp){
+		HID_Detail.gameObject.SetActive (true);
+		// An extra health line is added only when Health is positive.
+		HID_Detail.text = obj.ItemDetail + "\n" + (obj.Health > 0 ? "\nHealth : " + obj.Health : string.Empty)+"\n";
+		HID_Title.text = obj.ItemName.Equals (string.Empty)?temp.itemId:obj.ItemName;
+		HID_Type.text = obj.ItemType.Equals(string.Empty)?temp.itemType:obj.ItemType;
+
+		string type = obj.ItemType.Equals(string.Empty)?temp.itemType:obj.ItemType;
+		// The four season markers appear only for the "Seeds" type.
+		if (type.Equals("Seeds")) {
+			HID_SP.gameObject.SetActive (obj.isSeasonShow);
+			HID_SU.gameObject.SetActive (obj.isSeasonShow);
+			HID_FA.gameObject.SetActive (obj.isSeasonShow);
+			HID_SS.gameObject.SetActive (obj.isSeasonShow);
+			HID_SP.color = (obj.isSP) ? HID_ActiveColor : HID_DeactiveColor;
+			HID_SU.color = (obj.isSU) ? HID_ActiveColor : HID_DeactiveColor;
+			HID_FA.color = (obj.isFA) ? HID_ActiveColor : HID_DeactiveColor;
+			HID_SS.color = (obj.isSS) ? HID_ActiveColor : HID_DeactiveColor;
+
+		} else {
+			HID_SP.gameObject.SetActive (false);
+			HID_SU.gameObject.SetActive (false);
+			HID_FA.gameObject.SetActive (false);
+			HID_SS.gameObject.SetActive (false);
+		}
+		// This offset scales with the aspect ratio so the panel stays beside the slot on any
+		// screen shape.
+		HID_Detail.transform.position = (pos.position+ HID_offSet*GameManager.AspectRatio);
+	}
+	public void HideHID(){
+		HID_Detail.gameObject.SetActive (false);
+	}
+
+	public void OnLoadItem(string[] citem){
+		// This relies on mainInventoryItems being at least as long as inventoryItems, and on citem
+		// having at least one entry per chest slot.
+		for (int i = 0; i < inventoryItems.Count; i++) {
+			inventoryItems [i].setSavaString (mainInventoryItems [i].getSaveString ());
+		}
+		for (int i = 0; i < chestItem.Count; i++) {
+			if (!citem [i].Equals (string.Empty)) {
+				chestItem [i].setSavaString (citem [i]);
+			} else {
+				// An empty entry becomes a default HUDItem so the slot is cleared rather than
+				// keeping old contents.
+				chestItem [i].setSavaString(JsonUtility.ToJson (new HUDItem ()));
+			}
+		}
+		UpdateUnloackedBagsBG ();
+	}
+
+	public void OnUnloadItem(){
+		for (int i = 0; i < inventoryItems.Count; i++) {
+			mainInventoryItems [i].setSavaString (inventoryItems [i].getSaveString ());
+		}
+		string[] tempItem = new string[chestItem.Count];
+		for (int i = 0; i < chestItem.Count; i++) {
+			// Empty slots are reported as empty strings, the same form OnLoadItem accepts.
+			tempItem[i] = chestItem [i].isEmpty ? string.Empty : chestItem [i].getSaveString ();
+		}
+		onChestUIClose.Invoke (tempItem);
+	}
+
+	/// <summary>
+	/// Slots 7–13 and 21–28 are the expandable parts of each bag. Slots past the unlocked size are
+	/// drawn black.
+	/// </summary>
+	private void UpdateUnloackedBagsBG(){
+		for (int i = 7; i < 14; i++) {
+			if (i < HUDBagPack.intance.FirstBagSize) {
+				inventoryItems [i].GetComponent<UISprite> ().color = Color.white;
+			} else {
+				inventoryItems [i].GetComponent<UISprite> ().color = Color.black;
+			}
+		}
+		for (int i = 21; i < 28; i++) {
+			if (i < 14 + HUDBagPack.intance.SecondBagSize) {
+				inventoryItems [i].GetComponent<UISprite> ().color = Color.white;
+			} else {
+				inventoryItems [i].GetComponent<UISprite> ().color = Color.black;
+			}
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Serializable so the quantity can be saved and loaded.
+/// </summary>
+[System.Serializable]
+public class MoonCrystalData
+{
+    public int quantity;
+}

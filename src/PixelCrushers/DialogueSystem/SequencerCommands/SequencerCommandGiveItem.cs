@@ -1,0 +1,34 @@
+using UnityEngine;
+using PixelCrushers;
+using PixelCrushers.DialogueSystem;
+
+namespace PixelCrushers.DialogueSystem.SequencerCommands
+{
+    /// <summary>
+    /// SequencerCommandGiveItem implementation for the Dialogue System.
+    /// </summary>
+    public class SequencerCommandGiveItem : SequencerCommand
+    {
+
+        public SequencerCommandGiveItem()
+        {
+          
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+
+        }
+        /// <summary>
+        /// The parameters are passed straight through; parameter 2 must be an integer.
+        /// </summary>
+        public void Start()
+        {
+            HUDBagPack.intance.addItemToHDU(GetParameter(0), GetParameter(1), int.Parse(GetParameter(2)), 0);
+            Stop();
+        }
+       
+    }
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Serializable so the quantity can be stored and reloaded.
+/// </summary>
+[System.Serializable]
+public class SpaceBatteryData {
+    public int quantity;
+}

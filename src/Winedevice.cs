@@ -1,0 +1,199 @@
+using UnityEngine;
+using UnityEngine.Tilemaps;
+
+/// <summary>
+/// Placeable fermenter. When ferment is true it is working, when fermentDone is true it has
+/// finished, and when both are true the wine can be collected.
+/// </summary>
+public class Winedevice : BasicObject
+{
+	public string itemString;
+	public bool ferment;
+	public bool fermentDone;
+	public bool fermentSuccess;
+	public int fermentDate;
+	public int fermentHour;
+	public int fermentMinutes;
+	public int fermentSeason;
+	public int fermentDays;
+	public Animator anim;
+
+
+	void Start()
+	{
+		anim = this.GetComponent<Animator>();
+		// Start runs only once, so this offset is applied only once. The shift is also not stored
+		// by getSaveString.
+		transform.position += new Vector3(0.5f, 0.7f, 0f);
+	}
+
+	void Update()
+	{
+		if (ferment)
+		{
+			anim.SetBool("Digesting", true);
+		}
+		else
+		{
+			anim.SetBool("Digesting", false);
+		}
+
+		// Each date field is compared separately, so the check passes only when every one of them
+		// has been reached. With a target of hour 10, minute 30, the time 11:15 does not pass,
+		// because 15 is less than 30. The season must match exactly.
+		if (DayCycle.intance
+			&& DayCycle.intance.currentDateTime.currentSession == fermentSeason
+			&& DayCycle.intance.currentDateTime.Date >= fermentDate
+			&& DayCycle.intance.currentDateTime.Hour >= fermentHour
+			&& DayCycle.intance.currentDateTime.Minute >= fermentMinutes
+			&& !fermentDone
+			&& ferment &&
+			!fermentDone)
+		{
+			fermentDone = true;
+		}
+
+		anim.SetBool("Finished", fermentDone);
+	}
+
+	public override void primaryAction(string actiondetail = "")
+	{
+		if (actiondetail.Equals("Pickage"))
+		{
+			Vector2? frogpos = Player.intance.getPlayerActionPosition();
+			if (frogpos != null)
+			{
+				// While fermenting, the device cannot be picked up, so the fermentation state
+				// cannot be lost.
+				if (!ferment)
+				{
+					if (HUDBagPack.intance.addItemToHDU(basicType, basicId, 1, 0))
+					{
+						GameObject.Find("PlacementAudio").GetComponent<AudioSource>().Play();
+						Destroy(this.gameObject);
+					}
+					else
+					{
+						MessageToast.intance.showToast("Your First Bag inventory is Full !!", 2f, 0.5f, 0.25f);
+					}
+				}
+				else
+				{
+					MessageToast.intance.showToast("Can't pickup Wine Device when it's working!", 2f, 0.5f, 0.25f);
+				}
+			}
+		}
+		else
+		{
+			if (FarmingGrid.instance == null)
+				return;
+			Vector2? frogpos = Player.intance.getPlayerActionPosition();
+			Debug.Log("Frogpos>>>>>" + frogpos);
+			if (frogpos != null)
+			{
+				Debug.Log(frogpos != null);
+
+				// The action position is truncated to whole tile coordinates before the object is
+				// created.
+				Vector2 frogposwithoffset = new Vector2((int)frogpos.Value.x, (int)frogpos.Value.y);
+
+                RaycastHit2D hit = Physics2D.CircleCast(Camera.main.ScreenToWorldPoint(Input.mousePosition), 0.1f, Vector2.zero,
+                        0, Player.intance.placeLayerMask);
+                BasicObject go = null;
+
+                Debug.Log(hit.collider);
+                if (hit)
+                {
+                    go = hit.collider.gameObject.GetComponent<BasicObject>();
+                }
+                bool isObjectExist = go != null;
+                bool isPathway = false;
+
+                if (isObjectExist)
+                {
+                    isPathway = go != null && go.basicType == "Object" && go.basicId == "Pathway";
+                }
+                // Placement is allowed only on an empty spot or on top of a Pathway object.
+                if ((hit.collider == null && !isObjectExist) || (isObjectExist && isPathway))
+                {
+                    GameObject billboard = GameManager.createObjectOnTileM(frogposwithoffset, basicType, basicId);
+					HUDItem ho = HUDBagPack.intance.currentSelectedHUDItem;
+					// The count goes down by one only after the object has been created.
+					ho.NoOfItem--;
+                    GameObject.Find("PlacementAudio").GetComponent<AudioSource>().Play();
+                }
+            }
+		}
+    }
+
+
+    public override void secondryAction(string actiondetail = "")
+	{
+		GameObject csp = GameObject.Find("WineUINew");
+		// The crafting menu opens only when the device is idle. If fermentDone is true while
+		// ferment is false, none of these branches does anything.
+		if (!fermentDone && !ferment)
+		{
+			GameObject.Find("ClickSound").GetComponent<ClickSound>().Open();
+			WineUI.intance.wineDevice = this;
+			csp.GetComponent<CraftingUI>().wineInstance = this;
+			csp.transform.GetChild(0).gameObject.SetActive(true);
+			csp.GetComponent<TweenColor>().Toggle();
+			csp.GetComponent<CraftingUI>().toogleCraftMenu();
+		}
+		else if (!fermentDone && ferment)
+		{
+			MessageToast.intance.showToast("Wine Device is working !!", 2f, 0.5f, 0.25f);
+		}
+		else if (fermentDone && ferment)
+		{
+			collectCraftItem();
+		}
+	}
+
+	public override string getSaveString()
+	{
+		var cc = new DataFermentTime(ferment, fermentDone, fermentSuccess, fermentDate, fermentHour, fermentMinutes, fermentSeason, fermentDays);
+		DataChest temp = new DataChest()
+		{
+			myCraftItem = itemString,
+			myFermentData = cc,
+		};
+		return JsonUtility.ToJson(temp);
+	}
+
+	/// <summary>
+	/// This assumes the string was produced by getSaveString, with myFermentData present.
+	/// </summary>
+	public override void setSavaString(string s)
+	{
+		DataChest temp = JsonUtility.FromJson<DataChest>(s);
+		itemString = temp.myCraftItem;
+		ferment = temp.myFermentData.ferment;
+		fermentSuccess = temp.myFermentData.fermentSuccess;
+		fermentDone = temp.myFermentData.fermentDone;
+		fermentDate = temp.myFermentData.fermentDate;
+		fermentHour = temp.myFermentData.fermentHour;
+		fermentMinutes = temp.myFermentData.fermentMinutes;
+		fermentSeason = temp.myFermentData.fermentSeason;
+		fermentDays = temp.myFermentData.fermentDays;
+	}
+
+	public void collectCraftItem()
+	{
+		GameObject.Find("PlacementAudio").GetComponent<AudioSource>().Play();
+		// itemString must hold CraftItemData JSON. It is cleared only after the item has been
+		// added successfully, so a full bag keeps the wine for another try.
+		CraftItemData temp = JsonUtility.FromJson<CraftItemData>(itemString);
+		if (HUDBagPack.intance.addItemToHDU(temp.Type, temp.Id, 1, 100))
+		{
+			itemString = string.Empty;
+			fermentDone = false;
+			ferment = false;
+		}
+		else
+		{
+			MessageToast.intance.showToast("Your First Bag inventory is Full !!", 2f, 0.5f, 0.25f);
+		}
+	}
+}
