@@ -1,5 +1,4 @@
 using UnityEngine;
-using PixelCrushers.StateMachineSystem;
 
 
 public class AutoWalk : MonoBehaviour {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Inventory;
 
 public class Brassbar : BasicObject
 {

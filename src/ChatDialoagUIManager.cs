@@ -1,9 +1,7 @@
-using Fungus;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using static UIPanel;
 
 /// <summary>
 /// Runs a single NGUI chat popup for scripted NPC dialogues, vendor shop prompts and plain

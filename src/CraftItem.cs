@@ -9,21 +9,6 @@ public class Ingredient
     public string Type;
     public int quantity;
 }
-[System.Serializable]
-public class CraftItemData
-{
-    public string Id ;
-    public string Type;
-    public string Icon;
-    public List<Ingredient> ingradients;
-    public int craftHours;
-    public int craftMinutes;
-}
-[System.Serializable]
-public class CraftItemList
-{
-    public List<CraftItemData> items;
-}
 public class CraftItem : MonoBehaviour {
     public string Id { get; set; }
     public string Type { get; set; }

@@ -14,6 +14,7 @@ public class CraftItemData
 {
     public string Type;
     public string Id;
+    public string Icon;
     public int craftHours = 1;
     public int craftMinutes = 0;
     /// <summary>

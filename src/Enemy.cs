@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PixelCrushers.DialogueSystem.Wrappers;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 using UnityEngine.UI;
 /// <summary>
 /// Clickable enemy: each in-range click removes one health, flashes the sprite for half a second,

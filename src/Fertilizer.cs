@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Inventory;
 
 /// <summary>
 /// Applies fertilizer to the crop on the target tile. The same logic is shared with Brassbar and

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Inventory;
 
 /// <summary>
 /// Applies fertilizer like Fertilizer: within 1 tile, one item used per successful application.

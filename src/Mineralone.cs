@@ -1,5 +1,4 @@
 using UnityEngine;
-using StateInventory;
 
 public class Mineralone : BasicObject
 {

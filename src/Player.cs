@@ -1,4 +1,3 @@
-using DG.Tweening;
 using PixelCrushers;
 using PixelCrushers.DialogueSystem;
 using System.Collections;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
-using FullSerializer;
 using Steamworks;
 using UnityEngine.SceneManagement;
 using PixelCrushers;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
-using ProceduralTopDownCastleBuilder;
 using System.IO;
 public class Printer3DUI : MonoBehaviour {
 	public static Printer3DUI instance;

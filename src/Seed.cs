@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using X_UniTMX;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
-using fileSave;
 
 /// <summary>
 /// Seed item that either picks up a tile's object or plants its crop or tree, consuming one seed

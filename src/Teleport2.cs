@@ -1,4 +1,3 @@
-using DevelopLevelSystem;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using DevelopLevelSystem;
 using PixelCrushers.DialogueSystem;
 using System.Collections;
 using System.Collections.Generic;

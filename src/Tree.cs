@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using X_UniTMX;
 using TMPro;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
