@@ -93,7 +93,7 @@ public class RandomTreePlanterNew
                 // Items go only on tiles that are not used, not ploughed and not already holding
                 // an object.
                 if (RandomTreePlantingNew.usedPlaces.IndexOf(tilepos2) < 0 && !FarmingGrid.instance.isPositionPlaugh(tilepos)
-                    && GameManager.mGridInfo.GetPositionProperty(tilepos, "hasObject") == 0)
+                    && GameManager.mGridInfo.GetPositionProperty(tilepos, "hasObject", 0) == 0)
                 {
                     var index = UnityEngine.Random.Range(0, otherItem.Count);
                     
@@ -133,7 +133,7 @@ public class RandomTreePlanterNew
                 if (!checkRestrictionArea(rArea, tilepos.x, tilepos.y) && tile != null)
                 {
                     if (!skip && checkTreeValidation(tilepos, tileMap) && !FarmingGrid.instance.isPositionPlaugh(tilepos)
-                        && GameManager.mGridInfo.GetPositionProperty(tilepos, "hasObject") == 0)
+                        && GameManager.mGridInfo.GetPositionProperty(tilepos, "hasObject", 0) == 0)
                     {
                         var plantObj = GameManager.createObjectOnTileM(new Vector2(tilepos.x, tilepos.y), seed.plantType, seed.plantId);
                         plantObj.GetComponent<Plant>().planting();
@@ -163,7 +163,7 @@ public class RandomTreePlanterNew
                     var tilepos2 = new Vector2(tilepos.x, tilepos.y);
                     if (RandomTreePlantingNew.usedPlaces.IndexOf(tilepos2) < 0
                         && !FarmingGrid.instance.isPositionPlaugh(tilepos)
-                        && checkTreeValidation(tilepos, tileMap) && GameManager.mGridInfo.GetPositionProperty(tilepos, "hasObject") == 0)
+                        && checkTreeValidation(tilepos, tileMap) && GameManager.mGridInfo.GetPositionProperty(tilepos, "hasObject", 0) == 0)
                     {
                         var index = UnityEngine.Random.Range(0, otherItem.Count);
                         var otherItemObj = GameManager.createObjectOnTileM(tilepos2, otherItem[index].basicType, otherItem[index].basicId);
