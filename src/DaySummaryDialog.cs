@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// End-of-day summary on the "SummaryDialog" canvas: the money made today from fishing, farming
+/// and mining, and their total.
+/// </summary>
+public class DaySummaryDialog : MonoBehaviour
+{
+    public Text fishText;
+    public Text farmText;
+    public Text mineText;
+    public Text totalText;
+
+    public void showdata(float fish, float farm, float mine)
+    {
+        fishText.text = fish.ToString("C", GameManager.frenchCulture);
+        farmText.text = farm.ToString("C", GameManager.frenchCulture);
+        mineText.text = mine.ToString("C", GameManager.frenchCulture);
+        totalText.text = (fish + farm + mine).ToString("C", GameManager.frenchCulture);
+
+        // The tallies are per day, so they start again from zero once they have been shown.
+        if (Playeritem.intance)
+        {
+            Playeritem.intance.ItemClear();
+        }
+    }
+}
