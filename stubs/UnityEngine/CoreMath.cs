@@ -443,8 +443,8 @@ namespace UnityEngine
         public static int Range(int min, int max) => min >= max ? min : rng.Next(min, max);
         /// <summary>min and max both inclusive, as Unity's float Range.</summary>
         public static float Range(float min, float max) => min + (float)(rng.Next(0, 16777217) / 16777216.0) * (max - min);
-        [Obsolete] public static int RandomRange(int min, int max) => Range(min, max);
-        [Obsolete] public static float RandomRange(float min, float max) => Range(min, max);
+        public static int RandomRange(int min, int max) => Range(min, max);
+        public static float RandomRange(float min, float max) => Range(min, max);
         public static float value => Range(0f, 1f);
         public static Vector2 insideUnitCircle
         {

@@ -31,7 +31,7 @@ namespace UnityEngine
         /// <summary>True once the game called Quit; the start stops its loop then.</summary>
         public static bool quitRequested;
 
-        [Obsolete] public static string loadedLevelName => SceneManagement.SceneManager.GetActiveScene().name;
+        public static string loadedLevelName => SceneManagement.SceneManager.GetActiveScene().name;
 
         public static void Quit()
         {
@@ -91,8 +91,13 @@ namespace UnityEngine
         };
 
         public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint) =>
-            obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
+        public static string ToJson(object obj, bool prettyPrint)
+        {
+            if (obj == null) return "";
+            Type t = obj.GetType();
+            if (t.IsPrimitive || t.IsEnum || t.Namespace == "System") return "{}";
+            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
+        }
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type type)
         {
@@ -122,7 +127,7 @@ namespace UnityEngine
                 if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
                 if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]);
                 if (typeof(Object).IsAssignableFrom(t) || typeof(Delegate).IsAssignableFrom(t)) return false;
-                return t.IsDefined(typeof(SerializableAttribute), false) || t.Namespace == "UnityEngine";
+                return (t.IsDefined(typeof(SerializableAttribute), false) && !(t.Namespace ?? "").StartsWith("System")) || t.Namespace == "UnityEngine";
             }
 
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
