@@ -1,0 +1,201 @@
+// The scenes the start passes through, built in code as far as the game's scripts need them (Unity would load them
+// from scene files): the objects GameObject.Find looks up, the components the scripts get and the inspector fields
+// they read.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    /// <summary>Frames the start plays after New Game: ten seconds of game time.</summary>
+    public const int PlayFrames = 500;
+
+    public static void Register()
+    {
+        EngineLoop.RegisterScene("MenuScreen", MenuScreen);
+        EngineLoop.RegisterScene("Username", Username);
+        EngineLoop.RegisterScene("UsernameStory", Username);
+        EngineLoop.RegisterScene("Spaceship_Interior", () => GameScene("SpawnMorning"));
+        EngineLoop.RegisterScene("01SpaceShipFlightdeck", () => GameScene("FlightDeck"));
+    }
+
+    /// <summary>Title menu, then New Game (or story New Game) with the name typed into the name scene.
+    /// Returns false when the name scene refuses the name; its validation text says why.</summary>
+    public static bool NewGame(string name, bool story)
+    {
+        MainLoad menu = UnityEngine.Object.FindObjectOfType<MainLoad>();
+        if (story) menu.StartNewStoryGame(); else menu.StartNewGame();
+        RunUntil(() => UnityEngine.Object.FindObjectOfType<NewGame>() != null);
+        NewGame screen = UnityEngine.Object.FindObjectOfType<NewGame>();
+        EngineLoop.Run(2);
+        screen.nameText.text = name;
+        string before = SceneManager.GetActiveScene().name;
+        if (story) screen.okBtnStory(); else screen.okBtn();
+        EngineLoop.Step();
+        if (screen.validatioText.text != "")
+        {
+            Console.WriteLine(screen.validatioText.text);
+            return false;
+        }
+        RunUntil(() => SceneManager.GetActiveScene().name != before);
+        EngineLoop.Run(2);
+        return true;
+    }
+
+    public static void RunUntil(Func<bool> done, int maxFrames = 200)
+    {
+        for (int i = 0; i < maxFrames && !done(); i++) EngineLoop.Step();
+    }
+
+    public static void Report()
+    {
+        Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
+        if (DayCycle.intance != null) Console.WriteLine("Clock: " + DayCycle.intance.currentDateTime);
+        if (HUDBagPack.intance == null) return;
+        var items = new List<string>();
+        foreach (HUDItem item in HUDBagPack.intance.GetComponentsInChildren<HUDItem>(true))
+            if (item.isTool || item.NoOfItem > 0) items.Add(item.itemId + (item.isTool ? "" : " x" + item.NoOfItem));
+        Console.WriteLine("Bag: " + string.Join(", ", items));
+    }
+
+    // ---- builders ----
+
+    static void MenuScreen()
+    {
+        Make("menuclick", typeof(AudioSource), typeof(menuclick));
+        MainLoad load = Make("MainLoad", typeof(MainLoad)).GetComponent<MainLoad>();
+        load.continues = Make("Continue", typeof(RectTransform), typeof(Button));
+        load.resume = Make("Resume", typeof(RectTransform), typeof(Button));
+        load.continuestext = Make("ContinueText", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+        load.resumetext = Make("ResumeText", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+        Fill(load);
+    }
+
+    static void Username()
+    {
+        Make("menuclick", typeof(AudioSource), typeof(menuclick));
+        Fill(Make("PlayerDataManager", typeof(PlayerDataManager)).GetComponent<PlayerDataManager>());
+        NewGame screen = Make("NewGame", typeof(NewGame)).GetComponent<NewGame>();
+        screen.nameText = Make("NameText", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+        screen.validatioText = Make("ValidationText", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+        Fill(screen);
+    }
+
+    static void GameScene(string spawnpoint)
+    {
+        Make(spawnpoint).transform.position = new Vector3(4, -3, 0);
+        Make("AudioManager", typeof(AudioSource));
+        GameObject tracker = Make("QuestTrackerHUD");
+        Make("Tracker", tracker.transform);
+        Make("Main Camera", typeof(Camera), typeof(CameraController)).tag = "MainCamera";
+        Fill(Make("LoadGame", typeof(GameManager)).GetComponent<GameManager>());
+        Fill(Make("PlayerDataManager", typeof(PlayerDataManager)).GetComponent<PlayerDataManager>());
+        DayCycle day = Make("DayPanel", typeof(UIPanel), typeof(DayCycle)).GetComponent<DayCycle>();
+        day.dayNames = new[] { "Morning", "Noon", "Afternoon", "Evening" };
+        day.nightNames = new[] { "Night" };
+        day.seasonNames = Enum.GetNames(typeof(SeasonName));
+        Fill(day);
+        Fill(Make("PlayerInfoUI", typeof(PlayerInfoUI)).GetComponent<PlayerInfoUI>());
+        HUDBagPack bag = Make("HUDBagPack", typeof(HUDBagPack)).GetComponent<HUDBagPack>();
+        for (int i = 0; i < 28; i++) bag.hudItems.Add(Slot("Slot" + i, bag.transform));
+        for (int i = 0; i < HUDBagPack.defaultTools.Length; i++) bag.roundPenelItems.Add(Slot("Tool" + i, bag.transform));
+        Fill(bag);
+        GameObject player = Make("Player", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(Player));
+        player.tag = "Player";
+        Player p = player.GetComponent<Player>();
+        p.Body = Make("Body", player.transform, typeof(SpriteRenderer));
+        p.Hair = Make("Hair", player.transform, typeof(SpriteRenderer));
+        p.Pant = Make("Pant", player.transform, typeof(SpriteRenderer));
+        p.Boot = Make("Boot", player.transform, typeof(SpriteRenderer));
+        p.mineralsSprite = new List<UI2DSprite>();
+        p.playerAnimation = new SpriteAnim[5];
+        for (int i = 0; i < 5; i++)
+        {
+            p.mineralsSprite.Add(Make("Mineral" + i, player.transform, typeof(UI2DSprite)).GetComponent<UI2DSprite>());
+            p.playerAnimation[i] = Make("Animation" + i, player.transform, typeof(SpriteAnim)).GetComponent<SpriteAnim>();
+        }
+        p.fishingTool = Fill(Make("FishingTool", player.transform, typeof(FishingTool)).GetComponent<FishingTool>());
+        for (int i = 0; i < 3; i++) Make("Dot" + i, p.fishingTool.ThrowDotsContainer.transform);
+        p.fishingTool.PredictionBarFill.gameObject.SetActive(false);
+        Make("FootStepmusic", typeof(AudioSource), typeof(FootStepmusic));
+        Fill(p);
+        Fill(Make("FarmingTool", typeof(FarmingTool)).GetComponent<FarmingTool>());
+        MainMenu menu = Make("MainMenu", typeof(MainMenu)).GetComponent<MainMenu>();
+        menu.head = Make("head", menu.transform, typeof(SpriteRenderer), typeof(Animator));
+        menu.body = Make("body", menu.transform, typeof(SpriteRenderer), typeof(Animator));
+        menu.pant = Make("pant", menu.transform, typeof(SpriteRenderer), typeof(Animator));
+        menu.boot = Make("boot", menu.transform, typeof(SpriteRenderer), typeof(Animator));
+        Fill(menu);
+    }
+
+    // ---- helpers ----
+
+    /// <summary>A bag slot as HUDItem draws it: child 0 with the count label, child 1 with count and quality
+    /// labels, and the icon.</summary>
+    public static HUDItem Slot(string name, Transform parent)
+    {
+        GameObject slot = Make(name, parent, typeof(HUDItem));
+        Make("Count", slot.transform, typeof(UILabel));
+        GameObject both = Make("CountQuality", slot.transform);
+        Make("Count", both.transform, typeof(UILabel));
+        Make("Quality", both.transform, typeof(UILabel));
+        Make("Icon", slot.transform, typeof(UI2DSprite));
+        return slot.GetComponent<HUDItem>();
+    }
+
+    public static GameObject Make(string name, params Type[] components) => Make(name, null, components);
+
+    public static GameObject Make(string name, Transform parent, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    /// <summary>Does for a component what loading it from a scene does: serialized strings, lists, arrays and
+    /// [Serializable] records the builder left null get their empty values, and each inspector reference to an
+    /// engine or plugin component, GameObject or asset that the builder left unset gets a plain child object
+    /// (or a blank asset) of its own, as the scene's wiring would.</summary>
+    public static T Fill<T>(T component) where T : Component
+    {
+        for (Type t = component.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(component) != null) continue;
+                object value = Empty(f.FieldType, 0) ?? Wire(component.transform, f.Name, f.FieldType);
+                if (value != null) f.SetValue(component, value);
+            }
+        return component;
+    }
+
+    static object Empty(Type type, int depth)
+    {
+        if (type == typeof(string)) return "";
+        if (type.IsArray) return typeof(UnityEngine.Object).IsAssignableFrom(type.GetElementType()) ? null : Array.CreateInstance(type.GetElementType(), 0);
+        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+        if (depth > 3 || type.IsAbstract || type.IsValueType || typeof(UnityEngine.Object).IsAssignableFrom(type) || !type.IsDefined(typeof(SerializableAttribute), false)) return null;
+        object record = Activator.CreateInstance(type, true);
+        foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+            if (f.GetValue(record) == null && !f.IsInitOnly) f.SetValue(record, Empty(f.FieldType, depth + 1));
+        return record;
+    }
+
+    static object Wire(Transform owner, string name, Type type)
+    {
+        if (type.IsArray && IsEngine(type.GetElementType())) return Array.CreateInstance(type.GetElementType(), 0);
+        if (type == typeof(GameObject)) return Make(name, owner);
+        if (!IsEngine(type) || type.IsAbstract) return null;
+        if (typeof(Component).IsAssignableFrom(type)) return Make(name, owner, type).GetComponent(type);
+        if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Texture2D)) return Resources.Load(name, type);
+        return null;
+    }
+
+    static bool IsEngine(Type type) =>
+        (type.Namespace ?? "").StartsWith("UnityEngine") || type.Namespace == "TMPro" ||
+        (type.Namespace == null && (type.Name.StartsWith("UI") || type.Name.StartsWith("Tween") || type.Name == "TypewriterEffect"));
+}

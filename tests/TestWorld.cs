@@ -1,0 +1,25 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A fresh engine and an empty data folder for each test: the engine is one static world.</summary>
+public abstract class TestWorld : IDisposable
+{
+    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+    protected TestWorld()
+    {
+        EngineLoop.Reset();
+        Directory.CreateDirectory(dataPath);
+        Application.persistentDataPath = dataPath;
+        Application.quitRequested = false;
+    }
+
+    public void Dispose()
+    {
+        EngineLoop.Reset();
+        try { Directory.Delete(dataPath, true); } catch (IOException) { }
+    }
+}
