@@ -68,6 +68,7 @@ public static class Scenes
     static void MenuScreen()
     {
         Make("menuclick", typeof(AudioSource), typeof(menuclick));
+        Make("MenuMusic", typeof(AudioSource), typeof(mainMenuAudio));
         MainLoad load = Make("MainLoad", typeof(MainLoad)).GetComponent<MainLoad>();
         load.continues = Make("Continue", typeof(RectTransform), typeof(Button));
         load.resume = Make("Resume", typeof(RectTransform), typeof(Button));
@@ -93,7 +94,15 @@ public static class Scenes
         GameObject tracker = Make("QuestTrackerHUD");
         Make("Tracker", tracker.transform);
         Make("Main Camera", typeof(Camera), typeof(CameraController)).tag = "MainCamera";
-        Fill(Make("LoadGame", typeof(GameManager)).GetComponent<GameManager>());
+        GameManager manager = Make("LoadGame", typeof(GameManager)).GetComponent<GameManager>();
+        manager.m_blackScreenCover = Make("BlackScreen", typeof(UI2DSprite), typeof(FadeSprite)).GetComponent<FadeSprite>();
+        Make("Loading", manager.m_blackScreenCover.transform).SetActive(false);
+        Fill(manager);
+        Make("MapGPSMenu", typeof(UIPanel), typeof(TweenAlpha), typeof(Mapgpsmenu)).GetComponent<TweenAlpha>().enabled = false;
+        HelpScript help = Make("HelpDialog", typeof(UIPanel), typeof(TweenAlpha), typeof(HelpScript)).GetComponent<HelpScript>();
+        help.tweener = help.GetComponent<TweenAlpha>();
+        help.tweener.enabled = false;
+        Fill(help);
         Fill(Make("PlayerDataManager", typeof(PlayerDataManager)).GetComponent<PlayerDataManager>());
         DayCycle day = Make("DayPanel", typeof(UIPanel), typeof(DayCycle)).GetComponent<DayCycle>();
         day.dayNames = new[] { "Morning", "Noon", "Afternoon", "Evening" };
@@ -108,6 +117,8 @@ public static class Scenes
         GameObject player = Make("Player", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(Player));
         player.tag = "Player";
         Player p = player.GetComponent<Player>();
+        p.summaryDialog = Make("SummaryDialog", typeof(Canvas), typeof(Animator), typeof(DaySummaryDialog));
+        Fill(p.summaryDialog.GetComponent<DaySummaryDialog>());
         p.Body = Make("Body", player.transform, typeof(SpriteRenderer));
         p.Hair = Make("Hair", player.transform, typeof(SpriteRenderer));
         p.Pant = Make("Pant", player.transform, typeof(SpriteRenderer));
