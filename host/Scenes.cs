@@ -8,6 +8,7 @@ using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.Tilemaps;
 using UnityEngine.UI;
 
 public static class Scenes
@@ -22,6 +23,7 @@ public static class Scenes
         EngineLoop.RegisterScene("UsernameStory", Username);
         EngineLoop.RegisterScene("Spaceship_Interior", () => GameScene("SpawnMorning"));
         EngineLoop.RegisterScene("01SpaceShipFlightdeck", () => GameScene("FlightDeck"));
+        EngineLoop.RegisterScene("02FarmingArea", FarmingArea);
     }
 
     /// <summary>Title menu, then New Game (or story New Game) with the name typed into the name scene.
@@ -91,6 +93,7 @@ public static class Scenes
     {
         Make(spawnpoint).transform.position = new Vector3(4, -3, 0);
         Make("AudioManager", typeof(AudioSource));
+        Fill(Make("ClickSound", typeof(ClickSound)).GetComponent<ClickSound>());
         GameObject tracker = Make("QuestTrackerHUD");
         Make("Tracker", tracker.transform);
         Make("Main Camera", typeof(Camera), typeof(CameraController)).tag = "MainCamera";
@@ -114,7 +117,7 @@ public static class Scenes
         for (int i = 0; i < 28; i++) bag.hudItems.Add(Slot("Slot" + i, bag.transform));
         for (int i = 0; i < HUDBagPack.defaultTools.Length; i++) bag.roundPenelItems.Add(Slot("Tool" + i, bag.transform));
         Fill(bag);
-        GameObject player = Make("Player", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(Player));
+        GameObject player = Make("Player", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(Playerdress), typeof(Player));
         player.tag = "Player";
         Player p = player.GetComponent<Player>();
         p.summaryDialog = Make("SummaryDialog", typeof(Canvas), typeof(Animator), typeof(DaySummaryDialog));
@@ -131,9 +134,11 @@ public static class Scenes
             p.playerAnimation[i] = Make("Animation" + i, player.transform, typeof(SpriteAnim)).GetComponent<SpriteAnim>();
         }
         p.fishingTool = Fill(Make("FishingTool", player.transform, typeof(FishingTool)).GetComponent<FishingTool>());
+        UnityEngine.Object.DestroyImmediate(p.fishingTool.ActiveBobber);   // the thrown bobber: none until the rod is cast
         for (int i = 0; i < 3; i++) Make("Dot" + i, p.fishingTool.ThrowDotsContainer.transform);
         p.fishingTool.PredictionBarFill.gameObject.SetActive(false);
         Make("FootStepmusic", typeof(AudioSource), typeof(FootStepmusic));
+        Fill(player.GetComponent<Playerdress>());
         Fill(p);
         Fill(Make("FarmingTool", typeof(FarmingTool)).GetComponent<FarmingTool>());
         MainMenu menu = Make("MainMenu", typeof(MainMenu)).GetComponent<MainMenu>();
@@ -144,7 +149,44 @@ public static class Scenes
         Fill(menu);
     }
 
+    /// <summary>The farm: a game scene with a Grid of the tilemaps FarmingGrid finds by name (the five season grass
+    /// layers, tilled, water, fertilizer and the farming-allowed plot around the spawn point) and the object layer
+    /// GridDataManager makes the main tilemap.</summary>
+    static void FarmingArea()
+    {
+        GameScene("SpawnMorning");
+        GameObject grid = Make("Grid", typeof(Grid), typeof(GridInformation));
+        Make("ObjectLayer", grid.transform, typeof(Tilemap), typeof(GridDataManager));
+        var layers = new Dictionary<string, Tilemap>();
+        foreach (string name in new[] { "SpringGrassLayer", "WinterGrassLayer", "GrassLayer", "FallGrassLayer", "SpaceGrassLayer", "TilledLayer", "WaterLayer", "FertilizerLayer", "FarmingAllowedLayer" })
+            layers[name] = Make(name, grid.transform, typeof(Tilemap), typeof(TilemapRenderer)).GetComponent<Tilemap>();
+        FarmingGrid farm = grid.AddComponent<FarmingGrid>();
+        farm.grid = grid.GetComponent<Grid>();
+        farm.grassLayer = layers["GrassLayer"];
+        farm.tilledLayer = layers["TilledLayer"];
+        farm.waterLayer = layers["WaterLayer"];
+        farm.fertilizeLayer = layers["FertilizerLayer"];
+        farm.allowedLayer = layers["FarmingAllowedLayer"];
+        farm.grassTile = Tile("Grass");
+        farm.wateredTile = Tile("Watered");
+        farm.fertilizerTile = Tile("Fertilizer");
+        farm.dirtTile = Tile("Dirt");
+        farm.tilledTile = Tile("Tilled");
+        farm.grownCropTile = Tile("GrownCrop");
+        Fill(farm);
+        TileBase plot = Tile("Allowed");
+        for (int x = 0; x < 10; x++)
+            for (int y = -8; y < 0; y++) farm.allowedLayer.SetTile(new Vector3Int(x, y, 0), plot);
+    }
+
     // ---- helpers ----
+
+    static UnityEngine.Tilemaps.Tile Tile(string name)
+    {
+        var tile = ScriptableObject.CreateInstance<UnityEngine.Tilemaps.Tile>();
+        tile.name = name;
+        return tile;
+    }
 
     /// <summary>A bag slot as HUDItem draws it: child 0 with the count label, child 1 with count and quality
     /// labels, and the icon.</summary>

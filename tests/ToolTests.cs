@@ -1,0 +1,130 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.Tilemaps;
+using Xunit;
+
+/// <summary>A click with a tool selected: Player starts the shoot animation, SpriteAnim calls HUDBagPack when it has
+/// played through, and HUDBagPack hands on to the tool (the scene's FarmingTool, or the Resources prefab of the
+/// pickaxe) on the highlighted cell of the farm the host builds.</summary>
+public class ToolTests : TestWorld
+{
+    /// <summary>The player stands on cell (4, -3) of the farm plot; the cell on the right is in reach.</summary>
+    static readonly Vector3Int Target = new Vector3Int(5, -3, 0);
+    /// <summary>Steps the shoot animation takes to play through: 4 sprites at its 12 fps.</summary>
+    static readonly int ShotSteps = (int)(4 / 12f / EngineLoop.frameTime) + 1;
+
+    /// <summary>Holds the Resources prefabs: inactive and kept over scene loads, as assets are out of the world.</summary>
+    readonly GameObject assets;
+
+    public ToolTests()
+    {
+        assets = new GameObject("Assets");
+        assets.SetActive(false);
+        Object.DontDestroyOnLoad(assets);
+        Scenes.Register();
+        PlayerPrefs.SetString("newgame", "Alice");
+        Directory.CreateDirectory(Path.Combine(dataPath, "Alice"));
+        RegisterPrefab("Animation\\Vaccuum Effect", typeof(SpriteRenderer));
+    }
+
+    /// <summary>An active prefab under the inactive holder: it stays out of the world, its clones come out active.</summary>
+    GameObject RegisterPrefab(string path, params System.Type[] components)
+    {
+        GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('\\') + 1));
+        prefab.transform.SetParent(assets.transform);
+        foreach (System.Type component in components)
+        {
+            prefab.AddComponent(component);
+        }
+        EngineLoop.RegisterResource(path, prefab);
+        return prefab;
+    }
+
+    static Player OpenFarm()
+    {
+        SceneManager.LoadScene("02FarmingArea");
+        EngineLoop.Run(3);
+        Player player = Player.intance;
+        Sprite[] shot = { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
+        SpriteAnim shoot = player.playerAnimation[2];
+        shoot.spritesUp = shoot.spritesDown = shoot.spritesLeft = shoot.spritesRight = shot;
+        return player;
+    }
+
+    /// <summary>Points at the cell's centre for a frame (the highlight follows), then presses and releases the left
+    /// button.</summary>
+    static void ClickOn(Vector3Int cell)
+    {
+        Vector3 world = GameManager.mainTileMap.GetCellCenterWorld(cell);
+        Input.mousePosition = Camera.main.WorldToScreenPoint(world);
+        EngineLoop.Step();
+        Input.SetMouseButton(0, true);
+        EngineLoop.Step();
+        Input.SetMouseButton(0, false);
+        EngineLoop.Step();
+    }
+
+    [Fact]
+    public void ClickWithTheFarmingToolPloughsAnEmptyFarmCellWhenTheShotHasPlayed()
+    {
+        Player player = OpenFarm();
+        Assert.Equal("FarmingTool", HUDBagPack.intance.currentSelectedHUDItem.itemId);
+        Tilemap tilled = FarmingGrid.instance.tilledLayer;
+        float energy = player.Player_Energy;
+
+        ClickOn(Target);
+        Assert.True(player.isShooting);
+        Assert.True(player.playerAnimation[2].enabled);
+        Assert.Null(tilled.GetTile(Target));
+
+        EngineLoop.Run(ShotSteps);
+        Assert.Same(FarmingGrid.instance.tilledTile, tilled.GetTile(Target));
+        Assert.Equal(DayCycle.intance.currentDateTime.Date, GameManager.mGridInfo.GetPositionProperty(Target, "plaughDate", -1));
+        Assert.Equal(energy - 1, player.Player_Energy);
+        Assert.Equal("Vaccuum Effect(Clone)", GameManager.mainTileMap.transform.GetChild(0).name);
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void ClickWithThePickaxeBreaksTheRockOnTheCell()
+    {
+        RegisterPrefab("Tool\\Pickage", typeof(Pickage));
+        RegisterPrefab("Animation\\RockBreak", typeof(SpriteRenderer));
+        RegisterPrefab("Animation\\RockSmokeTest", typeof(SpriteRenderer));
+        foreach (string id in new[] { "Stone", "Brass" })
+        {
+            GameObject item = RegisterPrefab("Rock\\Collectable\\" + id, typeof(SpriteRenderer), typeof(Stone), typeof(CollectableItem));
+            item.AddComponent<CircleCollider2D>().isTrigger = true;
+        }
+        GameObject rockPrefab = RegisterPrefab("Rock\\Rock", typeof(SpriteRenderer), typeof(BoxCollider2D));
+        rockPrefab.tag = "Object";
+        rockPrefab.GetComponent<BoxCollider2D>().offset = new Vector2(0.5f, 0.5f);   // stands on its cell
+        Rock rockType = rockPrefab.AddComponent<Rock>();
+        rockType.rockImages = new[] { new Sprite() };
+        rockType.strogness = 1;
+        rockType.stoneType = rockType.brassType = "Rock\\Collectable";
+        rockType.stoneId = "Stone";
+        rockType.brassId = "Brass";
+
+        Player player = OpenFarm();
+        GameObject rock = GameManager.createObjectOnTileM(new Vector2(Target.x, Target.y), "Rock", "Rock");
+        Input.SetKey(KeyCode.Alpha2, true);   // the hot bar's second entry: the pickaxe
+        EngineLoop.Step();
+        Input.SetKey(KeyCode.Alpha2, false);
+        Assert.Equal("Pickage", HUDBagPack.intance.currentSelectedHUDItem.itemId);
+        float energy = player.Player_Energy;
+
+        ClickOn(Target);
+        Assert.True(player.isShooting);
+        Assert.True(rock != null);
+
+        EngineLoop.Run(ShotSteps + 1);   // the rock goes a frame after its hit
+        Assert.True(rock == null);
+        Assert.Equal(energy - 1, player.Player_Energy);
+        CollectableItem drop = Object.FindObjectOfType<CollectableItem>();
+        Assert.NotNull(drop);
+        Assert.Same(GameManager.mainTileMap.transform, drop.transform.parent);
+        Assert.Empty(EngineLoop.errors);
+    }
+}
