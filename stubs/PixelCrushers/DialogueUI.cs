@@ -73,23 +73,11 @@ namespace PixelCrushers.DialogueSystem
         OnUse
     }
 
-    /// <summary>Plays its sequence when its trigger event happens (the OnUse message, for OnUse) while the
-    /// component is enabled.</summary>
+    /// <summary>A trigger's settings: its event and the sequence it names (nothing in the game fires one).</summary>
     public class DialogueSystemTrigger : MonoBehaviour
     {
         public DialogueSystemTriggerEvent trigger = DialogueSystemTriggerEvent.OnUse;
         public string sequence = string.Empty;
-
-        public void OnUse(Transform actor)
-        {
-            if (trigger == DialogueSystemTriggerEvent.OnUse) Fire();
-        }
-
-        private void Fire()
-        {
-            if (!enabled) return;
-            if (!string.IsNullOrEmpty(sequence)) DialogueManager.PlaySequence(sequence);
-        }
     }
 }
 

@@ -24,8 +24,6 @@ namespace Steamworks
         public bool Equals(CSteamID other) => m_SteamID == other.m_SteamID;
         public override bool Equals(object obj) => obj is CSteamID other && Equals(other);
         public override int GetHashCode() => m_SteamID.GetHashCode();
-        public static bool operator ==(CSteamID a, CSteamID b) => a.m_SteamID == b.m_SteamID;
-        public static bool operator !=(CSteamID a, CSteamID b) => a.m_SteamID != b.m_SteamID;
         public override string ToString() => m_SteamID.ToString();
     }
 

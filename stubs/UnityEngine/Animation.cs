@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator (UnityEngine) and UnityEngine.Playables: parameters, layer weights and
+// Stand-in for Unity's Animator (UnityEngine) and the UnityEngine.Playables namespace: parameters, layer weights and
 // the played state per layer are kept as data; states have no clips, so each lasts one second.
 using System.Collections.Generic;
 
@@ -17,26 +17,6 @@ namespace UnityEngine
         public int fullPathHash
         {
             get { return hash; }
-        }
-
-        public int shortNameHash
-        {
-            get { return hash; }
-        }
-
-        public float normalizedTime
-        {
-            get { return normalized; }
-        }
-
-        /// <summary>True for the state's name, or for a "Layer.State" path that ends with it.</summary>
-        public bool IsName(string name)
-        {
-            if (stateName == null || name == null)
-            {
-                return false;
-            }
-            return name == stateName || name.EndsWith("." + stateName);
         }
     }
 
@@ -57,7 +37,6 @@ namespace UnityEngine
         float _speed = 1f;
         readonly Dictionary<int, LayerState> layers = new Dictionary<int, LayerState>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         /// <summary>Assigning a different controller rebinds: states and parameters start over.</summary>
@@ -77,20 +56,6 @@ namespace UnityEngine
         public bool isInitialized
         {
             get { return controller != null && isActiveAndEnabled; }
-        }
-
-        public float speed
-        {
-            get { return _speed; }
-            set
-            {
-                foreach (LayerState s in layers.Values)
-                {
-                    s.startNormalized = Normalized(s);
-                    s.startTime = Time.time;
-                }
-                _speed = value;
-            }
         }
 
         /// <summary>Unity's CRC32 of the name, as Animator.StringToHash.</summary>
@@ -156,53 +121,14 @@ namespace UnityEngine
             }
         }
 
-        public float GetLayerWeight(int layerIndex)
-        {
-            return Layer(layerIndex).weight;
-        }
-
         public void SetFloat(string name, float value)
         {
             floats[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            float v;
-            return floats.TryGetValue(name, out v) ? v : 0f;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            ints[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            int v;
-            return ints.TryGetValue(name, out v) ? v : 0;
-        }
-
         public void SetBool(string name, bool value)
         {
             bools[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            bool v;
-            return bools.TryGetValue(name, out v) && v;
-        }
-
-        /// <summary>Triggers are bools that stay set until reset.</summary>
-        public void SetTrigger(string name)
-        {
-            bools[name] = true;
-        }
-
-        public void ResetTrigger(string name)
-        {
-            bools[name] = false;
         }
 
         LayerState Layer(int index)
@@ -226,7 +152,6 @@ namespace UnityEngine
         {
             layers.Clear();
             floats.Clear();
-            ints.Clear();
             bools.Clear();
         }
 
@@ -240,8 +165,5 @@ namespace UnityEngine
 
 namespace UnityEngine.Playables
 {
-    // Only the namespace is imported by src (NewGame.cs); no director is driven.
-    public class PlayableDirector : Behaviour
-    {
-    }
+    // Only the namespace is imported by src (NewGame.cs).
 }

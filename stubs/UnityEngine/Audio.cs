@@ -8,22 +8,11 @@ namespace UnityEngine
     {
         int samples;
         int frequency;
-        int channels = 1;
 
         /// <summary>Length in seconds; 0 when unknown (a placeholder clip).</summary>
         public float length
         {
             get { return frequency > 0 ? (float)samples / frequency : 0f; }
-        }
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            AudioClip clip = new AudioClip();
-            clip.name = name;
-            clip.samples = lengthSamples;
-            clip.channels = channels;
-            clip.frequency = frequency;
-            return clip;
         }
     }
 
@@ -33,7 +22,6 @@ namespace UnityEngine
         float _volume = 1f;
         float _pitch = 1f;
         bool playing;
-        bool paused;
         float position;       // seconds into the clip when playback (re)based
         float basedAt;        // Time.time of that base
         readonly List<float> oneShotEnds = new List<float>();
@@ -69,7 +57,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!playing || paused)
+                if (!playing)
                 {
                     return position;
                 }
@@ -96,7 +84,7 @@ namespace UnityEngine
                 {
                     return false;
                 }
-                if (playing && !paused)
+                if (playing)
                 {
                     float len = _clip != null ? _clip.length : 0f;
                     if (loop || len <= 0f)
@@ -121,15 +109,7 @@ namespace UnityEngine
             {
                 return;
             }
-            if (paused)
-            {
-                // Play on a paused source resumes where Pause left it.
-                paused = false;
-                basedAt = Time.time;
-                return;
-            }
             playing = true;
-            paused = false;
             position = 0f;
             basedAt = Time.time;
         }
@@ -137,18 +117,8 @@ namespace UnityEngine
         public void Stop()
         {
             playing = false;
-            paused = false;
             position = 0f;
             oneShotEnds.Clear();
-        }
-
-        public void Pause()
-        {
-            if (playing && !paused)
-            {
-                position = time;
-                paused = true;
-            }
         }
 
         /// <summary>Overlapping shot of a clip; counts toward isPlaying for the clip's length (none if unknown).</summary>
@@ -171,7 +141,7 @@ namespace UnityEngine
 
         void Rebase()
         {
-            if (playing && !paused)
+            if (playing)
             {
                 position = time;
                 basedAt = Time.time;

@@ -7,13 +7,12 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Escape = 27, Space = 32,
         Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-        Mouse0 = 323, Mouse1, Mouse2
+        M = 109,
+        F1 = 282, F5 = 286, F9 = 290,
+        RightShift = 303, LeftShift, RightControl, LeftControl,
+        Mouse0 = 323, Mouse1
     }
 
     public static class Input
@@ -43,7 +42,6 @@ namespace UnityEngine
         public static float GetAxis(string axis) => axes.TryGetValue(axis, out float v) ? v : 0f;
         public static float GetAxisRaw(string axis) => Math.Sign(GetAxis(axis));
         public static bool anyKey => held.Count > 0;
-        public static bool anyKeyDown => down.Count > 0;
         public static string[] GetJoystickNames() => new string[0];
 
         internal static void EndFrame() { down.Clear(); up.Clear(); }

@@ -17,7 +17,6 @@ namespace UnityEngine
         public static float unscaledTime;
         public static float unscaledDeltaTime;
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
         public static float realtimeSinceStartup;
         public static float timeSinceLevelLoad;
         public static int frameCount;
@@ -44,7 +43,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -68,19 +66,11 @@ namespace UnityEngine
         public override bool keepWaiting => !predicate();
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation = true;
-        public int priority;
         public event Action<AsyncOperation> completed;
         internal void Complete() { isDone = true; progress = 1f; completed?.Invoke(this); }
     }
@@ -111,7 +101,20 @@ namespace UnityEngine
             Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.ToList()).Where(c => !c.destroyed).OfType<T>();
 
         public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
-        public static void RegisterResource(string path, Object asset) { resources[path.Replace('\\', '/')] = asset; }
+        /// <summary>Registers an asset; a GameObject registered as a prefab leaves the world, as a prefab asset is in
+        /// no scene: no messages, no lookups, not unloaded, active as its own flags say.</summary>
+        public static void RegisterResource(string path, Object asset)
+        {
+            resources[path.Replace('\\', '/')] = asset;
+            if (asset is GameObject prefab) LeaveWorld(prefab);
+        }
+
+        static void LeaveWorld(GameObject go)
+        {
+            objects.Remove(go);
+            startPending.RemoveAll(c => c.gameObject == go);
+            foreach (Transform child in go.transform.children) LeaveWorld(child.gameObject);
+        }
 
         /// <summary>Runs a builder as a scene load does: every object it creates is awoken when it is done, so Awake
         /// finds the whole scene and the fields the builder set.</summary>

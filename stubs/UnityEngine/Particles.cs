@@ -1,5 +1,5 @@
 // Stand-in for Unity's ParticleSystem (UnityEngine): play state and emitted particles (spawn time,
-// rotation, lifetime) as plain data; nothing is simulated or drawn.
+// rotation, colour) as plain data; nothing is simulated or drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,32 +28,12 @@ namespace UnityEngine
                 get { return system.startRotation; }
                 set { system.startRotation = value; }
             }
-
-            public Color startColor
-            {
-                get { return system.startColor; }
-                set { system.startColor = value; }
-            }
-
-            public float startLifetime
-            {
-                get { return system.startLifetime; }
-                set { system.startLifetime = value; }
-            }
-
-            public bool playOnAwake
-            {
-                get { return system.playOnAwake; }
-                set { system.playOnAwake = value; }
-            }
         }
 
         float startRotation;
         Color startColor = Color.white;
-        float startLifetime = 5f;
         bool playOnAwake = true;
         bool playing;
-        bool paused;
         readonly List<Particle> particles = new List<Particle>();
 
         public MainModule main
@@ -63,16 +43,7 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return playing && !paused; }
-        }
-
-        public int particleCount
-        {
-            get
-            {
-                particles.RemoveAll(p => Time.time - p.bornAt >= startLifetime);
-                return particles.Count;
-            }
+            get { return playing; }
         }
 
         /// <summary>Plays this system and, as Unity does by default, the systems below it.</summary>
@@ -86,7 +57,6 @@ namespace UnityEngine
             foreach (ParticleSystem ps in Systems(withChildren))
             {
                 ps.playing = true;
-                ps.paused = false;
             }
         }
 
@@ -101,18 +71,6 @@ namespace UnityEngine
             foreach (ParticleSystem ps in Systems(withChildren))
             {
                 ps.playing = false;
-                ps.paused = false;
-            }
-        }
-
-        public void Pause()
-        {
-            foreach (ParticleSystem ps in Systems(true))
-            {
-                if (ps.playing)
-                {
-                    ps.paused = true;
-                }
             }
         }
 

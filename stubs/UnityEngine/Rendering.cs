@@ -115,51 +115,5 @@ namespace UnityEngine
             new GradientAlphaKey(1f, 0f),
             new GradientAlphaKey(1f, 1f)
         };
-
-        /// <summary>Blends linearly between the keys around time; clamps outside the first and last key.</summary>
-        public Color Evaluate(float time)
-        {
-            Color c = Color.white;
-            if (colorKeys != null && colorKeys.Length > 0)
-            {
-                GradientColorKey[] keys = (GradientColorKey[])colorKeys.Clone();
-                System.Array.Sort(keys, (a, b) => a.time.CompareTo(b.time));
-                float[] times = System.Array.ConvertAll(keys, k => k.time);
-                float t;
-                int i = Segment(times, time, out t);
-                c = Color.Lerp(keys[i].color, keys[i + (t > 0f ? 1 : 0)].color, t);
-            }
-            float alpha = 1f;
-            if (alphaKeys != null && alphaKeys.Length > 0)
-            {
-                GradientAlphaKey[] keys = (GradientAlphaKey[])alphaKeys.Clone();
-                System.Array.Sort(keys, (a, b) => a.time.CompareTo(b.time));
-                float[] times = System.Array.ConvertAll(keys, k => k.time);
-                float t;
-                int i = Segment(times, time, out t);
-                alpha = Mathf.Lerp(keys[i].alpha, keys[i + (t > 0f ? 1 : 0)].alpha, t);
-            }
-            return new Color(c.r, c.g, c.b, alpha);
-        }
-
-        // Index of the key at or before time (sorted times) and the blend t toward the next key.
-        static int Segment(float[] times, float time, out float t)
-        {
-            t = 0f;
-            if (time <= times[0])
-            {
-                return 0;
-            }
-            for (int i = 1; i < times.Length; i++)
-            {
-                if (time <= times[i])
-                {
-                    float span = times[i] - times[i - 1];
-                    t = span > 0f ? (time - times[i - 1]) / span : 1f;
-                    return i - 1;
-                }
-            }
-            return times.Length - 1;
-        }
     }
 }

@@ -41,11 +41,6 @@ namespace UnityEngine
             return new Vector3(cellPosition.x * Step(cs.x), cellPosition.y * Step(cs.y), cellPosition.z * Step(cs.z));
         }
 
-        public Vector3Int WorldToCell(Vector3 worldPosition)
-        {
-            return LocalToCell(transform.InverseTransformPoint(worldPosition));
-        }
-
         public Vector3 CellToWorld(Vector3Int cellPosition)
         {
             return transform.TransformPoint(CellToLocal(cellPosition));
@@ -61,12 +56,6 @@ namespace UnityEngine
     public sealed class Grid : GridLayout
     {
         [SerializeField] internal Vector3 m_CellSize = new Vector3(1f, 1f, 0f);
-
-        public new Vector3 cellSize
-        {
-            get { return m_CellSize; }
-            set { m_CellSize = value; }
-        }
     }
 
     // 2D Tilemap Extras' rule tile; the rules themselves are editor data the game never reads.
@@ -85,11 +74,6 @@ namespace UnityEngine.Tilemaps
     [Serializable]
     public class Tile : TileBase
     {
-        [SerializeField] Sprite m_Sprite;
-        [SerializeField] Color m_Color = Color.white;
-
-        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-        public Color color { get { return m_Color; } set { m_Color = value; } }
     }
 
     public sealed class Tilemap : GridLayout
@@ -98,8 +82,6 @@ namespace UnityEngine.Tilemaps
         Vector3Int boundsMin;
         Vector3Int boundsMax;   // exclusive
         bool hasBounds;
-
-        public Color color { get; set; } = Color.white;
 
         // Grows with every tile set and does not shrink when tiles are removed, as in Unity.
         public BoundsInt cellBounds
@@ -118,11 +100,6 @@ namespace UnityEngine.Tilemaps
                 return tile;
             }
             return null;
-        }
-
-        public T GetTile<T>(Vector3Int position) where T : TileBase
-        {
-            return GetTile(position) as T;
         }
 
         public bool HasTile(Vector3Int position)
@@ -153,13 +130,6 @@ namespace UnityEngine.Tilemaps
             }
             boundsMin = new Vector3Int(Math.Min(boundsMin.x, p.x), Math.Min(boundsMin.y, p.y), Math.Min(boundsMin.z, p.z));
             boundsMax = new Vector3Int(Math.Max(boundsMax.x, next.x), Math.Max(boundsMax.y, next.y), Math.Max(boundsMax.z, next.z));
-        }
-
-        public void ClearAllTiles()
-        {
-            tiles.Clear();
-            hasBounds = false;
-            boundsMin = boundsMax = Vector3Int.zero;
         }
 
         // Replaces the 4-connected region of cells holding the same tile as the start cell (in its z layer).
