@@ -10,6 +10,8 @@ public static class Program
     public static int Main(string[] args)
     {
         Application.persistentDataPath = Environment.GetEnvironmentVariable("GAME_DATA") ?? Path.Combine(AppContext.BaseDirectory, "data");
+        string seed = Environment.GetEnvironmentVariable("GAME_SEED");
+        if (seed != null) UnityEngine.Random.InitState(int.Parse(seed));
         Scenes.Register();
         SceneManager.LoadScene("MenuScreen");
         EngineLoop.Run(2);

@@ -19,8 +19,8 @@ public static class Scenes
     public static void Register()
     {
         EngineLoop.RegisterScene("MenuScreen", MenuScreen);
-        EngineLoop.RegisterScene("Username", Username);
-        EngineLoop.RegisterScene("UsernameStory", Username);
+        EngineLoop.RegisterScene("Username", () => Username(false));
+        EngineLoop.RegisterScene("UsernameStory", () => Username(true));
         EngineLoop.RegisterScene("Spaceship_Interior", () => GameScene("SpawnMorning"));
         EngineLoop.RegisterScene("01SpaceShipFlightdeck", () => GameScene("FlightDeck"));
         EngineLoop.RegisterScene("02FarmingArea", FarmingArea);
@@ -30,14 +30,13 @@ public static class Scenes
     /// Returns false when the name scene refuses the name; its validation text says why.</summary>
     public static bool NewGame(string name, bool story)
     {
-        MainLoad menu = UnityEngine.Object.FindObjectOfType<MainLoad>();
-        if (story) menu.StartNewStoryGame(); else menu.StartNewGame();
+        Click(story ? "StoryButton" : "NewGameButton");
         RunUntil(() => UnityEngine.Object.FindObjectOfType<NewGame>() != null);
         NewGame screen = UnityEngine.Object.FindObjectOfType<NewGame>();
         EngineLoop.Run(2);
         screen.nameText.text = name;
         string before = SceneManager.GetActiveScene().name;
-        if (story) screen.okBtnStory(); else screen.okBtn();
+        Click("OK");
         EngineLoop.Step();
         if (screen.validatioText.text != "")
         {
@@ -48,6 +47,8 @@ public static class Scenes
         EngineLoop.Run(2);
         return true;
     }
+
+    static void Click(string button) => GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
 
     public static void RunUntil(Func<bool> done, int maxFrames = 200)
     {
@@ -77,9 +78,11 @@ public static class Scenes
         load.continuestext = Make("ContinueText", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
         load.resumetext = Make("ResumeText", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
         Fill(load);
+        Button("NewGameButton", load.StartNewGame);
+        Button("StoryButton", load.StartNewStoryGame);
     }
 
-    static void Username()
+    static void Username(bool story)
     {
         Make("menuclick", typeof(AudioSource), typeof(menuclick));
         Fill(Make("PlayerDataManager", typeof(PlayerDataManager)).GetComponent<PlayerDataManager>());
@@ -87,6 +90,7 @@ public static class Scenes
         screen.nameText = Make("NameText", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
         screen.validatioText = Make("ValidationText", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
         Fill(screen);
+        Button("OK", story ? (UnityEngine.Events.UnityAction)screen.okBtnStory : screen.okBtn);
     }
 
     static void GameScene(string spawnpoint)
@@ -200,6 +204,9 @@ public static class Scenes
         Make("Icon", slot.transform, typeof(UI2DSprite));
         return slot.GetComponent<HUDItem>();
     }
+
+    static void Button(string name, UnityEngine.Events.UnityAction onClick) =>
+        Make(name, typeof(RectTransform), typeof(Button)).GetComponent<Button>().onClick.AddListener(onClick);
 
     public static GameObject Make(string name, params Type[] components) => Make(name, null, components);
 
