@@ -15,6 +15,7 @@ public abstract class TestWorld : IDisposable
         Directory.CreateDirectory(dataPath);
         Application.persistentDataPath = dataPath;
         Application.quitRequested = false;
+        UnityEngine.Random.InitState(1);
     }
 
     public void Dispose()

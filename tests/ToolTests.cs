@@ -14,30 +14,24 @@ public class ToolTests : TestWorld
     /// <summary>Steps the shoot animation takes to play through: 4 sprites at its 12 fps.</summary>
     static readonly int ShotSteps = (int)(4 / 12f / EngineLoop.frameTime) + 1;
 
-    /// <summary>Holds the Resources prefabs: inactive and kept over scene loads, as assets are out of the world.</summary>
-    readonly GameObject assets;
-
     public ToolTests()
     {
-        assets = new GameObject("Assets");
-        assets.SetActive(false);
-        Object.DontDestroyOnLoad(assets);
         Scenes.Register();
         PlayerPrefs.SetString("newgame", "Alice");
         Directory.CreateDirectory(Path.Combine(dataPath, "Alice"));
         RegisterPrefab("Animation\\Vaccuum Effect", typeof(SpriteRenderer));
     }
 
-    /// <summary>An active prefab under the inactive holder: it stays out of the world, its clones come out active.</summary>
+    /// <summary>A prefab with the given components, registered where the code loads it.</summary>
     GameObject RegisterPrefab(string path, params System.Type[] components)
     {
-        GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('\\') + 1));
-        prefab.transform.SetParent(assets.transform);
-        foreach (System.Type component in components)
+        GameObject prefab = null;
+        EngineLoop.Build(() =>
         {
-            prefab.AddComponent(component);
-        }
-        EngineLoop.RegisterResource(path, prefab);
+            // Registered before the build ends, so the asset is never awoken: only its clones are.
+            prefab = new GameObject(path.Substring(path.LastIndexOf('\\') + 1), components);
+            EngineLoop.RegisterResource(path, prefab);
+        });
         return prefab;
     }
 
