@@ -2,10 +2,8 @@
 // from scene files): the objects GameObject.Find looks up, the components the scripts get and the inspector fields
 // they read.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Tilemaps;
