@@ -430,7 +430,8 @@ namespace UnityEngine
             if (position.HasValue) clone.transform.position = position.Value;
             if (rotation.HasValue) clone.transform.rotation = rotation.Value;
             SetActiveFlags(srcGo, map);
-            if (clone.activeInHierarchy) Build(() => { });
+            clone.activeSelfFlag = false;
+            clone.SetActive(srcGo.activeSelf);
             return (Object)map[original];
         }
 
