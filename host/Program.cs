@@ -1,5 +1,6 @@
 // The start: plays the engine's part for the scenes it passes through (title menu, name entry, the first game
-// scene), steps the frame loop and gives the input its command line asks for.
+// scene), steps the frame loop and gives the input its command line asks for: a stretch of play, or the lines of
+// an input file (InputFile).
 using System;
 using System.IO;
 using UnityEngine;
@@ -20,7 +21,11 @@ public static class Program
         {
             string name = args.Length > 1 ? args[1] : "";
             if (!Scenes.NewGame(name, mode == "story")) return 1;
-            EngineLoop.Run(Scenes.PlayFrames);
+            if (args.Length > 2)
+            {
+                if (!InputFile.Run(args[2])) return 1;
+            }
+            else EngineLoop.Run(Scenes.PlayFrames);
             Application.Quit();
         }
         else

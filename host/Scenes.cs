@@ -14,8 +14,10 @@ public static class Scenes
     /// <summary>Frames the start plays after New Game: ten seconds of game time.</summary>
     public const int PlayFrames = 500;
 
+    /// <summary>Registers the scenes and the game's prefabs (Catalogue).</summary>
     public static void Register()
     {
+        Catalogue.Register();
         EngineLoop.RegisterScene("MenuScreen", MenuScreen);
         EngineLoop.RegisterScene("Username", () => Username(false));
         EngineLoop.RegisterScene("UsernameStory", () => Username(true));
@@ -62,6 +64,10 @@ public static class Scenes
         foreach (HUDItem item in HUDBagPack.intance.GetComponentsInChildren<HUDItem>(true))
             if (item.isTool || item.NoOfItem > 0) items.Add(item.itemId + (item.isTool ? "" : " x" + item.NoOfItem));
         Console.WriteLine("Bag: " + string.Join(", ", items));
+        if (Player.intance != null)
+            Console.WriteLine("Player: " + Player.intance.transform.position + ", energy " + Player.intance.Player_Energy + ", health " + Player.intance.Player_Health);
+        if (PlayerDataManager.intance != null && PlayerDataManager.intance.playerData != null)
+            Console.WriteLine("Gold: " + PlayerDataManager.intance.playerData.PlayerGold + ", dust " + PlayerDataManager.intance.playerData.playerDust);
     }
 
     // ---- builders ----
@@ -135,6 +141,7 @@ public static class Scenes
             p.mineralsSprite.Add(Make("Mineral" + i, player.transform, typeof(UI2DSprite)).GetComponent<UI2DSprite>());
             p.playerAnimation[i] = Make("Animation" + i, player.transform, typeof(SpriteAnim)).GetComponent<SpriteAnim>();
         }
+        p.playerAnimation[2].spritesDown = new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() };   // the shot's frames
         p.fishingTool = Fill(Make("FishingTool", player.transform, typeof(FishingTool)).GetComponent<FishingTool>());
         UnityEngine.Object.DestroyImmediate(p.fishingTool.ActiveBobber);   // the thrown bobber: none until the rod is cast
         for (int i = 0; i < 3; i++) Make("Dot" + i, p.fishingTool.ThrowDotsContainer.transform);

@@ -1,60 +1,32 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>The player's bag (HUDBagPack over HUDItem slots): adding, stacking, a full bag, the two bags, save and load.</summary>
 public class BagTests : TestWorld
 {
-    const string Crop = "Plant\\Crop";   // a first-bag type
+    const string Crop = "Plant\\Collectable";   // a first-bag type
     const string Rock = "Rock";          // a second-bag type
     const int Max = HUDBagPack.BAG_MAX_LIMIT;
 
-    /// <summary>A bag of 28 slots as in the HUD: each slot has child 0 with a count label and child 1 with count and
-    /// quality labels (HUDItem draws into them); the items' prefabs are registered for the slots' view.</summary>
-    HUDBagPack BuildBag(int firstBagSize = HUDBagPack.BAG_DEFAULT_SIZE, int secondBagSize = HUDBagPack.BAG_DEFAULT_SIZE)
+    /// <summary>The HUD bag of the ship scene (28 slots), emptied of a new game's items, with the bags' sizes.</summary>
+    static HUDBagPack BuildBag(int firstBagSize = HUDBagPack.BAG_DEFAULT_SIZE, int secondBagSize = HUDBagPack.BAG_DEFAULT_SIZE)
     {
-        PlayerPrefs.SetString("newgame", "Farm");
-        RegisterItem(Crop, "Tomato");
-        RegisterItem(Crop, "Carrot");
-        RegisterItem(Rock, "Stone");
-        HUDBagPack bag = null;
-        EngineLoop.Build(() =>
-        {
-            GameObject root = new GameObject("HUDBagPack");
-            bag = root.AddComponent<HUDBagPack>();
-            bag.FirstBagSize = firstBagSize;
-            bag.SecondBagSize = secondBagSize;
-            for (int i = 0; i < 2 * HUDBagPack.SECOND_BAG_START; i++)
-            {
-                GameObject slot = new GameObject("Slot" + i);
-                slot.transform.SetParent(root.transform);
-                Child(slot, "Count").AddComponent<UILabel>();
-                GameObject withQuality = Child(slot, "CountQuality");
-                Child(withQuality, "Count").AddComponent<UILabel>();
-                Child(withQuality, "Quality").AddComponent<UILabel>();
-                bag.hudItems.Add(slot.AddComponent<HUDItem>());
-            }
-        });
-        EngineLoop.Step();
+        HUDBagPack bag = OpenBag();
+        bag.FirstBagSize = firstBagSize;
+        bag.SecondBagSize = secondBagSize;
+        Assert.All(bag.hudItems, slot => Assert.True(slot.isEmpty));
         Assert.Empty(EngineLoop.errors);
         return bag;
     }
 
-    static GameObject Child(GameObject parent, string name)
+    static HUDBagPack OpenBag()
     {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform);
-        return child;
-    }
-
-    static void RegisterItem(string type, string id)
-    {
-        GameObject prefab = new GameObject(id);
-        BasicObject basic = prefab.AddComponent<BasicObject>();
-        basic.basicType = type;
-        basic.basicId = id;
-        prefab.SetActive(false);
-        EngineLoop.RegisterResource(type + "\\" + id, prefab);
+        PlayerPrefs.SetString("newgame", "Farm");
+        SceneManager.LoadScene("Spaceship_Interior");
+        EngineLoop.Run(2);
+        return HUDBagPack.intance;
     }
 
     /// <summary>The slot holds the items and draws their count (and quality) in its labels.</summary>
@@ -85,18 +57,18 @@ public class BagTests : TestWorld
     {
         HUDBagPack bag = BuildBag();
 
-        Assert.True(bag.addItemToHDU(Crop, "Tomato", 60));
-        Assert.True(bag.addItemToHDU(Crop, "Carrot", 4));
-        Assert.True(bag.addItemToHDU(Crop, "Tomato", 3, 2));   // another quality: its own slot
-        AssertSlot(bag, 0, Crop, "Tomato", 60);
-        AssertSlot(bag, 1, Crop, "Carrot", 4);
-        AssertSlot(bag, 2, Crop, "Tomato", 3, 2);
+        Assert.True(bag.addItemToHDU(Crop, "RedShroom", 60));
+        Assert.True(bag.addItemToHDU(Crop, "BlueShroom", 4));
+        Assert.True(bag.addItemToHDU(Crop, "RedShroom", 3, 2));   // another quality: its own slot
+        AssertSlot(bag, 0, Crop, "RedShroom", 60);
+        AssertSlot(bag, 1, Crop, "BlueShroom", 4);
+        AssertSlot(bag, 2, Crop, "RedShroom", 3, 2);
 
-        Assert.True(bag.addItemToHDU(Crop, "Tomato", 50));
-        AssertSlot(bag, 0, Crop, "Tomato", Max);
-        AssertSlot(bag, 1, Crop, "Carrot", 4);
-        AssertSlot(bag, 2, Crop, "Tomato", 3, 2);
-        AssertSlot(bag, 3, Crop, "Tomato", 60 + 50 - Max);
+        Assert.True(bag.addItemToHDU(Crop, "RedShroom", 50));
+        AssertSlot(bag, 0, Crop, "RedShroom", Max);
+        AssertSlot(bag, 1, Crop, "BlueShroom", 4);
+        AssertSlot(bag, 2, Crop, "RedShroom", 3, 2);
+        AssertSlot(bag, 3, Crop, "RedShroom", 60 + 50 - Max);
         AssertEmpty(bag, 4, 5, 6, HUDBagPack.SECOND_BAG_START);
     }
 
@@ -105,19 +77,19 @@ public class BagTests : TestWorld
     {
         HUDBagPack bag = BuildBag();
         // Six full stacks and one of 90: room for 9 more tomatoes only.
-        Assert.True(bag.addItemToHDU(Crop, "Tomato", 7 * Max - 9));
+        Assert.True(bag.addItemToHDU(Crop, "RedShroom", 7 * Max - 9));
 
-        Assert.False(bag.addItemToHDU(Crop, "Tomato", 10));
-        Assert.False(bag.addItemToHDU(Crop, "Carrot", 1));
+        Assert.False(bag.addItemToHDU(Crop, "RedShroom", 10));
+        Assert.False(bag.addItemToHDU(Crop, "BlueShroom", 1));
         for (int i = 0; i < 6; i++)
         {
-            AssertSlot(bag, i, Crop, "Tomato", Max);
+            AssertSlot(bag, i, Crop, "RedShroom", Max);
         }
-        AssertSlot(bag, 6, Crop, "Tomato", Max - 9);
+        AssertSlot(bag, 6, Crop, "RedShroom", Max - 9);
         AssertEmpty(bag, 7, HUDBagPack.SECOND_BAG_START);
 
-        Assert.True(bag.addItemToHDU(Crop, "Tomato", 9));
-        AssertSlot(bag, 6, Crop, "Tomato", Max);
+        Assert.True(bag.addItemToHDU(Crop, "RedShroom", 9));
+        AssertSlot(bag, 6, Crop, "RedShroom", Max);
     }
 
     [Fact]
@@ -130,9 +102,9 @@ public class BagTests : TestWorld
         AssertEmpty(bag, 0);
 
         // First bag: slots 0-8 open, 9-13 locked; the second bag's free slots never take a crop.
-        Assert.True(bag.addItemToHDU(Crop, "Tomato", 9 * Max));
-        Assert.False(bag.addItemToHDU(Crop, "Tomato", 1));
-        AssertSlot(bag, 8, Crop, "Tomato", Max);
+        Assert.True(bag.addItemToHDU(Crop, "RedShroom", 9 * Max));
+        Assert.False(bag.addItemToHDU(Crop, "RedShroom", 1));
+        AssertSlot(bag, 8, Crop, "RedShroom", Max);
         AssertEmpty(bag, 9, 13, HUDBagPack.SECOND_BAG_START + 1);
 
         // Second bag: slots 14-21 open, 22-27 locked; the first bag never takes a rock.
@@ -146,24 +118,23 @@ public class BagTests : TestWorld
     public void ASavedBagLoadsIntoANewScene()
     {
         HUDBagPack bag = BuildBag(firstBagSize: 10);
-        Assert.True(bag.addItemToHDU(Crop, "Tomato", Max + 21));
-        Assert.True(bag.addItemToHDU(Crop, "Carrot", 3, 80));
+        Assert.True(bag.addItemToHDU(Crop, "RedShroom", Max + 21));
+        Assert.True(bag.addItemToHDU(Crop, "BlueShroom", 3, 80));
         Assert.True(bag.addItemToHDU(Rock, "Stone", 7));
         bag.hudItems[0].NoOfItem = 0;   // the first stack used up: an empty slot before the others
         bag.currentSelected = 2;
         bag.SaveData();
         Assert.True(File.Exists(Path.Combine(dataPath, "Farm", "HUDBagPack.ms")));
 
-        EngineLoop.Reset();
-        HUDBagPack loaded = BuildBag();
+        HUDBagPack loaded = OpenBag();
 
         Assert.NotSame(bag, loaded);
         Assert.Equal(10, loaded.FirstBagSize);
         Assert.Equal(HUDBagPack.BAG_DEFAULT_SIZE, loaded.SecondBagSize);
         Assert.Equal(2, loaded.currentSelected);
         AssertEmpty(loaded, 0, 3, HUDBagPack.SECOND_BAG_START + 1);
-        AssertSlot(loaded, 1, Crop, "Tomato", 21);
-        AssertSlot(loaded, 2, Crop, "Carrot", 3, 80);
+        AssertSlot(loaded, 1, Crop, "RedShroom", 21);
+        AssertSlot(loaded, 2, Crop, "BlueShroom", 3, 80);
         AssertSlot(loaded, HUDBagPack.SECOND_BAG_START, Rock, "Stone", 7);
         Assert.Same(loaded.hudItems[2], loaded.currentSelectedHUDItem);
     }

@@ -9,20 +9,18 @@ public class SequenceTests : TestWorld
     [Fact]
     public void SequenceGivesMoneyAndItemsThroughTheGamesCommands()
     {
-        Scenes.Register();
         PlayerPrefs.SetString("newgame", "Alice");
         SceneManager.LoadScene("Spaceship_Interior");
         EngineLoop.Run(3);
-        EngineLoop.RegisterResource("Plant\\Seed\\Tomato", new GameObject("Tomato", typeof(BasicObject), typeof(SpriteRenderer)));
         PlayerData data = PlayerDataManager.intance.playerData;
         float gold = data.PlayerGold;
 
-        DialogueManager.PlaySequence("GiveMoney(500); GiveItem(Plant\\Seed, Tomato, 3); TakeMoney(20)");
+        DialogueManager.PlaySequence("GiveMoney(500); GiveItem(Rock, Stone, 3); TakeMoney(20)");
         EngineLoop.Run(2);
 
         Assert.Equal(gold + 480, data.PlayerGold);
         Assert.Equal(500, data.totalGoldEarned);
-        HUDItem slot = HUDBagPack.intance.hudItems.Find(i => i.itemId == "Tomato");
+        HUDItem slot = HUDBagPack.intance.hudItems.Find(i => i.itemId == "Stone");
         Assert.Equal(3, slot.NoOfItem);
         Assert.Empty(Object.FindObjectsOfType<SequencerCommand>());
         Assert.Empty(EngineLoop.errors);

@@ -8,11 +8,6 @@ using Xunit;
 /// and the name screen's refusals.</summary>
 public class StartTests : TestWorld
 {
-    public StartTests()
-    {
-        Scenes.Register();
-    }
-
     static MainLoad OpenTitleMenu()
     {
         SceneManager.LoadScene("MenuScreen");

@@ -4,7 +4,8 @@ using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>A fresh engine and an empty data folder for each test: the engine is one static world.</summary>
+/// <summary>A fresh engine with the host's scenes and prefab catalogue, and an empty data folder, for each test: the
+/// engine is one static world.</summary>
 public abstract class TestWorld : IDisposable
 {
     protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
@@ -16,6 +17,7 @@ public abstract class TestWorld : IDisposable
         Application.persistentDataPath = dataPath;
         Application.quitRequested = false;
         UnityEngine.Random.InitState(1);
+        Scenes.Register();
     }
 
     public void Dispose()

@@ -16,34 +16,15 @@ public class ToolTests : TestWorld
 
     public ToolTests()
     {
-        Scenes.Register();
         PlayerPrefs.SetString("newgame", "Alice");
         Directory.CreateDirectory(Path.Combine(dataPath, "Alice"));
-        RegisterPrefab("Animation\\Vaccuum Effect", typeof(SpriteRenderer));
-    }
-
-    /// <summary>A prefab with the given components, registered where the code loads it.</summary>
-    GameObject RegisterPrefab(string path, params System.Type[] components)
-    {
-        GameObject prefab = null;
-        EngineLoop.Build(() =>
-        {
-            // Registered before the build ends, so the asset is never awoken: only its clones are.
-            prefab = new GameObject(path.Substring(path.LastIndexOf('\\') + 1), components);
-            EngineLoop.RegisterResource(path, prefab);
-        });
-        return prefab;
     }
 
     static Player OpenFarm()
     {
         SceneManager.LoadScene("02FarmingArea");
         EngineLoop.Run(3);
-        Player player = Player.intance;
-        Sprite[] shot = { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
-        SpriteAnim shoot = player.playerAnimation[2];
-        shoot.spritesUp = shoot.spritesDown = shoot.spritesLeft = shoot.spritesRight = shot;
-        return player;
+        return Player.intance;
     }
 
     /// <summary>Points at the cell's centre for a frame (the highlight follows), then presses and releases the left
@@ -83,24 +64,6 @@ public class ToolTests : TestWorld
     [Fact]
     public void ClickWithThePickaxeBreaksTheRockOnTheCell()
     {
-        RegisterPrefab("Tool\\Pickage", typeof(Pickage));
-        RegisterPrefab("Animation\\RockBreak", typeof(SpriteRenderer));
-        RegisterPrefab("Animation\\RockSmokeTest", typeof(SpriteRenderer));
-        foreach (string id in new[] { "Stone", "Brass" })
-        {
-            GameObject item = RegisterPrefab("Rock\\Collectable\\" + id, typeof(SpriteRenderer), typeof(Stone), typeof(CollectableItem));
-            item.AddComponent<CircleCollider2D>().isTrigger = true;
-        }
-        GameObject rockPrefab = RegisterPrefab("Rock\\Rock", typeof(SpriteRenderer), typeof(BoxCollider2D));
-        rockPrefab.tag = "Object";
-        rockPrefab.GetComponent<BoxCollider2D>().offset = new Vector2(0.5f, 0.5f);   // stands on its cell
-        Rock rockType = rockPrefab.AddComponent<Rock>();
-        rockType.rockImages = new[] { new Sprite() };
-        rockType.strogness = 1;
-        rockType.stoneType = rockType.brassType = "Rock\\Collectable";
-        rockType.stoneId = "Stone";
-        rockType.brassId = "Brass";
-
         Player player = OpenFarm();
         GameObject rock = GameManager.createObjectOnTileM(new Vector2(Target.x, Target.y), "Rock", "Rock");
         Input.SetKey(KeyCode.Alpha2, true);   // the hot bar's second entry: the pickaxe

@@ -9,7 +9,6 @@ public class WalkTests : TestWorld
     [Fact]
     public void PlayerWalksWhereTheAxesPointAndStopsWhenTheyRest()
     {
-        Scenes.Register();
         PlayerPrefs.SetString("newgame", "Alice");
         SceneManager.LoadScene("Spaceship_Interior");
         EngineLoop.Run(3);

@@ -1,6 +1,6 @@
 // Replacement for NGUI's input-side components used by src: UIButtonColor/UIButton (state colours, onClick list),
 // UIToggle (grouped toggles), UIScrollBar, UIEventTrigger (event lists) and UICamera (the UI camera).
-// Nothing raycasts here: a click or hover is EventDelegate.Execute on the matching list.
+// Nothing raycasts here: a click is the OnClick message the start sends to the clicked object (UICamera's part).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -77,6 +77,9 @@ public class UIButtonColor : MonoBehaviour
 public class UIButton : UIButtonColor
 {
     public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    /// <summary>UICamera's click message: runs the onClick delegates.</summary>
+    void OnClick() => EventDelegate.Execute(onClick);
 }
 
 public class UIToggle : MonoBehaviour
@@ -104,6 +107,12 @@ public class UIToggle : MonoBehaviour
         {
             Set(true, false);
         }
+    }
+
+    /// <summary>UICamera's click message: a click turns the toggle over; one of a group stays on.</summary>
+    void OnClick()
+    {
+        if (group == 0 || !value) value = !value;
     }
 
     public void Set(bool state, bool notify)
@@ -177,6 +186,9 @@ public class UIEventTrigger : MonoBehaviour
     public List<EventDelegate> onDragOver = new List<EventDelegate>();
     public List<EventDelegate> onDragOut = new List<EventDelegate>();
     public List<EventDelegate> onDrag = new List<EventDelegate>();
+
+    /// <summary>UICamera's click message.</summary>
+    void OnClick() => EventDelegate.Execute(onClick);
 }
 
 public class UICamera : MonoBehaviour

@@ -110,6 +110,13 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => this.tag == tag;
 
+        /// <summary>Calls the method on every enabled script of this object that has it.</summary>
+        public void SendMessage(string methodName)
+        {
+            foreach (Component c in components.ToList())
+                if (!c.destroyed && (!(c is Behaviour b) || b.enabled)) EngineLoop.Send(c, methodName, null);
+        }
+
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();

@@ -1,0 +1,143 @@
+// The player's input from a file, one thing the player does or looks at a line, in the engine's terms: frames
+// waited, keys, axes, the mouse, UI buttons and text fields, a scene reached through a door, and what is on screen.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.Tilemaps;
+
+public static class InputFile
+{
+    /// <summary>Runs the file's lines in order; false (after saying which line) at the first it cannot run.</summary>
+    public static bool Run(string path)
+    {
+        string[] lines = File.ReadAllLines(path);
+        for (int n = 0; n < lines.Length; n++)
+        {
+            string line = lines[n].Trim();
+            if (line == "" || line.StartsWith("#")) continue;
+            string error;
+            try { error = Do(line.Split(' ', StringSplitOptions.RemoveEmptyEntries), line); }
+            catch (FormatException e) { error = e.Message; }
+            catch (ArgumentException e) { error = e.Message; }
+            catch (IndexOutOfRangeException) { error = "missing argument"; }
+            if (error != null)
+            {
+                Console.WriteLine(path + ":" + (n + 1) + ": " + error + ": " + line);
+                return false;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>The world point the mouse is on: the player keeps it there while the camera moves.</summary>
+    static Vector3? pointed;
+
+    static void Step(int frames = 1)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            if (pointed != null && Camera.main != null) Input.mousePosition = Camera.main.WorldToScreenPoint(pointed.Value);
+            EngineLoop.Step();
+        }
+    }
+
+    static int Frames(string[] w, int i) => w.Length > i ? int.Parse(w[i]) : 1;
+    static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    static string Do(string[] w, string line)
+    {
+        switch (w[0])
+        {
+            case "wait":
+                Step(int.Parse(w[1]));
+                return null;
+            case "key":
+                KeyCode[] keys = w[1].Split('+').Select(k => Enum.Parse<KeyCode>(k)).ToArray();
+                foreach (KeyCode k in keys) Input.SetKey(k, true);
+                Step(Frames(w, 2));
+                foreach (KeyCode k in keys) Input.SetKey(k, false);
+                Step();
+                return null;
+            case "axis":
+                Input.SetAxis(w[1], Number(w[2]));
+                Step(Frames(w, 3));
+                Input.SetAxis(w[1], 0);
+                return null;
+            case "point":
+                if (Camera.main == null) return "no main camera";
+                pointed = new Vector3(Number(w[1]), Number(w[2]), 0);
+                Step();
+                return null;
+            case "click":
+                int button = w[1] == "left" ? 0 : w[1] == "right" ? 1 : -1;
+                if (button < 0) return "left or right";
+                Input.SetMouseButton(button, true);
+                Step();
+                Input.SetMouseButton(button, false);
+                Step();
+                return null;
+            case "button":
+                GameObject target = GameObject.Find(w[1]);
+                if (target == null) return "no active object " + w[1];
+                UnityEngine.UI.Button ugui = target.GetComponent<UnityEngine.UI.Button>();
+                if (ugui != null) ugui.onClick.Invoke();
+                else target.SendMessage("OnClick");
+                Step();
+                return null;
+            case "text":
+                GameObject field = GameObject.Find(w[1]);
+                if (field == null) return "no active object " + w[1];
+                string text = line.Substring(line.IndexOf(w[1], 4) + w[1].Length).Trim();
+                if (field.GetComponent<UnityEngine.UI.Text>() != null) field.GetComponent<UnityEngine.UI.Text>().text = text;
+                else if (field.GetComponent<UILabel>() != null) field.GetComponent<UILabel>().text = text;
+                else return "no text field " + w[1];
+                return null;
+            case "scene":
+                PixelCrushers.SaveSystem.LoadScene(w[1]);
+                string scene = w[1].Split('@')[0];
+                Scenes.RunUntil(() => SceneManager.GetActiveScene().name == scene);
+                if (SceneManager.GetActiveScene().name != scene) return "no scene " + scene;
+                Step(3);
+                return null;
+            case "look":
+                Look();
+                return null;
+            case "report":
+                Scenes.Report();
+                return null;
+            default:
+                return "unknown command";
+        }
+    }
+
+    /// <summary>The active scene, each text on screen with its object's name, and what is under the mouse: each
+    /// tilemap's tile at that cell and the named objects there.</summary>
+    static void Look()
+    {
+        Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
+        var texts = new List<(Component c, string text)>();
+        texts.AddRange(UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.enabled).Select(l => ((Component)l, l.text)));
+        texts.AddRange(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Where(t => t.enabled).Select(t => ((Component)t, t.text)));
+        texts.AddRange(UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.enabled).Select(t => ((Component)t, t.text)));
+        foreach (var t in texts.Where(t => t.text.Trim() != ""))
+            Console.WriteLine("  " + Path(t.c.transform) + ": " + t.text.Replace("\n", " | "));
+        if (Camera.main == null) return;
+        Vector3 world = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Console.WriteLine("Mouse: (" + world.x.ToString("0.##", CultureInfo.InvariantCulture) + ", " + world.y.ToString("0.##", CultureInfo.InvariantCulture) + ")");
+        foreach (Tilemap map in UnityEngine.Object.FindObjectsOfType<Tilemap>())
+        {
+            Vector3Int cell = map.LocalToCell(map.transform.InverseTransformPoint(world));
+            TileBase tile = map.GetTile(cell);
+            if (tile != null) Console.WriteLine("  " + map.name + " " + cell + ": " + tile.name);
+        }
+        var under = new Collider2D[16];
+        int count = Physics2D.OverlapCircleNonAlloc(world, 0.01f, under);
+        for (int i = 0; i < count; i++) Console.WriteLine("  object: " + under[i].name);
+    }
+
+    static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+}
