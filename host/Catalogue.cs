@@ -3,7 +3,7 @@
 using System;
 using UnityEngine;
 
-public static class Catalogue
+public static partial class Catalogue
 {
     public static void Register() => EngineLoop.Build(() =>
     {

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Tilemaps;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
     /// <summary>Frames the start plays after New Game: ten seconds of game time.</summary>
     public const int PlayFrames = 500;
