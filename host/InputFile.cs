@@ -59,7 +59,19 @@ public static class InputFile
                 KeyCode[] keys = w[1].Split('+').Select(k => Enum.Parse<KeyCode>(k)).ToArray();
                 foreach (KeyCode k in keys) Input.SetKey(k, true);
                 Step(Frames(w, 2));
-                foreach (KeyCode k in keys) Input.SetKey(k, false);
+                foreach (KeyCode k in keys.Reverse())   // the last key first, as a player lets go of Ctrl+F5
+                {
+                    Input.SetKey(k, false);
+                    Step();
+                }
+                return null;
+            case "hold":
+                GameObject pressed = GameObject.Find(w[1]) ?? Scenes.Showing(w[1])?.gameObject;
+                UnityEngine.EventSystems.EventTrigger trigger = pressed == null ? null : pressed.GetComponentInParent<UnityEngine.EventSystems.EventTrigger>();
+                if (trigger == null) return "nothing to hold down at " + w[1];
+                trigger.OnPointerDown(null);
+                Step(Frames(w, 2));
+                if (trigger) trigger.OnPointerUp(null);
                 Step();
                 return null;
             case "axis":

@@ -1,6 +1,6 @@
-// The start: plays the engine's part for the scenes it passes through (title menu, name entry, the first game
-// scene), steps the frame loop and gives the input its command line asks for: a stretch of play, or the lines of
-// an input file (InputFile).
+// The start: plays the engine's part for the scenes it passes through (title menu, name entry, the Continue screen,
+// the game scenes), steps the frame loop and gives the input its command line asks for: a stretch of play, or the
+// lines of an input file (InputFile).
 using System;
 using System.IO;
 using UnityEngine;
@@ -17,13 +17,15 @@ public static class Program
         SceneManager.LoadScene("MenuScreen");
         EngineLoop.Run(2);
         string mode = args.Length > 0 ? args[0] : "";
-        if (mode == "new" || mode == "story")
+        if (mode == "new" || mode == "story" || mode == "continue" || mode == "resume")
         {
             string name = args.Length > 1 ? args[1] : "";
-            if (!Scenes.NewGame(name, mode == "story")) return 1;
-            if (args.Length > 2)
+            if (mode == "resume") Scenes.Resume();
+            else if (!(mode == "continue" ? Scenes.Continue(name) : Scenes.NewGame(name, mode == "story"))) return 1;
+            string file = mode == "resume" ? (args.Length > 1 ? args[1] : null) : (args.Length > 2 ? args[2] : null);
+            if (file != null)
             {
-                if (!InputFile.Run(args[2])) return 1;
+                if (!InputFile.Run(file)) return 1;
             }
             else EngineLoop.Run(Scenes.PlayFrames);
             Application.Quit();

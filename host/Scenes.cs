@@ -24,6 +24,7 @@ public static partial class Scenes
         EngineLoop.RegisterScene("Spaceship_Interior", () => GameScene("SpawnMorning"));
         EngineLoop.RegisterScene("01SpaceShipFlightdeck", () => GameScene("FlightDeck"));
         EngineLoop.RegisterScene("02FarmingArea", FarmingArea);
+        EngineLoop.RegisterScene("ContinueGame", ContinueScreen);
     }
 
     /// <summary>Title menu, then New Game (or story New Game) with the name typed into the name scene.
@@ -84,6 +85,8 @@ public static partial class Scenes
         Fill(load);
         Button("NewGameButton", load.StartNewGame);
         Button("StoryButton", load.StartNewStoryGame);
+        load.continues.GetComponent<Button>().onClick.AddListener(load.ContinueGame);
+        load.resume.GetComponent<Button>().onClick.AddListener(load.LoadContinue);
     }
 
     static void Username(bool story)
@@ -95,6 +98,7 @@ public static partial class Scenes
         screen.validatioText = Make("ValidationText", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
         Fill(screen);
         Button("OK", story ? (UnityEngine.Events.UnityAction)screen.okBtnStory : screen.okBtn);
+        Button("Back", screen.backBtn);
     }
 
     static void GameScene(string spawnpoint)
@@ -156,6 +160,7 @@ public static partial class Scenes
         menu.pant = Make("pant", menu.transform, typeof(SpriteRenderer), typeof(Animator));
         menu.boot = Make("boot", menu.transform, typeof(SpriteRenderer), typeof(Animator));
         Fill(menu);
+        GameSceneProfiles(Camera.main.GetComponent<CameraController>());
     }
 
     /// <summary>The farm: a game scene with a Grid of the tilemaps FarmingGrid finds by name (the five season grass

@@ -356,6 +356,8 @@ public class GameManager : MonoBehaviour
         {
             enemySpawner.instance.saveEnemyStates();
         }
+        // Runs while the old scene's objects are still there to be reset; the load below happens on a later frame.
+        runAfterFadeIN();
 
         // Scene name and spawnpoint are joined with '@', the format the Pixel Crushers save system
         // reads for a spawnpoint.

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Events: UnityAction delegates and UnityEvent / UnityEvent<T0>
-// with runtime listeners (AddListener, RemoveListener, RemoveAllListeners, Invoke).
+// with runtime listeners (AddListener, RemoveListener, RemoveAllListeners, Invoke) and the persistent calls a scene
+// or prefab wires in the inspector (a target and its method, pointed at the copy when the object is instantiated).
 using System;
 using System.Collections.Generic;
 
@@ -12,6 +13,29 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         protected readonly List<Delegate> m_Calls = new List<Delegate>();
+
+        [Serializable]
+        public class PersistentCall
+        {
+            public Object target;
+            public string methodName;
+        }
+
+        [SerializeField] protected List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        /// <summary>A call wired in the inspector: target's parameterless method methodName, run before the runtime listeners.</summary>
+        public void AddPersistentListener(Object target, string methodName)
+        {
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+        }
+
+        protected void InvokePersistent()
+        {
+            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            {
+                if (call.target) call.target.GetType().GetMethod(call.methodName, Type.EmptyTypes).Invoke(call.target, System.Reflection.BindingFlags.DoNotWrapExceptions, null, null, null);
+            }
+        }
 
         protected void AddCall(Delegate call)
         {
@@ -54,6 +78,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistent();
             foreach (Delegate call in Snapshot())
             {
                 ((UnityAction)call)();
@@ -76,6 +101,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent();
             foreach (Delegate call in Snapshot())
             {
                 ((UnityAction<T0>)call)(arg0);

@@ -1,5 +1,6 @@
 // Stand-in for Unity's uGUI (UnityEngine.UI) with RectTransform and UIBehaviour: Text, Image, Button, Slider,
-// Toggle, Dropdown and ScrollRect keep their values as Unity does and raise their UnityEvents on change.
+// Toggle, Dropdown and ScrollRect keep their values as Unity does and raise their UnityEvents on change; EventTrigger
+// runs the calls a scene wires to a pointer going down on or up from its object.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -24,6 +25,38 @@ namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
     {
+    }
+
+    public enum EventTriggerType { PointerDown = 2, PointerUp = 3 }
+
+    public class BaseEventData
+    {
+    }
+
+    public class EventTrigger : MonoBehaviour
+    {
+        [Serializable]
+        public class TriggerEvent : UnityEvent<BaseEventData>
+        {
+        }
+
+        [Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerDown;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+
+        public List<Entry> triggers = new List<Entry>();
+
+        public virtual void OnPointerDown(BaseEventData eventData) => Execute(EventTriggerType.PointerDown, eventData);
+        public virtual void OnPointerUp(BaseEventData eventData) => Execute(EventTriggerType.PointerUp, eventData);
+
+        void Execute(EventTriggerType id, BaseEventData eventData)
+        {
+            foreach (Entry entry in triggers)
+                if (entry.eventID == id) entry.callback.Invoke(eventData);
+        }
     }
 }
 

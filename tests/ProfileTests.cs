@@ -1,0 +1,142 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>Profiles through the host's scenes: saving, the Continue screen, Resume, deleting a slot, New Game from
+/// inside the game and the screens' Back buttons.</summary>
+public class ProfileTests : TestWorld
+{
+    static void OpenTitleMenu()
+    {
+        SceneManager.LoadScene("MenuScreen");
+        EngineLoop.Run(2);
+    }
+
+    /// <summary>A new profile that quits at once (saving), then a fresh start of the program on the title menu.</summary>
+    static void PlayAndQuit(string name, System.Action play = null)
+    {
+        OpenTitleMenu();
+        Assert.True(Scenes.NewGame(name, false));
+        play?.Invoke();
+        Application.Quit();
+        EngineLoop.Reset();
+        Scenes.Register();
+        OpenTitleMenu();
+    }
+
+    static void Earn()
+    {
+        Input.SetKey(KeyCode.RightControl, true);
+        Input.SetKey(KeyCode.F5, true);
+        EngineLoop.Step();
+        Input.SetKey(KeyCode.F5, false);
+        EngineLoop.Step();
+        Input.SetKey(KeyCode.RightControl, false);
+    }
+
+    [Fact]
+    public void AGameHourChangeSavesThePlayerTheSlotSummaryAndTheClock()
+    {
+        OpenTitleMenu();
+        Assert.True(Scenes.NewGame("Alice", false));
+        Earn();
+        EngineLoop.Run(2400);
+
+        Assert.Equal(7, DayCycle.intance.currentDateTime.Hour);
+        Assert.Contains("\"_hour\":7", PlayerPrefs.GetString("AliceDayCycleDate"));
+        Assert.True(File.Exists(GameManager.savePath + "\\playerData.ms"));
+        Assert.True(new FileInfo(Path.Combine(dataPath, "User", "Alice")).Length > 0);
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void ContinueBringsBackTheProfilesGoldBagClockAndScene()
+    {
+        PlayAndQuit("Alice", () => { Earn(); HUDBagPack.intance.addItemToHDU("Plant\\Collectable", "RedShroom", 3); EngineLoop.Run(100); });
+        Assert.True(Scenes.Continue("Alice"));
+
+        Assert.Equal("Spaceship_Interior", SceneManager.GetActiveScene().name);
+        Assert.Equal(100000, PlayerDataManager.intance.playerData.PlayerGold);
+        Assert.Contains(HUDBagPack.intance.hudItems, i => i.itemId == "RedShroom" && i.NoOfItem == 3);
+        Assert.Equal(6, DayCycle.intance.currentDateTime.Hour);
+        Assert.True(DayCycle.intance.currentDateTime.Minute >= 2);
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void ResumeLoadsTheSavedSceneAndAnUnknownLocationLoadsNothing()
+    {
+        PlayAndQuit("Alice", () => { PixelCrushers.SaveSystem.LoadScene("02FarmingArea@SpawnMorning"); EngineLoop.Run(10); });
+        Assert.Equal("02FarmingArea", PlayerPrefs.GetString("playerLocation"));
+        Scenes.Resume();
+        Assert.Equal("02FarmingArea", SceneManager.GetActiveScene().name);
+
+        OpenTitleMenu();
+        PlayerPrefs.SetString("playerLocation", "Nowhere");
+        Scenes.Resume();
+        Assert.Equal("MenuScreen", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void HoldingAnEntryDeletesItsSlotAndTheCurrentProfileComesFirst()
+    {
+        PlayAndQuit("Alice");
+        PlayAndQuit("Bob");
+        GameObject.Find("Continue").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Scenes.RunUntil(() => Object.FindObjectOfType<PopulatePlayerList>() != null);
+        EngineLoop.Run(2);
+        Transform list = Object.FindObjectOfType<PopulatePlayerList>().transform;
+        Assert.Equal("Bob", list.GetChild(0).GetComponentInChildren<MyButton>().playername.text);
+
+        EventTrigger bob = Scenes.Showing("Bob").GetComponentInParent<EventTrigger>();
+        bob.OnPointerDown(null);
+        EngineLoop.Run(90);   // the fill is full after 20 frames; the screen reloads
+
+        Assert.False(File.Exists(Path.Combine(dataPath, "User", "Bob")));
+        Assert.True(File.Exists(Path.Combine(dataPath, "User", "Alice")));
+        Assert.Equal(new[] { "Alice" }, Object.FindObjectsOfType<MyButton>().Select(b => b.playername.text));
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void NewGameFromInsideTheGameResetsAndStartsOverAtDayOneWithTheDefaultTools()
+    {
+        OpenTitleMenu();
+        Assert.True(Scenes.NewGame("Alice", false));
+        Earn();
+        HUDBagPack.intance.addItemToHDU("Plant\\Collectable", "RedShroom", 3);
+        GameObject.Find("NewGameButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Assert.Equal(0, PlayerDataManager.intance.playerData.PlayerGold);
+        Assert.DoesNotContain(HUDBagPack.intance.hudItems, i => i.NoOfItem > 0 && !i.isTool);
+        Assert.Equal(5, RandomItem.Instance.FiveRandomItems.Count);
+
+        Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "MenuScreen");
+        EngineLoop.Run(2);
+        Assert.True(Scenes.NewGame("Bob", false));
+        Assert.Equal(0, DayCycle.intance.currentDateTime.Date);
+        Assert.Equal(6, DayCycle.intance.currentDateTime.Hour);
+        Assert.Equal(new[] { "FarmingTool", "Pickage", "Fishing" }, HUDBagPack.intance.roundPenelItems.ConvertAll(t => t.itemId));
+        Assert.Equal(0, PlayerDataManager.intance.playerData.PlayerGold);
+        // no check of EngineLoop.errors: the first game's clock stays alive on the menu screens and fails there (issue 10)
+    }
+
+    [Fact]
+    public void BackOnTheContinueAndNewGameScreensReturnsToTheTitleMenu()
+    {
+        PlayAndQuit("Alice");
+        foreach (string screen in new[] { "Continue", "NewGameButton" })
+        {
+            GameObject.Find(screen).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Scenes.RunUntil(() => SceneManager.GetActiveScene().name != "MenuScreen");
+            EngineLoop.Run(2);
+            GameObject.Find("Back").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "MenuScreen");
+            Assert.Equal("MenuScreen", SceneManager.GetActiveScene().name);
+            EngineLoop.Run(2);
+        }
+        Assert.Empty(EngineLoop.errors);
+    }
+}
