@@ -32,13 +32,13 @@ public static partial class Catalogue
     });
 
     /// <summary>A prefab with the given components, registered at path; a BasicObject among them is named by the
-    /// path's type and id.</summary>
+    /// path's type and id, with its (serialized) item information.</summary>
     public static GameObject Prefab(string path, params Type[] components)
     {
         int cut = path.LastIndexOf('\\');
         var prefab = new GameObject(path.Substring(cut + 1), components);
         BasicObject basic = prefab.GetComponent<BasicObject>();
-        if (basic != null) (basic.basicType, basic.basicId) = (path.Substring(0, cut), path.Substring(cut + 1));
+        if (basic != null) (basic.basicType, basic.basicId, basic.hudInformation) = (path.Substring(0, cut), path.Substring(cut + 1), basic.hudInformation ?? new HUDBasicInformation());
         EngineLoop.RegisterResource(path, prefab);
         return prefab;
     }

@@ -24,6 +24,7 @@ public static partial class Scenes
         EngineLoop.RegisterScene("Spaceship_Interior", () => GameScene("SpawnMorning"));
         EngineLoop.RegisterScene("01SpaceShipFlightdeck", () => GameScene("FlightDeck"));
         EngineLoop.RegisterScene("02FarmingArea", FarmingArea);
+        EngineLoop.RegisterScene("SEEDS", Seeds);
     }
 
     /// <summary>Title menu, then New Game (or story New Game) with the name typed into the name scene.
@@ -68,6 +69,7 @@ public static partial class Scenes
             Console.WriteLine("Player: " + Player.intance.transform.position + ", energy " + Player.intance.Player_Energy + ", health " + Player.intance.Player_Health);
         if (PlayerDataManager.intance != null && PlayerDataManager.intance.playerData != null)
             Console.WriteLine("Gold: " + PlayerDataManager.intance.playerData.PlayerGold + ", dust " + PlayerDataManager.intance.playerData.playerDust);
+        if (PlayerDataManager.intance != null && PlayerDataManager.intance.playerData != null) ReportProgress(PlayerDataManager.intance.playerData);
     }
 
     // ---- builders ----
@@ -114,6 +116,7 @@ public static partial class Scenes
         help.tweener = help.GetComponent<TweenAlpha>();
         help.tweener.enabled = false;
         Fill(help);
+        Dialogs();
         Fill(Make("PlayerDataManager", typeof(PlayerDataManager)).GetComponent<PlayerDataManager>());
         DayCycle day = Make("DayPanel", typeof(UIPanel), typeof(DayCycle)).GetComponent<DayCycle>();
         day.dayNames = new[] { "Morning", "Noon", "Afternoon", "Evening" };

@@ -261,7 +261,7 @@ public class ChatDialoagUIManager : MonoBehaviour
         // Slots 2 and 3 are fixed as SHOP and OK. Their click lists are cleared only by the open
         // methods, not each time this runs.
         buttonShop = optionBtn[2];
-        buttonShop.GetComponentInChildren<UILabel>().text = "SHOP";
+        buttonShop.GetComponentInChildren<UILabel>(true).text = "SHOP";
 
         buttonShop.onClick.Add(new EventDelegate(delegate
         {
@@ -284,7 +284,7 @@ public class ChatDialoagUIManager : MonoBehaviour
 
 
         buttonOk = optionBtn[3];
-        buttonOk.GetComponentInChildren<UILabel>().text = "OK";
+        buttonOk.GetComponentInChildren<UILabel>(true).text = "OK";
 
        
         buttonOk.onClick.Add(new EventDelegate(delegate
@@ -349,7 +349,7 @@ public class ChatDialoagUIManager : MonoBehaviour
 
 
         buttonOkMessage = optionBtn[3];
-        buttonOkMessage.GetComponentInChildren<UILabel>().text = "OK";
+        buttonOkMessage.GetComponentInChildren<UILabel>(true).text = "OK";
 
         buttonOkMessage.onClick.Add(new EventDelegate(delegate
         {

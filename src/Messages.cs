@@ -31,9 +31,7 @@ public class Messages : MonoBehaviour
 
         if( lastDate != date || (chatIndex == -1) || (chatIndex > dialoagList.Count - 1))
         {
-            // The int overload of Random.Range excludes its max, so the last entry is never
-            // chosen, and a one-entry list always gets 0.
-            chatIndex = UnityEngine.Random.Range(0, dialoagList.Count - 1);
+            chatIndex = UnityEngine.Random.Range(0, dialoagList.Count);
             PlayerPrefs.SetString("Today_Chat_index", date + "," + chatIndex);
         }
     }

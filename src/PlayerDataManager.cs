@@ -21,15 +21,19 @@ public class PlayerDataManager : MonoBehaviour {
 		Lua.RegisterFunction("GetItemCount", this, SymbolExtensions.GetMethodInfo(() => GetItemCount(string.Empty)));
 	}
 	public void AddItem(string itemName) {
+		int i = System.Array.FindIndex(playerData.questItems, string.IsNullOrEmpty);
+		if (i >= 0) playerData.questItems[i] = itemName;
 	}
 
 	public void RemoveItem(string itemName)
 	{
+		int i = System.Array.IndexOf(playerData.questItems, itemName);
+		if (i >= 0) playerData.questItems[i] = string.Empty;
 	}
 
 	public double GetItemCount(string itemName)
 	{
-		return 0;
+		return System.Array.FindAll(playerData.questItems, q => q == itemName).Length;
 	}
 	void Start () {
         myManager = FindObjectOfType<GameManager>();

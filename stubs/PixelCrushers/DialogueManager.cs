@@ -1,8 +1,10 @@
 // Replacement for the Dialogue System's DialogueManager, Sequencer and SequencerCommand (PixelCrushers.DialogueSystem):
-// sequences like "GiveMoney(500); GiveItem(Plant\Seed, Tomato, 3)" run as SequencerCommand<Name> components.
+// sequences like "GiveMoney(500); GiveItem(Plant\Seed, Tomato, 3)" run as SequencerCommand<Name> components; and its
+// conversations in their plainest form (entries of text and sequence, shown in order on a subtitle with a continue button).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace PixelCrushers.DialogueSystem
@@ -30,11 +32,24 @@ namespace PixelCrushers.DialogueSystem
             }
         }
 
-        /// <summary>True while a conversation runs. Nothing in the game starts a Dialogue System conversation
-        /// (its chats go through its own ChatDialoagUIManager), so none is ever active.</summary>
+        private static readonly Dictionary<string, Conversation> m_conversations = new Dictionary<string, Conversation>();
+
+        /// <summary>True while a conversation runs.</summary>
         public static bool isConversationActive
         {
-            get { return false; }
+            get { return m_instance != null && m_instance.activeConversation != null; }
+        }
+
+        /// <summary>Adds a conversation to the dialogue database (one of the same title is replaced).</summary>
+        public static void AddConversation(Conversation conversation)
+        {
+            m_conversations[conversation.Title] = conversation;
+        }
+
+        /// <summary>Starts the conversation of that title: its first entry is shown and its sequence played.</summary>
+        public static void StartConversation(string title, Transform actor, Transform conversant)
+        {
+            instance.StartConversation(m_conversations[title]);
         }
 
         /// <summary>Resets the dialogue database: the Lua variable table is emptied.</summary>
@@ -62,10 +77,31 @@ namespace PixelCrushers.DialogueSystem
         }
     }
 
-    /// <summary>The component behind DialogueManager: persists across scenes and owns the sequencer.</summary>
+    /// <summary>A conversation of the dialogue database: its title and its entries, said in order.</summary>
+    [Serializable]
+    public class Conversation
+    {
+        public string Title;
+        public List<DialogueEntry> dialogueEntries = new List<DialogueEntry>();
+    }
+
+    /// <summary>An entry: its text ([var=Name] and [lua(Function(args))] tags filled in) and the sequence it plays.</summary>
+    [Serializable]
+    public class DialogueEntry
+    {
+        public string DialogueText = string.Empty;
+        public string Sequence = string.Empty;
+    }
+
+    /// <summary>The component behind DialogueManager: persists across scenes and owns the sequencer and the dialogue
+    /// UI, a "Dialogue Panel" with the "SubtitleText" of the current entry and a "ContinueButton" to the next.</summary>
     public class DialogueSystemController : MonoBehaviour
     {
         private Sequencer m_sequencer;
+        public Conversation activeConversation;
+        private int m_entry;
+        private GameObject m_panel;
+        private UnityEngine.UI.Text m_subtitle;
 
         public Sequencer sequencer
         {
@@ -83,6 +119,39 @@ namespace PixelCrushers.DialogueSystem
         private void Awake()
         {
             DontDestroyOnLoad(gameObject);
+            m_panel = new GameObject("Dialogue Panel");
+            m_panel.transform.SetParent(transform, false);
+            m_subtitle = new GameObject("SubtitleText", typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+            m_subtitle.transform.SetParent(m_panel.transform, false);
+            var next = new GameObject("ContinueButton", typeof(UnityEngine.UI.Button));
+            next.transform.SetParent(m_panel.transform, false);
+            next.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(Continue);
+            m_panel.SetActive(false);
+        }
+
+        public void StartConversation(Conversation conversation)
+        {
+            activeConversation = conversation;
+            m_entry = -1;
+            Continue();
+        }
+
+        /// <summary>Shows the next entry and plays its sequence; past the last entry the conversation ends.</summary>
+        public void Continue()
+        {
+            m_entry++;
+            bool open = activeConversation != null && m_entry < activeConversation.dialogueEntries.Count;
+            m_panel.SetActive(open);
+            if (!open)
+            {
+                activeConversation = null;
+                return;
+            }
+            DialogueEntry entry = activeConversation.dialogueEntries[m_entry];
+            sequencer.PlaySequence(entry.Sequence);
+            m_subtitle.text = Regex.Replace(entry.DialogueText, @"\[var=(\w+)\]|\[lua\((\w+)\(([^)]*)\)\)\]", m => m.Groups[1].Success
+                ? DialogueLua.GetVariable(m.Groups[1].Value).AsString
+                : Lua.CallFunction(m.Groups[2].Value, m.Groups[3].Value.Split(',')).AsString);
         }
     }
 

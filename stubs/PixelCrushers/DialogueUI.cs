@@ -1,5 +1,5 @@
 // Replacement for the Dialogue System's interaction pieces (PixelCrushers.DialogueSystem[.Wrappers]): Usable,
-// StandardUISelectorElements with its UITextField, and DialogueSystemTrigger.
+// StandardUISelectorElements with its UITextField, ProximitySelector and DialogueSystemTrigger.
 using UnityEngine;
 
 namespace PixelCrushers
@@ -73,11 +73,42 @@ namespace PixelCrushers.DialogueSystem
         OnUse
     }
 
-    /// <summary>A trigger's settings: its event and the sequence it names (nothing in the game fires one).</summary>
+    /// <summary>On the player: while it touches a Usable's trigger collider, the use key sends OnUse(the player's
+    /// transform) to that usable's object.</summary>
+    public class ProximitySelector : MonoBehaviour
+    {
+        public KeyCode useKey = KeyCode.Space;
+        private Usable m_current;
+
+        private void OnTriggerEnter2D(Collider2D other)
+        {
+            if (other.GetComponent<Usable>() != null) m_current = other.GetComponent<Usable>();
+        }
+
+        private void OnTriggerExit2D(Collider2D other)
+        {
+            if (m_current != null && other.gameObject == m_current.gameObject) m_current = null;
+        }
+
+        private void Update()
+        {
+            if (m_current == null || !m_current.enabled || !Input.GetKeyDown(useKey)) return;
+            foreach (MonoBehaviour receiver in m_current.gameObject.GetComponents<MonoBehaviour>()) EngineLoop.Send(receiver, "OnUse", transform);
+        }
+    }
+
+    /// <summary>Starts its conversation when its object is used (OnUse), if enabled and no conversation runs.</summary>
     public class DialogueSystemTrigger : MonoBehaviour
     {
         public DialogueSystemTriggerEvent trigger = DialogueSystemTriggerEvent.OnUse;
         public string sequence = string.Empty;
+        public string conversation = string.Empty;
+
+        public void OnUse(Transform actor)
+        {
+            if (enabled && trigger == DialogueSystemTriggerEvent.OnUse && !DialogueManager.isConversationActive)
+                DialogueManager.StartConversation(conversation, actor, transform);
+        }
     }
 }
 
