@@ -69,16 +69,16 @@ public static partial class Scenes
 
         // The Slarah's sign: a vendor with no shop whose SHOP shows help; a notice board; a sign read by right click.
         GameObject help = Make("Slarah", typeof(BoxCollider2D), typeof(NPCDialoags));
-        help.transform.position = new Vector3(4, -6, 0);
+        help.transform.position = new Vector3(4, -5, 0);
         NPCDialoags helper = help.GetComponent<NPCDialoags>();
         (helper.vendorName, helper.message) = ("Slarah", "Slarah has nothing to sell yet: come back in summer.");
         helper.dialoagList = Lines("Hello, [PlayerName].");
         GameObject board = Make("NoticeBoard", typeof(BoxCollider2D), typeof(Messages));
-        board.transform.position = new Vector3(2, -6, 0);
+        board.transform.position = new Vector3(2.5f, -5, 0);
         (board.GetComponent<Messages>().vendorName, board.GetComponent<Messages>().dialoagList) = ("NoticeBoard", Lines("", ""));
         board.GetComponent<Messages>().vendorInitShopData = "Seeds half price on the first day of each season.";
         GameObject sign = Make("Sign", typeof(BoxCollider2D), typeof(OpenMessage));
-        sign.transform.position = new Vector3(6, -6, 0);
+        sign.transform.position = new Vector3(5.5f, -5, 0);
         sign.GetComponent<OpenMessage>().Message = "Seed shop: open every day from six in the morning until eight in the evening, closed in winter.";
 
         // The MessageBox left of the spawn point: bumping it opens its dialogue; READ shows a toast, NO ends it.
