@@ -59,13 +59,18 @@ public static class InputFile
                 KeyCode[] keys = w[1].Split('+').Select(k => Enum.Parse<KeyCode>(k)).ToArray();
                 foreach (KeyCode k in keys) Input.SetKey(k, true);
                 Step(Frames(w, 2));
-                foreach (KeyCode k in keys) Input.SetKey(k, false);
-                Step();
+                for (int i = keys.Length - 1; i >= 0; i--)   // the last key pressed goes up first, as Ctrl+F1
+                {
+                    Input.SetKey(keys[i], false);
+                    Step();
+                }
                 return null;
-            case "axis":
-                Input.SetAxis(w[1], Number(w[2]));
-                Step(Frames(w, 3));
-                Input.SetAxis(w[1], 0);
+            case "axis":   // the name runs to the value, as "Mouse ScrollWheel"
+                int at = Array.FindIndex(w, 2, s => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out _));
+                string axis = string.Join(" ", w, 1, at - 1);
+                Input.SetAxis(axis, Number(w[at]));
+                Step(Frames(w, at + 1));
+                Input.SetAxis(axis, 0);
                 return null;
             case "point":
                 if (Camera.main == null) return "no main camera";
@@ -125,6 +130,8 @@ public static class InputFile
         texts.AddRange(UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.enabled).Select(t => ((Component)t, t.text)));
         foreach (var t in texts.Where(t => t.text.Trim() != ""))
             Console.WriteLine("  " + Path(t.c.transform) + ": " + t.text.Replace("\n", " | "));
+        foreach (UIBasicSprite bar in UnityEngine.Object.FindObjectsOfType<UIBasicSprite>().Where(b => b.enabled && b.name.EndsWith("Bar")))
+            Console.WriteLine("  " + Path(bar.transform) + ": " + Mathf.RoundToInt(bar.fillAmount * 100) + "%");
         if (Camera.main == null) return;
         Vector3 world = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Console.WriteLine("Mouse: (" + world.x.ToString("0.##", CultureInfo.InvariantCulture) + ", " + world.y.ToString("0.##", CultureInfo.InvariantCulture) + ")");

@@ -63,7 +63,7 @@ public static partial class Scenes
         var items = new List<string>();
         foreach (HUDItem item in HUDBagPack.intance.GetComponentsInChildren<HUDItem>(true))
             if (item.isTool || item.NoOfItem > 0) items.Add(item.itemId + (item.isTool ? "" : " x" + item.NoOfItem));
-        Console.WriteLine("Bag: " + string.Join(", ", items));
+        Console.WriteLine("Bag: " + string.Join(", ", items) + "; selected " + HUDBagPack.intance.currentHUDItemBagSelected?.name);
         if (Player.intance != null)
             Console.WriteLine("Player: " + Player.intance.transform.position + ", energy " + Player.intance.Player_Energy + ", health " + Player.intance.Player_Health);
         if (PlayerDataManager.intance != null && PlayerDataManager.intance.playerData != null)
@@ -156,6 +156,7 @@ public static partial class Scenes
         menu.pant = Make("pant", menu.transform, typeof(SpriteRenderer), typeof(Animator));
         menu.boot = Make("boot", menu.transform, typeof(SpriteRenderer), typeof(Animator));
         Fill(menu);
+        PlayerScene(p);
     }
 
     /// <summary>The farm: a game scene with a Grid of the tilemaps FarmingGrid finds by name (the five season grass
@@ -164,8 +165,9 @@ public static partial class Scenes
     static void FarmingArea()
     {
         GameScene("SpawnMorning");
-        GameObject grid = Make("Grid", typeof(Grid), typeof(GridInformation));
-        Make("ObjectLayer", grid.transform, typeof(Tilemap), typeof(GridDataManager));
+        GameObject grid = GameObject.Find("Grid");
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Plant\\Fruit\\Tomato")).transform.position = new Vector3(2.5f, -2.5f, 0);   // to pick up
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Rock\\Wood")).transform.position = new Vector3(1.5f, -2.5f, 0);
         var layers = new Dictionary<string, Tilemap>();
         foreach (string name in new[] { "SpringGrassLayer", "WinterGrassLayer", "GrassLayer", "FallGrassLayer", "SpaceGrassLayer", "TilledLayer", "WaterLayer", "FertilizerLayer", "FarmingAllowedLayer" })
             layers[name] = Make(name, grid.transform, typeof(Tilemap), typeof(TilemapRenderer)).GetComponent<Tilemap>();
@@ -201,7 +203,7 @@ public static partial class Scenes
     /// labels, and the icon.</summary>
     public static HUDItem Slot(string name, Transform parent)
     {
-        GameObject slot = Make(name, parent, typeof(HUDItem));
+        GameObject slot = Make(name, parent, typeof(HUDItem), typeof(UIEventTrigger));
         Make("Count", slot.transform, typeof(UILabel));
         GameObject both = Make("CountQuality", slot.transform);
         Make("Count", both.transform, typeof(UILabel));

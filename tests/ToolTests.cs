@@ -79,9 +79,7 @@ public class ToolTests : TestWorld
         EngineLoop.Run(ShotSteps + 1);   // the rock goes a frame after its hit
         Assert.True(rock == null);
         Assert.Equal(energy - 1, player.Player_Energy);
-        CollectableItem drop = Object.FindObjectOfType<CollectableItem>();
-        Assert.NotNull(drop);
-        Assert.Same(GameManager.mainTileMap.transform, drop.transform.parent);
+        Assert.NotNull(GameManager.mainTileMap.GetComponentInChildren<CollectableItem>());   // the drop lies on the map
         Assert.Empty(EngineLoop.errors);
     }
 }
