@@ -471,8 +471,8 @@ public class Player : MonoBehaviour {
 
             // Right Ctrl + F1: refills health, energy and water.
             if (Input.GetKey(KeyCode.RightControl) && Input.GetKeyUp(KeyCode.F1)) {
-                Player_Health = 18;
-                Player_Energy = 50;
+                Player_Health = totalPlayerHealth;
+                Player_Energy = totalPlayerEnergy;
                 FarmingTool.instance.fillWaterGun();
             }
 
