@@ -123,8 +123,10 @@ public static class InputFile
         texts.AddRange(UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.enabled).Select(l => ((Component)l, l.text)));
         texts.AddRange(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Where(t => t.enabled).Select(t => ((Component)t, t.text)));
         texts.AddRange(UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.enabled).Select(t => ((Component)t, t.text)));
-        foreach (var t in texts.Where(t => t.text.Trim() != ""))
+        foreach (var t in texts.Where(t => t.text.Trim() != "" && Shown(t.c.transform)))
             Console.WriteLine("  " + Path(t.c.transform) + ": " + t.text.Replace("\n", " | "));
+        Console.WriteLine("Light: ambient " + Mathf.RoundToInt(RenderSettings.ambientLight.r * 255) + string.Concat(UnityEngine.Object.FindObjectsOfType<Light>()
+            .Select(l => ", " + l.name + " " + l.intensity.ToString(CultureInfo.InvariantCulture))));
         if (Camera.main == null) return;
         Vector3 world = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Console.WriteLine("Mouse: (" + world.x.ToString("0.##", CultureInfo.InvariantCulture) + ", " + world.y.ToString("0.##", CultureInfo.InvariantCulture) + ")");
@@ -138,6 +140,9 @@ public static class InputFile
         int count = Physics2D.OverlapCircleNonAlloc(world, 0.01f, under);
         for (int i = 0; i < count; i++) Console.WriteLine("  object: " + under[i].name);
     }
+
+    /// <summary>Not under a hidden Canvas or an NGUI rectangle faded out.</summary>
+    static bool Shown(Transform t) => t == null || (t.GetComponent<Canvas>()?.enabled != false && t.GetComponent<UIRect>()?.alpha != 0 && Shown(t.parent));
 
     static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 }

@@ -21,9 +21,10 @@ public static partial class Scenes
         EngineLoop.RegisterScene("MenuScreen", MenuScreen);
         EngineLoop.RegisterScene("Username", () => Username(false));
         EngineLoop.RegisterScene("UsernameStory", () => Username(true));
-        EngineLoop.RegisterScene("Spaceship_Interior", () => GameScene("SpawnMorning"));
+        EngineLoop.RegisterScene("Spaceship_Interior", () => { GameScene("SpawnMorning"); Bed(); });
         EngineLoop.RegisterScene("01SpaceShipFlightdeck", () => GameScene("FlightDeck"));
         EngineLoop.RegisterScene("02FarmingArea", FarmingArea);
+        EngineLoop.RegisterScene("Level1", () => { GameScene("CaveEntrance"); Weather(); });
     }
 
     /// <summary>Title menu, then New Game (or story New Game) with the name typed into the name scene.
@@ -130,6 +131,7 @@ public static partial class Scenes
         Player p = player.GetComponent<Player>();
         p.summaryDialog = Make("SummaryDialog", typeof(Canvas), typeof(Animator), typeof(DaySummaryDialog));
         Fill(p.summaryDialog.GetComponent<DaySummaryDialog>());
+        Day(p);
         p.Body = Make("Body", player.transform, typeof(SpriteRenderer));
         p.Hair = Make("Hair", player.transform, typeof(SpriteRenderer));
         p.Pant = Make("Pant", player.transform, typeof(SpriteRenderer));
@@ -164,6 +166,7 @@ public static partial class Scenes
     static void FarmingArea()
     {
         GameScene("SpawnMorning");
+        Weather();
         GameObject grid = Make("Grid", typeof(Grid), typeof(GridInformation));
         Make("ObjectLayer", grid.transform, typeof(Tilemap), typeof(GridDataManager));
         var layers = new Dictionary<string, Tilemap>();

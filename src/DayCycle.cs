@@ -101,8 +101,9 @@ public class DayCycle : MonoBehaviour {
         }
 
         // Each tick of timeSpeed seconds advances one game minute, so a game hour takes 45 real
-        // seconds.
-        InvokeRepeating("UpdateDate", 0.1f, timeSpeed);
+        // seconds. GameManager and GridDataManager load again; the clock keeps its one tick.
+        if (!IsInvoking("UpdateDate"))
+            InvokeRepeating("UpdateDate", 0.1f, timeSpeed);
         dateLabel.text = currentDateTime.ToString();
 
         seisonLable.text = seasonNames[intance.currentDateTime.currentSession];
@@ -362,10 +363,10 @@ public class DayCycle : MonoBehaviour {
         rainCheck = false;
         weatherCheck = rainCheck;
 
-        // Before 02:00 the clock moves to about 05:55 on the same date. Later it adds the hours
-        // left up to 30, which is 06:00 on the next date. From 23:10, adding 50 minutes gives
-        // 00:00 of the next date with Hour 0, and 30 more hours would go a day too far, so the
-        // result depends on how addMinute rolls hours.
+        // Before 02:00 the clock moves to about 05:55 on the same date. Later it rolls to the next
+        // full hour and adds the hours left from the hour it started in up to 30, which is 06:00
+        // on the next date.
+        int hour = currentDateTime.Hour;
         if (currentDateTime.Hour < 2)
         {
             currentDateTime.addMinute(55 - currentDateTime.Minute);
@@ -374,7 +375,7 @@ public class DayCycle : MonoBehaviour {
         else
         {
             currentDateTime.addMinute(60 - currentDateTime.Minute);
-            currentDateTime.addHour(30 - currentDateTime.Hour);
+            currentDateTime.addHour(29 - hour);
         }
 
         dateLabel.text = currentDateTime.ToString();

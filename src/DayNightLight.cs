@@ -63,7 +63,7 @@ public class DayNightLight : MonoBehaviour
         {
         }
         else if (SceneManager.GetActiveScene().name.Equals("Spaceship_Interior") ||
-            SceneManager.GetActiveScene().name.Equals("01SpaceshipFlightDeck") ||
+            SceneManager.GetActiveScene().name.Equals("01SpaceShipFlightdeck") ||
             SceneManager.GetActiveScene().name.Equals("02FarmingArea") ||
             SceneManager.GetActiveScene().name.Equals("ARMOR") ||
             SceneManager.GetActiveScene().name.Equals("BEACH") ||
@@ -146,7 +146,7 @@ public class DayNightLight : MonoBehaviour
         {
         }
         else if (SceneManager.GetActiveScene().name.Equals("Spaceship_Interior") ||
-            SceneManager.GetActiveScene().name.Equals("01SpaceshipFlightDeck") ||
+            SceneManager.GetActiveScene().name.Equals("01SpaceShipFlightdeck") ||
             SceneManager.GetActiveScene().name.Equals("02FarmingArea") ||
             SceneManager.GetActiveScene().name.Equals("ARMOR") ||
             SceneManager.GetActiveScene().name.Equals("BEACH") ||

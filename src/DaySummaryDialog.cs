@@ -25,4 +25,13 @@ public class DaySummaryDialog : MonoBehaviour
             Playeritem.intance.ItemClear();
         }
     }
+
+    /// <summary>The player closes the summary to go on: it hides, the black screen of the sleep lifts and time
+    /// runs again.</summary>
+    public void close()
+    {
+        GetComponent<Canvas>().enabled = false;
+        StartCoroutine(GameManager.intance.m_blackScreenCover.FadeOut());
+        Time.timeScale = 1;
+    }
 }

@@ -6,17 +6,17 @@ public class Rain : MonoBehaviour {
 	// Use this for initialization
 	public ParticleSystem rain;
 	/// <summary>
-	/// Rain particles play only while DayCycle reports rain; if they already play, they are left
-	/// running.
+	/// Rain particles play only while DayCycle reports rain, and none in "Level" scenes; if they
+	/// already play, they are left running.
 	/// </summary>
 	void Start ()
 	{
 		rain = GetComponent<ParticleSystem>();
-		if (DayCycle.RainTime && rain.isPlaying)
+		if (DayCycle.RainTime && rain.isPlaying && !SceneManager.GetActiveScene().name.Contains("Level"))
 		{
 			return;
 		}
-		if (DayCycle.RainTime)
+		if (DayCycle.RainTime && !SceneManager.GetActiveScene().name.Contains("Level"))
 		{
 			rain.Play();
 		}

@@ -232,7 +232,8 @@ namespace UnityEngine
         {
             MethodInfo m = EngineLoop.FindMethod(GetType(), methodName, value == null ? 0 : 1);
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            return StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
+            // As Unity: a method that is no coroutine is just called.
+            return m.Invoke(this, value == null ? null : new[] { value }) is IEnumerator routine ? StartCoroutine(routine) : null;
         }
 
         public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time, -1f);

@@ -1,0 +1,49 @@
+// The day's parts of the scenes: the music, the ambient light with the player's spot light and the day summary's
+// close button in every game scene; the ship's bed with its confirm dialog; the rain and the lamps outdoors; a cave.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    /// <summary>What every game scene holds for the day: the playlist, DayNightLight with the spot light on the
+    /// player, the closed GPS map, the tallies of the day's sales (PlayerItems) and the summary's close button.</summary>
+    static void Day(Player p)
+    {
+        MusicPlaylist music = Make("MusicPlaylist", typeof(AudioSource), typeof(MusicPlaylist)).GetComponent<MusicPlaylist>();
+        music.audiomusic = new List<AudioClip> { Resources.Load<AudioClip>("Track1"), Resources.Load<AudioClip>("Track2"), Resources.Load<AudioClip>("Track3") };
+        Fill(music);
+        DayNightLight light = Fill(Make("DayNightLight", typeof(DayNightLight)).GetComponent<DayNightLight>());
+        p.lights = (light.playerSpotlight = Make("PlayerSpotlight", p.transform, typeof(Light))).GetComponent<Light>();
+        GameObject map = Make("MapGPS", typeof(UIPanel), typeof(MapGPS));   // closed: the player's Update asks it while a menu is open
+        map.GetComponent<UIPanel>().alpha = 0;
+        Fill(map.GetComponent<MapGPS>());
+        Make("PlayerItems", typeof(Playeritem));
+        p.summaryDialog.GetComponent<Canvas>().enabled = false;
+        Make("CloseButton", p.summaryDialog.transform, typeof(RectTransform), typeof(Button)).GetComponent<Button>().onClick.AddListener(p.summaryDialog.GetComponent<DaySummaryDialog>().close);
+    }
+
+    /// <summary>The ship's bed: a click opens the confirm dialog (ConfiremDialog), whose yes puts the player to sleep.</summary>
+    static void Bed()
+    {
+        GameObject box = Make("ConfiremDialog", typeof(UIWidget), typeof(TweenAlpha), typeof(ConfirmDialog));
+        box.GetComponent<UIWidget>().alpha = 0;
+        ConfirmDialog dialog = box.GetComponent<ConfirmDialog>();
+        dialog.tweener = box.GetComponent<TweenAlpha>();
+        dialog.tweener.enabled = false;
+        Fill(dialog).messagelbl.text = "Do you want to sleep?";
+        EventDelegate.Add(dialog.yesBtn.onClick, () => Player.intance.OnPlayerSleep());
+        EventDelegate.Add(dialog.yesBtn.onClick, dialog.toogle);
+        EventDelegate.Add(dialog.noBtn.onClick, dialog.toogle);
+        EventDelegate.Add(Make("Bed", typeof(UIButton)).GetComponent<UIButton>().onClick, dialog.toogle);
+    }
+
+    /// <summary>Outdoors: the rain's particles and sound, a lamp (Lights) and a light post (LightPost).</summary>
+    static void Weather()
+    {
+        Make("Rain", typeof(ParticleSystem), typeof(Rain));
+        Make("RainAudio", typeof(AudioSource), typeof(RainAudio)).GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("Rain");
+        Make("Lamp", typeof(Light), typeof(Lights));
+        Fill(Make("LightPost", typeof(Light), typeof(LightPost)).GetComponent<LightPost>());
+    }
+}
