@@ -166,7 +166,7 @@ public static partial class Scenes
     static void FarmingArea()
     {
         GameScene("SpawnMorning");
-        Weather();
+        Outdoors();
         GameObject grid = Make("Grid", typeof(Grid), typeof(GridInformation));
         Make("ObjectLayer", grid.transform, typeof(Tilemap), typeof(GridDataManager));
         var layers = new Dictionary<string, Tilemap>();

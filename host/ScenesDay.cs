@@ -1,5 +1,5 @@
 // The day's parts of the scenes: the music, the ambient light with the player's spot light and the day summary's
-// close button in every game scene; the ship's bed with its confirm dialog; the rain and the lamps outdoors; a cave.
+// close button in every game scene; the ship's bed with its confirm dialog; the rain and the lamps outdoors; a cave (rain, no lamps).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,12 +38,18 @@ public static partial class Scenes
         EventDelegate.Add(Make("Bed", typeof(UIButton)).GetComponent<UIButton>().onClick, dialog.toogle);
     }
 
-    /// <summary>Outdoors: the rain's particles and sound, a lamp (Lights) and a light post (LightPost).</summary>
+    /// <summary>The rain's particles and sound.</summary>
     static void Weather()
     {
         Make("Rain", typeof(ParticleSystem), typeof(Rain));
         Make("RainAudio", typeof(AudioSource), typeof(RainAudio)).GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("Rain");
+    }
+
+    /// <summary>Outdoors: the weather, a lamp (Lights) and a light post (LightPost) on its torch.</summary>
+    static void Outdoors()
+    {
+        Weather();
         Make("Lamp", typeof(Light), typeof(Lights));
-        Fill(Make("LightPost", typeof(Light), typeof(LightPost)).GetComponent<LightPost>());
+        Make("LightPost", typeof(Light), typeof(LightPost)).GetComponent<LightPost>().Torch = Make("Torch");
     }
 }

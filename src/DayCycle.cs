@@ -46,12 +46,17 @@ public class DayCycle : MonoBehaviour {
     void Awake()
     {
 
-        // First instance becomes the persistent singleton; later copies stay alive but do not
-        // replace it.
+        // First instance becomes the persistent singleton; a later scene's copy goes at once, so
+        // one clock runs and shows.
         if (intance == null)
         {
             intance = this;
             DontDestroyOnLoad(this.gameObject);
+        }
+        else
+        {
+            DestroyImmediate(this.gameObject);
+            return;
         }
 
        myPanel = GetComponent<UIPanel>();

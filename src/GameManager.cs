@@ -159,6 +159,7 @@ public class GameManager : MonoBehaviour
             intance = null;
             Player.intance = null;
             HUDBagPack.intance = null;
+            if (DayCycle.intance) Destroy(DayCycle.intance.gameObject);
             DayCycle.intance = null;
             Destroy(this.gameObject);
         }

@@ -1,0 +1,146 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The game's day: the clock and calendar, the sleep that ends the day, the weather, light and music,
+/// through the scenes the host builds.</summary>
+public class DayTests : TestWorld
+{
+    /// <summary>Frames of a game hour: 60 ticks of 0.75 s.</summary>
+    const int Hour = 2250;
+
+    static void StartGame(int seed = 1)
+    {
+        Random.InitState(seed);
+        SceneManager.LoadScene("MenuScreen");
+        EngineLoop.Run(2);
+        Assert.True(Scenes.NewGame("Alice", false));
+    }
+
+    static void Click(string name)
+    {
+        GameObject target = GameObject.Find(name);
+        if (target.GetComponent<UnityEngine.UI.Button>() != null) target.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        else target.SendMessage("OnClick");
+        EngineLoop.Step();
+    }
+
+    static void GoTo(string scene)
+    {
+        PixelCrushers.SaveSystem.LoadScene(scene);
+        Scenes.RunUntil(() => SceneManager.GetActiveScene().name == scene.Split('@')[0]);
+        EngineLoop.Run(3);
+    }
+
+    [Fact]
+    public void TheClockRunsAMinuteATickRollsTheCalendarAndComesBackFromItsSave()
+    {
+        StartGame();
+        DayCycle.intance.LoadDayCycleData();   // loaded again, as GridDataManager and GameManager do
+        EngineLoop.Run(Hour);
+        Assert.Equal("07 : 00 AM\n01 Mon", DayCycle.intance.dateLabel.text);
+        Assert.Equal("Spring", DayCycle.intance.seisonLable.text);
+
+        GameManager.intance.StartNewGame();   // New Game from the game's menu: the title menu, a new profile
+        Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "MenuScreen");
+        EngineLoop.Run(2);
+        Assert.True(Scenes.NewGame("Bob", false));
+        EngineLoop.Run(Hour);
+        Assert.Equal("07 : 00 AM\n01 Mon", Assert.Single(Object.FindObjectsOfType<DayCycle>()).dateLabel.text);
+
+        var time = new GameDateTime { _hour = 10, _minute = 59, _date = 29 };
+        time.addMinute();
+        Assert.Equal((11, 0, 29), (time.Hour, time.Minute, time.Date));
+        time.addDay();
+        Assert.Equal((SeasonName.Summer, 0), (time.seasonName, time.Date));
+        time = new GameDateTime { _hour = 23, _minute = 59, _date = 14, currentSession = 4, _dayOfYear = 119 };
+        time.addMinute();
+        Assert.Equal((SeasonName.Spring, 0, 1, 0, 0), (time.seasonName, time.Date, time.Year, time.Hour, time._dayOfYear));
+
+        DayCycle.intance.currentDateTime = time;
+        DayCycle.intance.UpdateUI();
+        GameManager.intance.saveData();
+        DayCycle.intance.currentDateTime = new GameDateTime();
+        DayCycle.intance.LoadDayCycleData();   // as a scene of the continued profile loads it
+        Assert.Equal(time.dayFromStartng, DayCycle.intance.currentDateTime.dayFromStartng);
+        Assert.Equal("DAY 0 OF SPRING YEAR 2", DayCycle.intance.Titlesummary.text);
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void SleepingAtHalfPastTenOrElevenWakesAtSixTheNextDayWithTheSummaryAndTimeRunsOnceItIsClosed()
+    {
+        StartGame();
+        foreach (int hour in new[] { 22, 23 })
+        {
+            GameDateTime time = DayCycle.intance.currentDateTime;
+            (time._hour, time._minute) = (hour, 30);
+            int day = time.dayFromStartng;
+            Player.intance.Player_Energy = 1;
+            Playeritem.intance.Item("Fishing", "Fish", 12.5f);
+            Click("Bed");
+            EngineLoop.Run(60);
+            Click("ConfiremDialog/yesBtn");
+            EngineLoop.Run(100);
+
+            Assert.Equal((6, 0, day + 1), (time.Hour, time.Minute, time.dayFromStartng));
+            Assert.Equal(0, Time.timeScale);
+            Assert.True(Player.intance.summaryDialog.GetComponent<Canvas>().enabled);
+            Assert.Equal("12,50 €", Player.intance.summaryDialog.GetComponent<DaySummaryDialog>().fishText.text);
+            Assert.Equal(Player.intance.totalPlayerEnergy, Player.intance.Player_Energy);
+
+            Click("SummaryDialog/CloseButton");
+            EngineLoop.Run(Hour);
+            Assert.Equal((7, 0), (time.Hour, time.Minute));
+            Assert.False(Player.intance.summaryDialog.GetComponent<Canvas>().enabled);
+        }
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void ARainyDayRainsOnTheFarmAndNotInACave()
+    {
+        StartGame(9);
+        EngineLoop.Run(10);
+        Assert.True(DayCycle.RainTime);
+        Assert.Equal(DayCycle.intance.currentDateTime.dayFromStartng, DayCycle.intance.GetLastRainDateTime().dayFromStartng);
+
+        GoTo("02FarmingArea@SpawnMorning");
+        Assert.True(Object.FindObjectOfType<Rain>().rain.isPlaying);
+        Assert.True(Object.FindObjectOfType<RainAudio>().GetComponent<AudioSource>().isPlaying);
+        GoTo("Level1@CaveEntrance");
+        Assert.False(Object.FindObjectOfType<Rain>().rain.isPlaying);
+        Assert.False(Object.FindObjectOfType<RainAudio>().GetComponent<AudioSource>().isPlaying);
+    }
+
+    [Fact]
+    public void TheFlightDeckKeepsItsIndoorLightAndTheFarmLampsFollowTheWinterEvening()
+    {
+        StartGame();
+        GoTo("01SpaceShipFlightdeck@FlightDeck");
+        Assert.Equal(new Color32(110, 110, 110, 0), (Color)RenderSettings.ambientLight);
+        Assert.True(Player.intance.lights.gameObject.activeSelf);
+
+        GoTo("02FarmingArea@SpawnMorning");
+        DayCycle.intance.currentDateTime = new GameDateTime { _hour = 19, currentSession = 4 };
+        EngineLoop.Step();
+        Assert.Equal(2.5f, GameObject.Find("Lamp").GetComponent<Light>().intensity);
+        Assert.Equal(5f, GameObject.Find("LightPost").GetComponent<Light>().intensity);
+    }
+
+    [Fact]
+    public void MusicPlaysARandomTrackInTheShipAndIsMutedOnTheFlightDeck()
+    {
+        StartGame();
+        EngineLoop.Run(200);
+        MusicPlaylist music = MusicPlaylist.intance;
+        Assert.True(music.myAudio.isPlaying && !music.myAudio.mute);
+        Assert.Contains(music.myAudio.clip, music.audiomusic);
+
+        GoTo("01SpaceShipFlightdeck@FlightDeck");
+        EngineLoop.Run(200);
+        Assert.True(MusicPlaylist.intance.myAudio.mute);
+        Assert.Empty(EngineLoop.errors);
+    }
+}
