@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
     /// <summary>What every game scene holds for the day: the playlist, DayNightLight with the spot light on the
-    /// player, the closed GPS map, the tallies of the day's sales (PlayerItems) and the summary's close button.</summary>
+    /// player, the closed GPS map and message dialog, the tallies of the day's sales (PlayerItems) and the summary's close button.</summary>
     static void Day(Player p)
     {
         MusicPlaylist music = Make("MusicPlaylist", typeof(AudioSource), typeof(MusicPlaylist)).GetComponent<MusicPlaylist>();
@@ -19,6 +19,7 @@ public static partial class Scenes
         map.GetComponent<UIPanel>().alpha = 0;
         Fill(map.GetComponent<MapGPS>());
         Make("PlayerItems", typeof(Playeritem));
+        Dialog<MessageDialog>("MessageDialog");
         p.summaryDialog.GetComponent<Canvas>().enabled = false;
         Make("CloseButton", p.summaryDialog.transform, typeof(RectTransform), typeof(Button)).GetComponent<Button>().onClick.AddListener(p.summaryDialog.GetComponent<DaySummaryDialog>().close);
     }
@@ -26,16 +27,22 @@ public static partial class Scenes
     /// <summary>The ship's bed: a click opens the confirm dialog (ConfiremDialog), whose yes puts the player to sleep.</summary>
     static void Bed()
     {
-        GameObject box = Make("ConfiremDialog", typeof(UIWidget), typeof(TweenAlpha), typeof(ConfirmDialog));
-        box.GetComponent<UIWidget>().alpha = 0;
-        ConfirmDialog dialog = box.GetComponent<ConfirmDialog>();
-        dialog.tweener = box.GetComponent<TweenAlpha>();
-        dialog.tweener.enabled = false;
-        Fill(dialog).messagelbl.text = "Do you want to sleep?";
+        ConfirmDialog dialog = Dialog<ConfirmDialog>("ConfiremDialog");
+        dialog.messagelbl.text = "Do you want to sleep?";
         EventDelegate.Add(dialog.yesBtn.onClick, () => Player.intance.OnPlayerSleep());
         EventDelegate.Add(dialog.yesBtn.onClick, dialog.toogle);
         EventDelegate.Add(dialog.noBtn.onClick, dialog.toogle);
         EventDelegate.Add(Make("Bed", typeof(UIButton)).GetComponent<UIButton>().onClick, dialog.toogle);
+    }
+
+    /// <summary>A closed NGUI dialog (ConfirmDialog, MessageDialog): faded out, its tween at rest.</summary>
+    static T Dialog<T>(string name) where T : Component
+    {
+        GameObject box = Make(name, typeof(UIWidget), typeof(TweenAlpha), typeof(T));
+        box.GetComponent<UIWidget>().alpha = 0;
+        box.GetComponent<TweenAlpha>().enabled = false;
+        typeof(T).GetField("tweener").SetValue(box.GetComponent<T>(), box.GetComponent<TweenAlpha>());
+        return Fill(box.GetComponent<T>());
     }
 
     /// <summary>The rain's particles and sound.</summary>
