@@ -21,11 +21,12 @@ public static partial class Scenes
         EngineLoop.RegisterScene("MenuScreen", MenuScreen);
         EngineLoop.RegisterScene("Username", () => Username(false));
         EngineLoop.RegisterScene("UsernameStory", () => Username(true));
-        EngineLoop.RegisterScene("Spaceship_Interior", () => GameScene("SpawnMorning"));
+        EngineLoop.RegisterScene("Spaceship_Interior", () => { GameScene("SpawnMorning"); Bed(); });
         EngineLoop.RegisterScene("01SpaceShipFlightdeck", () => GameScene("FlightDeck"));
         EngineLoop.RegisterScene("02FarmingArea", FarmingArea);
         EngineLoop.RegisterScene("ContinueGame", ContinueScreen);
         EngineLoop.RegisterScene("SEEDS", Seeds);
+        EngineLoop.RegisterScene("Level1", () => { GameScene("CaveEntrance"); Weather(); });
     }
 
     /// <summary>Title menu, then New Game (or story New Game) with the name typed into the name scene.
@@ -137,6 +138,7 @@ public static partial class Scenes
         Player p = player.GetComponent<Player>();
         p.summaryDialog = Make("SummaryDialog", typeof(Canvas), typeof(Animator), typeof(DaySummaryDialog));
         Fill(p.summaryDialog.GetComponent<DaySummaryDialog>());
+        Day(p);
         p.Body = Make("Body", player.transform, typeof(SpriteRenderer));
         p.Hair = Make("Hair", player.transform, typeof(SpriteRenderer));
         p.Pant = Make("Pant", player.transform, typeof(SpriteRenderer));
@@ -173,6 +175,7 @@ public static partial class Scenes
     static void FarmingArea()
     {
         GameScene("SpawnMorning");
+        Outdoors();
         GameObject grid = GameObject.Find("Grid");
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Plant\\Fruit\\Tomato")).transform.position = new Vector3(2.5f, -2.5f, 0);   // to pick up
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Rock\\Wood")).transform.position = new Vector3(1.5f, -2.5f, 0);
