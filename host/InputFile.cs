@@ -115,6 +115,10 @@ public static class InputFile
                 if (SceneManager.GetActiveScene().name != scene) return "no scene " + scene;
                 Step(3);
                 return null;
+            case "sequence":
+                PixelCrushers.DialogueSystem.DialogueManager.PlaySequence(line.Substring(9).Trim());
+                Step();
+                return null;
             case "look":
                 Look();
                 return null;

@@ -149,7 +149,7 @@ public static partial class Scenes
         p.fishingTool = Fill(Make("FishingTool", player.transform, typeof(FishingTool)).GetComponent<FishingTool>());
         UnityEngine.Object.DestroyImmediate(p.fishingTool.ActiveBobber);   // the thrown bobber: none until the rod is cast
         for (int i = 0; i < 3; i++) Make("Dot" + i, p.fishingTool.ThrowDotsContainer.transform);
-        p.fishingTool.PredictionBarFill.gameObject.SetActive(false);
+        FishingRod(p.fishingTool);
         Make("FootStepmusic", typeof(AudioSource), typeof(FootStepmusic));
         Fill(player.GetComponent<Playerdress>());
         Fill(p);
@@ -169,6 +169,7 @@ public static partial class Scenes
     static void FarmingArea()
     {
         GameScene("SpawnMorning");
+        Pond();
         GameObject grid = Make("Grid", typeof(Grid), typeof(GridInformation));
         Make("ObjectLayer", grid.transform, typeof(Tilemap), typeof(GridDataManager));
         var layers = new Dictionary<string, Tilemap>();

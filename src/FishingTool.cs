@@ -844,7 +844,7 @@ public class FishingTool : BasicObject
     #endregion
     public void PredictOtherItems()
     {
-        int otherItemIndex = UnityEngine.Random.Range(0, OtherItems.Count - 1);
+        int otherItemIndex = UnityEngine.Random.Range(0, OtherItems.Count);
         GameObject tempOther = Instantiate(OtherItems[otherItemIndex]);
         PredictedFish = tempOther.GetComponent<BasicObject>();
         print("Fish ====>" + JsonUtility.ToJson(PredictedFish));
@@ -852,7 +852,7 @@ public class FishingTool : BasicObject
     }
     public void PredictTreasure()
     {
-        int treasureIndex = UnityEngine.Random.Range(0, Treasure.Count - 1);
+        int treasureIndex = UnityEngine.Random.Range(0, Treasure.Count);
         GameObject tempTreasure = Instantiate(Treasure[treasureIndex]);
         PredictedFish = tempTreasure.GetComponent<BasicObject>();
         print("Fish ====>" + JsonUtility.ToJson(PredictedFish));
