@@ -154,7 +154,7 @@ public static partial class Scenes
         p.fishingTool = Fill(Make("FishingTool", player.transform, typeof(FishingTool)).GetComponent<FishingTool>());
         UnityEngine.Object.DestroyImmediate(p.fishingTool.ActiveBobber);   // the thrown bobber: none until the rod is cast
         for (int i = 0; i < 3; i++) Make("Dot" + i, p.fishingTool.ThrowDotsContainer.transform);
-        p.fishingTool.PredictionBarFill.gameObject.SetActive(false);
+        FishingRod(p.fishingTool);
         Make("FootStepmusic", typeof(AudioSource), typeof(FootStepmusic));
         Fill(player.GetComponent<Playerdress>());
         Fill(p);
@@ -176,6 +176,7 @@ public static partial class Scenes
     {
         GameScene("SpawnMorning");
         Outdoors();
+        Pond();
         GameObject grid = GameObject.Find("Grid");
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Plant\\Fruit\\Tomato")).transform.position = new Vector3(2.5f, -2.5f, 0);   // to pick up
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Rock\\Wood")).transform.position = new Vector3(1.5f, -2.5f, 0);
