@@ -30,6 +30,7 @@ public static partial class Catalogue
         rockType.stoneType = rockType.brassType = rockType.silverType = rockType.goldType = rockType.magnesiumType = rockType.zincType = "Rock";
         (rockType.stoneId, rockType.brassId, rockType.silverId, rockType.goldId, rockType.magnesiumId, rockType.zincId) = ("Stone", "Brassore", "Sliverore", "Goldore", "Magnesiumore", "Zincore");
         Profiles();
+        Market();
     });
 
     /// <summary>A prefab with the given components, registered at path; a BasicObject among them is named by the

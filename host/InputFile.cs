@@ -93,11 +93,17 @@ public static class InputFile
                 Step();
                 return null;
             case "button":
-                GameObject target = GameObject.Find(w[1]);
-                if (target == null) return "no active object " + w[1];
+                string named = line.Substring(w[0].Length).Trim();
+                GameObject target = GameObject.Find(named) ?? UnityEngine.Object.FindObjectsOfType<UILabel>()
+                    .Where(l => l.enabled && l.text == named).Select(l => l.GetComponentInParent<UIEventTrigger>()).FirstOrDefault(t => t != null)?.gameObject;
+                if (target == null) return "no active object " + named;
                 UnityEngine.UI.Button ugui = target.GetComponent<UnityEngine.UI.Button>();
                 if (ugui != null) ugui.onClick.Invoke();
-                else target.SendMessage("OnClick");
+                else
+                {
+                    target.SendMessage("OnSelect", true);   // NGUI selects the pressed object, then clicks it
+                    target.SendMessage("OnClick");
+                }
                 Step();
                 return null;
             case "text":

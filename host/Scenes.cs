@@ -25,6 +25,8 @@ public static partial class Scenes
         EngineLoop.RegisterScene("01SpaceShipFlightdeck", () => GameScene("FlightDeck"));
         EngineLoop.RegisterScene("02FarmingArea", FarmingArea);
         EngineLoop.RegisterScene("ContinueGame", ContinueScreen);
+        EngineLoop.RegisterScene("A2", MarketSquare);
+        EngineLoop.RegisterScene("SEEDS", SeedsShop);
     }
 
     /// <summary>Title menu, then New Game (or story New Game) with the name typed into the name scene.
@@ -69,6 +71,7 @@ public static partial class Scenes
             Console.WriteLine("Player: " + Player.intance.transform.position + ", energy " + Player.intance.Player_Energy + ", health " + Player.intance.Player_Health);
         if (PlayerDataManager.intance != null && PlayerDataManager.intance.playerData != null)
             Console.WriteLine("Gold: " + PlayerDataManager.intance.playerData.PlayerGold + ", dust " + PlayerDataManager.intance.playerData.playerDust);
+        Console.WriteLine("Achievements: " + string.Join(", ", Steamworks.SteamUserStats.Achieved));
     }
 
     // ---- builders ----

@@ -16,10 +16,10 @@ public class FishingUpgrade : UpgradeBase
         // First step: needs exactly 1 bobber and level 3, so with no = 1, m is 2.
         if (m <= 2&& Player.intance.FishigMessgae>=3 && PlayerDataManager.intance.playerData.playerBobbers==1)
         {
-            PlayerDataManager.intance.playerData.playerBobbers = m;
             // Gold is taken with no balance check here, so a caller that needs one must check
-            // before calling.
+            // before calling. The price is read before the bobbers grow.
             PlayerDataManager.intance.playerData.PlayerGold -= GetPrice();
+            PlayerDataManager.intance.playerData.playerBobbers = m;
             MessageToast.intance.showToast("Fishing Distance Increased!", 2, 0.5f, 0.25f);
             // Looks the sound object up by name on each upgrade; renaming "Unlock Sound" in the
             // scene breaks this line.
@@ -35,8 +35,8 @@ public class FishingUpgrade : UpgradeBase
         }
         else if (m >= 3 && Player.intance.FishigMessgae >= 5 && PlayerDataManager.intance.playerData.playerBobbers==2)
         {
-            PlayerDataManager.intance.playerData.playerBobbers = m;
             PlayerDataManager.intance.playerData.PlayerGold -= GetPrice();
+            PlayerDataManager.intance.playerData.playerBobbers = m;
             MessageToast.intance.showToast("Fishing Distance Increased!", 2, 0.5f, 0.25f);
             GameObject.Find("Unlock Sound").GetComponent<AudioSource>().Play();
             
@@ -50,12 +50,12 @@ public class FishingUpgrade : UpgradeBase
         }
     }
     /// <summary>
-    /// The price index comes from treeChopMod, not from the bobber count; past the end of
-    /// VPriceList the base Price applies, e.g. with 2 entries an index of 2 returns Price.
+    /// The price index is the bobber count the upgrade starts from; past the end of VPriceList the
+    /// base Price applies, e.g. with 2 entries an index of 2 returns Price.
     /// </summary>
     public override float GetPrice()
     {
-        int m = Player.intance.treeChopMod;
+        int m = PlayerDataManager.intance.playerData.playerBobbers;
         if (m < VPriceList.Count)
         {
             return VPriceList[m];

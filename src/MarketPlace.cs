@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class MarketPlace : BasicObject
 {
-    DataSelledtemList history;
+    DataSelledtemList history = new DataSelledtemList();   // a market never saved yet opens with no sales
     public override void secondryAction(string actiondetail = "")
     {
       

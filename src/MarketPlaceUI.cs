@@ -229,8 +229,6 @@ public class MarketPlaceUI : MonoBehaviour {
 
             unitPriceByQuality = prefab_fish.GetComponent<Fish>().pricePerCm * selectedItem.Quality * priceMultiple1[index];
 
-            GameObject.Find("PlayerItems").GetComponent<Playeritem>().Item(selectedItem.basicObject.basicType, selectedItem.basicObject.basicId, unitPriceByQuality);
-
         } else {
             unitPriceByQuality = selectedItem.basicObject.hudInformation.Sell_Price * priceMultiple1[index] * (selectedItem.Quality == 0 ? 1 : (selectedItem.Quality / 100.0f));
             Debug.Log("sellPrice >>>>>>" + unitPriceByQuality);
@@ -253,6 +251,7 @@ public class MarketPlaceUI : MonoBehaviour {
         }
         else{
             DataSelledtem temp = new DataSelledtem();
+            temp.DayOfYear = DayCycle.intance.currentDateTime._dayOfYear;
             temp.basicId = selectedItem.itemId;
             temp.basicType = selectedItem.itemType;
             temp.DaySell = noOfItem.Value;

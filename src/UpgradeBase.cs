@@ -34,10 +34,9 @@ public class FirstBagUpgrade : UpgradeBase
         int newValue = HUDBagPack.intance.FirstBagSize + no;
         if (newValue <= 14)
         {
-            HUDBagPack.intance.FirstBagSize = newValue;
-            // The price is read after the size has grown, so the charge comes from the next step's
-            // entry in the list.
+            // The price is read before the size grows: the one the shop showed for this step.
             PlayerDataManager.intance.playerData.PlayerGold -= GetPrice();
+            HUDBagPack.intance.FirstBagSize = newValue;
             MessageToast.intance.showToast("1 slot upgraded to farming bag pack.");
         }
         else
@@ -73,8 +72,8 @@ public class SecondBagUpgrade : UpgradeBase
         int newValue = HUDBagPack.intance.SecondBagSize + no;
         if (newValue <= 14)
         {
-            HUDBagPack.intance.SecondBagSize = newValue;
             PlayerDataManager.intance.playerData.PlayerGold -= GetPrice();
+            HUDBagPack.intance.SecondBagSize = newValue;
             MessageToast.intance.showToast("1 slot upgraded to minral bag pack.");
         }
         else

@@ -458,9 +458,9 @@ public class VendorSellUI : MonoBehaviour
 
 	void BuyUpgradeItem()
 	{
-		// The upgrade path compares PrintPrice with gold but deducts no gold here. It only calls
-		// Upgrade(1).
-		if (!selectedPrintItem.Unlocked && selectedPrintItem.PrintPrice < PlayerDataManager.intance.playerData.PlayerGold)
+		// The upgrade path compares the shown price with gold but deducts no gold here. It only
+		// calls Upgrade(1).
+		if (!selectedPrintItem.Unlocked && selectedPrintItem.SellPrice < PlayerDataManager.intance.playerData.PlayerGold)
 		{
 			Debug.Log("BuyUpgradeItem");
 			var bo = Resources.Load<GameObject>(selectedPrintItem.Type + "\\" + selectedPrintItem.Id);
@@ -506,9 +506,8 @@ public class VendorSellUI : MonoBehaviour
 		}
 
 		// Schematic purchase. Every condition must hold at once. The gold check is strict, so gold
-		// exactly equal to PrintPrice is refused. The amount later deducted is SellPrice, not
-		// PrintPrice.
-		if (selectedPrintItem && inSeason && !selectedPrintItem.Unlocked && selectedPrintItem.PrintPrice < PlayerDataManager.intance.playerData.PlayerGold && !selectedPrintItem.VendorItem)
+		// exactly equal to SellPrice, the amount later deducted, is refused.
+		if (selectedPrintItem && inSeason && !selectedPrintItem.Unlocked && selectedPrintItem.SellPrice < PlayerDataManager.intance.playerData.PlayerGold && !selectedPrintItem.VendorItem)
 		{
 			selectedPrintItem.Unlocked = true;
 			// The session entry is looked up by Type and Id, so the stored copy is also marked

@@ -91,8 +91,8 @@ public class randomItemControl : MonoBehaviour
         }
         itemIndexSelection += randomItemIndexes[randomItemIndex];
         // Reduces the offset into range by repeated subtraction, so an offset of 12 with 5 items
-        // ends at 2. An empty list makes this loop never end.
-        while (itemIndexSelection >= myRandomItems.Count)
+        // ends at 2. An empty list gives no items.
+        while (myRandomItems.Count > 0 && itemIndexSelection >= myRandomItems.Count)
         {
             itemIndexSelection -= myRandomItems.Count; 
         }

@@ -189,6 +189,12 @@ public class UIEventTrigger : MonoBehaviour
 
     /// <summary>UICamera's click message.</summary>
     void OnClick() => EventDelegate.Execute(onClick);
+
+    /// <summary>UICamera's selection message, sent to the pressed object before its click.</summary>
+    void OnSelect(bool selected)
+    {
+        if (selected) EventDelegate.Execute(onSelect);
+    }
 }
 
 public class UICamera : MonoBehaviour

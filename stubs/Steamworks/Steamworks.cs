@@ -80,6 +80,9 @@ namespace Steamworks
             return true;
         }
 
+        /// <summary>The achievements set this session, in name order.</summary>
+        public static IEnumerable<string> Achieved => new SortedSet<string>(achieved);
+
         /// <summary>Nothing to upload: achievements stay in memory.</summary>
         public static bool StoreStats()
         {
