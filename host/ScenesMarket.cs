@@ -17,7 +17,7 @@ public static partial class Scenes
       ""upgradeItems"":[{""Id"":""FirstBagUpgrade"",""Type"":""Object\\Upgrades""},{""Id"":""SecondBagUpgrade"",""Type"":""Object\\Upgrades""},
         {""Id"":""FishingUpgrade"",""Type"":""Object\\Upgrades""}]}";
 
-    /// <summary>The square: a crate of 30 tomatoes on the spawn point, the stall east of it (6, -3), the market's
+    /// <summary>The square: a crate of 40 tomatoes on the spawn point, the stall east of it (6, -3), the market's
     /// panel with a copy of the bag's slots (MarketSlot0..27, toggle group 8), its counter (CountUp, CountDown, All)
     /// and a sell button per race (Sell0..3), and the Weedles' gate (open from their level 2).</summary>
     static void MarketSquare()
@@ -25,7 +25,7 @@ public static partial class Scenes
         GameScene("TeleportTarget");
         TradeHud();
         GameObject crate = Object.Instantiate(Resources.Load<GameObject>("Plant\\Fruit\\Tomato"), new Vector3(4, -3, 0), Quaternion.identity);
-        crate.GetComponent<CollectableItem>().quantity = 30;
+        crate.GetComponent<CollectableItem>().quantity = 40;
         Make("MarketPlace", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(MarketPlace)).transform.position = new Vector3(6, -3, 0);
         MarketPlaceUI ui = Make("MarketPlaceUI", typeof(UIPanel), typeof(TweenAlpha), typeof(AudioSource), typeof(MarketPlaceUI)).GetComponent<MarketPlaceUI>();
         ui.popUpTween = Popup(ui.gameObject);

@@ -16,6 +16,7 @@ public abstract class TestWorld : IDisposable
         Directory.CreateDirectory(dataPath);
         Application.persistentDataPath = dataPath;
         Application.quitRequested = false;
+        GameManager.isMenuOpen = false;   // a static of the game: a menu a test left open stays open
         UnityEngine.Random.InitState(1);
         Scenes.Register();
     }
