@@ -30,8 +30,8 @@ public static partial class Catalogue
         rockType.stoneType = rockType.brassType = rockType.silverType = rockType.goldType = rockType.magnesiumType = rockType.zincType = "Rock";
         (rockType.stoneId, rockType.brassId, rockType.silverId, rockType.goldId, rockType.magnesiumId, rockType.zincId) = ("Stone", "Brassore", "Sliverore", "Goldore", "Magnesiumore", "Zincore");
         Profiles();
-        PlayerItems();
         Fishing();
+        Market();
     });
 
     /// <summary>A prefab with the given components, registered at path; a BasicObject among them is named by the
@@ -41,7 +41,7 @@ public static partial class Catalogue
         int cut = path.LastIndexOf('\\');
         var prefab = new GameObject(path.Substring(cut + 1), components);
         BasicObject basic = prefab.GetComponent<BasicObject>();
-        if (basic != null) (basic.basicType, basic.basicId, basic.hudInformation) = (path.Substring(0, cut), path.Substring(cut + 1), basic.hudInformation ?? new HUDBasicInformation());
+        if (basic != null) (basic.basicType, basic.basicId, basic.hudInformation) = (path.Substring(0, cut), path.Substring(cut + 1), basic.hudInformation ?? (HUDBasicInformation)Scenes.Empty(typeof(HUDBasicInformation), 0));
         EngineLoop.RegisterResource(path, prefab);
         return prefab;
     }

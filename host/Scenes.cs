@@ -27,6 +27,8 @@ public static partial class Scenes
         EngineLoop.RegisterScene("ContinueGame", ContinueScreen);
         EngineLoop.RegisterScene("SEEDS", Seeds);
         EngineLoop.RegisterScene("Level1", () => { GameScene("CaveEntrance"); Weather(); });
+        EngineLoop.RegisterScene("A2", MarketSquare);
+        EngineLoop.RegisterScene("FARM", SeedsShop);
     }
 
     /// <summary>Title menu, then New Game (or story New Game) with the name typed into the name scene.
@@ -72,6 +74,7 @@ public static partial class Scenes
         if (PlayerDataManager.intance != null && PlayerDataManager.intance.playerData != null)
             Console.WriteLine("Gold: " + PlayerDataManager.intance.playerData.PlayerGold + ", dust " + PlayerDataManager.intance.playerData.playerDust);
         if (PlayerDataManager.intance != null && PlayerDataManager.intance.playerData != null) ReportProgress(PlayerDataManager.intance.playerData);
+        Console.WriteLine("Achievements: " + string.Join(", ", Steamworks.SteamUserStats.Achieved));
     }
 
     // ---- builders ----
@@ -252,7 +255,7 @@ public static partial class Scenes
         return component;
     }
 
-    static object Empty(Type type, int depth)
+    internal static object Empty(Type type, int depth)
     {
         if (type == typeof(string)) return "";
         if (type.IsArray) return typeof(UnityEngine.Object).IsAssignableFrom(type.GetElementType()) ? null : Array.CreateInstance(type.GetElementType(), 0);
