@@ -31,6 +31,7 @@ public static partial class Catalogue
         (rockType.stoneId, rockType.brassId, rockType.silverId, rockType.goldId, rockType.magnesiumId, rockType.zincId) = ("Stone", "Brassore", "Sliverore", "Goldore", "Magnesiumore", "Zincore");
         Profiles();
         PlayerItems();
+        Menus();
     });
 
     /// <summary>A prefab with the given components, registered at path; a BasicObject among them is named by the
@@ -40,7 +41,7 @@ public static partial class Catalogue
         int cut = path.LastIndexOf('\\');
         var prefab = new GameObject(path.Substring(cut + 1), components);
         BasicObject basic = prefab.GetComponent<BasicObject>();
-        if (basic != null) (basic.basicType, basic.basicId, basic.hudInformation) = (path.Substring(0, cut), path.Substring(cut + 1), basic.hudInformation ?? new HUDBasicInformation());
+        if (basic != null) (basic.basicType, basic.basicId, basic.hudInformation) = (path.Substring(0, cut), path.Substring(cut + 1), basic.hudInformation ?? new HUDBasicInformation { ItemName = "", ItemType = "", ItemDetail = "" });   // serialized strings are empty, not null
         EngineLoop.RegisterResource(path, prefab);
         return prefab;
     }

@@ -7,7 +7,7 @@ public static partial class Catalogue
     {
         GameObject tomato = Prefab("Plant\\Fruit\\Tomato", typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Fruit), typeof(CollectableItem));
         tomato.GetComponent<CircleCollider2D>().isTrigger = true;
-        tomato.GetComponent<Fruit>().hudInformation = new HUDBasicInformation { ItemName = "Tomato", Health = 2, Energy = 10 };
+        (tomato.GetComponent<Fruit>().hudInformation.ItemName, tomato.GetComponent<Fruit>().hudInformation.Health, tomato.GetComponent<Fruit>().hudInformation.Energy) = ("Tomato", 2, 10);
         (tomato.GetComponent<CollectableItem>().ItemType, tomato.GetComponent<CollectableItem>().ItemId) = ("Plant\\Fruit", "Tomato");
     }
 }

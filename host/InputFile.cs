@@ -35,6 +35,11 @@ public static class InputFile
 
     /// <summary>The world point the mouse is on: the player keeps it there while the camera moves.</summary>
     static Vector3? pointed;
+    /// <summary>NGUI's pointer: the UI object it is on, the one a held button pressed, whether it dragged.</summary>
+    static GameObject overUI, pressedUI;
+    static bool dragging;
+    static int pressedButton = -1;
+    static KeyCode[] heldKeys = new KeyCode[0];
 
     static void Step(int frames = 1)
     {
@@ -94,6 +99,47 @@ public static class InputFile
                 Input.SetMouseButton(button, false);
                 Step();
                 return null;
+            case "ui":   // NGUI's pointer onto a UI object: its hover, or the drag of a press held since `press`
+                GameObject onto = GameObject.Find(w[1]);
+                if (onto == null) return "no active object " + w[1];
+                if (pressedUI != null && !dragging) pressedUI.SendMessage("OnDragStart");
+                dragging = pressedUI != null;
+                if (overUI != null) overUI.SendMessage(dragging ? "OnDragOut" : "OnHover", dragging ? (object)pressedUI : false);
+                (overUI = onto).SendMessage(dragging ? "OnDragOver" : "OnHover", dragging ? (object)pressedUI : true);
+                Step();
+                return null;
+            case "press":   // press left|right [KEY+KEY]: the keys and the button go down on the UI object under the pointer
+                pressedButton = w[1] == "left" ? 0 : w[1] == "right" ? 1 : -1;
+                if (pressedButton < 0) return "left or right";
+                heldKeys = w.Length > 2 ? w[2].Split('+').Select(k => Enum.Parse<KeyCode>(k)).ToArray() : new KeyCode[0];
+                foreach (KeyCode k in heldKeys) Input.SetKey(k, true);
+                Input.SetMouseButton(pressedButton, true);
+                Step();
+                pressedUI = overUI;
+                pressedUI?.SendMessage("OnPress", true);
+                pressedUI?.SendMessage("OnSelect", true);
+                Step();
+                return null;
+            case "release":   // the pressed button up: a drag's end, the press's release, a click if it did not drag
+                if (pressedButton < 0) return "nothing pressed";
+                if (dragging) overUI?.SendMessage("OnDragOut", pressedUI);
+                if (dragging) pressedUI?.SendMessage("OnDragEnd");
+                pressedUI?.SendMessage("OnPress", false);
+                if (!dragging) pressedUI?.SendMessage("OnClick");
+                Input.SetMouseButton(pressedButton, false);
+                foreach (KeyCode k in heldKeys.Reverse()) Input.SetKey(k, false);
+                (pressedUI, dragging, pressedButton) = (null, false, -1);
+                Step();
+                return null;
+            case "set":   // a uGUI slider dragged to VALUE, a toggle ticked (1) or not (0), a dropdown's entry picked
+                GameObject control = GameObject.Find(w[1]);
+                if (control == null) return "no active object " + w[1];
+                if (control.GetComponent<UnityEngine.UI.Slider>() != null) control.GetComponent<UnityEngine.UI.Slider>().value = Number(w[2]);
+                else if (control.GetComponent<UnityEngine.UI.Toggle>() != null) control.GetComponent<UnityEngine.UI.Toggle>().isOn = w[2] == "1";
+                else if (control.GetComponent<UnityEngine.UI.Dropdown>() != null) control.GetComponent<UnityEngine.UI.Dropdown>().value = int.Parse(w[2]);
+                else return "no slider, toggle or dropdown " + w[1];
+                Step();
+                return null;
             case "button":
                 GameObject target = GameObject.Find(w[1]);
                 if (target == null) return "no active object " + w[1];
@@ -128,7 +174,7 @@ public static class InputFile
         }
     }
 
-    /// <summary>The active scene, each text on screen with its object's name, and what is under the mouse: each
+    /// <summary>The active scene, each text on screen, each slider and toggle on a panel, with its object's name, and what is under the mouse: each
     /// tilemap's tile at that cell and the named objects there.</summary>
     static void Look()
     {
@@ -137,7 +183,9 @@ public static class InputFile
         texts.AddRange(UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.enabled).Select(l => ((Component)l, l.text)));
         texts.AddRange(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Where(t => t.enabled).Select(t => ((Component)t, t.text)));
         texts.AddRange(UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.enabled).Select(t => ((Component)t, t.text)));
-        foreach (var t in texts.Where(t => t.text.Trim() != ""))
+        texts.AddRange(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Slider>().Where(c => c.GetComponentInParent<UIPanel>() != null).Select(c => ((Component)c, c.value.ToString("0.##", CultureInfo.InvariantCulture))));
+        texts.AddRange(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Toggle>().Where(c => c.GetComponentInParent<UIPanel>() != null).Select(c => ((Component)c, c.isOn ? "on" : "off")));
+        foreach (var t in texts.Where(t => t.text.Trim() != "" && t.c.GetComponentInParent<UIPanel>()?.alpha != 0))   // not on a faded-out panel
             Console.WriteLine("  " + Path(t.c.transform) + ": " + t.text.Replace("\n", " | "));
         foreach (UIBasicSprite bar in UnityEngine.Object.FindObjectsOfType<UIBasicSprite>().Where(b => b.enabled && b.name.EndsWith("Bar")))
             Console.WriteLine("  " + Path(bar.transform) + ": " + Mathf.RoundToInt(bar.fillAmount * 100) + "%");

@@ -163,6 +163,7 @@ public static partial class Scenes
         menu.pant = Make("pant", menu.transform, typeof(SpriteRenderer), typeof(Animator));
         menu.boot = Make("boot", menu.transform, typeof(SpriteRenderer), typeof(Animator));
         Fill(menu);
+        Menus(menu, bag);
         GameSceneProfiles(Camera.main.GetComponent<CameraController>());
         PlayerScene(p);
     }
@@ -176,6 +177,7 @@ public static partial class Scenes
         GameObject grid = GameObject.Find("Grid");
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Plant\\Fruit\\Tomato")).transform.position = new Vector3(2.5f, -2.5f, 0);   // to pick up
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Rock\\Wood")).transform.position = new Vector3(1.5f, -2.5f, 0);
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Object\\Chest")).transform.position = new Vector3(4, -1, 0);   // an empty chest on cell (4, -2)
         var layers = new Dictionary<string, Tilemap>();
         foreach (string name in new[] { "SpringGrassLayer", "WinterGrassLayer", "GrassLayer", "FallGrassLayer", "SpaceGrassLayer", "TilledLayer", "WaterLayer", "FertilizerLayer", "FarmingAllowedLayer" })
             layers[name] = Make(name, grid.transform, typeof(Tilemap), typeof(TilemapRenderer)).GetComponent<Tilemap>();

@@ -153,10 +153,10 @@ public class ChestUI : MonoBehaviour {
 							chunk -= size;
 							isTransfered = true;
 						}
-						// The source is zeroed even when the chunk ran out of targets partway. Any
-						// units still left in the chunk are dropped.
+						// The source keeps the units still left in the chunk when the targets ran out
+						// partway.
 						if (isTransfered) {
-							temp.NoOfItem = 0;
+							temp.NoOfItem = chunk;
 						} else {
 							MessageToast.intance.showToast ("All chest bag  is Full !!", 2, 0.5f, 0.25f);
 						}
@@ -354,7 +354,7 @@ public class ChestUI : MonoBehaviour {
 							isTransfered = true;
 						}
 						if (isTransfered) {
-							temp.NoOfItem = 0;
+							temp.NoOfItem = chunk;
 						} else {
 							MessageToast.intance.showToast ("Your " + (firstBag ? "First" : "Second") + " Bag inventory is Full !!", 2, 0.5f, 0.25f);
 						}

@@ -1,6 +1,6 @@
 // Replacement for NGUI's input-side components used by src: UIButtonColor/UIButton (state colours, onClick list),
 // UIToggle (grouped toggles), UIScrollBar, UIEventTrigger (event lists) and UICamera (the UI camera).
-// Nothing raycasts here: a click is the OnClick message the start sends to the clicked object (UICamera's part).
+// Nothing raycasts here: a click, hover, press or drag is the message the start sends to the object (UICamera's part).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -189,6 +189,15 @@ public class UIEventTrigger : MonoBehaviour
 
     /// <summary>UICamera's click message.</summary>
     void OnClick() => EventDelegate.Execute(onClick);
+    /// <summary>UICamera's pointer messages: hover, press and release, selection, and a drag's start, passing over,
+    /// leaving and end.</summary>
+    void OnHover(bool isOver) => EventDelegate.Execute(isOver ? onHoverOver : onHoverOut);
+    void OnPress(bool pressed) => EventDelegate.Execute(pressed ? onPress : onRelease);
+    void OnSelect(bool selected) { if (selected) EventDelegate.Execute(onSelect); }
+    void OnDragStart() => EventDelegate.Execute(onDragStart);
+    void OnDragOver(GameObject dragged) => EventDelegate.Execute(onDragOver);
+    void OnDragOut(GameObject dragged) => EventDelegate.Execute(onDragOut);
+    void OnDragEnd() => EventDelegate.Execute(onDragEnd);
 }
 
 public class UICamera : MonoBehaviour

@@ -110,11 +110,11 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => this.tag == tag;
 
-        /// <summary>Calls the method on every enabled script of this object that has it.</summary>
-        public void SendMessage(string methodName)
+        /// <summary>Calls the method on every enabled script of this object that has it (with the value when it takes one).</summary>
+        public void SendMessage(string methodName, object value = null)
         {
             foreach (Component c in components.ToList())
-                if (!c.destroyed && (!(c is Behaviour b) || b.enabled)) EngineLoop.Send(c, methodName, null);
+                if (!c.destroyed && (!(c is Behaviour b) || b.enabled)) EngineLoop.Send(c, methodName, value);
         }
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
