@@ -178,6 +178,75 @@ public class MenuTests : TestWorld
         Assert.Empty(EngineLoop.errors);
     }
 
+    [Fact]
+    public void CollectionsShowTheListsCellsAndTheDaysCollectedItems()
+    {
+        Open("Spaceship_Interior");
+        Playeritem.intance.Item("Plant\\Fruit", "Tomato", 5);   // as a sale at the market records it
+        Playeritem.intance.Item("Plant\\Fruit", "Tomato", 5);
+        Playeritem.intance.Item("Rock", "Stone", 2);
+        Escape();
+        Send("CollectionsTab", "OnClick");
+        EngineLoop.Step();
+        Transform grid = GameObject.Find("MainMenu/Collections/Grid").transform;
+        Assert.Equal(new[] { "Tomato", "RedShroom", "Stone", "Goldore" }, grid.GetComponentsInChildren<CollectionItem>().Select(c => c.Id));
+        grid.GetChild(2).gameObject.SendMessage("OnSelect", true);
+        Assert.Equal(("Stone", "Rock"), (Text("MainMenu/Collections/rightItemName"), Text("MainMenu/Collections/rightItemType")));
+        Send("FarmButton", "OnClick");
+        Assert.Single(GameObject.Find("Collected").GetComponentsInChildren<UnityEngine.UI.Image>());   // the tomato, once
+        Escape();
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void TheQuestItemGridShowsTheSavedItemsAndAPickedUpOne()
+    {
+        Open("Spaceship_Interior");
+        PlayerDataManager.intance.playerData.questItems[0] = "Key";
+        Send("QuestLetter", "OnClick");
+        Assert.Equal(new[] { "Key", "Letter" }, PlayerDataManager.intance.playerData.questItems.Take(2));
+        Escape();
+        Send("QuestItemsTab", "OnClick");
+        EngineLoop.Step();
+        Assert.Equal(20, GameObject.Find("MainMenu/QuestItems/Grid").transform.childCount);
+        Assert.Equal("Letter(Clone)", GameObject.Find("QuestBox1").transform.GetChild(0).name);
+        Send("QuestBox1", "OnHover", true);
+        Assert.Equal(("Letter", "A sealed letter for Brock."), (Text("InfoTitle"), Text("InfoText")));
+        Send("QuestBox1", "OnHover", false);
+        Assert.Null(GameObject.Find("InfoBox"));
+        Escape();
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void SoundSettingsGoIntoThePlayersDataAndComeBackWithIt()
+    {
+        Open("Spaceship_Interior");
+        Escape();
+        Send("SettingsTab", "OnClick");
+        EngineLoop.Run(2);
+        Assert.Equal(0.8f, GameObject.Find("SoundSlider").GetComponent<UnityEngine.UI.Slider>().value);
+        GameObject.Find("SoundSlider").GetComponent<UnityEngine.UI.Slider>().value = 0.3f;
+        GameObject.Find("MusicToggle").GetComponent<UnityEngine.UI.Toggle>().isOn = false;
+        EngineLoop.Run(2);
+        PlayerData data = PlayerDataManager.intance.playerData;
+        Assert.Equal((0.3f, true, 0f), (data.soundVolume, data.muteMusic, GameObject.Find("MusicSlider").GetComponent<UnityEngine.UI.Slider>().value));
+        Assert.Equal(0f, GameObject.Find("AudioManager").GetComponent<AudioSource>().volume);
+        Send("smallsize", "OnClick");
+        Assert.False(Screen.fullScreen);
+        Escape();
+        GameManager.intance.saveData();
+
+        Open("Spaceship_Interior");
+        Escape();
+        Send("SettingsTab", "OnClick");
+        EngineLoop.Run(2);
+        Assert.Equal((0.3f, false), (GameObject.Find("SoundSlider").GetComponent<UnityEngine.UI.Slider>().value, GameObject.Find("MusicToggle").GetComponent<UnityEngine.UI.Toggle>().isOn));
+        Escape();
+        Screen.fullScreen = true;
+        Assert.Empty(EngineLoop.errors);
+    }
+
     static void Mouse(float x, float y, int button)
     {
         Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
