@@ -32,6 +32,7 @@ public static partial class Catalogue
         Profiles();
         Fishing();
         Market();
+        Menus();
     });
 
     /// <summary>A prefab with the given components, registered at path; a BasicObject among them is named by the

@@ -110,7 +110,7 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => this.tag == tag;
 
-        /// <summary>Calls the method on every enabled script of this object that has it.</summary>
+        /// <summary>Calls the method on every enabled script of this object that has it (with the value when it takes one).</summary>
         public void SendMessage(string methodName, object value = null)
         {
             foreach (Component c in components.ToList())
