@@ -31,6 +31,7 @@ public static partial class Catalogue
         (rockType.stoneId, rockType.brassId, rockType.silverId, rockType.goldId, rockType.magnesiumId, rockType.zincId) = ("Stone", "Brassore", "Sliverore", "Goldore", "Magnesiumore", "Zincore");
         Profiles();
         PlayerItems();
+        Creatures();
     });
 
     /// <summary>A prefab with the given components, registered at path; a BasicObject among them is named by the

@@ -26,6 +26,7 @@ public static partial class Scenes
         EngineLoop.RegisterScene("02FarmingArea", FarmingArea);
         EngineLoop.RegisterScene("ContinueGame", ContinueScreen);
         EngineLoop.RegisterScene("SEEDS", Seeds);
+        EngineLoop.RegisterScene("Forest", Forest);
     }
 
     /// <summary>Title menu, then New Game (or story New Game) with the name typed into the name scene.

@@ -102,5 +102,6 @@ public static partial class Scenes
         Fill(shop);
         Fill(shop.GetComponent<randomItemControl>());
         Button("VendorClose", shop.CloseVendorSellUI);
+        SeedsWalkers();
     }
 }

@@ -42,12 +42,12 @@ public class AutoWalk : MonoBehaviour {
     // Update is called once per frame
     void Update () {
 
-        // Pauses the spline move for a long duration while a menu is open; fps stays 0 until a
-        // collision exit sets it again.
+        // Pauses the spline move a moment at a time while a menu is open and holds the frame, so both go
+        // on once it closes (a 10000 s pause and fps 0 kept the NPC frozen after the menu).
         if(GameManager.isMenuOpen)
         {
-            gameObject.GetComponent<SWS.splineMove>().Pause(10000f);
-            fps = 0;
+            gameObject.GetComponent<SWS.splineMove>().Pause(0.1f);
+            return;
         }
         
         render.sprite = getSprite();

@@ -240,9 +240,6 @@ public class ChatDialoagUIManager : MonoBehaviour
         if (dialoagIndex >= dialoagList.Count)
         {
             EndChat();
-            // Needs an SWS splineMove on the same GameObject, so the NPC's path movement resumes
-            // when the dialogue ends.
-            GetComponent<SWS.splineMove>().Resume();
             return;
         }
 
@@ -332,7 +329,6 @@ public class ChatDialoagUIManager : MonoBehaviour
         if (dialoagIndex >= dialoagList.Count)
         {
             EndChat();
-            GetComponent<SWS.splineMove>().Resume();
             return;
         }
 
