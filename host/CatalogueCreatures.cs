@@ -14,7 +14,9 @@ public static partial class Catalogue
         enemy.GetComponent<BoxCollider2D>().isTrigger = true;   // the player is hurt on touching it
         Enemy hurt = Scenes.Fill(enemy.GetComponent<Enemy>());
         (hurt.maxHealth, hurt.hitColliders, hurt.woodType, hurt.woodId) = (3, new Collider2D[4], new[] { "Rock" }, new[] { "Wood" });
-        enemyWalk walk = Scenes.Fill(enemy.GetComponent<enemyWalk>());
+        enemyWalk walk = enemy.GetComponent<enemyWalk>();
+        (walk.rigb, walk.anim) = (enemy.GetComponent<Rigidbody2D>(), enemy.GetComponent<Animator>());
+        Scenes.Fill(walk);
         (walk.maxTurnTime, walk.playerFoundDistance, walk.playerLoseDistance, walk.playerFoundMoveSpeed, walk.playerHurtMoveSpeed) = (3, 3, 6, 1.5f, 2);
         walk.dirMask.value = walk.tilemapMask.value = 1;   // the Default layer: walls
 

@@ -128,6 +128,7 @@ public static partial class Scenes
         day.nightNames = new[] { "Night" };
         day.seasonNames = Enum.GetNames(typeof(SeasonName));
         Fill(day);
+        Fill(Make("MusicPlaylist", typeof(AudioSource), typeof(MusicPlaylist)).GetComponent<MusicPlaylist>()).audiomusic.Add(new AudioClip());   // nextDay stops it
         Fill(Make("PlayerInfoUI", typeof(PlayerInfoUI)).GetComponent<PlayerInfoUI>());
         HUDBagPack bag = Make("HUDBagPack", typeof(HUDBagPack)).GetComponent<HUDBagPack>();
         for (int i = 0; i < 28; i++) bag.hudItems.Add(Slot("Slot" + i, bag.transform));

@@ -59,7 +59,7 @@ public static partial class Scenes
         Fill(Make("Selector", typeof(PixelCrushers.DialogueSystem.Wrappers.StandardUISelectorElements)).GetComponent<PixelCrushers.DialogueSystem.StandardUISelectorElements>())
             .useMessageText.uiText = Make("UseMessage", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
         GameObject spawner = Make("EnemySpawner", typeof(enemySpawner));
-        Fill(spawner.GetComponent<enemySpawner>()).spawnDate = 1;
+        Fill(spawner.GetComponent<enemySpawner>());
         foreach (var (x, y) in new[] { (8f, -3f), (12f, -7f) })
             UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Creature\\Enemy"), spawner.transform).transform.position = new Vector3(x, y, 0);
 

@@ -173,8 +173,8 @@ public class enemyWalk : MonoBehaviour
             else if (isMoving && myEnemy && !myEnemy.isHurt && playerFound && !areWindowsOpen())
             {
                 // The sign is flipped because playerDist points from the player to this creature,
-                // so the creature heads toward the player.
-                rigb.velocity = new Vector2(-playerDir.x * playerFoundMoveSpeed * Time.deltaTime, -playerDir.y * playerFoundMoveSpeed * Time.deltaTime);
+                // so the creature heads toward the player. Velocity is per second: no deltaTime (it crawled).
+                rigb.velocity = new Vector2(-playerDir.x * playerFoundMoveSpeed, -playerDir.y * playerFoundMoveSpeed);
                 anim.SetFloat("x", rigb.velocity.x);
                 anim.SetFloat("y", rigb.velocity.y);
             }

@@ -11,6 +11,7 @@ public class CreatureTests : TestWorld
 {
     public CreatureTests()
     {
+        GameManager.isMenuOpen = GameManager.isGamePause = false;   // a fresh start of the game
         PlayerPrefs.SetString("newgame", "Alice");
         SceneManager.LoadScene("Spaceship_Interior");
         EngineLoop.Run(3);
@@ -58,6 +59,63 @@ public class CreatureTests : TestWorld
         Assert.InRange(At("Rover").x - rover.x, 1.5f, 2.1f);
         Assert.InRange(At("Walker").x, -0.3f, 5.3f);   // turned back at its end nodes
         Assert.Equal(-7, At("Walker").y, 3);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void AnEnemyChasesTheNearPlayerAndItsTouchHurtsThePlayerDownToFainting()
+    {
+        Go("Forest@Entrance");
+        Player player = Player.intance;
+        enemyWalk enemy = GameObject.Find("EnemySpawner").transform.GetChild(0).GetComponent<enemyWalk>();
+        enemy.transform.position = player.transform.position + new Vector3(2, 0, 0);
+        EngineLoop.Run(5);
+        Assert.True(enemy.playerFound);
+        Assert.Equal(-enemy.playerFoundMoveSpeed, enemy.rigb.velocity.x, 2);   // toward the player at its speed a second
+        Scenes.RunUntil(() => player.isHurt, 100);
+        Assert.Equal(9, player.Player_Health);
+
+        MessageDialog.intance.show("held");
+        EngineLoop.Step();
+        Vector3 held = enemy.transform.position;
+        EngineLoop.Run(30);
+        Assert.Equal(held, enemy.transform.position);
+        MessageDialog.intance.okBtn.gameObject.SendMessage("OnClick");
+
+        Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "Spaceship_Interior", 800);
+        Assert.Equal(player.totalPlayerHealth / 2, player.Player_Health);   // fainted: half restored on the ship
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void ClicksKillAnEnemyThatDropsWoodAndStaysDeadAcrossVisitsUntilItsSpawnDay()
+    {
+        Go("Forest@Entrance");
+        Transform spawner = GameObject.Find("EnemySpawner").transform;
+        Enemy enemy = spawner.GetChild(0).GetComponent<Enemy>();
+        enemy.GetComponent<enemyWalk>().enabled = false;   // held still where it is clicked
+        enemy.transform.position = new Vector3(6, -5, 0);
+        for (int i = 0; i < 3; i++)
+        {
+            Click(6, -5, 0);
+            EngineLoop.Run(30);
+        }
+        Assert.False(enemy.gameObject.activeSelf);
+        Assert.Equal(3, Object.FindObjectsOfType<CollectableItem>().Count(w => w.ItemId == "Wood"));
+        int spawnDate = spawner.GetComponent<enemySpawner>().spawnDate;
+        Assert.InRange(spawnDate, 1, 2);   // one or two days on
+
+        Go("Spaceship_Interior@SpawnMorning");
+        Assert.Equal(new[] { spawnDate.ToString(), "0", "True", "False" }, File.ReadAllLines(Path.Combine(GameManager.savePath, "Forest_Enemies.ms")));
+        Go("Forest@Entrance");
+        Assert.False(GameObject.Find("EnemySpawner").transform.GetChild(0).gameObject.activeSelf);
+
+        while (DayCycle.intance.currentDateTime.Date < spawnDate) DayCycle.intance.nextDay();
+        Go("Spaceship_Interior@SpawnMorning");
+        Go("Forest@Entrance");
+        enemy = GameObject.Find("EnemySpawner").transform.GetChild(0).GetComponent<Enemy>();
+        Assert.True(enemy.gameObject.activeSelf);
+        Assert.Equal(enemy.maxHealth, enemy.health);
         AssertNoErrors();
     }
 }

@@ -233,7 +233,7 @@ namespace UnityEngine
         {
             MethodInfo m = EngineLoop.FindMethod(GetType(), methodName, value == null ? 0 : 1);
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            return StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
+            return m.Invoke(this, value == null ? null : new[] { value }) is IEnumerator routine ? StartCoroutine(routine) : null;   // a void method just runs
         }
 
         public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time, -1f);
