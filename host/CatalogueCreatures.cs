@@ -18,7 +18,7 @@ public static partial class Catalogue
         (walk.rigb, walk.anim) = (enemy.GetComponent<Rigidbody2D>(), enemy.GetComponent<Animator>());
         Scenes.Fill(walk);
         (walk.maxTurnTime, walk.playerFoundDistance, walk.playerLoseDistance, walk.playerFoundMoveSpeed, walk.playerHurtMoveSpeed) = (3, 3, 6, 1.5f, 2);
-        walk.dirMask.value = walk.tilemapMask.value = 1;   // the Default layer: walls
+        (enemy.layer, walk.dirMask.value, walk.tilemapMask.value) = (8, 1, 1);   // its casts see the walls on the Default layer, not itself
 
         GameObject critter = Prefab("Creature\\Critter", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(WalkAI));
         critter.layer = 2;   // Ignore Raycast: its look ahead does not see itself

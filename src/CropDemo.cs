@@ -26,7 +26,7 @@ public class CropDemo : MonoBehaviour {
 			DayCycle.intance.currentDateTime.addDay (DayCycle.intance.currentDateTime.season.totalDay - DayCycle.intance.currentDateTime.Date);
 			DayCycle.intance.UpdateUI ();
 			Player.intance.PlayerAwake();
-            PixelCrushers.SaveSystem.LoadScene("SpaceShip_Interior@Spawn_Morning");
+            PixelCrushers.SaveSystem.LoadScene("Spaceship_Interior@SpawnMorning");   // was SpaceShip_Interior@Spawn_Morning: no such scene
 		}));
 	}
 }

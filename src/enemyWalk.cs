@@ -382,11 +382,12 @@ public class enemyWalk : MonoBehaviour
     /// </summary>
     public void updateRandomMovement()
     {
-        RaycastHit2D up = Physics2D.Raycast(new Vector3(transform.position.x, transform.position.y, 0.0f), new Vector3(transform.up.x, transform.position.y + 1f, 0.0f), (myEnemy && myEnemy.isHurt) || !myEnemy ? 1.5f : 1f, dirMask);
+        // The casts take directions (they were given world positions, so each looked toward the world's origin side).
+        RaycastHit2D up = Physics2D.Raycast(new Vector3(transform.position.x, transform.position.y, 0.0f), transform.up, (myEnemy && myEnemy.isHurt) || !myEnemy ? 1.5f : 1f, dirMask);
         
-        RaycastHit2D down = Physics2D.Raycast(new Vector3(transform.position.x, transform.position.y, 0.0f), new Vector3(transform.position.x, transform.position.y -1f, 0.0f), (myEnemy && myEnemy.isHurt) || !myEnemy ? 1.5f : 1f, dirMask);
-        RaycastHit2D left = Physics2D.Raycast(new Vector3(transform.position.x, transform.position.y, 0.0f), new Vector3(transform.position.x - 1f, transform.position.y, 0.0f), (myEnemy && myEnemy.isHurt) || !myEnemy ? 1.5f : 1f, dirMask);
-        RaycastHit2D right = Physics2D.Raycast(new Vector3(transform.position.x, transform.position.y, 0.0f), new Vector3(transform.position.x + 1f, transform.position.y, 0.0f), (myEnemy && myEnemy.isHurt) || !myEnemy ? 1.5f : 1f, dirMask);
+        RaycastHit2D down = Physics2D.Raycast(new Vector3(transform.position.x, transform.position.y, 0.0f), -transform.up, (myEnemy && myEnemy.isHurt) || !myEnemy ? 1.5f : 1f, dirMask);
+        RaycastHit2D left = Physics2D.Raycast(new Vector3(transform.position.x, transform.position.y, 0.0f), new Vector3(-1.0f, 0.0f, 0.0f), (myEnemy && myEnemy.isHurt) || !myEnemy ? 1.5f : 1f, dirMask);
+        RaycastHit2D right = Physics2D.Raycast(new Vector3(transform.position.x, transform.position.y, 0.0f), new Vector3(1.0f, 0.0f, 0.0f), (myEnemy && myEnemy.isHurt) || !myEnemy ? 1.5f : 1f, dirMask);
         bool foundDirection = false;
         Random.seed = (int)System.DateTime.Now.Ticks;
         // Range 0 to 4 inclusive, so standing still is chosen about one time in five.

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Walking NPCs and creatures: the walker on its path nodes and the rover on its waypoints halting while a
@@ -11,7 +12,6 @@ public class CreatureTests : TestWorld
 {
     public CreatureTests()
     {
-        GameManager.isMenuOpen = GameManager.isGamePause = false;   // a fresh start of the game
         PlayerPrefs.SetString("newgame", "Alice");
         SceneManager.LoadScene("Spaceship_Interior");
         EngineLoop.Run(3);
@@ -116,6 +116,43 @@ public class CreatureTests : TestWorld
         enemy = GameObject.Find("EnemySpawner").transform.GetChild(0).GetComponent<Enemy>();
         Assert.True(enemy.gameObject.activeSelf);
         Assert.Equal(enemy.maxHealth, enemy.health);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void TheCritterWandersInsideItsFenceTurningAtIt()
+    {
+        Go("Forest@Entrance");
+        WalkAI critter = Object.FindObjectOfType<WalkAI>();
+        var faced = new System.Collections.Generic.HashSet<Vector2>();
+        for (int i = 0; i < 1500; i++)
+        {
+            EngineLoop.Step();
+            faced.Add(critter.faceDir);
+            Assert.InRange(critter.transform.position.x, -7.5f, -0.5f);
+            Assert.InRange(critter.transform.position.y, -13.5f, -8.5f);
+        }
+        Assert.True(faced.Count >= 3);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void TheWoodsSmallPartsShipSteamNameSortingAndChangeSeason()
+    {
+        System.Environment.SetEnvironmentVariable("STEAM_PERSONA_NAME", "Ann");
+        Go("Forest@Entrance");
+        Transform ship = GameObject.Find("Ship").transform;
+        EngineLoop.Run(220);   // past its longest wait
+        Assert.True(Mathf.Abs(ship.position.x - Camera.main.transform.position.x) > 5);   // off screen, to cross it
+        Assert.Equal("Ann", Object.FindObjectOfType<steamControl>().steamname);
+        Assert.Equal("PlayerLower", GameObject.Find("EnemySpawner").transform.GetChild(0).GetComponent<SpriteRenderer>().sortingLayerName);
+
+        GameObject.Find("ChangeSeason").GetComponent<Button>().onClick.Invoke();
+        EngineLoop.Run(40);
+        ConfirmDialog.intance.yesBtn.gameObject.SendMessage("OnClick");
+        Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "Spaceship_Interior");
+        Assert.Equal(SeasonName.Summer, DayCycle.intance.currentDateTime.seasonName);
+        Assert.Equal("Spaceship_Interior", SceneManager.GetActiveScene().name);
         AssertNoErrors();
     }
 }

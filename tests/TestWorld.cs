@@ -16,6 +16,7 @@ public abstract class TestWorld : IDisposable
         Directory.CreateDirectory(dataPath);
         Application.persistentDataPath = dataPath;
         Application.quitRequested = false;
+        GameManager.isMenuOpen = GameManager.isGamePause = false;   // as the game starts
         UnityEngine.Random.InitState(1);
         Scenes.Register();
     }
