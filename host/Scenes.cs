@@ -29,6 +29,7 @@ public static partial class Scenes
         EngineLoop.RegisterScene("Level1", () => { GameScene("CaveEntrance"); Weather(); });
         EngineLoop.RegisterScene("A2", MarketSquare);
         EngineLoop.RegisterScene("FARM", SeedsShop);
+        EngineLoop.RegisterScene("Forest", Forest);
     }
 
     /// <summary>Title menu, then New Game (or story New Game) with the name typed into the name scene.
