@@ -129,11 +129,12 @@ public class MarketTests : TestWorld
         Assert.Equal(750 - shown, Data.PlayerGold);
         Assert.Contains(HUDBagPack.intance.hudItems, s => s.itemId == "TomatoSeed" && s.NoOfItem == 1);
 
+        string[] kept = shop.sessionPrintItem.Select(i => i.Id).Where(id => id != "Scarecrow").ToArray();   // its roll: the shop reseeds from the clock
         Click("CloseShop");
         EngineLoop.Run(60);
         Assert.True(File.Exists(Path.Combine(dataPath, "Alice", "MarlaRandomItems")));
         Click("ShopCounter");   // the same day: the kept stock, without the bought schematic
-        Assert.Equal(new[] { "TomatoSeed" }, shop.sessionPrintItem.Select(i => i.Id));
+        Assert.Equal(kept, shop.sessionPrintItem.Select(i => i.Id));
     }
 
     [Fact]
