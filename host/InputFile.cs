@@ -123,6 +123,10 @@ public static class InputFile
                 if (SceneManager.GetActiveScene().name != scene) return "no scene " + scene;
                 Step(3);
                 return null;
+            case "sequence":   // a conversation's commands, as UpdatePlayerTeleports(2)
+                PixelCrushers.DialogueSystem.DialogueManager.PlaySequence(line.Substring(9).Trim());
+                Step();
+                return null;
             case "look":
                 Look();
                 return null;
@@ -145,6 +149,8 @@ public static class InputFile
         texts.AddRange(UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.enabled).Select(t => ((Component)t, t.text)));
         foreach (var t in texts.Where(t => t.text.Trim() != "" && Shown(t.c.transform)))
             Console.WriteLine("  " + Path(t.c.transform) + ": " + t.text.Replace("\n", " | "));
+        if (MapGPS.intance != null && MapGPS.intance.isopen)   // the map: the player's marker and the buildings, on the map's panel
+            Console.WriteLine("  Map: marker " + MapGPS.intance.playerFace.transform.localPosition + string.Concat(MapGPS.intance.buildings.Select(b => ", " + b.BuildingName + " " + b.BuildingObject.localPosition)));
         foreach (UIBasicSprite bar in UnityEngine.Object.FindObjectsOfType<UIBasicSprite>().Where(b => b.enabled && b.name.EndsWith("Bar")))
             Console.WriteLine("  " + Path(bar.transform) + ": " + Mathf.RoundToInt(bar.fillAmount * 100) + "%");
         Console.WriteLine("Light: ambient " + Mathf.RoundToInt(RenderSettings.ambientLight.r * 255) + string.Concat(UnityEngine.Object.FindObjectsOfType<Light>()

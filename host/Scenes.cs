@@ -26,7 +26,8 @@ public static partial class Scenes
         EngineLoop.RegisterScene("02FarmingArea", FarmingArea);
         EngineLoop.RegisterScene("ContinueGame", ContinueScreen);
         EngineLoop.RegisterScene("SEEDS", Seeds);
-        EngineLoop.RegisterScene("Level1", () => { GameScene("CaveEntrance"); Weather(); });
+        for (int i = 1; i <= 10; i++) EngineLoop.RegisterScene("Level" + i, () => { GameScene("CaveEntrance"); Weather(); });
+        EngineLoop.RegisterScene("A1", () => { GameScene("TeleportTarget"); Outdoors(); });
         EngineLoop.RegisterScene("A2", MarketSquare);
         EngineLoop.RegisterScene("FARM", SeedsShop);
     }
@@ -170,6 +171,7 @@ public static partial class Scenes
         Fill(menu);
         GameSceneProfiles(Camera.main.GetComponent<CameraController>());
         PlayerScene(p);
+        DoorsAndMaps(p);
     }
 
     /// <summary>The farm: a game scene with a Grid of the tilemaps FarmingGrid finds by name (the five season grass

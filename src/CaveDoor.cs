@@ -52,7 +52,7 @@ public class CaveDoor : MonoBehaviour
 
     /// <summary>
     /// True only if today's flag is set and game time is after OpenTime; otherwise it shows the
-    /// reason. CloseTime is used only in the message text.
+    /// reason. A set CloseTime also closes it from that time on.
     /// </summary>
     public bool CheckSchedule()
     {
@@ -103,20 +103,20 @@ public class CaveDoor : MonoBehaviour
 
         if (openTime > closeTime) { closeTime = closeTime.AddDays(1); }
         // Strictly later: with OpenTime "08:00", game time 8:00 is closed and 8:01 is open.
-        timeIsOpen = forceTime > openTime;
+        timeIsOpen = forceTime > openTime && (scheduleInfo.CloseTime == string.Empty || forceTime < closeTime);
 
         if (dayIsOpen == false || timeIsOpen == false)
         {
             if (scheduleInfo.CloseTime != string.Empty)
             {
-                // The day is inserted before "day", so "Mon" gives "It's closed for Monday."
-                string message = (!dayIsOpen) ? "It's closed for " + dateTime.Day + "day." : "It will open between " + scheduleInfo.OpenTime + " - " + scheduleInfo.CloseTime;
+                // The day's full name: "Tue" gives "It's closed for Tuesday."
+                string message = (!dayIsOpen) ? "It's closed for " + Array.Find(Enum.GetNames(typeof(DayOfWeek)), d => d.StartsWith(dateTime.Day)) + "." : "It will open between " + scheduleInfo.OpenTime + " - " + scheduleInfo.CloseTime;
                   MessageDialog.intance.show(message);
             }
             else
             {
                 // With no CloseTime set, CloseTimeMessage supplies the text after the dash.
-                string message = (!dayIsOpen) ? "It's closed for " + dateTime.Day + "day." : "It will open between " + scheduleInfo.OpenTime + " - " + scheduleInfo.CloseTimeMessage;
+                string message = (!dayIsOpen) ? "It's closed for " + Array.Find(Enum.GetNames(typeof(DayOfWeek)), d => d.StartsWith(dateTime.Day)) + "." : "It will open between " + scheduleInfo.OpenTime + " - " + scheduleInfo.CloseTimeMessage;
                 MessageDialog.intance.show(message);
             }
             

@@ -74,6 +74,7 @@ public class Door : MonoBehaviour
 
             // Set before the scene load is requested.
             GameManager.intance.noWakeUp = true;
+            GameManager.intance.saveData();   // the next scene loads the player's data from the save
                 // The "scene@spawn" form tells the save system which spawn object to place the
                 // player at.
                 PixelCrushers.SaveSystem.LoadScene(outsideSceneName + "@" + spawnObject);
@@ -132,19 +133,19 @@ public class Door : MonoBehaviour
 			closeTime = closeTime.AddDays(1);
 		}
 
-		// Only the open time is checked, and it uses strict greater-than, so the exact open minute
-		// still counts as closed.
-		isOpenTime = mCurrentTime > openTime;
+		// Open after the open time (strictly, so the exact open minute still counts as closed) and
+		// before the close time when there is one.
+		isOpenTime = mCurrentTime > openTime && (scheduleInfo.CloseTime == string.Empty || mCurrentTime < closeTime);
         if (IsOpenDay == false || isOpenTime == false)
         {
             if(scheduleInfo.CloseTime != string.Empty)
             {
-                string message = IsOpenDay == false ? "It's closed for " + mCurrentDateTime.Day + "day." : "It will open between " + scheduleInfo.OpenTime + " - " + scheduleInfo.CloseTime;
+                string message = IsOpenDay == false ? "It's closed for " + Array.Find(Enum.GetNames(typeof(DayOfWeek)), d => d.StartsWith(mCurrentDateTime.Day)) + "." : "It will open between " + scheduleInfo.OpenTime + " - " + scheduleInfo.CloseTime;
                 MessageDialog.intance.show(message);
             }
             else
             {
-                string message = IsOpenDay == false ? "It's closed for " + mCurrentDateTime.Day + "day." : "It will open between " + scheduleInfo.OpenTime + " - " + scheduleInfo.CloseTimeMessage;
+                string message = IsOpenDay == false ? "It's closed for " + Array.Find(Enum.GetNames(typeof(DayOfWeek)), d => d.StartsWith(mCurrentDateTime.Day)) + "." : "It will open between " + scheduleInfo.OpenTime + " - " + scheduleInfo.CloseTimeMessage;
                 MessageDialog.intance.show(message);
             }
 		}

@@ -26,6 +26,7 @@ public class Door2 : MonoBehaviour
 
         if (coll.gameObject.tag == "Player" && !(outsideSceneName.Equals(string.Empty)))
         {
+            GameManager.intance.saveData();   // the next scene loads the player's data from the save
             PixelCrushers.SaveSystem.LoadScene(outsideSceneName+"@"+spawnObject);
             // Logs the shared door index, which this class does not set.
             Debug.Log("Index" + GameManager.currentDoorIndex);

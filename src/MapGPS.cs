@@ -63,6 +63,7 @@ public class MapGPS : MonoBehaviour
         {
             return;
         }
+        isPlaying = true;
         isopen = !isopen;
         resetPlayerFace();
         GetComponent<TweenAlpha>().Toggle();

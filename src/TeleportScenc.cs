@@ -80,6 +80,7 @@ public class TeleportScenc : MonoBehaviour
             PlayerDataManager.intance.playerData.playerDust--;
         }
         GameManager.intance.noWakeUp = true;
+        GameManager.intance.saveData();   // the spent dust goes into the save the next scene loads
         // The Save System reads "scene@spawnpoint" and places the player at the object named
         // spawnObject.
         PixelCrushers.SaveSystem.LoadScene(outsideSceneName + "@" + spawnObject);

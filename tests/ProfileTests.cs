@@ -69,7 +69,7 @@ public class ProfileTests : TestWorld
     [Fact]
     public void ResumeLoadsTheSavedSceneAndAnUnknownLocationLoadsNothing()
     {
-        PlayAndQuit("Alice", () => { PixelCrushers.SaveSystem.LoadScene("02FarmingArea@SpawnMorning"); EngineLoop.Run(10); });
+        PlayAndQuit("Alice", () => { PixelCrushers.SaveSystem.LoadScene("02FarmingArea@SpawnMorning"); Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "02FarmingArea"); });
         Assert.Equal("02FarmingArea", PlayerPrefs.GetString("playerLocation"));
         Scenes.Resume();
         Assert.Equal("02FarmingArea", SceneManager.GetActiveScene().name);
