@@ -193,6 +193,8 @@ public static class InputFile
         texts.AddRange(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Toggle>().Where(c => c.GetComponentInParent<UIPanel>() != null).Select(c => ((Component)c, c.isOn ? "on" : "off")));
         foreach (var t in texts.Where(t => t.text.Trim() != "" && Shown(t.c.transform)))
             Console.WriteLine("  " + Path(t.c.transform) + ": " + t.text.Replace("\n", " | "));
+        if (MapGPS.intance != null && MapGPS.intance.isopen)   // the map: the player's marker and the buildings, on the map's panel
+            Console.WriteLine("  Map: marker " + MapGPS.intance.playerFace.transform.localPosition + string.Concat(MapGPS.intance.buildings.Select(b => ", " + b.BuildingName + " " + b.BuildingObject.localPosition)));
         foreach (UIBasicSprite bar in UnityEngine.Object.FindObjectsOfType<UIBasicSprite>().Where(b => b.enabled && b.name.EndsWith("Bar")))
             Console.WriteLine("  " + Path(bar.transform) + ": " + Mathf.RoundToInt(bar.fillAmount * 100) + "%");
         Console.WriteLine("Light: ambient " + Mathf.RoundToInt(RenderSettings.ambientLight.r * 255) + string.Concat(UnityEngine.Object.FindObjectsOfType<Light>()

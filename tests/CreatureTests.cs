@@ -82,8 +82,11 @@ public class CreatureTests : TestWorld
         Assert.Equal(held, enemy.transform.position);
         MessageDialog.intance.okBtn.gameObject.SendMessage("OnClick");
 
+        Scenes.RunUntil(() => player.Player_Health <= 1, 800);
+        Scenes.RunUntil(() => player.Player_Health > 1, 100);
+        Assert.Equal(player.totalPlayerHealth / 2, player.Player_Health);   // fainted: half restored
         Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "Spaceship_Interior", 800);
-        Assert.Equal(player.totalPlayerHealth / 2, player.Player_Health);   // fainted: half restored on the ship
+        Assert.Equal("Spaceship_Interior", SceneManager.GetActiveScene().name);   // on the ship
         AssertNoErrors();
     }
 

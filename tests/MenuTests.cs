@@ -82,6 +82,7 @@ public class MenuTests : TestWorld
 
         Key(KeyCode.M);
         Assert.True(MapGPS.intance.isopen);
+        EngineLoop.Run(55);   // the map's fade
         Escape();   // closes the map first, not opening the menu
         Assert.False(MapGPS.intance.isopen || menu.isopen);
 
