@@ -32,6 +32,7 @@ public static partial class Catalogue
         Profiles();
         Fishing();
         Market();
+        Farm();
     });
 
     /// <summary>A prefab with the given components, registered at path; a BasicObject among them is named by the

@@ -1,5 +1,5 @@
-// The market's and the vendors' prefabs: the goods they trade (a fruit that lies in the world, seeds, a schematic,
-// a fish) with their prices and seasons, the three upgrades a vendor sells with their price lists, and the shop's
+// The market's and the vendors' prefabs: the goods they trade (a fruit that lies in the world, a schematic, a fish;
+// the seeds are the farm's) with their prices and seasons, the three upgrades a vendor sells with their price lists, and the shop's
 // tile (PrintItem: price, badge, icon, then its hover card).
 using System;
 using UnityEngine;
@@ -10,8 +10,6 @@ public static partial class Catalogue
     {
         HUDBasicInformation tomato = Good("Plant\\Fruit\\Tomato", 10, typeof(Fruit), typeof(CircleCollider2D), typeof(CollectableItem)).hudInformation;
         (tomato.ItemName, tomato.Health, tomato.Energy) = ("Tomato", 2, 10);   // eaten by the player
-        Good("Plant\\Seed\\TomatoSeed", 5, typeof(BasicObject)).hudInformation.ItemType = "Seeds";
-        Good("Plant\\Seed\\PumpkinSeed", 8, typeof(BasicObject)).hudInformation.isSP = false;   // not a spring seed
         Good("Object\\Scarecrow", 40, typeof(BasicObject));
         ((Fish)Good("Fishing\\Fish\\Trout", 0, typeof(Fish))).pricePerCm = 2;
         Upgrade<FirstBagUpgrade>("Farming bag").VPriceList = new() { 500, 750, 1000, 1250, 1500, 1750, 2000 };

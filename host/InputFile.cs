@@ -117,6 +117,7 @@ public static class InputFile
                 else return "no text field " + w[1];
                 return null;
             case "scene":
+                if (GameManager.intance != null) GameManager.intance.saveData();   // what the player holds goes along
                 PixelCrushers.SaveSystem.LoadScene(w[1]);
                 string scene = w[1].Split('@')[0];
                 Scenes.RunUntil(() => SceneManager.GetActiveScene().name == scene);
@@ -160,7 +161,8 @@ public static class InputFile
         }
         var under = new Collider2D[16];
         int count = Physics2D.OverlapCircleNonAlloc(world, 0.01f, under);
-        for (int i = 0; i < count; i++) Console.WriteLine("  object: " + under[i].name);
+        for (int i = 0; i < count; i++)
+            Console.WriteLine("  object: " + under[i].name + (under[i].GetComponent<SpriteRenderer>()?.sprite?.name is string s && s != "" ? ", sprite " + s : ""));
     }
 
     /// <summary>Not under a hidden Canvas or an NGUI rectangle faded out.</summary>

@@ -118,6 +118,7 @@ public static partial class Scenes
         GameManager manager = Make("LoadGame", typeof(GameManager)).GetComponent<GameManager>();
         manager.m_blackScreenCover = Make("BlackScreen", typeof(UI2DSprite), typeof(FadeSprite)).GetComponent<FadeSprite>();
         Make("Loading", manager.m_blackScreenCover.transform).SetActive(false);
+        manager.mousePointerTexture = new[] { Resources.Load<Texture2D>("HarvestCursor") };   // over a ripe crop
         Fill(manager);
         Make("MapGPSMenu", typeof(UIPanel), typeof(TweenAlpha), typeof(Mapgpsmenu)).GetComponent<TweenAlpha>().enabled = false;
         HelpScript help = Make("HelpDialog", typeof(UIPanel), typeof(TweenAlpha), typeof(HelpScript)).GetComponent<HelpScript>();
@@ -203,6 +204,7 @@ public static partial class Scenes
         TileBase plot = Tile("Allowed");
         for (int x = 0; x < 10; x++)
             for (int y = -8; y < 0; y++) farm.allowedLayer.SetTile(new Vector3Int(x, y, 0), plot);
+        FarmScene(farm);
     }
 
     // ---- helpers ----

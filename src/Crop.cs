@@ -390,7 +390,7 @@ public class Crop : Plant
                 // The first renewable harvest needs more than HarvestDay days since birth. Later
                 // ones need renewableDay days since the last harvest, and lastHarvest equal to
                 // birthDate marks "never harvested".
-                if ((gap > HarvestDay && birthDate == lastHarvest) || (lastGap >= renewableDay && birthDate != lastHarvest))
+                if ((gap > HarvestDay && lastHarvest - birthDate == 0) || (lastGap >= renewableDay && lastHarvest - birthDate != 0))
                 {
                     if (!HUDBagPack.intance.addItemToHDU(fruiteType, fruiteId, 1, quality))
                     {
@@ -482,10 +482,7 @@ public class Crop : Plant
         gameObject.GetComponent<Transform>().transform.position += new Vector3(0, 0 , 0);
 
         // Handle agriculture tile change
-        Vector3Int position3Int = new Vector3Int(
-            (int)transform.position.x,
-            (int)transform.position.y,
-            0);
+        Vector3Int position3Int = GetPosition();
         Vector2? pos = new Vector2(position3Int.x, position3Int.y);
         Debug.Log(pos.HasValue && FarmingGrid.instance);
         if (pos.HasValue && FarmingGrid.instance)
@@ -755,7 +752,7 @@ public class Crop : Plant
             {
                 int gap = DayCycle.intance.currentDateTime - birthDate;
                 int lastGap = DayCycle.intance.currentDateTime - lastHarvest;
-                return (gap > HarvestDay && birthDate == lastHarvest) || (lastGap >= renewableDay && birthDate != lastHarvest);
+                return (gap > HarvestDay && lastHarvest - birthDate == 0) || (lastGap >= renewableDay && lastHarvest - birthDate != 0);
             }
         }
         else

@@ -19,9 +19,6 @@ public class Fertilizer : BasicObject
                 if (Mathf.Abs (Player.intance.difToPerformTile.x) <= 1f) {
                     if (Mathf.Abs (Player.intance.difToPerformTile.y) <= 1f) {
                         Vector3Int cropPos =new Vector3Int((int)pos.Value.x,(int)pos.Value.y,0);
-                        // This log calls applyFetilizer too, so the grid is asked twice for each
-                        // use.
-                        Debug.Log("Fertilizer1>>>"+FarmingGrid.instance.applyFetilizer(cropPos));
                         if(FarmingGrid.instance.applyFetilizer(cropPos))
                         {
                             HUDBagPack.intance.currentSelectedHUDItem.NoOfItem--;
