@@ -1,6 +1,6 @@
 // The market's and the vendors' prefabs: the goods they trade (a fruit that lies in the world, a schematic, a fish;
-// the seeds are the farm's) with their prices and seasons, the three upgrades a vendor sells with their price lists, and the shop's
-// tile (PrintItem: price, badge, icon, then its hover card).
+// the seeds are the farm's) with their prices and seasons, the three upgrades a vendor sells with their price lists,
+// and the shop's tile (PrintItem: price, badge, icon, then its hover card).
 using System;
 using UnityEngine;
 
