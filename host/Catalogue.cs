@@ -33,6 +33,7 @@ public static partial class Catalogue
         Fishing();
         Market();
         Menus();
+        Crafting();
     });
 
     /// <summary>A prefab with the given components, registered at path; a BasicObject among them is named by the

@@ -143,7 +143,9 @@ public static class InputFile
             case "button":
                 string named = line.Substring(w[0].Length).Trim();
                 GameObject target = GameObject.Find(named) ?? UnityEngine.Object.FindObjectsOfType<UILabel>()
-                    .Where(l => l.enabled && l.text == named).Select(l => l.GetComponentInParent<UIEventTrigger>()).FirstOrDefault(t => t != null)?.gameObject;
+                    .Where(l => l.enabled && l.text == named).Select(l => l.GetComponentInParent<UIEventTrigger>()).FirstOrDefault(t => t != null)?.gameObject
+                    ?? UnityEngine.Object.FindObjectsOfType<UI2DSprite>()   // or a tile whose icon is NAME's, as a recipe's
+                    .Where(s => s.sprite2D != null && s.sprite2D.name == named).Select(s => s.GetComponentInParent<UIEventTrigger>()).FirstOrDefault(t => t != null)?.gameObject;
                 if (target == null) return "no active object " + named;
                 UnityEngine.UI.Button ugui = target.GetComponent<UnityEngine.UI.Button>();
                 if (ugui != null) ugui.onClick.Invoke();

@@ -98,6 +98,7 @@ public static partial class Scenes
         Button("ShopCounter", () => VendorSellUI.instance.OpenVendorSellUI(vendor.vendorName, vendor.displayIcon,
             PlayerPrefs.GetString(vendor.vendorName + "_vendor_shop_data", vendor.vendorInitShopData),
             items => PlayerPrefs.SetString(vendor.vendorName + "_vendor_shop_data", items)));
+        CraftingShop(shop);
     }
 
     /// <summary>What both trading scenes hold: the day's sold items, the toast, the unlock sound and SocialUI.</summary>

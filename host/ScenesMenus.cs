@@ -1,10 +1,10 @@
 // The pause menu every game scene holds (MainMenu, faded in and out, its tabs InventoryTab, CollectionsTab,
-// QuestItemsTab and SettingsTab showing one page each): the inventory (MainMenuInventory over the menu's slots
+// QuestItemsTab, SettingsTab and CraftingTab showing one page each): the inventory (MainMenuInventory over the menu's slots
 // Item0..Item27, the TrashBin), the collections (CollectionUI's cells, populateCollectedList with FarmButton,
 // MineButton, FishButton), the quest items (questItemInventory's boxes QuestBox0..QuestBox19), the settings (the
-// Sound, Music and Ambient sliders and toggles, WindowDropdown, ResolutionDropdown, fullsize and smallsize); the chest
-// screen (ChestUI: BagItem0..BagItem27, ChestItem0..ChestItem20, ChestClose), and what they call: the crafting menu's
-// instance, the placement sound, and a quest item to pick up (QuestLetter).
+// Sound, Music and Ambient sliders and toggles, WindowDropdown, ResolutionDropdown, fullsize and smallsize), crafting
+// (host/ScenesCrafting.cs); the chest screen (ChestUI: BagItem0..BagItem27, ChestItem0..ChestItem20, ChestClose), and
+// what they call: the placement sound, and a quest item to pick up (QuestLetter).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -17,13 +17,12 @@ public static partial class Scenes
         Fade(menu.gameObject, menu.onFinish);
         menu.mainPlayer = Make("PlayerPreview", menu.transform, typeof(Animator));
         GameObject.Find("ClickSound").transform.SetParent(menu.transform, false);
-        Fill(Make("Crafting", menu.transform, typeof(CraftingUI)).GetComponent<CraftingUI>()).loadString = "{\"items\":[]}";   // issue 16's menu
         Make("PlacementAudio", typeof(AudioSource));
         GameObject letter = Make("QuestLetter", typeof(UIButton), typeof(questItem));
         letter.GetComponent<questItem>().questItemPrefab = Resources.Load<GameObject>("Quest Item Prefabs/Letter");
         EventDelegate.Add(letter.GetComponent<UIButton>().onClick, letter.GetComponent<questItem>().addItemToGrid);
-        GameObject[] pages = { Inventory(menu, bag), Collections(menu), QuestItems(menu), Settings(menu) };
-        string[] tabs = { "InventoryTab", "CollectionsTab", "QuestItemsTab", "SettingsTab" };
+        GameObject[] pages = { Inventory(menu, bag), Collections(menu), QuestItems(menu), Settings(menu), Crafting(menu, bag) };
+        string[] tabs = { "InventoryTab", "CollectionsTab", "QuestItemsTab", "SettingsTab", "CraftingTab" };
         menu.sideMenuItems = new List<UIToggle>();
         for (int i = 0; i < pages.Length; i++)
         {
@@ -31,9 +30,11 @@ public static partial class Scenes
             GameObject page = pages[i];
             tab.group = 12;
             EventDelegate.Add(tab.onChange, () => page.SetActive(tab.value));
-            page.SetActive(i == 0);
+            page.SetActive(i == 0 || page == menu.craftWindow);   // the crafting page: hidden as the menu opens
             menu.sideMenuItems.Add(tab);
         }
+        CraftingUI craft = menu.craftWindow.transform.parent.GetComponent<CraftingUI>();   // its tab opens and closes it
+        EventDelegate.Add(menu.sideMenuItems[4].onChange, () => { if (menu.sideMenuItems[4].value != craft.isOpen) craft.toogleCraftMenu(); });
         ChestScreen(bag);
     }
 

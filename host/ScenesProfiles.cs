@@ -63,6 +63,7 @@ public static partial class Scenes
         Printer3DUI printer = Make("Printer3DUI", typeof(UIPanel), typeof(TweenAlpha), typeof(Printer3DUI)).GetComponent<Printer3DUI>();
         printer.popUpTween = printer.GetComponent<TweenAlpha>();
         printer.popUpTween.enabled = false;
+        PrinterScreen(printer);
         Fill(printer);
         RandomItem random = Make("RandomItem", typeof(RandomItem)).GetComponent<RandomItem>();
         random.GameObjectList = new[] { "RedShroom", "BlueShroom", "OrangeShroom", "SpaceBattery", "StarCore", "MoonCrystal" }

@@ -1009,10 +1009,14 @@ public class CraftingUI : MonoBehaviour {
                 }
             });
         // Only the main instance writes the unlock to disk. Loading passes false, so reading the
-        // file does not write it again.
+        // file does not write it again, but the id joins the list the next unlock rewrites.
         if (saveData && instance == this)
         {
             saveNewCraftItem(objectToAdd.Id);
+        }
+        else if (instance == this)
+        {
+            unlockedCraftItems.Add(objectToAdd.Id);
         }
     }
 

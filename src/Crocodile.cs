@@ -56,10 +56,10 @@ public class Crocodile : BasicObject
             myAnim.SetBool("Digesting", false);
         }
         
-        // Every field must reach its target on its own. With a target of day 3 at 10:30, day 4 at
-        // 09:45 fails because the hour and minute are still below target.
-        if(DayCycle.intance.currentDateTime.currentSession == fermentSeason && DayCycle.intance.currentDateTime.Date >= fermentDate && 
-            DayCycle.intance.currentDateTime.Hour >= fermentHour && DayCycle.intance.currentDateTime.Minute >=  fermentMinutes && 
+        // Date, hour and minute are compared as one time. With a target of day 3 at 10:30, day 4 at
+        // 09:45 passes.
+        if(DayCycle.intance.currentDateTime.currentSession == fermentSeason && 
+            DayCycle.intance.currentDateTime.Date * 1440 + DayCycle.intance.currentDateTime.Hour * 60 + DayCycle.intance.currentDateTime.Minute >= fermentDate * 1440 + fermentHour * 60 + fermentMinutes && 
             fermentDone == false && ferment == true)
         {
             // Latched: once set it stays set until the item is collected.
@@ -166,7 +166,6 @@ public class Crocodile : BasicObject
             
 
             GameObject.Find("ClickSound").GetComponent<ClickSound>().Open();
-            CrocodileUI.intance.myCroc = this;
 
             // "CrocUINew" must be active in the scene, or Find returns null and this throws.
             CrocUI.GetComponent<CraftingUI>().crocInstance = this;

@@ -31,13 +31,11 @@ public class Frog : BasicObject
             anim.SetBool("Digesting", ferment);
         }
 
-        // Every field is compared on its own and the season must match exactly, as for the
-        // croc and the wine device.
+        // Date, hour and minute are compared as one time and the season must match exactly, as
+        // for the croc and the wine device.
         if (DayCycle.intance
             && DayCycle.intance.currentDateTime.currentSession == fermentSeason
-            && DayCycle.intance.currentDateTime.Date >= fermentDate
-            && DayCycle.intance.currentDateTime.Hour >= fermentHour
-            && DayCycle.intance.currentDateTime.Minute >= fermentMinutes
+            && DayCycle.intance.currentDateTime.Date * 1440 + DayCycle.intance.currentDateTime.Hour * 60 + DayCycle.intance.currentDateTime.Minute >= fermentDate * 1440 + fermentHour * 60 + fermentMinutes
             && !fermentDone
             && ferment)
         {

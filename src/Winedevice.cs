@@ -38,14 +38,11 @@ public class Winedevice : BasicObject
 			anim.SetBool("Digesting", false);
 		}
 
-		// Each date field is compared separately, so the check passes only when every one of them
-		// has been reached. With a target of hour 10, minute 30, the time 11:15 does not pass,
-		// because 15 is less than 30. The season must match exactly.
+		// Date, hour and minute are compared as one time, so with a target of 10:30 the time 11:15
+		// passes. The season must match exactly.
 		if (DayCycle.intance
 			&& DayCycle.intance.currentDateTime.currentSession == fermentSeason
-			&& DayCycle.intance.currentDateTime.Date >= fermentDate
-			&& DayCycle.intance.currentDateTime.Hour >= fermentHour
-			&& DayCycle.intance.currentDateTime.Minute >= fermentMinutes
+			&& DayCycle.intance.currentDateTime.Date * 1440 + DayCycle.intance.currentDateTime.Hour * 60 + DayCycle.intance.currentDateTime.Minute >= fermentDate * 1440 + fermentHour * 60 + fermentMinutes
 			&& !fermentDone
 			&& ferment &&
 			!fermentDone)
@@ -135,7 +132,6 @@ public class Winedevice : BasicObject
 		if (!fermentDone && !ferment)
 		{
 			GameObject.Find("ClickSound").GetComponent<ClickSound>().Open();
-			WineUI.intance.wineDevice = this;
 			csp.GetComponent<CraftingUI>().wineInstance = this;
 			csp.transform.GetChild(0).gameObject.SetActive(true);
 			csp.GetComponent<TweenColor>().Toggle();
