@@ -1,7 +1,7 @@
 // The crafting screens: the pause menu's crafting page (CraftingUI "Crafting", its tab CraftingTab: the recipe grid,
 // the selected recipe's name, type, text and ingredients, CraftButton) and the timed devices' menus in every game
 // scene (FrogUINew, CrocUINew, WineUINew: the same menu with craft time, CraftButton, CollectButton, CloseButton); in
-// FARM Stinky's counter (CraftCounter) selling the crafting schematics, and the 3D printer (at (2, -3)) with its
+// FARM Stinky's counter (CraftCounter) selling the crafting schematics, and the 3D printer (at (5.5, -2.5)) with its
 // screen's parts (Printer3DUI: the unlocked prints' grid, PrintCountUp, PrintCountDown, PrintButton, ClosePrinter).
 using System.Collections.Generic;
 using System.Linq;
@@ -64,7 +64,7 @@ public static partial class Scenes
         shop.craftItems = new List<string> { "Crocodile", "Winedevice" };
         Button("CraftCounter", () => shop.OpenVendorSellUI("Stinky", null, PlayerPrefs.GetString("Stinky_vendor_shop_data", CraftStock),
             items => PlayerPrefs.SetString("Stinky_vendor_shop_data", items)));
-        Object.Instantiate(Resources.Load<GameObject>("Object\\Printer3D")).transform.position = new Vector3(2, -3, 0);
+        Object.Instantiate(Resources.Load<GameObject>("Object\\Printer3D")).transform.position = new Vector3(5, -3, 0);
     }
 
     /// <summary>The 3D printer's screen as Printer3DUI reads it, before it is filled.</summary>

@@ -266,9 +266,9 @@ namespace UnityEngine
             if (obj.destroyed) return;
             if (obj is GameObject go)
             {
-                foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
                 bool active = go.activeInHierarchy;
-                foreach (Component c in go.components.ToList()) DestroyComponent(c, active);
+                foreach (Component c in go.components.ToList()) DestroyComponent(c, active);   // the parent's OnDestroy still sees its children
+                foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
                 go.destroyed = true;
                 go.transform.parent?.children.Remove(go.transform);
                 objects.Remove(go);
