@@ -46,7 +46,7 @@ public static partial class Scenes
     {
         CraftingUI craft = Make(name, parent, typeof(CraftingUI)).GetComponent<CraftingUI>();
         Transform panel = Make("Panel", craft.transform).transform;
-        craft.ciGrid = Make("Grid", craft.transform, typeof(UIGrid)).GetComponent<UIGrid>();
+        craft.ciGrid = Make("Recipes", craft.transform, typeof(UIGrid)).GetComponent<UIGrid>();
         craft.ingradientGrid = Make("Ingredients", panel, typeof(UIGrid)).GetComponent<UIGrid>();
         (craft.itemPrefeb, craft.ingradiantPrefeb) = (Resources.Load<GameObject>("UI\\RecipeTile"), Resources.Load<GameObject>("UI\\IngredientCell"));
         (craft.mainInventoryItems, craft.inventoryItems) = (bag.hudItems, Enumerable.Range(0, 28).Select(i => Slot(name + "Slot" + i, panel)).ToList());
@@ -77,7 +77,7 @@ public static partial class Scenes
         Make("Badge", printer.selectedObject.transform);
         Make("Name", printer.selectedObject.transform, typeof(UILabel));
         printer.itemPrefeb = Resources.Load<GameObject>("UI\\PrintItem");
-        printer.piGrid = Make("Grid", printer.transform, typeof(UIGrid)).GetComponent<UIGrid>();
+        printer.piGrid = Make("Prints", printer.transform, typeof(UIGrid)).GetComponent<UIGrid>();
         printer.noOfItem = Fill(Make("PrintCount", printer.transform, typeof(UpDownCounter)).GetComponent<UpDownCounter>());
         (printer.noOfItem.IncrementAmount, printer.noOfItem.Max, printer.noOfItem.Min) = (1, 99, 1);
         NguiButton("PrintCountUp", printer.transform, printer.noOfItem.Next);

@@ -247,7 +247,7 @@ public class MenuTests : TestWorld
         Assert.Empty(EngineLoop.errors);
     }
 
-    static void Mouse(float x, float y, int button)
+    internal static void Mouse(float x, float y, int button)
     {
         Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
         EngineLoop.Step();
