@@ -35,6 +35,7 @@ public static partial class Catalogue
         Menus();
         Creatures();
         Farm();
+        Crafting();
     });
 
     /// <summary>A prefab with the given components, registered at path; a BasicObject among them is named by the
