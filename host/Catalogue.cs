@@ -34,6 +34,7 @@ public static partial class Catalogue
         Market();
         Menus();
         Creatures();
+        Tiled();
     });
 
     /// <summary>A prefab with the given components, registered at path; a BasicObject among them is named by the

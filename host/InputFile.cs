@@ -181,7 +181,7 @@ public static class InputFile
     }
 
     /// <summary>The active scene, each text on screen, each slider and toggle on a panel, with its object's name, and what is under the mouse: each
-    /// tilemap's tile at that cell and the named objects there.</summary>
+    /// tilemap's tile at that cell (the Tiled map's on its layers), and the named objects there.</summary>
     static void Look()
     {
         Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
@@ -205,6 +205,13 @@ public static class InputFile
             Vector3Int cell = map.LocalToCell(map.transform.InverseTransformPoint(world));
             TileBase tile = map.GetTile(cell);
             if (tile != null) Console.WriteLine("  " + map.name + " " + cell + ": " + tile.name);
+        }
+        if (GameManager.mainLayer != null && GameManager.mainLayer.LayerGameObject != null)   // the Tiled map's tile and the object on it
+        {
+            Vector2 at = GameManager.getTileIndex(world);
+            X_UniTMX.Tile tile = GameManager.getTile(world), upper = GameManager.currentMap.GetTileLayer("Upper1")?.Tiles[(int)at.x, (int)at.y];
+            Console.WriteLine("  Main " + at + ": " + (tile == null ? "none" : tile.CurrentID + (tile.lastWaterDate >= 0 ? ", watered on day " + tile.lastWaterDate : "")
+                + (tile.hasObject ? ", " + tile.basicObject.name : "")) + (upper != null ? "; Upper1: " + upper.CurrentID : ""));
         }
         var under = new Collider2D[16];
         int count = Physics2D.OverlapCircleNonAlloc(world, 0.01f, under);

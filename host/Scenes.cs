@@ -30,6 +30,7 @@ public static partial class Scenes
         EngineLoop.RegisterScene("A2", MarketSquare);
         EngineLoop.RegisterScene("FARM", SeedsShop);
         EngineLoop.RegisterScene("Forest", Forest);
+        EngineLoop.RegisterScene("Framing_Area", FramingArea);
     }
 
     /// <summary>Title menu, then New Game (or story New Game) with the name typed into the name scene.
@@ -119,6 +120,7 @@ public static partial class Scenes
         GameManager manager = Make("LoadGame", typeof(GameManager)).GetComponent<GameManager>();
         manager.m_blackScreenCover = Make("BlackScreen", typeof(UI2DSprite), typeof(FadeSprite)).GetComponent<FadeSprite>();
         Make("Loading", manager.m_blackScreenCover.transform).SetActive(false);
+        manager.mousePointerTexture = new[] { new Texture2D() };   // the harvest cursor
         Fill(manager);
         Make("MapGPSMenu", typeof(UIPanel), typeof(TweenAlpha), typeof(Mapgpsmenu)).GetComponent<TweenAlpha>().enabled = false;
         HelpScript help = Make("HelpDialog", typeof(UIPanel), typeof(TweenAlpha), typeof(HelpScript)).GetComponent<HelpScript>();

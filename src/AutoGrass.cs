@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -23,10 +24,13 @@ public class AutoGrass : MonoBehaviour
     public List<int> autoTiles = new List<int>();
     public static AutoGrass intance;
     public List<BasicObject> randomSpwnObjects;
-    void Start()
+    IEnumerator Start()
     {
         intance = this;
         dataGrass = new List<DataAutoGrassTile>();
+        // The map's saved changes load once the day has; regrowing before them was undone by them.
+        yield return new WaitUntil(() => DayCycle.intance.hasLoaded);
+        yield return null;
         // One save file per level, named after the loaded scene.
         string savePath = GameManager.savePath + Path.DirectorySeparatorChar + Application.loadedLevelName + "_AutoGrass.ms";
         if (File.Exists(savePath))

@@ -67,7 +67,7 @@ public class MapDataManager : MonoBehaviour
         intance = this;
         // The path is never empty once built, so without a save file the default map data path is
         // always tried.
-        string path = GameManager.savePath + "\\" + Application.loadedLevelName + "_Change.ms";
+        string path = GameManager.savePath + Path.DirectorySeparatorChar + Application.loadedLevelName + "_Change.ms";
         if (File.Exists(path))
         {
             StartCoroutine(loadMapChanges(path));
@@ -181,6 +181,7 @@ public class MapDataManager : MonoBehaviour
                 if (tile.wateredDate == DayCycle.intance.currentDateTime.Date)
                 {
                     GameManager.mainLayer.Tiles[tile.x, tile.y].TileGameObject.GetComponent<SpriteRenderer>().color = new Color(.65f, .65f, .65f, 1f);
+                    GameManager.mainLayer.Tiles[tile.x, tile.y].lastWaterDate = tile.wateredDate;
                 }
 
                 //rebuild object

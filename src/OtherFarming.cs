@@ -58,7 +58,7 @@ public class OtherFarming : MonoBehaviour
     void Start()
     {
         // The save file is per scene: "<savePath>\<SceneName>_Farming.ms".
-        string path = GameManager.savePath + "\\" + SceneManager.GetActiveScene().name + "_Farming.ms";
+        string path = GameManager.savePath + Path.DirectorySeparatorChar + SceneManager.GetActiveScene().name + "_Farming.ms";
         if (File.Exists(path))
         {
             loadMapChanges(path);
