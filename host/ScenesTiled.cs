@@ -27,7 +27,9 @@ public static partial class Scenes
     /// <summary>The player at tile (4, 3); trees and wood east of column 8, a rock on tile (9, 1).</summary>
     static void FramingArea()
     {
-        GameScene("FarmingArea");
+        GameScene("SpawnMorning");
+        // the Tiled map's changes are MapDataManager's: no object-layer manager on the grid to write the same file
+        UnityEngine.Object.DestroyImmediate(GameObject.Find("ObjectLayer").GetComponent<GridDataManager>());
         Make("Seed Plant", typeof(AudioSource));
         GameObject map = Make("Map", typeof(TiledMapComponent));
         TiledMapComponent tiled = map.GetComponent<TiledMapComponent>();

@@ -5,7 +5,7 @@ public class Pickage : BasicObject {
     public override void primaryAction(string action) {
         Vector2 worldPosition = (Vector2)GameManager.mainCameraMousePosition;
         GameObject vaccuumEffect = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Animation\\Vaccuum Effect"));
-        vaccuumEffect.transform.parent = GameManager.mainTileMap.transform;
+        vaccuumEffect.transform.parent = GameManager.mainTileMap ? GameManager.mainTileMap.transform : null;   // none on the Tiled farm
         // Casting to int drops the fraction to snap onto the tile, so x 3.7 gives 3.5, which is
         // the horizontal middle of that tile.
         vaccuumEffect.transform.localPosition = new Vector2((int)(worldPosition.x) + 0.5f, (int)(worldPosition.y) + 0.2f);
