@@ -36,6 +36,7 @@ public static partial class Catalogue
         Creatures();
         Farm();
         Crafting();
+        Tiled();
     });
 
     /// <summary>A prefab with the given components, registered at path; a BasicObject among them is named by the

@@ -31,6 +31,7 @@ public static partial class Scenes
         EngineLoop.RegisterScene("A2", MarketSquare);
         EngineLoop.RegisterScene("FARM", SeedsShop);
         EngineLoop.RegisterScene("Forest", Forest);
+        EngineLoop.RegisterScene("Framing_Area", FramingArea);
     }
 
     /// <summary>Title menu, then New Game (or story New Game) with the name typed into the name scene.
