@@ -34,6 +34,7 @@ public static partial class Catalogue
         Market();
         Menus();
         Creatures();
+        Nature();
     });
 
     /// <summary>A prefab with the given components, registered at path; a BasicObject among them is named by the
@@ -49,12 +50,12 @@ public static partial class Catalogue
     }
 
     /// <summary>An item that lies in the world until the player walks over it: it goes into the bag as type\id.</summary>
-    static GameObject Pickup(string type, Type kind)
+    static GameObject Pickup(string type, Type kind, string id = null)
     {
-        GameObject item = Prefab(type + "\\" + kind.Name, typeof(SpriteRenderer), typeof(CircleCollider2D), kind, typeof(CollectableItem));
+        GameObject item = Prefab(type + "\\" + (id ?? kind.Name), typeof(SpriteRenderer), typeof(CircleCollider2D), kind, typeof(CollectableItem));
         item.GetComponent<CircleCollider2D>().isTrigger = true;
         CollectableItem pickup = item.GetComponent<CollectableItem>();
-        (pickup.ItemType, pickup.ItemId) = (type, kind.Name);
+        (pickup.ItemType, pickup.ItemId) = (type, id ?? kind.Name);
         return item;
     }
 }

@@ -26,7 +26,7 @@ public static partial class Scenes
         EngineLoop.RegisterScene("02FarmingArea", FarmingArea);
         EngineLoop.RegisterScene("ContinueGame", ContinueScreen);
         EngineLoop.RegisterScene("SEEDS", Seeds);
-        EngineLoop.RegisterScene("Level1", () => { GameScene("CaveEntrance"); Weather(); });
+        for (int level = 1; level <= 10; level++) EngineLoop.RegisterScene("Level" + level, Cave);
         EngineLoop.RegisterScene("A2", MarketSquare);
         EngineLoop.RegisterScene("FARM", SeedsShop);
         EngineLoop.RegisterScene("Forest", Forest);
@@ -182,6 +182,7 @@ public static partial class Scenes
         GameScene("SpawnMorning");
         Outdoors();
         Pond();
+        Woods();
         GameObject grid = GameObject.Find("Grid");
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Plant\\Fruit\\Tomato")).transform.position = new Vector3(2.5f, -2.5f, 0);   // to pick up
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Rock\\Wood")).transform.position = new Vector3(1.5f, -2.5f, 0);

@@ -277,6 +277,11 @@ public class CollectableItem : MonoBehaviour
             {
                 Player.intance.CollectTreeRock += 1;
             }
+            // A room's random item, once taken, leaves the room items' list.
+            if (RandomItem.Instance)
+            {
+                RandomItem.Instance.RemoveItem(ItemType, ItemId);
+            }
             // Each dust pickup adds exactly one, whatever the quantity.
             if (ItemId.Equals("Dust"))
             {

@@ -32,7 +32,7 @@ public class RandomItem : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        CurrentScene = SceneManager.GetActiveScene().name;
+        // CurrentScene stays empty, so the first Update spawns this room's item.
         CurrentDay = DayCycle.intance.currentDateTime._dayOfYear;
        LoadData();
 
@@ -183,9 +183,7 @@ public class RandomItem : MonoBehaviour
         string tmpPath = null;
         tmpPath = GameManager.savePath + "//Random_Items_Change.ms";
         
-        // The file is written only when none exists yet, so later changes to the list are not
-        // saved over an existing file.
-        if (!File.Exists(tmpPath))
+        // Each save replaces the file, so the list's later changes (an item taken, a new day's item) are kept.
         {
             FileStream fs = new FileStream(tmpPath, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
             RandomItemInfoData data = new RandomItemInfoData();

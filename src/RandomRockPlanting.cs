@@ -316,7 +316,7 @@ public class RandomRockPlanting : MonoBehaviour
                             }
 
                             PlayerPrefs.SetString("Level7" + PlayerPrefs.GetString("newgame"), "Level7");
-                            MessageDialog.intance.show("\nYou can now access Level 7 of the caves.");
+                            MessageDialog.intance.show("\nYou can now access Level 8 of the caves.");
                             if (transform.parent.GetComponent<AudioSource>())
                             {
                                 transform.parent.GetComponent<AudioSource>().Play();

@@ -134,7 +134,7 @@ public class RandomTreePlantingNew : MonoBehaviour
         if(nextSpawnDay > Season.seasons[DayCycle.intance.currentDateTime.currentSession].totalDay)
         {
             nextSpawnDay -= Season.seasons[DayCycle.intance.currentDateTime.currentSession].totalDay;
-            nextSpawnSeason = DayCycle.intance.currentDateTime.currentSession;
+            nextSpawnSeason = (DayCycle.intance.currentDateTime.currentSession + 1) % Season.seasons.Length;
         }
         PlayerPrefs.SetInt("nextSpawnDay_" + SceneManager.GetActiveScene().name + "_" + PlayerPrefs.GetInt("GameVersion")+this.gameObject.name, nextSpawnDay);
         PlayerPrefs.SetInt("nextSpawnSeason_" + SceneManager.GetActiveScene().name + "_" + PlayerPrefs.GetInt("GameVersion")+this.gameObject.name, nextSpawnSeason);
@@ -163,7 +163,7 @@ public class RandomTreePlantingNew : MonoBehaviour
                 if (nextSpawnDay > Season.seasons[DayCycle.intance.currentDateTime.currentSession].totalDay)
                 {
                     nextSpawnDay -= Season.seasons[DayCycle.intance.currentDateTime.currentSession].totalDay;
-                    nextSpawnSeason = DayCycle.intance.currentDateTime.currentSession;
+                    nextSpawnSeason = (DayCycle.intance.currentDateTime.currentSession + 1) % Season.seasons.Length;
                 }
                 PlayerPrefs.SetInt("nextSpawnDay_" + SceneManager.GetActiveScene().name + "_" + PlayerPrefs.GetInt("GameVersion") + this.gameObject.name, nextSpawnDay);
                 PlayerPrefs.SetInt("nextSpawnSeason_" + SceneManager.GetActiveScene().name + "_" + PlayerPrefs.GetInt("GameVersion") + this.gameObject.name, nextSpawnSeason);

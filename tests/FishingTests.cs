@@ -17,7 +17,7 @@ public class FishingTests : TestWorld
         PlayerPrefs.SetString("newgame", "Alice");
         Directory.CreateDirectory(Path.Combine(dataPath, "Alice"));
         SceneManager.LoadScene("02FarmingArea");
-        EngineLoop.Run(3);
+        EngineLoop.Run(6);   // past the woods planter's first spawn day, drawn 0.1 s in
         DialogueManager.PlaySequence("UpdatePlayerBobbers(2)");
         Player.intance.transform.position = new Vector3(10, -3, 0);
         Input.SetKey(KeyCode.Alpha3, true);

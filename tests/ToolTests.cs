@@ -57,7 +57,7 @@ public class ToolTests : TestWorld
         Assert.Same(FarmingGrid.instance.tilledTile, tilled.GetTile(Target));
         Assert.Equal(DayCycle.intance.currentDateTime.Date, GameManager.mGridInfo.GetPositionProperty(Target, "plaughDate", -1));
         Assert.Equal(energy - 1, player.Player_Energy);
-        Assert.Equal("Vaccuum Effect(Clone)", GameManager.mainTileMap.transform.GetChild(0).name);
+        Assert.NotNull(GameManager.mainTileMap.transform.Find("Vaccuum Effect(Clone)"));
         Assert.Empty(EngineLoop.errors);
     }
 
