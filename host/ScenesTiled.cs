@@ -45,7 +45,7 @@ public static partial class Scenes
             autoTiles = Enumerable.Range(1, 15).Select(m => new AutoTileDetail { TileID = 900 + m, BottomLeft = (m & 1) != 0, TopLeft = (m & 2) != 0, TopRight = (m & 4) != 0, BottomRight = (m & 8) != 0 }).ToList() } };
         RandomTreePlanting trees = map.AddComponent<RandomTreePlanting>();
         trees.restrictionArea = new[] { new RestrictionArea { startX = 0, startY = 0, endX = 8, endY = 8 } };
-        trees.treePlanter = new[] { new RandomTreePlanter { treeSeeds = new List<Seed> { Resources.Load<GameObject>("Plant\\Seed\\OakSeed").GetComponent<Seed>() },
+        trees.treePlanter = new[] { new RandomTreePlanter { treeSeeds = new List<Seed> { Resources.Load<GameObject>("Plant\\Seed\\TreeSeed").GetComponent<Seed>() },
             otherItem = new List<BasicObject> { Resources.Load<GameObject>("Rock\\Wood").GetComponent<BasicObject>() }, allowTileId = new List<int> { 188 },
             isotherItermPlaced = true, noOfTreeToPlant = 6, startX = 8, startY = 2, endX = 11, endY = 7 } };
         map.AddComponent<ObjectCreator>().firstTimeCreateObjects = new List<ObjectOnTile> { new ObjectOnTile { basicObject = Resources.Load<GameObject>("Rock\\Rock").GetComponent<BasicObject>(), tilePos = new Vector2(9, 1), loadString = "" } };
