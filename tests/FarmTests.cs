@@ -164,7 +164,7 @@ public class FarmTests : TestWorld
         Hold("Fertilizer");
         Click(Cell);
         Assert.Same(Farm.fertilizerTile, Farm.fertilizeLayer.GetTile(Cell));
-        Assert.True(crop.isFertilize && crop.quality >= quality + 10);
+        Assert.True(crop.isFertilize && crop.quality >= Mathf.Min(quality + 10, 80));   // 10..19 more, at most 80
         Assert.Equal((0, reputation + 1), (Count("Fertilizer"), PlayerDataManager.intance.playerData.PlayerReputationRacee[0]));
 
         Hold("FarmingTool");
