@@ -14,6 +14,7 @@ public static partial class Catalogue
             BasicObject device = Good("Object\\" + kind.Name, 0, typeof(BoxCollider2D), typeof(Animator), kind);
             device.gameObject.tag = "Object";
             device.GetComponent<BoxCollider2D>().offset = offset;   // on the cell it was placed on, after its Start's shift
+            device.GetComponent<BoxCollider2D>().size = Vector2.one / 2;   // before that shift, in no neighbour's middle (a sprinkler waters those)
             device.hudInformation.ItemName = kind.Name;
         }
         Good("Rock\\Emerald", 30, typeof(BasicObject)).hudInformation.ItemDetail = "A green stone the crocodile digests out of rock.";

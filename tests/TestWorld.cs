@@ -17,6 +17,7 @@ public abstract class TestWorld : IDisposable
         Application.persistentDataPath = dataPath;
         Application.quitRequested = false;
         GameManager.isMenuOpen = GameManager.isGamePause = false;   // as the game starts
+        DayCycle.RainTime = false;   // a static a rainy day of an earlier test leaves set
         UnityEngine.Random.InitState(1);
         Scenes.Register();
     }
