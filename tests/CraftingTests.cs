@@ -25,14 +25,7 @@ public class CraftingTests : TestWorld
         EngineLoop.Run(5);
     }
 
-    static void Click(string name)
-    {
-        GameObject target = GameObject.Find(name);
-        target.GetComponent<UnityEngine.UI.Button>()?.onClick.Invoke();
-        target.SendMessage("OnSelect", true);
-        target.SendMessage("OnClick");
-        EngineLoop.Step();
-    }
+    static void Click(string name) => MarketTests.Click(GameObject.Find(name));
 
     /// <summary>The recipe tile of the menu whose icon is the recipe's id.</summary>
     static void Recipe(string menu, string id) =>

@@ -25,7 +25,7 @@ public class MarketTests : TestWorld
     }
 
     /// <summary>NGUI's press on an object: it is selected, then clicked.</summary>
-    static void Click(GameObject target)
+    internal static void Click(GameObject target)
     {
         if (target.GetComponent<UnityEngine.UI.Button>() != null) target.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         target.SendMessage("OnSelect", true);
