@@ -38,6 +38,7 @@ public static partial class Catalogue
         Crafting();
         Tiled();
         Nature();
+        EngineLoop.RegisterResource("PlayerPrefab", Scenes.PlayerPrefab());   // built whole, from the prefabs its rod catches
     });
 
     /// <summary>A prefab with the given components, registered at path; a BasicObject among them is named by the

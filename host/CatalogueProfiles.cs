@@ -1,4 +1,4 @@
-// The profiles' prefabs: the player the camera spawns on a continued game, and the Continue screen's profile entry:
+// The profiles' prefabs: the Continue screen's profile entry:
 // a button (continuebutton) over the MyButton with the profile's texts and the fill that grows while it is held
 // down, its calls wired as the prefab wires them.
 using UnityEngine;
@@ -9,7 +9,6 @@ public static partial class Catalogue
 {
     static void Profiles()
     {
-        Prefab("PlayerPrefab");   // what the camera spawns on a continued game: the host's game scenes hold the player
         GameObject entry = Scenes.Make("PlayerEntry", typeof(RectTransform));
         GameObject button = Scenes.Make("Button", entry.transform, typeof(RectTransform), typeof(Button), typeof(continuebutton), typeof(EventTrigger));
         MyButton slot = Scenes.Fill(Scenes.Make("MyButton", button.transform, typeof(RectTransform), typeof(MyButton)).GetComponent<MyButton>());

@@ -118,53 +118,17 @@ public static partial class Scenes
         GameObject tracker = Make("QuestTrackerHUD");
         Make("Tracker", tracker.transform);
         Make("Main Camera", typeof(Camera), typeof(CameraController)).tag = "MainCamera";
-        GameManager manager = Make("LoadGame", typeof(GameManager)).GetComponent<GameManager>();
-        manager.m_blackScreenCover = Make("BlackScreen", typeof(UI2DSprite), typeof(FadeSprite)).GetComponent<FadeSprite>();
-        Make("Loading", manager.m_blackScreenCover.transform).SetActive(false);
-        manager.mousePointerTexture = new[] { Resources.Load<Texture2D>("HarvestCursor") };   // over a ripe crop
-        Fill(manager);
+        if (GameManager.intance == null) Session();
+        else if (Player.intance != null) Player.intance.transform.position = GameObject.Find(spawnpoint).transform.position;   // the kept player
         Make("MapGPSMenu", typeof(UIPanel), typeof(TweenAlpha), typeof(Mapgpsmenu)).GetComponent<TweenAlpha>().enabled = false;
         HelpScript help = Make("HelpDialog", typeof(UIPanel), typeof(TweenAlpha), typeof(HelpScript)).GetComponent<HelpScript>();
         help.tweener = help.GetComponent<TweenAlpha>();
         help.tweener.enabled = false;
         Fill(help);
         Dialogs();
-        Fill(Make("PlayerDataManager", typeof(PlayerDataManager)).GetComponent<PlayerDataManager>());
-        DayCycle day = Make("DayPanel", typeof(UIPanel), typeof(DayCycle)).GetComponent<DayCycle>();
-        day.dayNames = new[] { "Morning", "Noon", "Afternoon", "Evening" };
-        day.nightNames = new[] { "Night" };
-        day.seasonNames = Enum.GetNames(typeof(SeasonName));
-        Fill(day);
         Fill(Make("PlayerInfoUI", typeof(PlayerInfoUI)).GetComponent<PlayerInfoUI>());
-        HUDBagPack bag = Make("HUDBagPack", typeof(HUDBagPack)).GetComponent<HUDBagPack>();
-        for (int i = 0; i < 28; i++) bag.hudItems.Add(Slot("Slot" + i, bag.transform));
-        for (int i = 0; i < HUDBagPack.defaultTools.Length; i++) bag.roundPenelItems.Add(Slot("Tool" + i, bag.transform));
-        Fill(bag);
-        GameObject player = Make("Player", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(Playerdress), typeof(Player));
-        player.tag = "Player";
-        Player p = player.GetComponent<Player>();
-        p.summaryDialog = Make("SummaryDialog", typeof(Canvas), typeof(Animator), typeof(DaySummaryDialog));
-        Fill(p.summaryDialog.GetComponent<DaySummaryDialog>());
-        Day(p);
-        p.Body = Make("Body", player.transform, typeof(SpriteRenderer));
-        p.Hair = Make("Hair", player.transform, typeof(SpriteRenderer));
-        p.Pant = Make("Pant", player.transform, typeof(SpriteRenderer));
-        p.Boot = Make("Boot", player.transform, typeof(SpriteRenderer));
-        p.mineralsSprite = new List<UI2DSprite>();
-        p.playerAnimation = new SpriteAnim[5];
-        for (int i = 0; i < 5; i++)
-        {
-            p.mineralsSprite.Add(Make("Mineral" + i, player.transform, typeof(UI2DSprite)).GetComponent<UI2DSprite>());
-            p.playerAnimation[i] = Make("Animation" + i, player.transform, typeof(SpriteAnim)).GetComponent<SpriteAnim>();
-        }
-        p.playerAnimation[2].spritesDown = new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() };   // the shot's frames
-        p.fishingTool = Fill(Make("FishingTool", player.transform, typeof(FishingTool)).GetComponent<FishingTool>());
-        UnityEngine.Object.DestroyImmediate(p.fishingTool.ActiveBobber);   // the thrown bobber: none until the rod is cast
-        for (int i = 0; i < 3; i++) Make("Dot" + i, p.fishingTool.ThrowDotsContainer.transform);
-        FishingRod(p.fishingTool);
+        Day();
         Make("FootStepmusic", typeof(AudioSource), typeof(FootStepmusic));
-        Fill(player.GetComponent<Playerdress>());
-        Fill(p);
         Fill(Make("FarmingTool", typeof(FarmingTool)).GetComponent<FarmingTool>());
         MainMenu menu = Make("MainMenu", typeof(MainMenu)).GetComponent<MainMenu>();
         menu.head = Make("head", menu.transform, typeof(SpriteRenderer), typeof(Animator));
@@ -172,10 +136,35 @@ public static partial class Scenes
         menu.pant = Make("pant", menu.transform, typeof(SpriteRenderer), typeof(Animator));
         menu.boot = Make("boot", menu.transform, typeof(SpriteRenderer), typeof(Animator));
         Fill(menu);
-        Menus(menu, bag);
+        Menus(menu, UnityEngine.Object.FindObjectOfType<HUDBagPack>());
         GameSceneProfiles(Camera.main.GetComponent<CameraController>());
-        PlayerScene(p);
-        DoorsAndMaps(p);
+        PlayerScene();
+        DoorsAndMaps();
+    }
+
+    /// <summary>What the game keeps through scene loads, built by the first game scene of a game session: GameManager
+    /// (its object kept by its Awake) with the fade screen, the player's data, the bag, the day's tallies and the
+    /// player (unless the camera is to spawn it, on Continue and Resume), and the clock (kept by its own Awake).
+    /// GameManager.Update ends them on the title menu.</summary>
+    static void Session()
+    {
+        GameManager manager = Make("LoadGame", typeof(GameManager)).GetComponent<GameManager>();
+        manager.m_blackScreenCover = Make("BlackScreen", manager.transform, typeof(UI2DSprite), typeof(FadeSprite)).GetComponent<FadeSprite>();
+        Make("Loading", manager.m_blackScreenCover.transform).SetActive(false);
+        manager.mousePointerTexture = new[] { Resources.Load<Texture2D>("HarvestCursor") };   // over a ripe crop
+        Fill(manager);
+        Fill(Make("PlayerDataManager", manager.transform, typeof(PlayerDataManager)).GetComponent<PlayerDataManager>());
+        DayCycle day = Make("DayPanel", typeof(UIPanel), typeof(DayCycle)).GetComponent<DayCycle>();
+        day.dayNames = new[] { "Morning", "Noon", "Afternoon", "Evening" };
+        day.nightNames = new[] { "Night" };
+        day.seasonNames = Enum.GetNames(typeof(SeasonName));
+        Fill(day);
+        HUDBagPack bag = Make("HUDBagPack", manager.transform, typeof(HUDBagPack)).GetComponent<HUDBagPack>();
+        for (int i = 0; i < 28; i++) bag.hudItems.Add(Slot("Slot" + i, bag.transform));
+        for (int i = 0; i < HUDBagPack.defaultTools.Length; i++) bag.roundPenelItems.Add(Slot("Tool" + i, bag.transform));
+        Fill(bag);
+        Make("PlayerItems", manager.transform, typeof(Playeritem));
+        if (!GameManager.willSpawn) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("PlayerPrefab"));   // it goes under LoadGame as it wakes
     }
 
     /// <summary>The farm: a game scene with a Grid of the tilemaps FarmingGrid finds by name (the five season grass

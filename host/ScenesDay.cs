@@ -1,23 +1,16 @@
-// The day's parts of the scenes: the music, the ambient light with the player's spot light and the day summary's
-// close button in every game scene; the ship's bed with its confirm dialog; the rain and the lamps outdoors; a cave (rain, no lamps).
+// The day's parts of the scenes: the music in every game scene; the ship's bed with its confirm dialog; the rain and the lamps outdoors; a cave (rain, no lamps).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>What every game scene holds for the day: the playlist, DayNightLight with the spot light on the
-    /// player, the tallies of the day's sales (PlayerItems) and the summary's close button.</summary>
-    static void Day(Player p)
+    /// <summary>What every game scene holds for the day: the playlist.</summary>
+    static void Day()
     {
         MusicPlaylist music = Make("MusicPlaylist", typeof(AudioSource), typeof(MusicPlaylist)).GetComponent<MusicPlaylist>();
         music.audiomusic = new List<AudioClip> { Resources.Load<AudioClip>("Track1"), Resources.Load<AudioClip>("Track2"), Resources.Load<AudioClip>("Track3") };
         Fill(music);
-        DayNightLight light = Fill(Make("DayNightLight", typeof(DayNightLight)).GetComponent<DayNightLight>());
-        p.lights = (light.playerSpotlight = Make("PlayerSpotlight", p.transform, typeof(Light))).GetComponent<Light>();
-        Make("PlayerItems", typeof(Playeritem));
-        p.summaryDialog.GetComponent<Canvas>().enabled = false;
-        Make("CloseButton", p.summaryDialog.transform, typeof(RectTransform), typeof(Button)).GetComponent<Button>().onClick.AddListener(p.summaryDialog.GetComponent<DaySummaryDialog>().close);
     }
 
     /// <summary>The ship's bed: a click opens the confirm dialog (ConfiremDialog), whose yes puts the player to sleep.</summary>

@@ -3,8 +3,8 @@
 // unlocked) and the map's content (MapGPS: parts and buildings on tile coordinates, the marker, the hover label, the
 // dust label). Per scene: the ship's door to the flight deck (Door2, DontWakeDoor); the flight deck's doors to the
 // ship and to the farm (Door, the farm's on a schedule), its teleport pad (Teleport2) and the teleport message
-// seller (Teleportmessage); the farm's door back; the cave door in A1 (CaveDoor, closed on Tuesdays) with the level
-// picker (Cavemessage, its levels the player's cave gates) and the DoorManager that places the player back at it;
+// seller (Teleportmessage); the farm's door back; the cave door in A1 (CaveDoor, closed on Tuesdays) that opens the
+// player's level picker (Cavemessage, its levels the player's cave gates) and the DoorManager that places the player back at it;
 // a cave exit in each cave level (CaveExitDoor).
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +15,7 @@ using UnityEngine.SceneManagement;
 public static partial class Scenes
 {
     /// <summary>Called at the end of GameScene: the scene being built is the active one.</summary>
-    static void DoorsAndMaps(Player p)
+    static void DoorsAndMaps()
     {
         if (SaveSystem.instance.GetComponent<SceneTransitionManager>() == null)
         {
@@ -60,7 +60,7 @@ public static partial class Scenes
             Make("FarmingArea").transform.position = new Vector3(4, 1, 0);
             Door(Solid("FlightDeckDoor", 4, 3), "01SpaceShipFlightdeck", "FlightDeck");
         }
-        if (scene == "A1") Caves(p);
+        if (scene == "A1") Caves();
         if (scene.StartsWith("Level"))
         {
             CaveExitDoor exit = Fill(Solid("CaveExit", 4, -6).AddComponent<CaveExitDoor>());
@@ -68,9 +68,10 @@ public static partial class Scenes
         }
     }
 
-    /// <summary>A1: the cave door above the teleport target (closed on Tuesdays, 06:00 - 23:00), its picker, and the
-    /// DoorManager whose door 0 (the cave door's own Door, no scene) has the cave's mouth, CAVES-EXIT, as target.</summary>
-    static void Caves(Player p)
+    /// <summary>A1: the cave door above the teleport target (closed on Tuesdays, 06:00 - 23:00), which opens the
+    /// player's cave picker, and the DoorManager whose door 0 (the cave door's own Door, no scene) has the cave's mouth,
+    /// CAVES-EXIT, as target.</summary>
+    static void Caves()
     {
         GameObject mouth = Make("CAVES-EXIT");
         mouth.transform.position = new Vector3(4, -1, 0);
@@ -80,8 +81,12 @@ public static partial class Scenes
         (door.scheduleInfo.followSchedule, door.scheduleInfo.Tue, door.scheduleInfo.OpenTime, door.scheduleInfo.CloseTime) = (true, false, "06:00", "23:00");
         Fill(cave.AddComponent<Door>()).target = mouth.transform;
         Make("DoorManager", typeof(DoorManager)).GetComponent<DoorManager>().doors = new[] { cave.GetComponent<Door>() };
+    }
 
-        Cavemessage picker = Make("Cavemessage", typeof(UIPanel), typeof(TweenAlpha), typeof(Cavemessage)).GetComponent<Cavemessage>();
+    /// <summary>The cave picker (Cavemessage) the player holds: its levels are the player's cave gates.</summary>
+    static void CavePicker(Player p, Transform parent)
+    {
+        Cavemessage picker = Make("Cavemessage", parent, typeof(UIPanel), typeof(TweenAlpha), typeof(Cavemessage)).GetComponent<Cavemessage>();
         picker.tweener = Popup(picker.gameObject);
         picker.GetComponent<UIPanel>().alpha = 0;
         for (int i = 1; i <= 10; i++)
@@ -93,7 +98,9 @@ public static partial class Scenes
             Make("Label", level.transform, typeof(UILabel)).GetComponent<UILabel>().text = "Level " + i;
         }
         Fill(picker);
-        Make("Label", NguiButton("CaveExit", picker.transform, picker.Exitbtn).transform, typeof(UILabel)).GetComponent<UILabel>().text = "Exit";
+        UIButton exit = NguiButton("CaveExit", picker.transform, null);
+        exit.onClick.Add(new EventDelegate(picker, "Exitbtn"));
+        Make("Label", exit.transform, typeof(UILabel)).GetComponent<UILabel>().text = "Exit";
     }
 
     /// <summary>The teleport menu's destinations, three levels under it as TeleportScenc asks: A1 and A2 (teleports 1, 2).</summary>

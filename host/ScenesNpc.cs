@@ -45,7 +45,6 @@ public static partial class Scenes
     static void Seeds()
     {
         GameScene("Inside");
-        GameObject.Find("Player").AddComponent<ProximitySelector>();
 
         // Brock the vendor, right of the spawn point: a right click near him chats (SHOP, OK), the use key (Space)
         // beside him runs his conversation.

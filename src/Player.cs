@@ -352,9 +352,9 @@ public class Player : MonoBehaviour {
             playerLoaded = true;	
         }
 
-        // The late-night message waits for the ship interior and a live MessageDialog. The flag
-        // stays set until it can be shown.
-        if(SceneManager.GetActiveScene().name == "Spaceship_Interior" && lateMsg){
+        // The late-night message waits for the reloaded ship interior (its spawn point set) and a
+        // live MessageDialog. The flag stays set until it can be shown.
+        if(SceneManager.GetActiveScene().name == "Spaceship_Interior" && lateMsg && SaveSystem.m_playerSpawnpoint){
           if(MessageDialog.intance){
             MessageDialog.intance.show("You didn't get enough rest!\n\nYou were only able to Restore 1/2 Health and Energy.");
             lateMsg = false;
@@ -1858,10 +1858,11 @@ public class Player : MonoBehaviour {
 
     /// <summary>
     /// Enemy contact costs health once, then the player is immune until stopHurting runs a second
-    /// later. Damage is ignored while a spawn point is pending.
+    /// later. Damage is ignored while a spawn point is pending or the knocked-out player waits for
+    /// the ship.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D other) {
-        if (other.tag.Equals("Enemy") && isHurt == false && !SaveSystem.m_playerSpawnpoint) {
+        if (other.tag.Equals("Enemy") && isHurt == false && !SaveSystem.m_playerSpawnpoint && !dieMsg) {
             Player_Health -= other.GetComponent<Enemy>().healthDecrese;
             isHurt = true;
             GetComponent<AudioSource>().Play();
@@ -1882,10 +1883,11 @@ public class Player : MonoBehaviour {
     }
 
     /// <summary>
-    /// Keeps hurting while the enemy stays in contact, once per second as isHurt clears.
+    /// Keeps hurting while the enemy stays in contact, once per second as isHurt clears, until the
+    /// player is knocked out.
     /// </summary>
     private void OnTriggerStay2D(Collider2D other) {
-        if (other.tag.Equals("Enemy") && isHurt == false) {
+        if (other.tag.Equals("Enemy") && isHurt == false && !dieMsg) {
             Player_Health -= other.GetComponent<Enemy>().healthDecrese;
             isHurt = true;
             GetComponent<AudioSource>().Play();

@@ -126,6 +126,8 @@ public class BagTests : TestWorld
         bag.SaveData();
         Assert.True(File.Exists(Path.Combine(dataPath, "Farm", "HUDBagPack.ms")));
 
+        SceneManager.LoadScene("MenuScreen");   // the game session ends with its bag
+        EngineLoop.Run(2);
         HUDBagPack loaded = OpenBag();
 
         Assert.NotSame(bag, loaded);

@@ -19,9 +19,9 @@ public class CraftingTests : TestWorld
     /// <summary>The scene reached through a door, onto its spawn point.</summary>
     static void Open(string scene)
     {
-        Player before = Player.intance;   // a scene loaded again: its new player
+        CameraController before = CameraController.intance;   // a scene loaded again: its new camera
         PixelCrushers.SaveSystem.LoadScene(scene + (scene == "FARM" ? "@Inside" : "@SpawnMorning"));
-        Scenes.RunUntil(() => SceneManager.GetActiveScene().name == scene && Player.intance != null && Player.intance != before);
+        Scenes.RunUntil(() => SceneManager.GetActiveScene().name == scene && CameraController.intance != null && CameraController.intance != before);
         EngineLoop.Run(5);
     }
 
@@ -91,7 +91,7 @@ public class CraftingTests : TestWorld
             Open("02FarmingArea");
             HUDBagPack.intance.addItemToHDU("Object", device, 1);
             HUDBagPack.intance.addItemToHDU(type, ingredient, quantity);
-            GameObject.Find("Slot0").SendMessage("OnClick");
+            GameObject.Find("Slot" + HUDBagPack.intance.hudItems.FindIndex(slot => slot.itemId == device)).SendMessage("OnClick");   // the bag is kept: an earlier device is in it too
             Mouse(5.5f, -2.5f, 0);
             Input.SetKey(KeyCode.Alpha1, true);
             EngineLoop.Step();

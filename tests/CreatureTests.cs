@@ -87,6 +87,7 @@ public class CreatureTests : TestWorld
         Assert.Equal(player.totalPlayerHealth / 2, player.Player_Health);   // fainted: half restored
         Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "Spaceship_Interior", 800);
         Assert.Equal("Spaceship_Interior", SceneManager.GetActiveScene().name);   // on the ship
+        Assert.Equal(player.totalPlayerHealth / 2, Player.intance.Player_Health);   // no more hits once knocked out
         AssertNoErrors();
     }
 

@@ -99,6 +99,29 @@ public class DayTests : TestWorld
     }
 
     [Fact]
+    public void StayingUpPastOneOnSeedsOrInTheShipWakesOnTheShipAtHalfAndTheClockRunsOn()
+    {
+        StartGame();
+        foreach (bool seeds in new[] { true, false })   // then in the ship it woke in
+        {
+            if (seeds) GoTo("SEEDS@Inside");
+            GameDateTime time = DayCycle.intance.currentDateTime;
+            (time._hour, time._minute, Player.intance.midnightMsg) = (0, 59, true);   // the midnight warning seen
+            Scenes.RunUntil(() => Player.intance.lateMsg, 100);   // 01:00: passed out
+            Scenes.RunUntil(() => !Player.intance.lateMsg, 300);
+            EngineLoop.Run(60);
+            Assert.Equal("Spaceship_Interior", SceneManager.GetActiveScene().name);
+            Assert.True(MessageDialog.intance.isopen);
+            Assert.StartsWith("You didn't get enough rest!", MessageDialog.intance.messagelbl.text);
+            Assert.Equal((5f, 25f), (Player.intance.Player_Health, Player.intance.Player_Energy));
+            Click("MessageDialog/okBtn");
+            EngineLoop.Run(400);
+            Assert.Equal(6, time.Hour);   // from 05:55
+        }
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
     public void ARainyDayRainsOnTheFarmAndNotInACave()
     {
         DayCycle.RainTime = false;

@@ -132,6 +132,7 @@ public class DoorTests : TestWorld
         Assert.Equal("Use 1 Teleport Dust to Teleport to A2?", ConfirmDialog.intance.messagelbl.text);
         Click("ConfirmDialog/yesBtn");
         WaitFor("A2");
+        EngineLoop.Run(60);   // the teleport's arrival
         Assert.Equal(GameObject.Find("TeleportTarget").transform.position, Player.intance.transform.position);
         Assert.Equal(0, PlayerDataManager.intance.playerData.playerDust);
         Assert.Empty(EngineLoop.errors);

@@ -101,6 +101,17 @@ public class MarketTests : TestWorld
         Playeritem day = Object.FindObjectOfType<Playeritem>();
         Assert.Single(day.FishingCollected);
         Assert.Equal(57.6f, day.FishSoldValue, 3);
+
+        market.closeMarketPlace();   // then the ship's bed: the day's summary
+        PixelCrushers.SaveSystem.LoadScene("Spaceship_Interior@SpawnMorning");
+        Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "Spaceship_Interior");
+        EngineLoop.Run(60);
+        Click("Bed");
+        EngineLoop.Run(60);
+        Click("ConfiremDialog/yesBtn");
+        EngineLoop.Run(100);
+        Assert.Equal("57,60 €", Player.intance.summaryDialog.GetComponent<DaySummaryDialog>().fishText.text);
+        Assert.Empty(EngineLoop.errors);
     }
 
     [Fact]

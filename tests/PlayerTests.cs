@@ -124,6 +124,22 @@ public class PlayerTests : TestWorld
     }
 
     [Fact]
+    public void SpentEnergyAndFreeCraftingLastThroughADoor()
+    {
+        Player player = Open("02FarmingArea");
+        Press(KeyCode.Alpha1);
+        player.DecreseEnergy(2);
+        Press(KeyCode.RightControl, KeyCode.F9);
+        Input.SetAxis("Vertical", 1);   // up into the farm's door to the flight deck
+        Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "01SpaceShipFlightdeck");
+        Input.SetAxis("Vertical", 0);
+        EngineLoop.Run(60);
+        Assert.Same(player, Player.intance);
+        Assert.Equal((48f, true), (Player.intance.Player_Energy, Player.intance.craftFree));
+        AssertNoErrors();
+    }
+
+    [Fact]
     public void AnItemThatDoesNotFitStaysOutOfTheBag()
     {
         Player player = Open("02FarmingArea");
@@ -140,12 +156,18 @@ public class PlayerTests : TestWorld
     [Fact]
     public void FaintingWakesThePlayerInTheShipAtHalfHealth()
     {
-        Player player = Open("02FarmingArea");
-        player.Player_Health = 0;
-        Assert.Equal((5f, 25f), (player.Player_Health, player.Player_Energy));
+        Open("02FarmingArea").Player_Health = 0;
+        int day = DayCycle.intance.currentDateTime.dayFromStartng;
         Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "Spaceship_Interior");
         EngineLoop.Run(3);
-        Assert.Equal(GameObject.Find("SpawnMorning").transform.position, Player.intance.transform.position);
+        Player player = Player.intance;
+        Assert.Equal(GameObject.Find("SpawnMorning").transform.position, player.transform.position);
+        Assert.Equal((5f, 25f, day + 1), (player.Player_Health, player.Player_Energy, DayCycle.intance.currentDateTime.dayFromStartng));
+        Assert.StartsWith("You were knocked out!", MessageDialog.intance.messagelbl.text);
+        EngineLoop.Run(60);
+        Click("MessageDialog/okBtn");
+        EngineLoop.Run(2300);   // the clock runs on
+        Assert.Equal(7, DayCycle.intance.currentDateTime.Hour);
         AssertNoErrors();
     }
 

@@ -59,6 +59,7 @@ public class ProfileTests : TestWorld
         Assert.True(Scenes.Continue("Alice"));
 
         Assert.Equal("Spaceship_Interior", SceneManager.GetActiveScene().name);
+        Assert.Equal(GameObject.Find("SpawnMorning").transform.position, Assert.Single(Object.FindObjectsOfType<Player>()).transform.position);   // the camera's
         Assert.Equal(100000, PlayerDataManager.intance.playerData.PlayerGold);
         Assert.Contains(HUDBagPack.intance.hudItems, i => i.itemId == "RedShroom" && i.NoOfItem == 3);
         Assert.Equal(6, DayCycle.intance.currentDateTime.Hour);
@@ -73,6 +74,7 @@ public class ProfileTests : TestWorld
         Assert.Equal("02FarmingArea", PlayerPrefs.GetString("playerLocation"));
         Scenes.Resume();
         Assert.Equal("02FarmingArea", SceneManager.GetActiveScene().name);
+        Assert.Equal(GameObject.Find("SpawnMorning").transform.position, Assert.Single(Object.FindObjectsOfType<Player>()).transform.position);
 
         OpenTitleMenu();
         PlayerPrefs.SetString("playerLocation", "Nowhere");

@@ -70,6 +70,9 @@ public class ToolTests : TestWorld
         EngineLoop.Step();
         Input.SetKey(KeyCode.Alpha2, false);
         Assert.Equal("Pickage", HUDBagPack.intance.currentSelectedHUDItem.itemId);
+        ClickOn(new Vector3Int(3, -3, 0));   // the empty cell beside the player: nothing there to hit
+        EngineLoop.Run(ShotSteps + 1);
+        Assert.Empty(EngineLoop.errors);
         float energy = player.Player_Energy;
 
         ClickOn(Target);

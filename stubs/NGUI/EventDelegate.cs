@@ -9,8 +9,11 @@ public class EventDelegate
     public delegate void Callback();
 
     [NonSerialized] Callback mCallback;
+    [UnityEngine.SerializeField] UnityEngine.MonoBehaviour mTarget;
+    [UnityEngine.SerializeField] string mMethodName;
 
-    // For the engine's copy of serialized fields (Instantiate); the callback, a runtime delegate, is not copied.
+    // For the engine's copy of serialized fields (Instantiate); the callback, a runtime delegate, is not copied, a
+    // target and method name are.
     EventDelegate()
     {
     }
@@ -20,9 +23,22 @@ public class EventDelegate
         mCallback = call;
     }
 
+    /// <summary>A delegate kept as a prefab or scene serializes it, by target and method name: an Instantiate copy
+    /// calls the copy's target.</summary>
+    public EventDelegate(UnityEngine.MonoBehaviour target, string methodName)
+    {
+        mTarget = target;
+        mMethodName = methodName;
+    }
+
     /// <summary>Runs the callback; false when there is none.</summary>
     public bool Execute()
     {
+        if (mCallback == null && mTarget != null)
+        {
+            mTarget.GetType().GetMethod(mMethodName, Type.EmptyTypes).Invoke(mTarget, System.Reflection.BindingFlags.DoNotWrapExceptions, null, null, null);
+            return true;
+        }
         if (mCallback == null)
         {
             return false;
