@@ -11,6 +11,7 @@ public static partial class Catalogue
         HUDBasicInformation tomato = Good("Plant\\Fruit\\Tomato", 10, typeof(Fruit), typeof(CircleCollider2D), typeof(CollectableItem)).hudInformation;
         (tomato.ItemName, tomato.Health, tomato.Energy) = ("Tomato", 2, 10);   // eaten by the player
         Good("Object\\Scarecrow", 40, typeof(BasicObject));
+        Prefab("Object\\MarketPlace", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(MarketPlace));   // the stall at A2
         ((Fish)Good("Fishing\\Fish\\Trout", 0, typeof(Fish))).pricePerCm = 2;
         Upgrade<FirstBagUpgrade>("Farming bag").VPriceList = new() { 500, 750, 1000, 1250, 1500, 1750, 2000 };
         Upgrade<SecondBagUpgrade>("Mineral bag").VPriceList = new() { 400, 600, 800, 1000, 1200, 1400, 1600 };

@@ -28,6 +28,7 @@ public static class Program
                 if (!InputFile.Run(file)) return 1;
             }
             else EngineLoop.Run(Scenes.PlayFrames);
+            Scenes.Report();   // before the quit destroys the scene and what it kept
             Application.Quit();
         }
         else
@@ -35,8 +36,8 @@ public static class Program
             MainLoad menu = UnityEngine.Object.FindObjectOfType<MainLoad>();
             Console.WriteLine("Continue: " + (menu.continues.GetComponent<UnityEngine.UI.Button>().enabled ? "enabled" : "disabled")
                 + ", Resume: " + (menu.resume.GetComponent<UnityEngine.UI.Button>().enabled ? "enabled" : "disabled"));
+            Scenes.Report();
         }
-        Scenes.Report();
         return EngineLoop.errors.Count == 0 ? 0 : 2;
     }
 }

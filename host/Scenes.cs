@@ -190,7 +190,6 @@ public static partial class Scenes
         GameObject grid = GameObject.Find("Grid");
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Plant\\Fruit\\Tomato")).transform.position = new Vector3(2.5f, -2.5f, 0);   // to pick up
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Rock\\Wood")).transform.position = new Vector3(1.5f, -2.5f, 0);
-        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Object\\Chest")).transform.position = new Vector3(4, -1, 0);   // an empty chest on cell (4, -2)
         var layers = new Dictionary<string, Tilemap>();
         foreach (string name in new[] { "SpringGrassLayer", "WinterGrassLayer", "GrassLayer", "FallGrassLayer", "SpaceGrassLayer", "TilledLayer", "WaterLayer", "FertilizerLayer", "FarmingAllowedLayer" })
             layers[name] = Make(name, grid.transform, typeof(Tilemap), typeof(TilemapRenderer)).GetComponent<Tilemap>();

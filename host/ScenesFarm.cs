@@ -9,12 +9,23 @@ using UnityEngine.Tilemaps;
 public static partial class Scenes
 {
     /// <summary>The starting objects, once per profile: a sprinkler and a path laid on the plot beside the spawn
-    /// point, and a fertiliser, a gold bar and a pumpkin seed three cells below it, to pick up.</summary>
+    /// point, a fertiliser, a gold bar and a pumpkin seed three cells below it, to pick up, and a chest.</summary>
     public static readonly (string type, string id, Vector2 cell)[] FarmStart =
     {
         ("Object", "Sprinkler", new Vector2(3, -4)), ("Object", "Pathway", new Vector2(5, -4)),
         ("Object", "Fertilizer", new Vector2(4, -6)), ("Rock", "Goldbar", new Vector2(4, -6)), ("Plant\\Seed", "PumpkinSeed", new Vector2(4, -6)),
+        ("Object", "Chest", new Vector2(4, -1)),   // an empty chest on cell (4, -2), raised a cell as a placed chest is
     };
+
+    /// <summary>The scene's ObjectCreator: it lays the objects on the object layer (which saves them) once per profile.</summary>
+    static void StartingObjects(params (string type, string id, Vector2 cell)[] objects)
+    {
+        ObjectCreator start = Make("ObjectCreator", typeof(ObjectCreator)).GetComponent<ObjectCreator>();
+        start.tileMap = GameObject.Find("ObjectLayer").GetComponent<Tilemap>();
+        start.firstTimeCreateObjects = new List<ObjectOnTile>();
+        foreach (var (type, id, cell) in objects)
+            start.firstTimeCreateObjects.Add(new ObjectOnTile { basicObject = Resources.Load<GameObject>(type + "\\" + id).GetComponent<BasicObject>(), tilePos = cell, loadString = "" });
+    }
 
     /// <summary>Called at the end of FarmingArea with its FarmingGrid.</summary>
     static void FarmScene(FarmingGrid farm)
@@ -29,11 +40,7 @@ public static partial class Scenes
         foreach (string sound in new[] { "Seed Plant", "SprinklerSound" }) Make(sound, typeof(AudioSource));
         Make("GAIN-SMELLOS", typeof(ParticleSystem));   // a ripe crop's reputation effect
 
-        ObjectCreator start = Make("ObjectCreator", typeof(ObjectCreator)).GetComponent<ObjectCreator>();
-        start.tileMap = GameObject.Find("ObjectLayer").GetComponent<Tilemap>();
-        start.firstTimeCreateObjects = new List<ObjectOnTile>();
-        foreach (var (type, id, cell) in FarmStart)
-            start.firstTimeCreateObjects.Add(new ObjectOnTile { basicObject = Resources.Load<GameObject>(type + "\\" + id).GetComponent<BasicObject>(), tilePos = cell, loadString = "" });
+        StartingObjects(FarmStart);
 
         // The plots for sale west of the farm: Plot1 (cells -6..-1 × -8..-1) opens its dialog on a right click.
         foreach (string name in new[] { "Plot2", "Plot3", "Plot4", "Plot5", "Fences1", "Fences2", "Fences3", "Fences4", "Fences5", "leftexample", "leftexample1", "MainMap", "MainMap1", "MainMap2" })

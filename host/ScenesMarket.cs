@@ -25,7 +25,7 @@ public static partial class Scenes
         TradeHud();
         GameObject crate = Object.Instantiate(Resources.Load<GameObject>("Plant\\Fruit\\Tomato"), new Vector3(4, -3, 0), Quaternion.identity);
         crate.GetComponent<CollectableItem>().quantity = 40;
-        Make("MarketPlace", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(MarketPlace)).transform.position = new Vector3(6, -3, 0);
+        StartingObjects(("Object", "MarketPlace", new Vector2(6, -3)));   // the stall, on the object layer that saves its day's sales
         MarketPlaceUI ui = Make("MarketPlaceUI", typeof(UIPanel), typeof(TweenAlpha), typeof(AudioSource), typeof(MarketPlaceUI)).GetComponent<MarketPlaceUI>();
         ui.popUpTween = Popup(ui.gameObject);
         ui.mainInventoryItems = Object.FindObjectOfType<HUDBagPack>().hudItems;

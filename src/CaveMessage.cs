@@ -70,6 +70,7 @@ public class Cavemessage : MonoBehaviour {
             {
                 // Every button and Exitbtn set door index 0 before the load call.
                 GameManager.currentDoorIndex = 0;
+                GameManager.intance.saveData();   // the next scene loads the player's data from the save
                 // The part after '@' names the spawnpoint the Save System places the player at in
                 // the loaded scene.
                 PixelCrushers.SaveSystem.LoadScene("Level1@CaveEntrance");
@@ -97,6 +98,7 @@ public class Cavemessage : MonoBehaviour {
                 // Same steps as Level1; setting noWakeUp before the sound does not change the
                 // result.
                 GameManager.currentDoorIndex = 0;
+                GameManager.intance.saveData();
                 PixelCrushers.SaveSystem.LoadScene("Level2@CaveEntrance");
                 GameManager.intance.noWakeUp = true;
 
@@ -116,6 +118,7 @@ public class Cavemessage : MonoBehaviour {
             else
             {
                 GameManager.currentDoorIndex = 0;
+                GameManager.intance.saveData();
                 PixelCrushers.SaveSystem.LoadScene("Level3@CaveEntrance");
                 GameManager.intance.noWakeUp = true;
                 GameObject ClickSound = GameObject.Find("ClickSound");
@@ -134,6 +137,7 @@ public class Cavemessage : MonoBehaviour {
             else
             {
                 GameManager.currentDoorIndex = 0;
+                GameManager.intance.saveData();
                 PixelCrushers.SaveSystem.LoadScene("Level4@CaveEntrance");
                 GameObject ClickSound = GameObject.Find("ClickSound");
                 ClickSound.GetComponent<ClickSound>().Close();
@@ -152,6 +156,7 @@ public class Cavemessage : MonoBehaviour {
             else
             {
                 GameManager.currentDoorIndex = 0;
+                GameManager.intance.saveData();
                 PixelCrushers.SaveSystem.LoadScene("Level5@CaveEntrance");
                 GameObject ClickSound = GameObject.Find("ClickSound");
                 ClickSound.GetComponent<ClickSound>().Close();
@@ -170,6 +175,7 @@ public class Cavemessage : MonoBehaviour {
             else
             {
                 GameManager.currentDoorIndex = 0;
+                GameManager.intance.saveData();
                 PixelCrushers.SaveSystem.LoadScene("Level6@CaveEntrance");
                 GameObject ClickSound = GameObject.Find("ClickSound");
                 ClickSound.GetComponent<ClickSound>().Close();
@@ -188,6 +194,7 @@ public class Cavemessage : MonoBehaviour {
             else
             {
                 GameManager.currentDoorIndex = 0;
+                GameManager.intance.saveData();
                 PixelCrushers.SaveSystem.LoadScene("Level7@CaveEntrance");
                 GameObject ClickSound = GameObject.Find("ClickSound");
                 ClickSound.GetComponent<ClickSound>().Close();
@@ -206,6 +213,7 @@ public class Cavemessage : MonoBehaviour {
             else
             {
                 GameManager.currentDoorIndex = 0;
+                GameManager.intance.saveData();
                 PixelCrushers.SaveSystem.LoadScene("Level8@CaveEntrance");
                 GameObject ClickSound = GameObject.Find("ClickSound");
                 ClickSound.GetComponent<ClickSound>().Close();
@@ -225,6 +233,7 @@ public class Cavemessage : MonoBehaviour {
             else
             {
                 GameManager.currentDoorIndex = 0;
+                GameManager.intance.saveData();
                 PixelCrushers.SaveSystem.LoadScene("Level9@CaveEntrance");
                 GameObject ClickSound = GameObject.Find("ClickSound");
                 ClickSound.GetComponent<ClickSound>().Close();
@@ -244,6 +253,7 @@ public class Cavemessage : MonoBehaviour {
             else
             {
                 GameManager.currentDoorIndex = 0;
+                GameManager.intance.saveData();
                 PixelCrushers.SaveSystem.LoadScene("Level10@CaveEntrance");
                 GameObject ClickSound = GameObject.Find("ClickSound");
                 ClickSound.GetComponent<ClickSound>().Close();
@@ -265,6 +275,7 @@ public class Cavemessage : MonoBehaviour {
 
     {
         GameManager.currentDoorIndex = 0;
+        GameManager.intance.saveData();
         PixelCrushers.SaveSystem.LoadScene("A1@CAVES-EXIT");
         GameObject ClickSound = GameObject.Find("ClickSound");
         ClickSound.GetComponent<ClickSound>().Close();

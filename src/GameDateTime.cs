@@ -71,11 +71,11 @@ public class GameDateTime
     /// </summary>
     public void addMinute()
     {
-        // At minute 59 the hour advances before the minute wraps to 0.
+        // At minute 59 the minute wraps to 0 before the hour advances, so the hour's save holds hh:00.
         if (_minute == 59)
         {
-            addHour();
             _minute = 0;
+            addHour();
         }
         else
         {

@@ -83,6 +83,7 @@ public class DoorTests : TestWorld
     public void TheCavePickerLoadsAnOpenLevelAndTheExitLeadsBackToTheCaveDoor()
     {
         Start("A1@TeleportTarget");
+        PlayerDataManager.intance.playerData.PlayerGold = 70;
         PlayerPrefs.SetString("Level1Alice", "Level1");   // the player reached the end of level 1
         EngineLoop.Run(2);
         Assert.True(Cavemessage.intance.Level2.gameObject.activeInHierarchy);
@@ -95,6 +96,7 @@ public class DoorTests : TestWorld
         Click("Level2");
         WaitFor("Level2");
         Assert.Equal(GameObject.Find("CaveEntrance").transform.position, Player.intance.transform.position);
+        Assert.Equal(70, PlayerDataManager.intance.playerData.PlayerGold);   // saved on the way
 
         Walk("Vertical", -1, 25);
         Click("CaveExitDoorMessage/yesBtn");

@@ -202,6 +202,25 @@ public class FarmTests : TestWorld
     }
 
     [Fact]
+    public void TheStartingChestKeepsWhatItHoldsAndOnceTakenUpStaysInTheBag()
+    {
+        Object.FindObjectOfType<Chest>().items[0] = "{\"itemType\":\"Rock\",\"itemId\":\"Wood\",\"noOfItem\":1}";
+        Go("Spaceship_Interior@SpawnMorning");
+        Go("02FarmingArea@SpawnMorning");
+        Chest chest = Object.FindObjectsOfType<Chest>().Single();
+        Assert.Contains("Wood", chest.items[0]);
+        chest.items[0] = "";
+        Key(KeyCode.Alpha2);
+        Click(new Vector3Int(4, -2, 0));
+        GameManager.intance.saveData();   // as a door does
+        Go("Spaceship_Interior@SpawnMorning");
+        Go("02FarmingArea@SpawnMorning");
+        Assert.Empty(Object.FindObjectsOfType<Chest>());
+        Assert.Equal(1, Count("Chest"));
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
     public void APathTakenUpWithThePickaxeIsLaidAgainFromTheBag()
     {
         Vector3Int path = new Vector3Int(5, -4, 0);

@@ -91,6 +91,21 @@ public class MarketTests : TestWorld
     }
 
     [Fact]
+    public void TheStallKeepsTheDaysSalesThroughAVisitElsewhere()
+    {
+        Open("A2");
+        DayCycle.intance.currentDateTime.addDay();
+        MarketPlaceUI market = OpenStall();
+        Assert.Equal(96f, Sell(market, 10, 3), 3);
+        market.closeMarketPlace();
+        EngineLoop.Run(60);
+        Open("FARM");
+        Open("A2");
+        Assert.Equal(3 * 8.64f, Sell(OpenStall(), 3, 3), 3);   // at 90%: the day's first ten are sold
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
     public void AFishSoldCountsOnceInTheDaySummary()
     {
         Open("A2");

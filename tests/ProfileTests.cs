@@ -22,6 +22,7 @@ public class ProfileTests : TestWorld
         Assert.True(Scenes.NewGame(name, false));
         play?.Invoke();
         Application.Quit();
+        Assert.Empty(EngineLoop.errors);
         EngineLoop.Reset();
         Scenes.Register();
         OpenTitleMenu();
@@ -46,7 +47,7 @@ public class ProfileTests : TestWorld
         EngineLoop.Run(2400);
 
         Assert.Equal(7, DayCycle.intance.currentDateTime.Hour);
-        Assert.Contains("\"_hour\":7", PlayerPrefs.GetString("AliceDayCycleDate"));
+        Assert.Contains("\"_minute\":0,\"_hour\":7", PlayerPrefs.GetString("AliceDayCycleDate"));   // saved at 07:00
         Assert.True(File.Exists(GameManager.savePath + "\\playerData.ms"));
         Assert.True(new FileInfo(Path.Combine(dataPath, "User", "Alice")).Length > 0);
         Assert.Empty(EngineLoop.errors);
@@ -67,12 +68,22 @@ public class ProfileTests : TestWorld
     }
 
     [Fact]
-    public void ResumeLoadsTheSavedSceneAndAnUnknownLocationLoadsNothing()
+    public void ResumeLoadsTheSavedSceneAsTheQuitLeftItAndAnUnknownLocationLoadsNothing()
     {
-        PlayAndQuit("Alice", () => { PixelCrushers.SaveSystem.LoadScene("02FarmingArea@SpawnMorning"); Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "02FarmingArea"); });
+        var cell = new Vector3Int(5, -3, 0);
+        PlayAndQuit("Alice", () =>
+        {
+            PixelCrushers.SaveSystem.LoadScene("02FarmingArea@SpawnMorning");
+            Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "02FarmingArea");
+            EngineLoop.Run(5);
+            FarmingGrid.instance.applyPlough(cell);
+            Application.Quit();
+            Assert.True(File.Exists(Path.Combine(dataPath, "Alice", "02FarmingArea_Farming.ms")));   // saved as the quit destroyed the farm
+        });
         Assert.Equal("02FarmingArea", PlayerPrefs.GetString("playerLocation"));
         Scenes.Resume();
         Assert.Equal("02FarmingArea", SceneManager.GetActiveScene().name);
+        Assert.NotNull(FarmingGrid.instance.tilledLayer.GetTile(cell));
 
         OpenTitleMenu();
         PlayerPrefs.SetString("playerLocation", "Nowhere");

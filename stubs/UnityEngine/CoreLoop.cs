@@ -292,11 +292,15 @@ namespace UnityEngine
             startPending.Remove(c);
         }
 
-        /// <summary>Calls OnApplicationQuit on every live object, as Unity does when the player quits.</summary>
+        /// <summary>As Unity does when the player quits: OnApplicationQuit on every live object, then the scene's
+        /// objects and then the kept ones are destroyed (OnDisable, OnDestroy).</summary>
         public static void Quit()
         {
             foreach (GameObject go in Objects)
                 foreach (Component c in go.components.ToList()) if (c is MonoBehaviour) Send(c, "OnApplicationQuit", null);
+            foreach (bool kept in new[] { false, true })
+                foreach (GameObject go in Objects)
+                    if (go.transform.parent == null && go.keptOnLoad == kept) DestroyNow(go);
         }
 
         // ---- messages ----
