@@ -455,7 +455,8 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Saves, goes to the menu, then resets every system to its new-game defaults inside the
-    /// after-fade callback.
+    /// after-fade callback. The printer's list and the random items belong to the scene, which
+    /// saves them into this profile as it goes; the new profile's scenes start them anew.
     /// </summary>
     public void StartNewGame()
     {
@@ -472,10 +473,8 @@ public class GameManager : MonoBehaviour
             Player.intance.PlayerAwake();
             PlayerDataManager.intance.resetPlayerData();
             HUDBagPack.intance.ResetHudBagPack();
-            Printer3DUI.instance.Reset();
             FarmingTool.instance.fillWaterGun();
             HUDBagPack.intance.InitHudDefaultTool();
-            RandomItem.Instance.ResetRandomItem();
             MainMenu.intance.isopen = false;
             isMenuOpen = false;
         });

@@ -121,6 +121,8 @@ public class ProfileTests : TestWorld
         Assert.True(Scenes.NewGame("Alice", false));
         Earn();
         HUDBagPack.intance.addItemToHDU("Plant\\Collectable", "RedShroom", 3);
+        Printer3DUI.instance.AddUnlockedItem(new PrintItemData { Type = "Object", Id = "Scarecrow", PrintPrice = 50 });   // a bought schematic
+        string rooms = Rooms();
         GameObject.Find("NewGameButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         Assert.Equal(0, PlayerDataManager.intance.playerData.PlayerGold);
         Assert.DoesNotContain(HUDBagPack.intance.hudItems, i => i.NoOfItem > 0 && !i.isTool);
@@ -133,8 +135,18 @@ public class ProfileTests : TestWorld
         Assert.Equal(6, DayCycle.intance.currentDateTime.Hour);
         Assert.Equal(new[] { "FarmingTool", "Pickage", "Fishing" }, HUDBagPack.intance.roundPenelItems.ConvertAll(t => t.itemId));
         Assert.Equal(0, PlayerDataManager.intance.playerData.PlayerGold);
-        // no check of EngineLoop.errors: the first game's clock stays alive on the menu screens and fails there (issue 10)
+        Assert.Empty(Printer3DUI.instance.items);
+
+        OpenTitleMenu();   // the first profile kept what it had saved
+        Assert.True(Scenes.Continue("Alice"));
+        Assert.Contains(Printer3DUI.instance.items, i => i.Id == "Scarecrow");
+        Assert.Equal(100000, PlayerDataManager.intance.playerData.PlayerGold);
+        Assert.Contains(HUDBagPack.intance.hudItems, i => i.itemId == "RedShroom");
+        Assert.Equal(rooms, Rooms());
+        Assert.Empty(EngineLoop.errors);
     }
+
+    static string Rooms() => string.Join(" ", RandomItem.Instance.FiveRandomItems.Select(i => i.Id + "@" + i.SceneName + i.x + "," + i.y));
 
     [Fact]
     public void BackOnTheContinueAndNewGameScreensReturnsToTheTitleMenu()
