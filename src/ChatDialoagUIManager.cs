@@ -78,6 +78,7 @@ public class ChatDialoagUIManager : MonoBehaviour
         isPlaying = true;
 
         dialoagList = listOfDialoag;
+        dd = dialoagList[0];
         // The delay lets the popup tween play before the text starts typing.
         Invoke(nameof(StartChat), 0.3f);
     }
@@ -314,6 +315,8 @@ public class ChatDialoagUIManager : MonoBehaviour
         GameManager.isMenuOpen = isopen;
         popUpTween.Toggle();
         isPlaying = true;
+        // A message chat has no SHOP: a held button shows its OK only.
+        buttonShop = buttonOk = optionBtn[3];
 
         Invoke(nameof(setupSingleDialoagMessaeUI), 0.3f);
 
@@ -365,11 +368,11 @@ public class ChatDialoagUIManager : MonoBehaviour
     private void Update()
     {
         // Holding the mouse button shows the option buttons before typing ends. In Framing_Area2
-        // it uses the last scripted entry, elsewhere the vendor buttons.
+        // or a scripted chat it uses the last scripted entry, elsewhere the vendor buttons.
         if (Input.GetMouseButton(0) && isopen)
         {
             var active = SceneManager.GetActiveScene();
-            if (active.name.Equals("Framing_Area2"))
+            if (active.name.Equals("Framing_Area2") || chating)
             {
                 foreach (var item in dd.buttons)
                 {

@@ -85,14 +85,14 @@ public class Crop : Plant
         StartCoroutine("Dyings");
         // Rain waters every crop. A seedling, age under 1, also takes water already laid on its
         // tile in the water tilemap.
-        if (DayCycle.RainTime || (Age < 1 && FarmingGrid.instance.waterLayer.HasTile(GetPosition())))
+        if (DayCycle.RainTime || (Age < 1 && FarmingGrid.instance && FarmingGrid.instance.waterLayer.HasTile(GetPosition())))
         {
             primaryAction("WaterGun");
         }
 
         // Fertilizer on the tile counts only while the crop is still a seed. ApplyFertilize itself
         // refuses ages over 1.
-        if (Age < 1 && FarmingGrid.instance.fertilizeLayer.HasTile(GetPosition()))
+        if (Age < 1 && FarmingGrid.instance && FarmingGrid.instance.fertilizeLayer.HasTile(GetPosition()))
         {
             ApplyFertilize();
         }

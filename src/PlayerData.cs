@@ -101,18 +101,18 @@ public class PlayerData {
     public string[] QuestItems { get { return questItems; } set { questItems = value; } }
 
     /// <summary>
-    /// Thresholds run 500, 500, 975, 1450 and so on, stepping by 475 after the first repeat. A
-    /// reputation equal to a threshold stays at the lower level, and a count past every threshold
-    /// stops at 100. An out-of-range raceNO throws.
+    /// Thresholds run 500, 975, 1450 and so on, stepping by 475. A reputation equal to a
+    /// threshold reaches its level, and a count past every threshold stops at 100. An
+    /// out-of-range raceNO throws.
     /// </summary>
     public int PlayerReputationRaceLevel(int raceNO)
     {
         int level = 0;
         double levelReq = 500;
-        int LevelChecker = 0;
+        int LevelChecker = 1;
         for(int i = 1; i <= 100; i++)
         {
-            if(PlayerReputationRacee[raceNO] <= levelReq)
+            if(PlayerReputationRacee[raceNO] < levelReq)
             {
                 return level;
             }
@@ -137,7 +137,7 @@ public class PlayerData {
     public double PlayerReputationRaceNextLevelXP(int raceNO)
     {
         double levelReq = 500;
-        int LevelChecker = 0;
+        int LevelChecker = 1;
         for (int i = 1; i < PlayerReputationRaceNextLevel(raceNO); i++)
         {
             levelReq = 475 * (LevelChecker) + 500;

@@ -583,7 +583,7 @@ public class VendorSellUI : MonoBehaviour
 		{
 			MessageToast.intance.showToast("Item out of Season.", 2f, 0.5f, 0.25f);
 		}
-		else if (selectedPrintItem.Unlocked)
+		else if (selectedPrintItem.Unlocked && !selectedPrintItem.VendorItem)
 		{
 			MessageToast.intance.showToast("Item alredy unlocked for printing.", 2f, 0.5f, 0.25f);
 		}

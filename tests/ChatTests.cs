@@ -32,6 +32,7 @@ public class ChatTests : TestWorld
     {
         OpenSeeds();
         ChatDialoagUIManager chat = ChatDialoagUIManager.intance;
+        Input.SetMouseButton(0, true);   // held while bumping and while the lines type
         Input.SetAxis("Horizontal", -1);
         Scenes.RunUntil(() => chat.isopen);
         Input.SetAxis("Horizontal", 0);
@@ -39,6 +40,7 @@ public class ChatTests : TestWorld
         Assert.Equal("Welcome aboard, ", chat.displayText.text.Substring(0, 16));
         Assert.True(GameManager.isMenuOpen);
         EngineLoop.Run(100);
+        Input.SetMouseButton(0, false);
         Assert.Equal("Read the captain's note?", chat.displayText.text);
         Assert.Equal("READ", GameObject.Find("Option0").GetComponentInChildren<UILabel>().text);
 
@@ -135,7 +137,11 @@ public class ChatTests : TestWorld
         Input.SetKey(KeyCode.Space, true);
         EngineLoop.Step();
         Input.SetKey(KeyCode.Space, false);
-        Assert.Equal("You have 9500 gold, Zores level 2, teleport A0 true, 1 Key, 1 Letter.", GameObject.Find("SubtitleText").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("You have 9500 gold, Zores level 1, teleport A0 true, 1 Key, 1 Letter.", GameObject.Find("SubtitleText").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(1, data.PlayerReputationRaceLevel(0));
+        Press("ContinueButton");
+        EngineLoop.Run(2);
+        Assert.Equal((975, 2), (data.PlayerReputationRacee[0], data.PlayerReputationRaceLevel(0)));   // a level more each time
         Assert.Empty(EngineLoop.errors);
     }
 

@@ -124,7 +124,14 @@ public class MarketTests : TestWorld
         Assert.Equal(25, Data.PlayerReputationVendor["Marla"]);
         Assert.Equal(25, Data.PlayerReputationRacee[3]);
 
-        float shown = float.Parse(shop.sellPrice.text.Substring(2));   // the seed, selected when the grid was rebuilt
+        Data.PlayerGold = 0;
+        Click("Buy");   // the seed, selected when the grid was rebuilt
+        EngineLoop.Run(200);   // after the schematic's toast
+        Assert.Equal(0, Data.PlayerGold);
+        Assert.StartsWith("You don't have enough money", MessageToast.intance.messageLebel.text);
+
+        Data.PlayerGold = 750;
+        float shown = float.Parse(shop.sellPrice.text.Substring(2));
         Click("Buy");
         Assert.Equal(750 - shown, Data.PlayerGold);
         Assert.Contains(HUDBagPack.intance.hudItems, s => s.itemId == "TomatoSeed" && s.NoOfItem == 1);
@@ -177,9 +184,9 @@ public class MarketTests : TestWorld
     {
         Open("FARM");
         Click("RepUp");   // the Weedles +1000
-        Assert.Equal((3, 1450.0), (Data.PlayerReputationRaceLevel(0), Data.PlayerReputationRaceNextLevelXP(0)));
+        Assert.Equal((2, 1450.0), (Data.PlayerReputationRaceLevel(0), Data.PlayerReputationRaceNextLevelXP(0)));
         SocialUI social = Object.FindObjectOfType<SocialUI>();
-        Assert.Equal(("3", "1000\\1450"), (social.Weedles_Level.text, social.Weedles_Xp.text));
+        Assert.Equal(("2", "1000\\1450"), (social.Weedles_Level.text, social.Weedles_Xp.text));
         Click("RepDown");
         Assert.Equal(("0", "00\\500"), (social.Weedles_Level.text, social.Weedles_Xp.text));
     }
@@ -190,7 +197,7 @@ public class MarketTests : TestWorld
         Open("A2");
         BlockingGate gate = Object.FindObjectOfType<BlockingGate>();
         Assert.True(gate.tilemapCollider.enabled && gate.Message.activeSelf);
-        Data.PlayerReputationRacee[0] = 2000;   // the Weedles at level 5
+        Data.PlayerReputationRacee[0] = 2400;   // the Weedles at level 5
         EngineLoop.Step();
         Assert.False(gate.tilemapCollider.enabled || gate.Message.activeSelf);
         Sell(OpenStall(), 1, 0);

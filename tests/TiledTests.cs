@@ -66,6 +66,7 @@ public class TiledTests : TestWorld
         ClickOn(Right, 2);
         Assert.Equal("Tomato", tile.basicObject.basicId);
         Assert.Equal(1, HUDBagPack.intance.hudItems[0].NoOfItem);
+        Assert.Empty(EngineLoop.errors);
     }
 
     [Fact]
