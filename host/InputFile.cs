@@ -11,9 +11,14 @@ using UnityEngine.Tilemaps;
 
 public static class InputFile
 {
-    /// <summary>Runs the file's lines in order; false (after saying which line) at the first it cannot run.</summary>
+    /// <summary>Runs the file's lines in order; false (after saying which line) at the first it cannot run, or if there is no file.</summary>
     public static bool Run(string path)
     {
+        if (!File.Exists(path))
+        {
+            Console.WriteLine(path + ": no such file");
+            return false;
+        }
         string[] lines = File.ReadAllLines(path);
         for (int n = 0; n < lines.Length; n++)
         {
@@ -148,7 +153,8 @@ public static class InputFile
                     .Where(s => s.sprite2D != null && s.sprite2D.name == named).Select(s => s.GetComponentInParent<UIEventTrigger>()).FirstOrDefault(t => t != null)?.gameObject;
                 if (target == null) return "no active object " + named;
                 UnityEngine.UI.Button ugui = target.GetComponent<UnityEngine.UI.Button>();
-                if (ugui != null) ugui.onClick.Invoke();
+                if (target.GetComponent<Collider>()?.enabled == false) { }   // a disabled collider takes no click
+                else if (ugui != null) ugui.onClick.Invoke();
                 else
                 {
                     target.SendMessage("OnSelect", true);   // NGUI selects the pressed object, then clicks it

@@ -72,6 +72,7 @@ public static partial class Scenes
         TradeHud();
         NPCDialoags vendor = Make("MarlaShopData", typeof(NPCDialoags)).GetComponent<NPCDialoags>();
         (vendor.vendorName, vendor.vendorInitShopData, vendor.randomQuantities, vendor.seedAmount) = ("Marla", SeedsStock, new[] { 2 }, 2);
+        vendor.dialoagList = Lines("Seeds for every season, [PlayerName].", "Plant early, [PlayerName].");   // as long as Brock's: they share the day's index
         Fill(vendor);
         VendorSellUI shop = Make("VendorSellUI", typeof(UIPanel), typeof(TweenAlpha), typeof(randomItemControl), typeof(VendorSellUI)).GetComponent<VendorSellUI>();
         shop.popUpTween = Popup(shop.gameObject);

@@ -61,8 +61,8 @@ public static partial class Scenes
         npc.GetComponent<noConversation>().myTrigger = npc.GetComponent<DialogueSystemTrigger>();
         DialogueManager.AddConversation(new Conversation { Title = "Brock", dialogueEntries = {
             new DialogueEntry { DialogueText = "You have [var=Cash] gold, Zores level [var=ZoresRep], teleport A0 [var=TELEPORT_A0], [lua(GetItemCount(Key))] Key, [lua(GetItemCount(Letter))] Letter." },
-            new DialogueEntry { DialogueText = "Take these for the road.", Sequence = "GiveMoney(20000); TakeMoney(500); GiveItem(Rock, Stone, 3); GiveRaceRep(2, 600); " +
-                "GiveRaceRepLevel(0); GiveVendorRep(Brock, 100); UnlockSuit(1); UpdatePlayerBobbers(2); UpdatePlayerTeleports(0); " +
+            new DialogueEntry { DialogueText = "Take these for the road.", Sequence = "GiveMoney(30000); TakeMoney(500); GiveItem(Rock, Stone, 3); GiveRaceRep(2, 600); " +
+                "GiveRaceRepLevel(0); GiveVendorRep(Brock, 100); UnlockSuit(1); UpdatePlayerBobbers(2); UpdatePlayerTeleports(0); UpdatePlayerTeleports(1); " +
                 "GiveQuestItem(Key); GiveQuestItem(Map); GetQuestItem(Map); AddItem(Letter); AddItem(Letter); RemoveItem(Letter)" },
             new DialogueEntry { DialogueText = "Have a look at my wares.", Sequence = "StartShopMenu(Brock, 0)" } } });
 
@@ -71,7 +71,7 @@ public static partial class Scenes
         help.transform.position = new Vector3(4, -5, 0);
         NPCDialoags helper = help.GetComponent<NPCDialoags>();
         (helper.vendorName, helper.message) = ("Slarah", "Slarah has nothing to sell yet: come back in summer.");
-        helper.dialoagList = Lines("Hello, [PlayerName].");
+        helper.dialoagList = Lines("Hello, [PlayerName].", "Summer comes soon, [PlayerName].");
         GameObject board = Make("NoticeBoard", typeof(BoxCollider2D), typeof(Messages));
         board.transform.position = new Vector3(2.5f, -5, 0);
         (board.GetComponent<Messages>().vendorName, board.GetComponent<Messages>().dialoagList) = ("NoticeBoard", Lines("", ""));

@@ -13,10 +13,26 @@ public class ChatTests : TestWorld
         PlayerPrefs.SetString("newgame", "Alice");
         SceneManager.LoadScene("Spaceship_Interior");
         EngineLoop.Run(3);
-        PixelCrushers.SaveSystem.LoadScene("SEEDS@Inside");
-        Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "SEEDS");
-        EngineLoop.Run(3);
+        Go("SEEDS");
         return PlayerDataManager.intance.playerData;
+    }
+
+    static void Go(string scene)
+    {
+        PixelCrushers.SaveSystem.LoadScene(scene + "@Inside");
+        Scenes.RunUntil(() => SceneManager.GetActiveScene().name == scene);
+        EngineLoop.Run(3);
+    }
+
+    /// <summary>A right click on Brock: his chat's line.</summary>
+    static string ChatWithBrock()
+    {
+        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(6, -3, 0));
+        Input.SetMouseButton(1, true);
+        EngineLoop.Step();
+        Input.SetMouseButton(1, false);
+        EngineLoop.Run(160);
+        return ChatDialoagUIManager.intance.displayText.text;
     }
 
     static void Click(string button)
@@ -51,15 +67,11 @@ public class ChatTests : TestWorld
     }
 
     [Fact]
-    public void RightClickingAVendorChatsAndShopOpensItsShopWhoseStockIsKeptUnderItsName()
+    public void RightClickingAVendorChatsTheDaysLineAndShopOpensItsShopWhoseStockIsKeptUnderItsName()
     {
         OpenSeeds();
-        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(6, -3, 0));
-        Input.SetMouseButton(1, true);
-        EngineLoop.Step();
-        Input.SetMouseButton(1, false);
-        EngineLoop.Run(160);
-        Assert.Contains(ChatDialoagUIManager.intance.displayText.text, new[] { "Fresh seeds every morning, Alice!", "Spring seeds sell out fast, Alice." });
+        string line = ChatWithBrock();
+        Assert.Contains(line, new[] { "Fresh seeds every morning, Alice!", "Spring seeds sell out fast, Alice." });
 
         Click("Option2");
         Assert.True(GameManager.isMenuOpen);
@@ -67,6 +79,9 @@ public class ChatTests : TestWorld
         Press("VendorClose");
 
         Assert.Contains("\"Id\":\"Stone\"", PlayerPrefs.GetString("Brock_vendor_shop_data"));
+        Go("FARM");   // Marla and, back in SEEDS, Slarah load the day's line
+        Go("SEEDS");
+        Assert.Equal(line, ChatWithBrock());
         Assert.Empty(EngineLoop.errors);
     }
 
@@ -118,11 +133,11 @@ public class ChatTests : TestWorld
         Press("ContinueButton");
         EngineLoop.Run(2);
 
-        Assert.Equal((9500f, 20000f, 2), (data.PlayerGold, data.totalGoldEarned, data.playerBobbers));
+        Assert.Equal((9500f, 30000f, 2), (data.PlayerGold, data.totalGoldEarned, data.playerBobbers));
         Assert.Equal(3, HUDBagPack.intance.hudItems.Find(i => i.itemId == "Stone").NoOfItem);
         Assert.Equal(new double[] { 500, 0, 600, 0, 0, 0 }, data.PlayerReputationRacee);
         Assert.Equal(100, data.PlayerReputationVendor["Brock"]);
-        Assert.True(data.suitsUnlocked[1] && data.teleportsUnlocked[0]);
+        Assert.True(data.suitsUnlocked[1] && data.teleportsUnlocked[0] && data.teleportsUnlocked[1]);   // A1 on the flight deck's menu
         Assert.Equal(new[] { "Key", "Letter" }, data.questItems.Where(q => q != ""));
 
         Press("ContinueButton");

@@ -98,6 +98,26 @@ public class FishingTests : TestWorld
     }
 
     [Fact]
+    public void ACaughtFishSellsAtTheMarketForItsPricePerCmTimesItsLength()
+    {
+        Fish fish = CatchAFish(AtThePond());
+        (string id, int length) = (fish.basicId, fish.FishLength);
+        GameManager.intance.saveData();
+        PixelCrushers.SaveSystem.LoadScene("A2@TeleportTarget");
+        Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "A2");
+        EngineLoop.Run(5);
+        Point(6, -3);   // the stall: a right click opens it
+        Input.SetMouseButton(1, true);
+        EngineLoop.Step();
+        Input.SetMouseButton(1, false);
+        EngineLoop.Run(60);
+        MarketTests.Click(MarketPlaceUI.intance.inventoryItems.First(s => s.itemId == id).gameObject);
+        MarketTests.Click(GameObject.Find("Sell0"));
+        Assert.Equal(length * 0.96f, PlayerDataManager.intance.playerData.PlayerGold, 3);   // a bait fish's 1 a cm, race 0's 0.96 today
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
     public void AFullBagDropsTheFishOnTheGround()
     {
         FishingTool rod = AtThePond();

@@ -8,7 +8,7 @@ using Xunit;
 public class InputFileTests : TestWorld
 {
     [Fact]
-    public void AnInputFileWalksToTheFarmPloughsACellAndStopsAtALineItCannotRun()
+    public void AnInputFileWalksToTheFarmPloughsACellAndStopsAtALineItCannotRunAsAMissingFileDoes()
     {
         SceneManager.LoadScene("MenuScreen");
         EngineLoop.Run(2);
@@ -21,13 +21,14 @@ public class InputFileTests : TestWorld
         var output = new StringWriter();
         TextWriter console = Console.Out;
         Console.SetOut(output);
-        try { Assert.False(InputFile.Run(file)); }
+        try { Assert.False(InputFile.Run(file) || InputFile.Run(file + ".none")); }
         finally { Console.SetOut(console); }
 
         Assert.Equal("02FarmingArea", SceneManager.GetActiveScene().name);
         Assert.True(Player.intance.transform.position.x > 4.9f);
         Assert.Same(FarmingGrid.instance.tilledTile, FarmingGrid.instance.tilledLayer.GetTile(new Vector3Int(5, -3, 0)));
         Assert.Contains(file + ":8: no active object NoSuchButton", output.ToString());
+        Assert.Contains(file + ".none: no such file", output.ToString());
         Assert.DoesNotContain("Gold:", output.ToString());
         Assert.Empty(EngineLoop.errors);
     }

@@ -183,10 +183,11 @@ public class PlayerTests : TestWorld
     {
         Player player = Open("Spaceship_Interior");
         Assert.False(GameObject.Find("Suit1").GetComponent<BoxCollider>().enabled);   // locked on a new game
-        Click("Hair_Button");
+        string file = Path.Combine(dataPath, "input.txt");
+        File.WriteAllLines(file, new[] { "button Hair_Button", "button Suit0", "button Suit1" });
+        Assert.True(InputFile.Run(file));
         Assert.Equal(Color.gray, player.Hair_Button.color);
-        Click("Suit1");
-        Assert.Equal("Collider_Space_hair", GameObject.Find("head").GetComponent<Animator>().runtimeAnimatorController.name);
+        Assert.Equal("Collider_hair", GameObject.Find("head").GetComponent<Animator>().runtimeAnimatorController.name);   // Suit1 stays off
         AssertNoErrors();
     }
 
