@@ -112,14 +112,15 @@ public static partial class Scenes
 
     static void GameScene(string spawnpoint)
     {
-        Make(spawnpoint).transform.position = new Vector3(4, -3, 0);
+        Transform spawn = Make(spawnpoint).transform;
+        spawn.position = new Vector3(4, -3, 0);
         Make("AudioManager", typeof(AudioSource));
         Fill(Make("ClickSound", typeof(ClickSound)).GetComponent<ClickSound>());
         GameObject tracker = Make("QuestTrackerHUD");
         Make("Tracker", tracker.transform);
         Make("Main Camera", typeof(Camera), typeof(CameraController)).tag = "MainCamera";
         if (GameManager.intance == null) Session();
-        else if (Player.intance != null) Player.intance.transform.position = GameObject.Find(spawnpoint).transform.position;   // the kept player
+        else if (Player.intance != null) Player.intance.transform.position = spawn.position;   // the kept player
         Make("MapGPSMenu", typeof(UIPanel), typeof(TweenAlpha), typeof(Mapgpsmenu)).GetComponent<TweenAlpha>().enabled = false;
         HelpScript help = Make("HelpDialog", typeof(UIPanel), typeof(TweenAlpha), typeof(HelpScript)).GetComponent<HelpScript>();
         help.tweener = help.GetComponent<TweenAlpha>();

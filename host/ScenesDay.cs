@@ -1,7 +1,7 @@
-// The day's parts of the scenes: the music in every game scene; the ship's bed with its confirm dialog; the rain and the lamps outdoors; a cave (rain, no lamps).
+// The day's parts of the scenes: the music in every game scene; the ship's bed with its confirm dialog; the rain and
+// the lamps outdoors; a cave (rain, no lamps).
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scenes
 {

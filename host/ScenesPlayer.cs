@@ -28,8 +28,9 @@ public class KeptWithSession : MonoBehaviour
 public static partial class Scenes
 {
     /// <summary>The player prefab: PlayerRoot, whose sound is the level-up's, with the player (a feet-sized collider
-    /// at its position, the Dialogue System's selector of what it stands at), its parts, tools and rod, the day's light with its spot on the player, the day summary, the
-    /// health beep's panel and the cave picker whose levels are the player's cave gates.</summary>
+    /// at its position, the Dialogue System's selector of what it stands at), its parts, tools and rod, the day's light
+    /// with its spot on the player, the day summary, the health beep's panel and the cave picker whose levels are the
+    /// player's cave gates.</summary>
     public static GameObject PlayerPrefab()
     {
         GameObject root = Make("PlayerRoot", typeof(AudioSource), typeof(KeptWithSession));

@@ -171,9 +171,9 @@ namespace UnityEngine
             if (name.Contains("/"))
             {
                 string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);   // the first may have a parent unless the path starts with '/'
-                foreach (GameObject root in EngineLoop.Objects.Where(o => (o.transform.parent == null || name[0] != '/') && o.name == parts[0] && o.activeInHierarchy))
+                foreach (GameObject first in EngineLoop.Objects.Where(o => (o.transform.parent == null || name[0] != '/') && o.name == parts[0] && o.activeInHierarchy))
                 {
-                    Transform found = root.transform.Find(parts[1]);
+                    Transform found = first.transform.Find(parts[1]);
                     if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
                 }
                 return null;
