@@ -207,7 +207,8 @@ public static class InputFile
         foreach (UIBasicSprite bar in UnityEngine.Object.FindObjectsOfType<UIBasicSprite>().Where(b => b.enabled && b.name.EndsWith("Bar")))
             Console.WriteLine("  " + Path(bar.transform) + ": " + Mathf.RoundToInt(bar.fillAmount * 100) + "%");
         Console.WriteLine("Light: ambient " + Mathf.RoundToInt(RenderSettings.ambientLight.r * 255) + string.Concat(UnityEngine.Object.FindObjectsOfType<Light>()
-            .Select(l => ", " + l.name + " " + l.intensity.ToString(CultureInfo.InvariantCulture))));
+            .Select(l => ", " + l.name + " " + l.intensity.ToString(CultureInfo.InvariantCulture)))
+            + string.Concat(UnityEngine.Object.FindObjectsOfType<FadeSprite>().Select(f => ", " + f.name + " " + f.GetComponent<UI2DSprite>().color.a.ToString("0.##", CultureInfo.InvariantCulture))));
         if (Camera.main == null) return;
         Vector3 world = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Console.WriteLine("Mouse: (" + world.x.ToString("0.##", CultureInfo.InvariantCulture) + ", " + world.y.ToString("0.##", CultureInfo.InvariantCulture) + ")");

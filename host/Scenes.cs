@@ -151,6 +151,7 @@ public static partial class Scenes
     {
         GameManager manager = Make("LoadGame", typeof(GameManager)).GetComponent<GameManager>();
         manager.m_blackScreenCover = Make("BlackScreen", manager.transform, typeof(UI2DSprite), typeof(FadeSprite)).GetComponent<FadeSprite>();
+        manager.m_blackScreenCover.GetComponent<UI2DSprite>().color = Color.clear;   // clear until a fade
         Make("Loading", manager.m_blackScreenCover.transform).SetActive(false);
         manager.mousePointerTexture = new[] { Resources.Load<Texture2D>("HarvestCursor") };   // over a ripe crop
         Fill(manager);

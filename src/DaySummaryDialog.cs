@@ -27,11 +27,17 @@ public class DaySummaryDialog : MonoBehaviour
     }
 
     /// <summary>The player closes the summary to go on: it hides, the black screen of the sleep lifts and time
-    /// runs again.</summary>
+    /// runs again. Time starts after the lift, so a close made during the sleep's fade to black is not
+    /// undone when that fade stops time.</summary>
     public void close()
     {
         GetComponent<Canvas>().enabled = false;
-        StartCoroutine(GameManager.intance.m_blackScreenCover.FadeOut());
+        StartCoroutine(lift());
+    }
+
+    System.Collections.IEnumerator lift()
+    {
+        yield return StartCoroutine(GameManager.intance.m_blackScreenCover.FadeOut());
         Time.timeScale = 1;
     }
 }

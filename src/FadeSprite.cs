@@ -17,13 +17,22 @@ public class FadeSprite : MonoBehaviour
         }
     }
 
+    bool fadingIn;
+
     public IEnumerator FadeIn()
     {
+        fadingIn = true;
         yield return StartCoroutine(FadeTo(1f));
+        fadingIn = false;
     }
 
+    /// <summary>A fade out asked for during a fade in starts once the screen is black.</summary>
     public IEnumerator FadeOut()
     {
+        while (fadingIn)
+        {
+            yield return null;
+        }
         yield return StartCoroutine(FadeTo(0f));
     }
 

@@ -91,10 +91,35 @@ public class DayTests : TestWorld
             Assert.Equal(Player.intance.totalPlayerEnergy, Player.intance.Player_Energy);
 
             Click("SummaryDialog/CloseButton");
-            EngineLoop.Run(Hour);
+            EngineLoop.Run(50 + Hour);   // the black screen lifts in a second, then time runs
             Assert.Equal((7, 0), (time.Hour, time.Minute));
             Assert.False(Player.intance.summaryDialog.GetComponent<Canvas>().enabled);
         }
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void TheSummaryClosedDuringTheFadeToBlackLiftsItAndTheClockAndWalkingRunOn()
+    {
+        StartGame();
+        GameDateTime time = DayCycle.intance.currentDateTime;
+        int day = time.dayFromStartng;
+        Click("Bed");
+        EngineLoop.Run(60);
+        Click("ConfiremDialog/yesBtn");
+        EngineLoop.Run(10);
+        Click("SummaryDialog/CloseButton");
+        EngineLoop.Run(100);
+        float y = Player.intance.transform.position.y;
+        Input.SetAxis("Vertical", -1);
+        EngineLoop.Run(20);
+        Input.SetAxis("Vertical", 0);
+        EngineLoop.Run(300);
+
+        Assert.Equal(0, GameManager.intance.m_blackScreenCover.GetComponent<UI2DSprite>().color.a);
+        Assert.Equal((6, day + 1), (time.Hour, time.dayFromStartng));
+        Assert.True(time.Minute > 5);
+        Assert.True(Player.intance.transform.position.y < y - 1);
         Assert.Empty(EngineLoop.errors);
     }
 
