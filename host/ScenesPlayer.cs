@@ -38,6 +38,7 @@ public static partial class Scenes
         player.tag = "Player";
         player.GetComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.25f);
         Player p = player.GetComponent<Player>();
+        p.placeLayerMask.value = 1;   // the Default layer the placed objects stand on: a cell with one takes no other
         p.summaryDialog = Make("SummaryDialog", root.transform, typeof(Canvas), typeof(Animator), typeof(DaySummaryDialog));
         p.summaryDialog.GetComponent<Canvas>().enabled = false;
         Fill(p.summaryDialog.GetComponent<DaySummaryDialog>());

@@ -114,7 +114,7 @@ public class Chest : BasicObject {
                     }
                 }
             }
-        } else {
+        } else if (actiondetail.Equals(string.Empty)) {
             Vector2? pos=Player.intance.getPlayerActionPosition();
             Debug.Log("pos"+pos);
             if(pos!=null)

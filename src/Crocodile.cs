@@ -111,7 +111,7 @@ public class Crocodile : BasicObject
                 }
             }
         }
-        else
+        else if (actiondetail.Equals(string.Empty))
         {
             if (FarmingGrid.instance == null)
             {

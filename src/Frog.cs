@@ -51,8 +51,8 @@ public class Frog : BasicObject
 
     public override void primaryAction(string actiondetail = "")
     {
-        // "Pickage" picks the frog up into the bag; anything else places a copy from the
-        // selected HUD item.
+        // "Pickage" picks the frog up into the bag; the bag's own call (no detail) places a copy
+        // from the selected HUD item.
         if (actiondetail.Equals("Pickage"))
         {
             Vector2? frogpos = Player.intance.getPlayerActionPosition();
@@ -77,7 +77,7 @@ public class Frog : BasicObject
                 }
             }
         }
-        else
+        else if (actiondetail.Equals(string.Empty))
         {
             if (FarmingGrid.instance == null)
             {

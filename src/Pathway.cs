@@ -19,7 +19,7 @@ public class Pathway : BasicObject
 
     public override void primaryAction(string actiondetail = "")
     {
-        // "Pickage" picks the tile back up; any other action detail places a new one.
+        // "Pickage" picks the tile back up; the bag's own call (no detail) places a new one.
         if (actiondetail.Equals("Pickage"))
         {
             if (Player.intance.getPlayerActionPosition() != null)
@@ -41,7 +41,7 @@ public class Pathway : BasicObject
                 }
             }
         }
-        else
+        else if (actiondetail.Equals(string.Empty))
         {
             if (!FarmingGrid.instance)
             {

@@ -212,8 +212,8 @@ public class Sprinkler : BasicObject
     }
 
     /// <summary>
-    /// "Pickage" returns this sprinkler to the bag. Any other action places a new one from the
-    /// selected bag slot at the player's action position.
+    /// "Pickage" returns this sprinkler to the bag. The bag's own call (no detail) places a new one
+    /// from the selected bag slot at the player's action position.
     /// </summary>
     public override void primaryAction(string actiondetail = "")
     {
@@ -238,7 +238,7 @@ public class Sprinkler : BasicObject
                 }
             }
         }
-        else
+        else if (actiondetail.Equals(string.Empty))
         {
             if (FarmingGrid.instance)
             {

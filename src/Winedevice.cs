@@ -80,7 +80,7 @@ public class Winedevice : BasicObject
 				}
 			}
 		}
-		else
+		else if (actiondetail.Equals(string.Empty))
 		{
 			if (FarmingGrid.instance == null)
 				return;
