@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -35,7 +36,7 @@ public class DaySummaryDialog : MonoBehaviour
         StartCoroutine(lift());
     }
 
-    System.Collections.IEnumerator lift()
+    IEnumerator lift()
     {
         yield return StartCoroutine(GameManager.intance.m_blackScreenCover.FadeOut());
         Time.timeScale = 1;

@@ -43,8 +43,6 @@ public class CraftingTests : TestWorld
 
     static int Held(string id) => HUDBagPack.intance.hudItems.Where(s => s.itemId == id).Sum(s => s.NoOfItem);
 
-    static void Select(string id) => GameObject.Find("Slot" + HUDBagPack.intance.hudItems.FindIndex(slot => slot.itemId == id)).SendMessage("OnClick");
-
     [Fact]
     public void ARecipeIsCraftedFromTheBagInThePauseMenuAndRefusedWhenShort()
     {
@@ -93,7 +91,7 @@ public class CraftingTests : TestWorld
             Open("02FarmingArea");
             HUDBagPack.intance.addItemToHDU("Object", device, 1);
             HUDBagPack.intance.addItemToHDU(type, ingredient, quantity);
-            Select(device);   // the bag is kept: an earlier device is in it too
+            FarmTests.Hold(device);   // the bag is kept: an earlier device is in it too
             Mouse(5.5f, -2.5f, 0);
             Input.SetKey(KeyCode.Alpha1, true);
             EngineLoop.Step();
@@ -127,14 +125,14 @@ public class CraftingTests : TestWorld
         Open("02FarmingArea");
         HUDBagPack.intance.addItemToHDU("Object", "Frog", 3);
         HUDBagPack.intance.addItemToHDU("Object", "Winedevice", 2);
-        Select("Frog");
+        FarmTests.Hold("Frog");
         Mouse(4.5f, -1.5f, 0);   // the chest's cell
         Mouse(5.5f, -2.5f, 0);   // an empty cell, then taken
         Mouse(5.5f, -2.5f, 0);
         Mouse(5.5f, -3.5f, 0);   // the path's cell
         Assert.Equal((2, 1), (Object.FindObjectsOfType<Frog>().Length, Held("Frog")));
 
-        Select("Winedevice");
+        FarmTests.Hold("Winedevice");
         Mouse(3.5f, -2.5f, 0);   // above the farm's sprinkler
         Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(4.5f, -3.5f, 0));   // an empty cell in reach
         EngineLoop.Run(300);   // the sprinkler waters its neighbours every 6 s

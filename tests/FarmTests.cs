@@ -50,7 +50,7 @@ public class FarmTests : TestWorld
     }
 
     /// <summary>Selects the bag slot holding id (or the hot bar's tool) by clicking it.</summary>
-    static void Hold(string id)
+    internal static void Hold(string id)
     {
         HUDItem slot = HUDBagPack.intance.GetComponentsInChildren<HUDItem>(true).First(s => s.itemId == id && (s.isTool || s.NoOfItem > 0));
         EventDelegate.Execute(slot.GetComponent<UIEventTrigger>().onClick);
