@@ -496,6 +496,11 @@ public class ChestUI : MonoBehaviour {
 		OnLoadItem (citem);
 	}
 	public void closeChest(){
+		// A stack still dragged goes back to its slot before the slots are saved.
+		if (isItemSelected) {
+			lastSelect.setSavaString (selectedItem);
+			selectedItem = string.Empty;
+		}
 		isopen = false;
 		GameManager.isMenuOpen = isopen;
 		OnUnloadItem ();

@@ -702,6 +702,12 @@ public class CrocodileUI : MonoBehaviour
 
 	public void closeChest()
 	{
+		// A stack still dragged goes back to its slot before the slots are saved.
+		if (this.isItemSelected)
+		{
+			this.lastSelect.setSavaString(this.selectedItem);
+			this.selectedItem = string.Empty;
+		}
 		// If nothing is digesting, the crocodile's digest fields are reset. fermentDone is always
 		// written as false here.
 		if (this.ferment)

@@ -476,6 +476,14 @@ public class MainMenuInventory : MonoBehaviour
     public void OnUnloadItem()
     {
         isInventoryOpen = false;
+        // A stack still dragged goes back to its slot before the bag takes the slots.
+        if (isItemSelected)
+        {
+            lastSelect.setSavaString(selectedItem);
+            selectedItem = string.Empty;
+            isRightClick = false;
+            isShiftClicked = false;
+        }
         for (int i = 0; i < inventoryItems.Count; i++)
         {
             inventoryItems[i].setSavaString(inventoryMenuItems[i].getSaveString());

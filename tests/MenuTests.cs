@@ -115,6 +115,15 @@ public class MenuTests : TestWorld
         Escape();
         Assert.Equal(("Stone", 9), (HUDBagPack.intance.hudItems[16].itemId, HUDBagPack.intance.hudItems[16].NoOfItem));
         Assert.True(HUDBagPack.intance.hudItems[14].isEmpty);
+
+        Escape();
+        Input.SetMouseButton(0, true);   // the menu closed during a drag: the stack stays in the bag
+        Send("Item16", "OnPress", true);
+        EngineLoop.Step();
+        Escape();
+        Send("Item16", "OnPress", false);
+        Input.SetMouseButton(0, false);
+        Assert.Equal(("Stone", 9), (HUDBagPack.intance.hudItems[16].itemId, HUDBagPack.intance.hudItems[16].NoOfItem));
         Assert.Empty(EngineLoop.errors);
     }
 
@@ -163,11 +172,17 @@ public class MenuTests : TestWorld
         Drag("BagItem14", null, 0, KeyCode.LeftControl);   // room for 4: the other 6 stay in the bag
         Assert.Equal((("Stone", Max), ("Stone", 6)), (Held("ChestItem20"), Held("BagItem14")));
         Drag("ChestItem0", "BagItem15");
+        Input.SetMouseButton(0, true);   // still dragged as Escape closes the chest: back in its slot
+        Send("ChestItem1", "OnPress", true);
+        EngineLoop.Step();
         Key(KeyCode.Escape);
+        Send("ChestItem1", "OnPress", false);
+        Input.SetMouseButton(0, false);
         EngineLoop.Run(10);
         Assert.False(ChestUI.intance.isopen);
         Assert.Contains("Wood", HUDBagPack.intance.hudItems[15].itemId);
         Assert.Equal("", chest.items[0]);
+        Assert.Contains("Wood", chest.items[1]);
         Assert.Contains("\"noOfItem\":" + Max, chest.items[20]);
 
         EngineLoop.Run(50);
