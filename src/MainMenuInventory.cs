@@ -188,7 +188,7 @@ public class MainMenuInventory : MonoBehaviour
                     {
                         // Releasing a right click over the source slot adds one more to the held
                         // count, capped at the saved stack size, and the drag continues.
-                        if ((isRightClick) && (howerItem).Equals(lastSelect))
+                        if ((isRightClick) && howerItem == lastSelect)
                         {
 
                             DataHUDItem dataHUDItem = JsonUtility.FromJson<DataHUDItem>(selectedItem);

@@ -117,6 +117,14 @@ public class MenuTests : TestWorld
         Assert.True(HUDBagPack.intance.hudItems[14].isEmpty);
 
         Escape();
+        Input.SetMouseButton(1, true);   // a right-button pick-up at a drag's start, released over no slot: back
+        EngineLoop.Step();
+        Send("Item16", "OnPress", true);
+        Send("Item16", "OnDragStart");
+        Send("Item16", "OnPress", false);
+        Input.SetMouseButton(1, false);
+        EngineLoop.Step();
+        Assert.Equal(("Stone", 9), Held("Item16"));
         Input.SetMouseButton(0, true);   // the menu closed during a drag: the stack stays in the bag
         Send("Item16", "OnPress", true);
         EngineLoop.Step();
