@@ -206,6 +206,9 @@ public class ChestUI : MonoBehaviour {
 												// the source.
 												if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT) {
 													howerItem.NoOfItem += noOfSelectedItem;
+													if (lastSelect.NoOfItem == 0) {
+														lastSelect.setSavaString (JsonUtility.ToJson (new HUDItem ()));
+													}
 												} else {
 													lastSelect.NoOfItem += noOfSelectedItem;
 
@@ -244,6 +247,9 @@ public class ChestUI : MonoBehaviour {
 									if (howerItem.itemType.Equals (lastSelect.itemType) && howerItem.itemId.Equals (lastSelect.itemId)) {
 										if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT) {
 											howerItem.NoOfItem += noOfSelectedItem;
+											if (lastSelect.NoOfItem == 0) {
+												lastSelect.setSavaString (JsonUtility.ToJson (new HUDItem ()));
+											}
 										} else {
 											lastSelect.NoOfItem += noOfSelectedItem;
 

@@ -270,6 +270,10 @@ public class CrocodileUI : MonoBehaviour
 												if (this.howerItem.NoOfItem + this.noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT)
 												{
 													this.howerItem.NoOfItem += this.noOfSelectedItem;
+													if (this.lastSelect.NoOfItem == 0)
+													{
+														this.lastSelect.setSavaString(JsonUtility.ToJson(new HUDItem()));
+													}
 												}
 												else
 												{
@@ -309,6 +313,10 @@ public class CrocodileUI : MonoBehaviour
 											if (this.howerItem.NoOfItem + this.noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT)
 											{
 												this.howerItem.NoOfItem += this.noOfSelectedItem;
+												if (this.lastSelect.NoOfItem == 0)
+												{
+													this.lastSelect.setSavaString(JsonUtility.ToJson(new HUDItem()));
+												}
 											}
 											else
 											{
@@ -500,6 +508,10 @@ public class CrocodileUI : MonoBehaviour
 												if (this.howerItem.NoOfItem + this.noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT)
 												{
 													this.howerItem.NoOfItem += this.noOfSelectedItem;
+													if (this.lastSelect.NoOfItem == 0)
+													{
+														this.lastSelect.setSavaString(JsonUtility.ToJson(new HUDItem()));
+													}
 												}
 												else
 												{
@@ -536,6 +548,10 @@ public class CrocodileUI : MonoBehaviour
 											if (this.howerItem.NoOfItem + this.noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT)
 											{
 												this.howerItem.NoOfItem += this.noOfSelectedItem;
+												if (this.lastSelect.NoOfItem == 0)
+												{
+													this.lastSelect.setSavaString(JsonUtility.ToJson(new HUDItem()));
+												}
 											}
 											else
 											{

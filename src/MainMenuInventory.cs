@@ -219,13 +219,19 @@ public class MainMenuInventory : MonoBehaviour
                                 {
                                     string temp = howerItem.getSaveString();
                                     // The same item merges only while the total stays below
-                                    // BAG_MAX_LIMIT. Otherwise the held count goes back to the
-                                    // source slot.
+                                    // BAG_MAX_LIMIT, and a source left with none is emptied as
+                                    // the trash bin empties it. Otherwise the held count goes back
+                                    // to the source slot.
                                     if (howerItem.itemType.Equals(lastSelect.itemType) && howerItem.itemId.Equals(lastSelect.itemId))
                                     {
                                         if ((howerItem.NoOfItem + noOfSelectedItem) < HUDBagPack.BAG_MAX_LIMIT)
                                         {
                                             howerItem.NoOfItem += noOfSelectedItem;
+                                            if (lastSelect.NoOfItem == 0)
+                                            {
+                                                lastSelect.itemType = string.Empty;
+                                                lastSelect.itemId = string.Empty;
+                                            }
                                         }
                                         else
                                         {

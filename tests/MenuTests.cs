@@ -115,6 +115,7 @@ public class MenuTests : TestWorld
         Escape();
         Assert.Equal(("Stone", 9), (HUDBagPack.intance.hudItems[16].itemId, HUDBagPack.intance.hudItems[16].NoOfItem));
         Assert.True(HUDBagPack.intance.hudItems[14].isEmpty);
+        Assert.Equal("", HUDBagPack.intance.hudItems[15].itemId);   // the stack merged away leaves no item behind
 
         Escape();
         Input.SetMouseButton(1, true);   // a right-button pick-up at a drag's start, released over no slot: back
