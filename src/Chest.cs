@@ -196,9 +196,9 @@ public class Chest : BasicObject {
     }
 
     public bool IsChestEmpty() {
-        // True when any slot is not an empty string. A null slot throws here.
-        return !((Array.Find(items, (string s) => {
-            return !s.Equals(string.Empty);
+        // True when any slot is not an empty string; a missing list or a null slot holds nothing.
+        return items != null && !((Array.Find(items, (string s) => {
+            return !string.IsNullOrEmpty(s);
         })==null));
     }
 

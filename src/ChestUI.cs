@@ -608,7 +608,7 @@ public class ChestUI : MonoBehaviour {
 			inventoryItems [i].setSavaString (mainInventoryItems [i].getSaveString ());
 		}
 		for (int i = 0; i < chestItem.Count; i++) {
-			if (!citem [i].Equals (string.Empty)) {
+			if (!string.IsNullOrEmpty (citem [i])) {
 				chestItem [i].setSavaString (citem [i]);
 			} else {
 				// An empty entry becomes a default HUDItem so the slot is cleared rather than
