@@ -198,6 +198,9 @@ public class MenuTests : TestWorld
         Mouse(5.5f, -2.5f, 1);
         EngineLoop.Run(20);
         Assert.Equal(("Stone", Max), Held("ChestItem20"));
+        for (int i = 16; i < 14 + HUDBagPack.intance.SecondBagSize; i++) Item("BagItem" + i).setSavaString("{\"itemType\":\"Rock\",\"itemId\":\"Wood\",\"noOfItem\":1}");
+        Drag("ChestItem20", null, 0, KeyCode.LeftControl);   // room for Max - 6 beside the bag's 6: the other 6 stay
+        Assert.Equal((("Stone", Max), ("Stone", 6)), (Held("BagItem14"), Held("ChestItem20")));
         Send("ChestUI/ChestClose", "OnClick");
         EngineLoop.Run(50);
         Assert.Empty(EngineLoop.errors);
