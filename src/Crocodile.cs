@@ -57,9 +57,11 @@ public class Crocodile : BasicObject
         }
         
         // Date, hour and minute are compared as one time. With a target of day 3 at 10:30, day 4 at
-        // 09:45 passes.
-        if(DayCycle.intance.currentDateTime.currentSession == fermentSeason && 
-            DayCycle.intance.currentDateTime.Date * 1440 + DayCycle.intance.currentDateTime.Hour * 60 + DayCycle.intance.currentDateTime.Minute >= fermentDate * 1440 + fermentHour * 60 + fermentMinutes && 
+        // 09:45 passes. A season past the target's (neither its season nor the one before) passes
+        // too.
+        if((DayCycle.intance.currentDateTime.currentSession == fermentSeason && 
+            DayCycle.intance.currentDateTime.Date * 1440 + DayCycle.intance.currentDateTime.Hour * 60 + DayCycle.intance.currentDateTime.Minute >= fermentDate * 1440 + fermentHour * 60 + fermentMinutes ||
+            DayCycle.intance.currentDateTime.currentSession != fermentSeason && (DayCycle.intance.currentDateTime.currentSession + 1) % Season.seasons.Length != fermentSeason) && 
             fermentDone == false && ferment == true)
         {
             // Latched: once set it stays set until the item is collected.
