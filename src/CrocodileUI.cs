@@ -188,8 +188,7 @@ public class CrocodileUI : MonoBehaviour
 						{
 							// Ctrl-press moves the whole stack into chest slots: matching stacks
 							// under BAG_MAX_LIMIT first in list order, else empty slots. Whatever
-							// is left when no slot is found is lost, because the source becomes 0
-							// once anything has moved.
+							// is left when no slot is found stays in the source.
 							HUDItem targetSlot = this.chestItem.Find((HUDItem obj) => (obj.itemType.Equals(temp.itemType) && obj.itemId.Equals(temp.itemId) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || obj.isEmpty);
 							if (targetSlot == null)
 							{
@@ -212,7 +211,7 @@ public class CrocodileUI : MonoBehaviour
 						}
 						if (moved)
 						{
-							temp.NoOfItem = 0;
+							temp.NoOfItem = remaining;
 						}
 						else
 						{
@@ -449,7 +448,7 @@ public class CrocodileUI : MonoBehaviour
 						}
 						if (moved)
 						{
-							temp.NoOfItem = 0;
+							temp.NoOfItem = remaining;
 						}
 						else
 						{
