@@ -641,15 +641,13 @@ public class CrocodileUI : MonoBehaviour
 					// Each item in the chest adds 30 minutes of digest time, so 5 rocks push the
 					// finish time 150 minutes past the start hour and minute.
 					this.fermentMinutes += 30;
-					// The rollover uses a strict "> 60", so a minute total of exactly 60 is kept
-					// for that step; from 30 minutes, one more item gives 60 and no hour is added
-					// until the next item brings it to 90, then 30.
-					if (this.fermentMinutes > 60)
+					// A minute total of 60 or more rolls over into the next hour: from 30 minutes,
+					// one more item gives 60, that is 0 minutes of the next hour.
+					if (this.fermentMinutes >= 60)
 					{
 						this.fermentMinutes -= 60;
-						// The hour is allowed to reach 24 before it wraps to 0, so 23 becomes 24
-						// and only the next rollover resets it to 0.
-						if (this.fermentHour < 24)
+						// Hour 23 wraps to 0.
+						if (this.fermentHour < 23)
 						{
 							this.fermentHour++;
 						}
@@ -658,10 +656,10 @@ public class CrocodileUI : MonoBehaviour
 							this.fermentHour = 0;
 						}
 					}
-					// A day is counted whenever the projected time lands in hour 1 below 30
-					// minutes. This condition is checked once per item, so it stands in for
-					// crossing midnight.
-					if (this.fermentHour == 1 && this.fermentMinutes < 30)
+					// A day is counted whenever the projected time lands in hour 0 below 30
+					// minutes. This condition is checked once per item of 30 minutes, so it stands
+					// in for crossing midnight.
+					if (this.fermentHour == 0 && this.fermentMinutes < 30)
 					{
 						this.fermentDate++;
 						this.fermentDays++;
@@ -670,7 +668,7 @@ public class CrocodileUI : MonoBehaviour
 				// The overflow into the next season is checked once per chest slot, after all
 				// items of that slot are added, and uses the current season's length for every
 				// step.
-				if (this.fermentDate > DayCycle.intance.currentDateTime.season.totalDay)
+				if (this.fermentDate >= DayCycle.intance.currentDateTime.season.totalDay)
 				{
 					this.fermentDate -= DayCycle.intance.currentDateTime.season.totalDay;
 					// Season indexes wrap from the last entry of Season.seasons back to 0.
