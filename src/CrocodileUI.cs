@@ -698,6 +698,7 @@ public class CrocodileUI : MonoBehaviour
 			this.fermentHour = this.myCroc.fermentHour;
 			this.fermentMinutes = this.myCroc.fermentMinutes;
 			this.fermentDays = this.myCroc.fermentDays;
+			this.fermentSeason = this.myCroc.fermentSeason;
 		}
 		if (this.isPlaying || this.isopen)
 		{
@@ -732,6 +733,7 @@ public class CrocodileUI : MonoBehaviour
 			this.myCroc.fermentHour = this.fermentHour;
 			this.myCroc.fermentMinutes = this.fermentMinutes;
 			this.myCroc.fermentDays = this.fermentDays;
+			this.myCroc.fermentSeason = this.fermentSeason;
 		}
 		else
 		{
@@ -743,6 +745,10 @@ public class CrocodileUI : MonoBehaviour
 			this.myCroc.fermentMinutes = 0;
 			this.myCroc.fermentDays = 0;
 		}
+		// The panel's own flags are cleared, so the next crocodile opened starts from its own state.
+		this.ferment = false;
+		this.fermentSuccess = false;
+		this.fermentDone = false;
 		this.isopen = false;
 		GameManager.isMenuOpen = this.isopen;
 		this.OnUnloadItem();
