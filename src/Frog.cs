@@ -31,11 +31,12 @@ public class Frog : BasicObject
             anim.SetBool("Digesting", ferment);
         }
 
-        // Date, hour and minute are compared as one time and the season must match exactly, as
-        // for the croc and the wine device.
+        // Date, hour and minute are compared as one time, as for the croc and the wine device; a
+        // season past the target's (neither its season nor the one before) passes too.
         if (DayCycle.intance
-            && DayCycle.intance.currentDateTime.currentSession == fermentSeason
+            && (DayCycle.intance.currentDateTime.currentSession == fermentSeason
             && DayCycle.intance.currentDateTime.Date * 1440 + DayCycle.intance.currentDateTime.Hour * 60 + DayCycle.intance.currentDateTime.Minute >= fermentDate * 1440 + fermentHour * 60 + fermentMinutes
+            || DayCycle.intance.currentDateTime.currentSession != fermentSeason && (DayCycle.intance.currentDateTime.currentSession + 1) % Season.seasons.Length != fermentSeason)
             && !fermentDone
             && ferment)
         {

@@ -39,10 +39,11 @@ public class Winedevice : BasicObject
 		}
 
 		// Date, hour and minute are compared as one time, so with a target of 10:30 the time 11:15
-		// passes. The season must match exactly.
+		// passes. A season past the target's (neither its season nor the one before) passes too.
 		if (DayCycle.intance
-			&& DayCycle.intance.currentDateTime.currentSession == fermentSeason
+			&& (DayCycle.intance.currentDateTime.currentSession == fermentSeason
 			&& DayCycle.intance.currentDateTime.Date * 1440 + DayCycle.intance.currentDateTime.Hour * 60 + DayCycle.intance.currentDateTime.Minute >= fermentDate * 1440 + fermentHour * 60 + fermentMinutes
+			|| DayCycle.intance.currentDateTime.currentSession != fermentSeason && (DayCycle.intance.currentDateTime.currentSession + 1) % Season.seasons.Length != fermentSeason)
 			&& !fermentDone
 			&& ferment &&
 			!fermentDone)

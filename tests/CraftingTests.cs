@@ -106,6 +106,7 @@ public class CraftingTests : TestWorld
             Open("02FarmingArea");   // the device comes back from the farm's saved objects, still working
             GameDateTime now = DayCycle.intance.currentDateTime;
             (now._date, now._hour) = (now._date + 1, 2);   // the next day, before the hour the craft ends at
+            if (device != "Crocodile") (now.currentSession, now._date) = (now.currentSession + 1, 0);   // the next season's first day
             EngineLoop.Step();
             Mouse(5.5f, -2.5f, 1);
             Assert.Equal(1, Held(result));
