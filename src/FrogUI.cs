@@ -147,11 +147,11 @@ public class FrogUI : MonoBehaviour
                             quentity -= amountToBeAdded;
                             added = true;
                         }
-                        // The source is set to 0 once any unit moved. The toast shows only when
+                        // The source keeps the units that found no slot. The toast shows only when
                         // nothing could be placed.
                         if (added)
                         {
-                            item.NoOfItem = 0;
+                            item.NoOfItem = quentity;
                         }
                         else
                         {
@@ -183,7 +183,7 @@ public class FrogUI : MonoBehaviour
                         // this handler. Anything else goes straight back to lastSelect.
                         if (howerItem != null && !howerItem.Equals(lastSelect) && lastSelect.itemId.Contains("ore"))
                         {
-                            bool firstBag = HUDItem.firstBagTypes.Contains(lastSelect.itemId);
+                            bool firstBag = HUDItem.firstBagTypes.Contains(lastSelect.itemType);
                             int firstBagLimit = HUDBagPack.intance.FirstBagSize;
                             int secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
 
@@ -215,7 +215,7 @@ public class FrogUI : MonoBehaviour
                                         else
                                         {
                                             string hoverData = howerItem.getSaveString();
-                                            if (howerItem.itemType.Equals(lastSelect.itemId) && lastSelect.itemId.Contains("ore") && howerItem.itemId.Equals(lastSelect.itemId))
+                                            if (howerItem.itemType.Equals(lastSelect.itemType) && lastSelect.itemId.Contains("ore") && howerItem.itemId.Equals(lastSelect.itemId))
                                             {
                                                 Debug.Log("inside of chest");
                                                 // Merging needs the sum to stay below BAG_MAX_LIMIT.
@@ -224,6 +224,10 @@ public class FrogUI : MonoBehaviour
                                                 if ((howerItem.NoOfItem + noOfSelectedItem) < HUDBagPack.BAG_MAX_LIMIT)
                                                 {
                                                     howerItem.NoOfItem += noOfSelectedItem;
+                                                    if (lastSelect.NoOfItem == 0)
+                                                    {
+                                                        lastSelect.setSavaString(JsonUtility.ToJson(new HUDItem()));
+                                                    }
                                                 }
                                                 else
                                                 {
@@ -270,6 +274,10 @@ public class FrogUI : MonoBehaviour
                                         if ((howerItem.NoOfItem + noOfSelectedItem) < HUDBagPack.BAG_MAX_LIMIT)
                                         {
                                             howerItem.NoOfItem += noOfSelectedItem;
+                                            if (lastSelect.NoOfItem == 0)
+                                            {
+                                                lastSelect.setSavaString(JsonUtility.ToJson(new HUDItem()));
+                                            }
                                         }
                                         else
                                         {
@@ -398,7 +406,7 @@ public class FrogUI : MonoBehaviour
                         }
                         if (added)
                         {
-                            item.NoOfItem = 0;
+                            item.NoOfItem = quentity;
                         }
                         else
                         {
@@ -451,11 +459,15 @@ public class FrogUI : MonoBehaviour
                                     {
                                         string hoverData = howerItem.getSaveString();
                                         print(howerItem.itemType);
-                                        if (howerItem.itemType.Equals(lastSelect.itemType) && lastSelect.itemId.Contains("ore") && howerItem.itemId.Equals(lastSelect.itemId))
+                                        if (howerItem.itemType.Equals(lastSelect.itemType) && lastSelect.itemId.Contains("bar") && howerItem.itemId.Equals(lastSelect.itemId))
                                         {
                                             if ((howerItem.NoOfItem + noOfSelectedItem) < HUDBagPack.BAG_MAX_LIMIT)
                                             {
                                                 howerItem.NoOfItem += noOfSelectedItem;
+                                                if (lastSelect.NoOfItem == 0)
+                                                {
+                                                    lastSelect.setSavaString(JsonUtility.ToJson(new HUDItem()));
+                                                }
                                             }
                                             else
                                             {
@@ -487,11 +499,15 @@ public class FrogUI : MonoBehaviour
                                 else
                                 {
                                     string hoverData = howerItem.getSaveString();
-                                    if (howerItem.itemType.Equals(lastSelect.itemType) && lastSelect.itemId.Contains("ore") && howerItem.itemId.Equals(lastSelect.itemId))
+                                    if (howerItem.itemType.Equals(lastSelect.itemType) && lastSelect.itemId.Contains("bar") && howerItem.itemId.Equals(lastSelect.itemId))
                                     {
                                         if ((howerItem.NoOfItem + noOfSelectedItem) < HUDBagPack.BAG_MAX_LIMIT)
                                         {
                                             howerItem.NoOfItem += noOfSelectedItem;
+                                            if (lastSelect.NoOfItem == 0)
+                                            {
+                                                lastSelect.setSavaString(JsonUtility.ToJson(new HUDItem()));
+                                            }
                                         }
                                         else
                                         {
@@ -613,6 +629,7 @@ public class FrogUI : MonoBehaviour
             fermentHour = frogInstance.fermentHour;
             fermentMinutes = frogInstance.fermentMinutes;
             fermentDays = frogInstance.fermentDays;
+            fermentSeason = frogInstance.fermentSeason;
         }
 
         // This guard ignores the call while the fade is running or the screen is already open.
@@ -630,6 +647,12 @@ public class FrogUI : MonoBehaviour
 
     public void closeChest()
     {
+        // A stack still dragged goes back to its slot before the slots are saved.
+        if (isItemSelected)
+        {
+            lastSelect.setSavaString(selectedItem);
+            selectedItem = string.Empty;
+        }
         // The running state is handed back to the station on close. fermentDone is always stored
         // as false there.
         if (ferment)
@@ -642,6 +665,7 @@ public class FrogUI : MonoBehaviour
             frogInstance.fermentHour = fermentHour;
             frogInstance.fermentMinutes = fermentMinutes;
             frogInstance.fermentDays = fermentDays;
+            frogInstance.fermentSeason = fermentSeason;
         }
         else
         {
@@ -719,9 +743,9 @@ public class FrogUI : MonoBehaviour
                 }
                 else
                 {
-                    // Across a season change, the remaining days are shown as finish date + today
-                    // - season length.
-                    fermentText.text = "Digesting,\n Please Wait: " + Mathf.Abs((fermentDate + DayCycle.intance.currentDateTime.Date) - DayCycle.intance.currentDateTime.season.totalDay).ToString() + " Days.";
+                    // Across a season change, the remaining days are shown as finish date + season
+                    // length - today.
+                    fermentText.text = "Digesting,\n Please Wait: " + Mathf.Abs((fermentDate + DayCycle.intance.currentDateTime.season.totalDay) - DayCycle.intance.currentDateTime.Date).ToString() + " Days.";
                 }
             }
             else
@@ -903,6 +927,7 @@ public class FrogUI : MonoBehaviour
             // Empty slots are saved as an empty string, not as JSON, matching OnLoadItem.
             citem[i] = chestItem[i].isEmpty ? string.Empty : chestItem[i].getSaveString();
         }
+        onChestUIClose.Invoke(citem);
     }
 
 
@@ -969,10 +994,10 @@ public class FrogUI : MonoBehaviour
                     for (int p = 0; p < chestItem[i].NoOfItem; p++)
                     {
                         fermentMinutes += 30;
-                        if (fermentMinutes > 60)
+                        if (fermentMinutes >= 60)
                         {
                             fermentMinutes = fermentMinutes - 60;
-                            if (fermentHour < 24)
+                            if (fermentHour < 23)
                             {
                                 fermentHour++;
                             }
@@ -981,9 +1006,9 @@ public class FrogUI : MonoBehaviour
                                 fermentHour = 0;
                             }
                         }
-                        // A pass through hour 1 with under 30 minutes counts as a day rollover,
+                        // Landing in hour 0 with under 30 minutes means this step passed midnight,
                         // which advances both the finish date and the day count.
-                        if (fermentHour == 1)
+                        if (fermentHour == 0)
                         {
                             if (fermentMinutes < 30)
                             {
@@ -994,7 +1019,7 @@ public class FrogUI : MonoBehaviour
                     }
                     // A finish date past the season's length wraps into the next season. After the
                     // last season it wraps to season 0.
-                    if (fermentDate > DayCycle.intance.currentDateTime.season.totalDay)
+                    if (fermentDate >= DayCycle.intance.currentDateTime.season.totalDay)
                     {
                         fermentDate = fermentDate - DayCycle.intance.currentDateTime.season.totalDay;
                         if (fermentSeason == Season.seasons.Length - 1)
@@ -1016,7 +1041,8 @@ public class FrogUI : MonoBehaviour
 
     /// <summary>
     /// This returns true once the current in-game time has reached the stored finish time. A
-    /// different season with fermentDays 0 and a finish hour earlier than now also counts as done.
+    /// different season with fermentDays 0 and a finish hour earlier than now also counts as done,
+    /// as does a season past the finish season (neither it nor the one before).
     /// </summary>
     public bool checkFerment()
     {
@@ -1028,7 +1054,7 @@ public class FrogUI : MonoBehaviour
                 {
                     if ((fermentSeason == DayCycle.intance.currentDateTime.currentSession || fermentDays != 0 || fermentHour != DayCycle.intance.currentDateTime.Hour || fermentMinutes > DayCycle.intance.currentDateTime.Minute))
                     {
-                        if (fermentSeason != DayCycle.intance.currentDateTime.currentSession && fermentDays == 0 && fermentHour < DayCycle.intance.currentDateTime.Hour)
+                        if (fermentSeason != DayCycle.intance.currentDateTime.currentSession && (fermentDays == 0 && fermentHour < DayCycle.intance.currentDateTime.Hour || (DayCycle.intance.currentDateTime.currentSession + 1) % Season.seasons.Length != fermentSeason))
                         {
                             return true;
                         }
