@@ -181,7 +181,7 @@ public class WineUI : MonoBehaviour
 
                         if (added)
                         {
-                            temp.NoOfItem = 0;
+                            temp.NoOfItem = counter;
                         }
                         else
                         {
@@ -257,6 +257,10 @@ public class WineUI : MonoBehaviour
                                                     if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT)
                                                     {
                                                         howerItem.NoOfItem = howerItem.NoOfItem + noOfSelectedItem;
+                                                        if (lastSelect.NoOfItem == 0)
+                                                        {
+                                                            lastSelect.setSavaString(JsonUtility.ToJson(new HUDItem()));
+                                                        }
                                                     }
                                                     else
                                                     {
@@ -304,6 +308,10 @@ public class WineUI : MonoBehaviour
                                             if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT)
                                             {
                                                 howerItem.NoOfItem = howerItem.NoOfItem + noOfSelectedItem;
+                                                if (lastSelect.NoOfItem == 0)
+                                                {
+                                                    lastSelect.setSavaString(JsonUtility.ToJson(new HUDItem()));
+                                                }
                                             }
                                             else
                                             {
@@ -454,7 +462,7 @@ public class WineUI : MonoBehaviour
 
                         if (added)
                         {
-                            temp.NoOfItem = 0;
+                            temp.NoOfItem = counter;
                         }
                         else
                         {
@@ -519,6 +527,10 @@ public class WineUI : MonoBehaviour
                                                 if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT)
                                                 {
                                                     howerItem.NoOfItem = howerItem.NoOfItem + noOfSelectedItem;
+                                                    if (lastSelect.NoOfItem == 0)
+                                                    {
+                                                        lastSelect.setSavaString(JsonUtility.ToJson(new HUDItem()));
+                                                    }
                                                 }
                                                 else
                                                 {
@@ -557,6 +569,10 @@ public class WineUI : MonoBehaviour
                                             if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT)
                                             {
                                                 howerItem.NoOfItem = howerItem.NoOfItem + noOfSelectedItem;
+                                                if (lastSelect.NoOfItem == 0)
+                                                {
+                                                    lastSelect.setSavaString(JsonUtility.ToJson(new HUDItem()));
+                                                }
                                             }
                                             else
                                             {
@@ -638,6 +654,7 @@ public class WineUI : MonoBehaviour
             fermentHour = wineDeviceInstance.fermentHour;
             fermentMinutes = wineDeviceInstance.fermentMinutes;
             fermentDays = wineDeviceInstance.fermentDays;
+            fermentSeason = wineDeviceInstance.fermentSeason;
         }
 
         // The copy above runs even when the panel is already open or fading. Only the opening
@@ -658,6 +675,12 @@ public class WineUI : MonoBehaviour
 
     public void closeChest()
     {
+        // A stack still dragged goes back to its slot before the slots are saved.
+        if (isItemSelected)
+        {
+            lastSelect.setSavaString(selectedItem);
+            selectedItem = string.Empty;
+        }
         // Fermentation state is handed back to the device so it survives after the panel closes.
         // fermentDone is always written false.
         if (ferment)
@@ -669,6 +692,7 @@ public class WineUI : MonoBehaviour
             wineDeviceInstance.fermentHour = fermentHour;
             wineDeviceInstance.fermentMinutes = fermentMinutes;
             wineDeviceInstance.fermentDays = fermentDays;
+            wineDeviceInstance.fermentSeason = fermentSeason;
         }
         else
         {
@@ -755,8 +779,8 @@ public class WineUI : MonoBehaviour
                 else
                 {
                     // The due date lies in the next season. Example: totalDay 28, due day 2 and
-                    // today 27 gives 2 + 27 - 28 = 1 day left.
-                    fermentText.text = "Fermenting,\n Please Wait: " + Mathf.Abs(fermentDate + DayCycle.intance.currentDateTime.Date - DayCycle.intance.currentDateTime.season.totalDay).ToString() + " Days.";
+                    // today 27 gives 2 + 28 - 27 = 3 days left.
+                    fermentText.text = "Fermenting,\n Please Wait: " + Mathf.Abs(fermentDate + DayCycle.intance.currentDateTime.season.totalDay - DayCycle.intance.currentDateTime.Date).ToString() + " Days.";
                 }
             }
             else
@@ -952,6 +976,7 @@ public class WineUI : MonoBehaviour
             // empty items.
             save[i] = (chestItem[i].isEmpty) ? string.Empty : chestItem[i].getSaveString();
         }
+        onChestUIClose.Invoke(save);
     }
 
     /// <summary>
@@ -1039,8 +1064,9 @@ public class WineUI : MonoBehaviour
             // The due date is four days ahead at the same hour and minute. Example: with totalDay
             // 28, day 26 gives 30. The wrap below turns that into day 2 of the next season.
             fermentDate = DayCycle.intance.currentDateTime.Date + 4;
+            fermentDays = 4;
             fermentSeason = DayCycle.intance.currentDateTime.currentSession;
-            if (fermentDate > DayCycle.intance.currentDateTime.season.totalDay)
+            if (fermentDate >= DayCycle.intance.currentDateTime.season.totalDay)
             {
                 fermentDate = fermentDate - DayCycle.intance.currentDateTime.season.totalDay;
                 // The season index wraps from the last entry of Season.seasons back to 0.
@@ -1060,7 +1086,7 @@ public class WineUI : MonoBehaviour
 
     /// <summary>
     /// Reports true once the due season is current and the due date and time are reached. Any day
-    /// after the due date also counts.
+    /// after the due date also counts, as does a season past the due season.
     /// </summary>
     public bool checkFerment()
     {
@@ -1085,7 +1111,8 @@ public class WineUI : MonoBehaviour
         }
         else
         {
-            return !sameSeason && fermentDays == 0 && fermentHour < DayCycle.intance.currentDateTime.Hour;
+            // A season past the due season (neither it nor the one before) is done too.
+            return !sameSeason && (fermentDays == 0 && fermentHour < DayCycle.intance.currentDateTime.Hour || (DayCycle.intance.currentDateTime.currentSession + 1) % Season.seasons.Length != fermentSeason);
         }
     }
 
