@@ -324,9 +324,9 @@ public class Tree : Plant
         for (int ii = 0; ii < nofFWood; ii++)
         {
             int i = ii + 1;
-            // The farming scene works in tile coordinates from the trunk child's local position.
+            // The farming scene works in tile coordinates from the parent's local tile position.
             // Other scenes use world space shifted one unit away from the player.
-            Vec2 = (SceneManager.GetActiveScene().name.Equals("Framing_Area") ? trunkRenderer.transform.GetChild(0).transform.localPosition : new Vector3(trunkRenderer.transform.GetChild(0).transform.position.x + (isRight ? -1 : 1), trunkRenderer.transform.GetChild(0).transform.position.y, trunkRenderer.transform.GetChild(0).transform.position.z));
+            Vec2 = (SceneManager.GetActiveScene().name.Equals("Framing_Area") ? transform.parent.localPosition : new Vector3(trunkRenderer.transform.GetChild(0).transform.position.x + (isRight ? -1 : 1), trunkRenderer.transform.GetChild(0).transform.position.y, trunkRenderer.transform.GetChild(0).transform.position.z));
             switch (ii)
             {
                 case 0:
@@ -387,6 +387,7 @@ public class Tree : Plant
         if (SceneManager.GetActiveScene().name.Equals("Framing_Area"))
         {
             var tile = getRandom(1, isRight);
+            if (tile == null) return;
             var seed = GameManager.createObjectOnTile(tile, seedType, seedId);
             // The seed starts at the tree and tweens to its tile's local origin, so it reads as
             // thrown out.
@@ -404,7 +405,8 @@ public class Tree : Plant
     /// <summary>
     /// Picks a nearby tile with no object on it, retrying recursively. After 15 tries it widens the
     /// search to about ±4 columns and ±3 rows. Retries always use the non-left direction. The
-    /// indices are clamped into the map, so the result is always an in-map tile.
+    /// indices are clamped into the map. After 30 tries, as when every tile around is taken, it
+    /// gives up with null and no seed is dropped.
     /// </summary>
     Tile getRandom(int i = 1, bool leftDir=false)
     {
@@ -429,9 +431,7 @@ public class Tree : Plant
         }
 
         var tile = GameManager.mainLayer.Tiles[Mathf.Clamp(x, 0, GameManager.mainLayer.Tiles.Width - 1), Mathf.Clamp(y, 0, GameManager.mainLayer.Tiles.Height - 1)];
-        // This recursion has no depth limit. It ends only when it finds a tile without a
-        // basicObject.
-        return tile != null && tile.basicObject ? getRandom(i + 1, false) : tile;
+        return tile != null && tile.basicObject ? (i < 30 ? getRandom(i + 1, false) : null) : tile;
     }
 
     void giveFruit()
@@ -455,9 +455,11 @@ public class Tree : Plant
             if (SceneManager.GetActiveScene().name.Equals("Framing_Area"))
             {
                 var tile = getRandom(1, false);
+                if (tile == null) return;
                 var seed = GameManager.createObjectOnTile(tile, seedType, seedId);
                 seed.transform.position = transform.position;
                 LeanTween.moveLocal(seed, Vector3.zero, 0.2f);
+                lastSeedGiven = JsonUtility.FromJson<GameDateTime>(JsonUtility.ToJson(DayCycle.intance.currentDateTime));
             }
             else
             {
@@ -466,6 +468,7 @@ public class Tree : Plant
                 if (UnityEngine.Random.Range(1, 20) == 3)
                 {
                     var seed = GameManager.createObjectOnTileM(new Vector2(transform.position.x + 1, (int)transform.position.y), seedType, seedId);
+                    lastSeedGiven = JsonUtility.FromJson<GameDateTime>(JsonUtility.ToJson(DayCycle.intance.currentDateTime));
                 }
             }
         }

@@ -131,6 +131,39 @@ public class TiledTests : TestWorld
     }
 
     [Fact]
+    public void AMatureTreeDropsOneSeedInFifteenDaysAndFelledAmongTakenTilesLeavesItsStumpAndWoodAndNoSeed()
+    {
+        Open();
+        for (int visit = 0; visit < 7; visit++)
+        {
+            SceneManager.LoadScene("Spaceship_Interior");
+            EngineLoop.Run(3);
+            if (visit == 0) DayCycle.intance.currentDateTime.addDay(31);   // every tree mature, its last seed long ago
+            Open();   // a tree whose last seed is 15 days old may drop one as the farm loads
+        }
+        int seeds = Object.FindObjectsOfType<Seed>().Length;
+        Assert.InRange(seeds, 1, Object.FindObjectsOfType<Tree>().Length);
+
+        Tree tree = Object.FindObjectsOfType<Tree>().First();
+        Vector3 at = tree.transform.parent.localPosition;
+        foreach (X_UniTMX.Tile t in Enumerable.Range(0, 12).SelectMany(x => Enumerable.Range(0, 8).Select(y => GameManager.mainLayer.Tiles[x, y])))
+            if (!t.hasObject && Mathf.Abs(t.tileLocalPosition.x - at.x) <= 4 && Mathf.Abs(t.tileLocalPosition.y - at.y) <= 4)
+                GameManager.createObjectOnTile(t, "Rock", "Rock");   // a crowded farm
+        while (tree.strogness > 1)
+        {
+            tree.primaryAction("Pickage");
+            EngineLoop.Step();
+        }
+        tree.primaryAction("Pickage");
+        EngineLoop.Run(210);   // it falls
+        Assert.True(tree == null);
+        Assert.NotNull(Object.FindObjectOfType<TreeRoot>());
+        Assert.NotEmpty(Object.FindObjectsOfType<Wood>());
+        Assert.Equal(seeds, Object.FindObjectsOfType<Seed>().Length);
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
     public void ChangedTilesAndTheirObjectsAreSavedWithTheSceneAndLoadedBack()
     {
         X_UniTMX.Tile tile = Open();
