@@ -1,5 +1,5 @@
 // Trees and caves: the farm's woods west of the plot (RandomTreePlantingNew on its own tilemap, cells -14..-5 ×
-// -8..-1) with the seed-planting sound; the caves Level1..Level10 (spawn point CaveEntrance at (4, -3)), each a game
+// -8..-1, no trees on its clearing, cells -8..-5) with the seed-planting sound; the caves Level1..Level10 (spawn point CaveEntrance at (4, -3)), each a game
 // scene with a floor of cells 5..6 × -5..-1 beside the entrance, in the pickaxe's reach, where Randomglass plants moon crystals, then
 // RandomRockPlanting rocks and minerals, and counts the rocks picked up toward the next level.
 using System.Collections.Generic;
@@ -23,6 +23,7 @@ public static partial class Scenes
     static void Woods()
     {
         RandomTreePlantingNew woods = Make("RandomTreePlanting", Area("Woods", -14, -5, -8, -1).transform, typeof(RandomTreePlantingNew)).GetComponent<RandomTreePlantingNew>();
+        woods.restrictionArea = new[] { new RestrictionArea { startX = -8, startY = -8, endX = -4, endY = 0 } };   // a clearing by the plots for sale
         woods.treePlanter = new[] { new RandomTreePlanterNew { noOfTreeToPlant = 4, noOfMoreTreesToPlant = 2, treeSeeds = new List<Seed> { (Seed)Kind("Plant\\Seed\\TreeSeed") }, otherItem = new List<BasicObject>() } };
         Fill(woods);
     }

@@ -54,7 +54,7 @@ public class RandomTreePlanterNew
                     var plantObj = GameManager.createObjectOnTileM(new Vector2(tilepos.x, tilepos.y), seed.plantType, seed.plantId);
                     plantObj.GetComponent<Plant>().planting();
 
-                    var age = new GameDateTime();
+                    var age = JsonUtility.FromJson<GameDateTime>(JsonUtility.ToJson(DayCycle.intance.currentDateTime));
                     // Range(1, 3) returns 1 or 2, so about half the trees get a random age of 1 to
                     // 29 days and the rest are set back 31 days.
                     if (UnityEngine.Random.Range(1, 3) == 2)
@@ -137,7 +137,7 @@ public class RandomTreePlanterNew
                     {
                         var plantObj = GameManager.createObjectOnTileM(new Vector2(tilepos.x, tilepos.y), seed.plantType, seed.plantId);
                         plantObj.GetComponent<Plant>().planting();
-                        var age = new GameDateTime();
+                        var age = JsonUtility.FromJson<GameDateTime>(JsonUtility.ToJson(DayCycle.intance.currentDateTime));
                         // Trees added later are at most 4 days old, so they start younger than the
                         // first batch.
                         age._dayOfYear -= UnityEngine.Random.Range(1,5);
@@ -206,9 +206,7 @@ public class RandomTreePlanterNew
         for (var i = 0; i < rArea.Length; i++)
         {
             var rect = Rect.MinMaxRect(rArea[i].startX, rArea[i].startY, rArea[i].endX, rArea[i].endY);
-            // Negative coordinates are matched by their absolute value, so a cell at (-3, 4) is
-            // tested as (3, 4).
-            var xy = new Vector2(Mathf.Abs(x), Mathf.Abs(y));
+            var xy = new Vector2(x, y);
             if (rect.Contains(xy))
             {
                 return true;

@@ -148,13 +148,12 @@ public class RandomTreePlantingNew : MonoBehaviour
         spawnDay = DayCycle.intance.currentDateTime.Date;
         spawnSeason = DayCycle.intance.currentDateTime.currentSession;
         // This check runs a single time per Start and the coroutine then ends. New trees therefore
-        // appear only when the scene loads.
-        if (spawnDay >= nextSpawnDay)
+        // appear only when the scene loads. The day counts only in the saved season.
+        if (spawnDay >= nextSpawnDay || spawnSeason != nextSpawnSeason)
         {
-            // In the last season, trees spawn only while the current season equals the saved one.
-            // In any earlier season, they spawn once that season is reached or passed.
-            if ((spawnSeason == nextSpawnSeason && nextSpawnSeason == Season.seasons.Length - 1) ||
-                                        (nextSpawnSeason < Season.seasons.Length - 1 && spawnSeason >= nextSpawnSeason))
+            // Trees spawn in the saved season or any later one. The season just before it, as the
+            // last season before a date wrapped into the first, is still early.
+            if (spawnSeason == nextSpawnSeason || (spawnSeason + 1) % Season.seasons.Length != nextSpawnSeason)
             {
                 plantNewTrees();
                 nextSpawnSeason = spawnSeason;

@@ -70,6 +70,11 @@ public class NatureTests : TestWorld
         Use(KeyCode.Alpha2, 5, -4, 300);   // the last: it falls
         Assert.True(tree == null);
         Assert.Contains("TREE_DEMO", Steamworks.SteamUserStats.Achieved);
+        foreach (Wood wood in Object.FindObjectsOfType<Wood>())
+        {
+            Player.intance.transform.position = wood.transform.position;   // walked over the wood out of reach
+            EngineLoop.Run(30);
+        }
         Assert.True(HUDBagPack.intance.hudItems.Single(s => s.itemId == "Wood").NoOfItem >= 2);
 
         CloseMessage();   // collecting level 1
@@ -128,15 +133,31 @@ public class NatureTests : TestWorld
     }
 
     [Fact]
-    public void TheWoodsPlantOnceAndTheirNextSpawnDayWrapsIntoTheNextSeason()
+    public void TheWoodsPlantOffTheirClearingAndAddYoungTreesOnceTheirSpawnDayHasPassed()
     {
         StartGame("02FarmingArea@SpawnMorning");
         RandomTreePlantingNew woods = Object.FindObjectOfType<RandomTreePlantingNew>();
         Assert.NotEmpty(Object.FindObjectsOfType<Tree>());
+        Assert.All(Object.FindObjectsOfType<Tree>(), t => Assert.True(t.transform.position.x < -8));   // none on the clearing, cells -8..-5
         (DayCycle.intance.currentDateTime._date, DayCycle.intance.currentDateTime.currentSession) = (29, 2);   // the fall's last day
         Random.InitState(2);   // two days on
         woods.initSpawnTime();
         Assert.Equal((3, 1), (woods.nextSpawnSeason, woods.nextSpawnDay));
+
+        int trees = Object.FindObjectsOfType<Tree>().Length;
+        (DayCycle.intance.currentDateTime._date, DayCycle.intance.currentDateTime.currentSession) = (14, 4);   // the winter's last day
+        Random.InitState(2);
+        woods.initSpawnTime();
+        Assert.Equal((0, 1), (woods.nextSpawnSeason, woods.nextSpawnDay));
+        GoTo("Spaceship_Interior@SpawnMorning");
+        GoTo("02FarmingArea@SpawnMorning");
+        Assert.Equal(trees, Object.FindObjectsOfType<Tree>().Length);   // the spring's day is still to come
+
+        (DayCycle.intance.currentDateTime._date, DayCycle.intance.currentDateTime.currentSession, DayCycle.intance.currentDateTime._dayOfYear) = (0, 1, 30);   // the summer's first day: a later season, an earlier day
+        GoTo("Spaceship_Interior@SpawnMorning");
+        GoTo("02FarmingArea@SpawnMorning");
+        Assert.True(Object.FindObjectsOfType<Tree>().Length > trees);
+        Assert.Contains(Object.FindObjectsOfType<Tree>(), t => t.Age <= 4);   // the new ones young
     }
 
     [Fact]
