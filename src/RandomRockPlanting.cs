@@ -72,7 +72,7 @@ public class RandomRockPlanting : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        GameDateTime date = DayCycle.intance.currentDateTime;
+        GameDateTime date = DayCycle.intance ? DayCycle.intance.currentDateTime : null;
         // The count of objects tagged "GridObjects" feeds the rock target. For example, 25 tagged
         // objects gives 65 on every day but Monday, and Monday is a fixed 200.
         GameObject[] foundGameObjects = GameObject.FindGameObjectsWithTag("GridObjects");
