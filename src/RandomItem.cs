@@ -168,7 +168,7 @@ public class RandomItem : MonoBehaviour
                 tmp.y = (int)y;
                 tmp.HasPosition = true;
             }
-            GameObject go = Instantiate(Resources.Load<GameObject>(tmp.Type + "\\"+ tmp.Id), position, Quaternion.identity);
+            GameObject go = Instantiate(Resources.Load<GameObject>(tmp.Type + "/"+ tmp.Id), position, Quaternion.identity);
             
         }
     }
@@ -201,8 +201,8 @@ public class RandomItem : MonoBehaviour
     public void RemoveItem(string Type, string Id)
     {
         print("Removed cAlled  ==>");
-        // The item is matched by Type and Id only, whatever its room.
-        RandomItemInfo tmp = FiveRandomItems.Find((o) => o.Type.Equals(Type) && o.Id.Equals(Id));
+        // The item is matched by Type and Id in the current room, so the same item picked up elsewhere keeps it.
+        RandomItemInfo tmp = FiveRandomItems.Find((o) => o.Type.Equals(Type) && o.Id.Equals(Id) && o.SceneName == SceneManager.GetActiveScene().name);
         print("OBJECT ==>" + JsonUtility.ToJson(tmp));
         if (tmp != null)
         {

@@ -184,4 +184,17 @@ public class NatureTests : TestWorld
         Assert.Equal(4, RandomItem.Instance.FiveRandomItems.Count);
         Assert.True(File.Exists(Path.Combine(dataPath, "Alice", "Random_Items_Change.ms")));
     }
+
+    [Fact]
+    public void AMoonCrystalPickedUpInACaveLeavesTheRoomsRandomMoonCrystalInItsRoom()
+    {
+        StartGame("Level1@CaveEntrance");
+        RandomItemInfo listed = RandomItem.Instance.FiveRandomItems.Single(i => i.Id == "MoonCrystal");   // FARM's on this seed
+        Player.intance.transform.position = Object.FindObjectsOfType<CollectableItem>().First(c => c.ItemId == "MoonCrystal").transform.position;   // walked onto one
+        EngineLoop.Run(30);
+        Assert.Contains(HUDBagPack.intance.hudItems, s => s.itemId == "MoonCrystal" && s.NoOfItem == 1);
+        GoTo(listed.SceneName + "@Inside");
+        Assert.Contains(Object.FindObjectsOfType<CollectableItem>(), c => c.ItemId == "MoonCrystal");
+        Assert.Empty(EngineLoop.errors);
+    }
 }
