@@ -210,6 +210,9 @@ public class ChatDialoagUIManager : MonoBehaviour
         GameManager.isMenuOpen = isopen;
         popUpTween.Toggle();
         isPlaying = true;
+        // A vendor chat has SHOP and OK: a held button shows these two.
+        buttonShop = optionBtn[2];
+        buttonOk = optionBtn[3];
 
         Invoke(nameof(setupSingleDialoagUI), 0.3f);
         
@@ -367,12 +370,11 @@ public class ChatDialoagUIManager : MonoBehaviour
 
     private void Update()
     {
-        // Holding the mouse button shows the option buttons before typing ends. In Framing_Area2
-        // or a scripted chat it uses the last scripted entry, elsewhere the vendor buttons.
+        // Holding the mouse button shows the option buttons before typing ends. A scripted chat
+        // uses its current entry, a vendor or message chat its own buttons, in every scene.
         if (Input.GetMouseButton(0) && isopen)
         {
-            var active = SceneManager.GetActiveScene();
-            if (active.name.Equals("Framing_Area2") || chating)
+            if (chating)
             {
                 foreach (var item in dd.buttons)
                 {

@@ -47,7 +47,11 @@ public class MessageDialog : MonoBehaviour {
         });
         this.messagelbl.text = message;
 
-        toogle();
+        // An open dialog only takes the new message; toggling would close it.
+        if (!isopen)
+        {
+            toogle();
+        }
     }
 
 }

@@ -39,7 +39,8 @@ public class Messages : MonoBehaviour
 
     void OnMouseOver()
     {
-        if (Input.GetMouseButton(1))
+        // Once per click: a held button would reopen the chat the frame it closes.
+        if (Input.GetMouseButtonDown(1))
         {
             GameObject.Find("ClickSound").GetComponent<ClickSound>().Open();
 

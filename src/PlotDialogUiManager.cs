@@ -114,7 +114,8 @@ public class PlotDialogUiManager : MonoBehaviour
     void OnMouseOver()
     {
 
-        if(Input.GetMouseButton(1))
+        // Once per click: a held button would reopen the dialogue the frame it closes.
+        if(Input.GetMouseButtonDown(1))
         {
        Vector2 point = Camera.main.ScreenToWorldPoint (Input.mousePosition);
        Vector2 point1 = Player.intance.transform.position;

@@ -72,8 +72,11 @@ public class ChatTests : TestWorld
     public void RightClickingAVendorChatsTheDaysLineAndShopOpensItsShopWhoseStockIsKeptUnderItsName()
     {
         OpenSeeds();
+        Input.SetMouseButton(0, true);   // held while the chat opens: no buttons to show yet
         string line = ChatWithBrock();
+        Input.SetMouseButton(0, false);
         Assert.Contains(line, new[] { "Fresh seeds every morning, Alice!", "Spring seeds sell out fast, Alice." });
+        Assert.Empty(EngineLoop.errors);
 
         Click("Option2");
         Assert.True(GameManager.isMenuOpen);
@@ -84,6 +87,22 @@ public class ChatTests : TestWorld
         Go("FARM");   // Marla and, back in SEEDS, Slarah load the day's line
         Go("SEEDS");
         Assert.Equal(line, ChatWithBrock());
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void TheNoticeBoardHeldOpensOnceAndOkClosesItWhileTheButtonIsStillHeld()
+    {
+        OpenSeeds();
+        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(2.5f, -5, 0));
+        Input.SetMouseButton(1, true);
+        EngineLoop.Run(160);
+        Assert.Equal("Seeds half price on the first day of each season.", ChatDialoagUIManager.intance.displayText.text);
+        Click("Option3");
+        EngineLoop.Run(60);
+        Assert.False(ChatDialoagUIManager.intance.isopen);
+        Assert.False(GameManager.isMenuOpen);
+        Input.SetMouseButton(1, false);
         Assert.Empty(EngineLoop.errors);
     }
 
@@ -102,6 +121,10 @@ public class ChatTests : TestWorld
 
         MessageDialog.intance.show("\nIt's late!");
         EngineLoop.Run(60);
+        MessageDialog.intance.show("\nGo to bed!");   // while it is open: the new message shows
+        EngineLoop.Run(60);
+        Assert.True(MessageDialog.intance.isopen);
+        Assert.Equal("\nGo to bed!", MessageDialog.intance.messagelbl.text);
         Vector3 at = Player.intance.transform.position;
         Input.SetAxis("Horizontal", 1);
         EngineLoop.Run(20);

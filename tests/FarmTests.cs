@@ -243,6 +243,13 @@ public class FarmTests : TestWorld
         PlayerDataManager.intance.playerData.PlayerGold = 600;
         Player.intance.transform.position = new Vector3(1, -3, 0);
         EngineLoop.Run(5);
+        Input.mousePosition = Camera.main.WorldToScreenPoint(GameManager.mainTileMap.GetCellCenterWorld(new Vector3Int(-1, -3, 0)));
+        Input.SetMouseButton(1, true);   // held: NO closes the dialog all the same
+        EngineLoop.Run(150);
+        GameObject.Find("Option3").SendMessage("OnClick");
+        EngineLoop.Run(60);
+        Assert.False(ChatDialoagUIManager.intance.isopen);
+        Input.SetMouseButton(1, false);
         Click(new Vector3Int(-1, -3, 0), 1);
         EngineLoop.Run(150);
         Assert.Contains("$500", ChatDialoagUIManager.intance.displayText.text);
