@@ -170,6 +170,7 @@ public class ChatTests : TestWorld
         Assert.True(GameManager.isMenuOpen);
         Press("ContinueButton");
         Press("VendorClose");
+        Assert.False(DialogueManager.instance.sequencer.isPlaying);   // the shop's command ended with it
         Assert.Contains("Stone", PlayerPrefs.GetString("Brock_vendor_shop_data"));   // not under the last chatted vendor
         Assert.False(DialogueManager.isConversationActive);
         Input.SetKey(KeyCode.Space, true);

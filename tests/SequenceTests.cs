@@ -23,6 +23,11 @@ public class SequenceTests : TestWorld
         HUDItem slot = HUDBagPack.intance.hudItems.Find(i => i.itemId == "Stone");
         Assert.Equal(3, slot.NoOfItem);
         Assert.Empty(Object.FindObjectsOfType<SequencerCommand>());
+
+        while (HUDBagPack.intance.addItemToHDU("Rock", "Stone", 1)) { }   // the bag full of stones
+        DialogueManager.PlaySequence("GiveItem(Rock, Stone, 3)");
+        Scenes.RunUntil(() => MessageToast.intance.messageLebel.text.StartsWith("There's no space"), 400);
+        Assert.StartsWith("There's no space", MessageToast.intance.messageLebel.text);
         Assert.Empty(EngineLoop.errors);
     }
 }

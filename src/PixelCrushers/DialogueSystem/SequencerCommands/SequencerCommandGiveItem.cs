@@ -25,7 +25,10 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
         /// </summary>
         public void Start()
         {
-            HUDBagPack.intance.addItemToHDU(GetParameter(0), GetParameter(1), int.Parse(GetParameter(2)), 0);
+            if (!HUDBagPack.intance.addItemToHDU(GetParameter(0), GetParameter(1), int.Parse(GetParameter(2)), 0))
+            {
+                MessageToast.intance.showToast("There's no space in your inventory!", 2f, 0.5f, 0.25f);
+            }
             Stop();
         }
        

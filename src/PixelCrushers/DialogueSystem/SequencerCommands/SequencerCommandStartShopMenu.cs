@@ -27,9 +27,11 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
             int vendorIconIndex = int.Parse(GetParameter(1));
             Debug.Log(GameObject.Find(vendorName + "ShopData"));
             string vendorInitShopData = GameObject.Find(vendorName + "ShopData").GetComponent<NPCDialoags>().vendorInitShopData;
-            // The items the vendor returns are saved under this vendor's key when the menu closes.
+            // The items the vendor returns are saved under this vendor's key when the menu closes,
+            // and the command ends there, so the sequence goes on.
             VendorSellUI.instance.OpenVendorSellUI(vendorName, Resources.Load("Graphics/Market Place UI/MarketPlaceIcon" + vendorIconIndex) as Sprite, vendorInitShopData, (items) => {
                 PlayerPrefs.SetString(vendorName + "_vendor_shop_data", items);
+                Stop();
             });
         }
        
