@@ -282,12 +282,11 @@ public class MarketPlaceUI : MonoBehaviour {
         onSave = save;
         GameObject.Find("ClickSound").GetComponent<ClickSound>().Open();
         popUpTween.Toggle ();
+        // Today's prices are set before any label is drawn, so the labels show what selling pays.
+        SufflePriceMultiple();
 		OnLoadItem ();
 		inventoryItems [0].GetComponent<UIToggle> ().Set (true, true);
 		UpdatePriceLebal ();
-        // Prices are reshuffled after the labels refresh, so labels drawn on opening may still use
-        // the previous day's multipliers until the next refresh.
-        SufflePriceMultiple();
 
     }
 

@@ -544,23 +544,25 @@ public class VendorSellUI : MonoBehaviour
 			GameObject.Find("Unlock Sound").GetComponent<AudioSource>().Play();
 			MessageToast.intance.showToast("Schematic added to 3D printer.", 2f, 0.5f, 0.25f);
 		}
-		else if (selectedPrintItem.VendorItem && selectedPrintItem.SellPrice < PlayerDataManager.intance.playerData.PlayerGold)
+		else if (selectedPrintItem.VendorItem && selectedPrintItem.SellPrice / selectedPrintItem.PrintPrice < PlayerDataManager.intance.playerData.PlayerGold)
 		{
 			// Gold and reputation are only taken and given after the bag accepts the item. A full
-			// bag costs the player nothing.
+			// bag costs the player nothing. SellPrice is the price of the whole quantity left, so
+			// one unit costs it divided by that quantity.
 			if (HUDBagPack.intance.addItemToHDU(selectedPrintItem.Type, selectedPrintItem.Id, 1, 0))
 			{
-				PlayerDataManager.intance.playerData.PlayerGold -= selectedPrintItem.SellPrice;
+				var unitPrice = selectedPrintItem.SellPrice / selectedPrintItem.PrintPrice;
+				PlayerDataManager.intance.playerData.PlayerGold -= unitPrice;
 				var temp = sessionPrintItem.Find(o => o.Type == selectedPrintItem.Type && o.Id == selectedPrintItem.Id);
 
-				var repPrice = selectedPrintItem.SellPrice * reputationMultiple[vendorName];
+				var repPrice = unitPrice * reputationMultiple[vendorName];
 
 				PlayerDataManager.intance.playerData.PlayerReputationVendor[vendorName] += repPrice;
 				PlayerDataManager.intance.playerData.PlayerReputationRacee[raceNo] += repPrice;
 				UpdateReputation();
 				// For vendor items PrintPrice holds the remaining quantity. At 1 or less the entry
-				// leaves the stock and the grid is rebuilt. Otherwise the quantity drops by one
-				// and the card stays selected.
+				// leaves the stock and the grid is rebuilt. Otherwise the quantity and its price
+				// drop by one unit and the card stays selected.
 				if (selectedPrintItem.PrintPrice <= 1)
 				{
 					printItems.Remove(temp);
@@ -570,6 +572,7 @@ public class VendorSellUI : MonoBehaviour
 				else
 				{
 					selectedPrintItem.PrintPrice--;
+					selectedPrintItem.SellPrice -= unitPrice;
 					Debug.Log(selectedPrintItem.PrintPrice);
 				}
 				UpdateSelectedUI();

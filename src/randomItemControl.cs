@@ -32,14 +32,17 @@ public class randomItemControl : MonoBehaviour
         
     /// <summary>
     /// Advances randomItemIndex once per season and once per day elapsed since the stored
-    /// mySeason/myDay, wrapping past the last entry of randomItemQuantities. The stored counters
+    /// mySeason/myDay, wrapping past the last entry of randomItemQuantities. The index starts from
+    /// the stored counters, so the rotation goes on from the last call's day, and the counters
     /// catch up to the current date, so a second call on the same day adds no steps.
     /// </summary>
     public void setRandomIndex()
     {
-        randomItemIndex = 0;
+        randomItemIndex = (mySeason + myDay) % randomItemQuantities.Length;
 
-        while(mySeason < DayCycle.intance.currentDateTime.currentSession)
+        // Each season passed, the last one into the first of a new year too, starts its days
+        // from day 0.
+        while(mySeason != DayCycle.intance.currentDateTime.currentSession)
         {
             if(randomItemIndex < randomItemQuantities.Length - 1)
             {
@@ -48,11 +51,10 @@ public class randomItemControl : MonoBehaviour
             {
                 randomItemIndex = 0;
             }
-            mySeason += 1;
+            mySeason = (mySeason + 1) % Season.seasons.Length;
+            myDay = 0;
         }
 
-        // Only compares the day number, so if the current date is lower than myDay (for example
-        // after a season change) this loop does nothing and myDay stays ahead.
         while(myDay < DayCycle.intance.currentDateTime.Date)
         {
             if(randomItemIndex < randomItemQuantities.Length - 1)

@@ -49,13 +49,20 @@ public class MarketTests : TestWorld
     /// <summary>Right click on the stall, then the tomatoes' slot (the crate's 30 picked up on arrival).</summary>
     MarketPlaceUI OpenStall()
     {
+        RightClickStall();
+        Click(MarketPlaceUI.intance.inventoryItems.First(s => s.itemId == "Tomato").gameObject);
+        return MarketPlaceUI.intance;
+    }
+
+    /// <summary>Right click on the stall: it opens on its first slot.</summary>
+    static MarketPlaceUI RightClickStall()
+    {
         Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(6, -3, 0));
         EngineLoop.Step();
         Input.SetMouseButton(1, true);
         EngineLoop.Step();
         Input.SetMouseButton(1, false);
         EngineLoop.Run(60);
-        Click(MarketPlaceUI.intance.inventoryItems.First(s => s.itemId == "Tomato").gameObject);
         return MarketPlaceUI.intance;
     }
 
@@ -72,7 +79,9 @@ public class MarketTests : TestWorld
     {
         Open("A2");
         DayCycle.intance.currentDateTime.addDay();   // day 1: its sales are found again by their day
-        MarketPlaceUI market = OpenStall();
+        MarketPlaceUI market = RightClickStall();
+        Assert.Equal("Tomato", market.selectedItem.itemId);
+        Assert.Equal("9,60 €", market.lbls_SellPrice[3].text);   // drawn on opening, at the day's price
         // The Smellos pay 0.96 on day 1: 8 at full, then 2 full and 6 at 90%, then 4 at 90% and 4 at 75%.
         Assert.Equal(76.8f, Sell(market, 8, 3), 3);
         Assert.Equal(19.2f + 51.84f, Sell(market, 8, 3), 3);
@@ -157,9 +166,17 @@ public class MarketTests : TestWorld
         Assert.StartsWith("You don't have enough money", MessageToast.intance.messageLebel.text);
 
         Data.PlayerGold = 750;
-        float shown = float.Parse(shop.sellPrice.text.Substring(2));
+        while (shop.selectedPrintItem.PrintPrice < 2)   // reopened until the roll is two seeds or more
+        {
+            Click("CloseShop");
+            EngineLoop.Run(60);
+            Click("ShopCounter");
+        }
+        float stock = shop.selectedPrintItem.PrintPrice;
+        Assert.Equal("$ " + 20 * stock, shop.sellPrice.text);   // the price of the seeds rolled
         Click("Buy");
-        Assert.Equal(750 - shown, Data.PlayerGold);
+        Assert.Equal(730, Data.PlayerGold);   // one seed at its tile's $ 20
+        Assert.Equal("$ " + 20 * (stock - 1), shop.sellPrice.text);
         Assert.Contains(HUDBagPack.intance.hudItems, s => s.itemId == "TomatoSeed" && s.NoOfItem == 1);
 
         string[] kept = shop.sessionPrintItem.Select(i => i.Id).Where(id => id != "Scarecrow").ToArray();   // its roll: the shop reseeds from the clock
