@@ -123,14 +123,15 @@ public class PlotDialogUiManager : MonoBehaviour
         // The dialogue opens only when the cursor is within 3 world units of the player.
         if(Vector2.Distance(point,point1) < 3)
         {        
-            // Replace edits the shared dialogue entries in place, so after the first open no
-            // "price" token is left and later opens keep the first price shown.
+            // The price goes into copies of the entries, so the shared entries keep their
+            // "price" token and each open shows the price for the plots owned now.
+            List<DataDialoag> pricedList = new List<DataDialoag>();
             foreach(DataDialoag ddata in dialoagList)
             {
-                ddata.DialoagText=ddata.DialoagText.Replace("price","$"+getPlotPrice().ToString());
+                pricedList.Add(new DataDialoag { npcIconIndex = ddata.npcIconIndex, DialoagText = ddata.DialoagText.Replace("price","$"+getPlotPrice().ToString()), autoNextDialoag = ddata.autoNextDialoag, buttons = ddata.buttons });
             }
           
-            ChatDialoagUIManager.intance.openChatDialoag(0, dialoagList);
+            ChatDialoagUIManager.intance.openChatDialoag(0, pricedList);
         }
         }
     }
