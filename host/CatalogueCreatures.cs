@@ -23,7 +23,7 @@ public static partial class Catalogue
         GameObject critter = Prefab("Creature\\Critter", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(WalkAI));
         critter.layer = 2;   // Ignore Raycast: its look ahead does not see itself
         WalkAI ai = critter.GetComponent<WalkAI>();
-        (ai.speed, ai.range) = (1, 5);
+        (ai.speed, ai.range) = (1.5f, 5);
         (ai.spritesUp, ai.spritesLeft, ai.spritesDown, ai.spritesRight) = (Frames(4), Frames(4), Frames(4), Frames(4));
     }
 }

@@ -8,6 +8,10 @@ public class WalkAI : MonoBehaviour
 {
 
     public float speed;
+    /// <summary>
+    /// The speed set in the inspector, given back when a collision ends.
+    /// </summary>
+    private float walkSpeed;
 
     public float range = 5;
 
@@ -49,6 +53,7 @@ public class WalkAI : MonoBehaviour
     void Awake()
     {
         render = GetComponent<SpriteRenderer>();
+        walkSpeed = speed;
         sprites = spritesDown;
         play();
         walkDirection = Vector2.up;
@@ -239,8 +244,8 @@ public class WalkAI : MonoBehaviour
         {
             if ((coll.collider.CompareTag("Player")))
             {
-                // Set in the ignorePlayer case only; OnCollisionExit2D clears the flag and sets
-                // speed to 1 for every collision, not back to the inspector value.
+                // Set in the ignorePlayer case only; OnCollisionExit2D clears the flag and gives
+                // back the inspector's speed for every collision.
                 speed = 0;
                 isColideWithPlayer = true;
             }
@@ -258,6 +263,6 @@ public class WalkAI : MonoBehaviour
     {
 
         isColideWithPlayer = false;
-        speed = 1;
+        speed = walkSpeed;
     }
 }

@@ -137,6 +137,7 @@ public class CreatureTests : TestWorld
             Assert.InRange(critter.transform.position.y, -13.5f, -8.5f);
         }
         Assert.True(faced.Count >= 3);
+        Assert.Equal(1.5f, critter.speed);   // its own after each touch of the fence
         AssertNoErrors();
     }
 
