@@ -239,7 +239,8 @@ public class Enemy : MonoBehaviour
     /// <param name="s">S.</param>
     public void setSavaString(string s)
     {
-        Enemy savedata = JsonUtility.FromJson<Enemy>(s);
+        // Read into plain data: JsonUtility makes no new MonoBehaviour.
+        DataEnemy savedata = JsonUtility.FromJson<DataEnemy>(s);
         this.killed = savedata.killed;
     }
 
@@ -292,4 +293,10 @@ public class Enemy : MonoBehaviour
 
 
 
+}
+
+[System.Serializable]
+public class DataEnemy
+{
+    public bool killed;
 }

@@ -158,7 +158,8 @@ public class enemySpawner : MonoBehaviour
     }
     public void setSavaString(string s)
     {
-        enemySpawner jsonObject = JsonUtility.FromJson<enemySpawner>(s);
+        // Read into plain data: JsonUtility makes no new MonoBehaviour.
+        DataEnemySpawner jsonObject = JsonUtility.FromJson<DataEnemySpawner>(s);
         spawnDate = jsonObject.spawnDate;
         spawnSeason = jsonObject.spawnSeason;
     }
@@ -219,4 +220,11 @@ public class enemySpawner : MonoBehaviour
     {
         saveEnemyStates();
     }
+}
+
+[System.Serializable]
+public class DataEnemySpawner
+{
+    public int spawnDate;
+    public int spawnSeason;
 }
