@@ -166,18 +166,13 @@ public class MarketTests : TestWorld
         Assert.StartsWith("You don't have enough money", MessageToast.intance.messageLebel.text);
 
         Data.PlayerGold = 750;
-        while (shop.selectedPrintItem.PrintPrice < 2)   // reopened until the roll is two seeds or more
-        {
-            Click("CloseShop");
-            EngineLoop.Run(60);
-            Click("ShopCounter");
-        }
-        float stock = shop.selectedPrintItem.PrintPrice;
-        Assert.Equal("$ " + 20 * stock, shop.sellPrice.text);   // the price of the seeds rolled
+        (shop.selectedPrintItem.PrintPrice, shop.selectedPrintItem.SellPrice) = (3, 60);   // a roll of three seeds (the shop rolls from the clock)
         Click("Buy");
         Assert.Equal(730, Data.PlayerGold);   // one seed at its tile's $ 20
-        Assert.Equal("$ " + 20 * (stock - 1), shop.sellPrice.text);
-        Assert.Contains(HUDBagPack.intance.hudItems, s => s.itemId == "TomatoSeed" && s.NoOfItem == 1);
+        Assert.Equal("$ 40", shop.sellPrice.text);   // two left
+        Click("Buy");
+        Assert.Equal(710, Data.PlayerGold);
+        Assert.Contains(HUDBagPack.intance.hudItems, s => s.itemId == "TomatoSeed" && s.NoOfItem == 2);
 
         string[] kept = shop.sessionPrintItem.Select(i => i.Id).Where(id => id != "Scarecrow").ToArray();   // its roll: the shop reseeds from the clock
         Click("CloseShop");
