@@ -18,6 +18,8 @@ public class CollectableItem : MonoBehaviour
     public int quality;
 
     public int thrownDate = -1;
+    // Set once the bag took the item, so a second touch before it is destroyed takes nothing.
+    bool collected;
 
 
 
@@ -36,7 +38,7 @@ public class CollectableItem : MonoBehaviour
     {
 
 
-        if (other.tag.Equals("Player"))
+        if (other.tag.Equals("Player") && !collected)
         
             StartCoroutine(collectItem());
 
@@ -51,6 +53,7 @@ public class CollectableItem : MonoBehaviour
         // is shown and the object stays.
         if (HUDBagPack.intance.addItemToHDU(ItemType, ItemId, quantity,quality))
         {
+            collected = true;
             if (hasCollectableTag)
             {
             }

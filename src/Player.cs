@@ -807,7 +807,7 @@ public class Player : MonoBehaviour {
                 // Collecting works like farming: the PlayerPrefs level follows the band, and the
                 // message shows once per step. Each step adds 10 max energy through
                 // totalPlayerEnergy.
-                if (CollectTreeRock >= 1 && CollectTreeRock < 2) {
+                if (CollectTreeRock >= 1 && CollectTreeRock < 100) {
                     PlayerPrefs.SetInt("Collectplayerlevel" + PlayerPrefs.GetString("newgame"), 1);
                     if (collectMessgae == 0) {
                         MessageDialog.intance.show("\nCongratulations, you are now level 1 with Collecting!\n\nYou have gained 10 more max Energy!");

@@ -153,6 +153,24 @@ public class PlayerTests : TestWorld
         Assert.StartsWith("Your inv", MessageToast.intance.messageLebel.text);
     }
 
+    /// <summary>The tomato walked over and straight back is taken once; two logs on one spot, taken in one step, are
+    /// the first collecting level.</summary>
+    [Fact]
+    public void APickupIsTakenOnceAndTwoLogsAtOnceGiveTheFirstCollectingLevel()
+    {
+        Player player = Open("02FarmingArea");
+        Object.Instantiate(Resources.Load<GameObject>("Rock\\Wood")).transform.position = new Vector3(1.5f, -2.5f, 0);   // on the farm's log
+        foreach ((int axis, int frames) in new[] { (-1, 16), (1, 6), (0, 40), (-1, 25), (0, 5) })
+        {
+            Input.SetAxis("Horizontal", axis);
+            EngineLoop.Run(frames);
+        }
+        Assert.Equal((1, 2), (HUDBagPack.intance.hudItems.Find(i => i.itemId == "Tomato").NoOfItem, HUDBagPack.intance.hudItems.Find(i => i.itemId == "Wood").NoOfItem));
+        Assert.Equal((1, 60f), (player.collectMessgae, player.totalPlayerEnergy));
+        Assert.StartsWith("\nCongratulations, you are now level 1 with Collecting!", MessageDialog.intance.messagelbl.text);
+        AssertNoErrors();
+    }
+
     [Fact]
     public void FaintingWakesThePlayerInTheShipAtHalfHealth()
     {
