@@ -76,7 +76,7 @@ public class FishingTool : BasicObject
         {
             Destroy(this.gameObject);
         }
-        GameManager.intance.fishingTool = intance;
+        GameManager.intance.fishingTool = instance;
     }
     void Update()
     {
@@ -203,9 +203,10 @@ public class FishingTool : BasicObject
                             DisablePredictionControl(true);
                             // CatchFish has just reset ClickCatchCount to 0 through PullOutBobber.
                             // Setting it to 2 here matches the RequiredCatchHit of 2 set for other
-                            // items, so EnabledFishInfo shows the item.
+                            // items, so EnabledFishInfo shows the item; the next cast starts at 0.
                             ClickCatchCount = 2;
                             EnabledFishInfo();
+                            ClickCatchCount = 0;
                         }
                         else
                         {
@@ -332,7 +333,7 @@ public class FishingTool : BasicObject
     {
 
         System.Nullable<Vector2> playerActionPos = Player.intance.getPlayerActionPosition();
-        Debug.Log(CheckWaterArea(playerActionPos.Value));
+        Debug.Log(playerActionPos != null && CheckWaterArea(playerActionPos.Value));
         int bobberDistance = fishingRaycast();
 
         Debug.Log(bobberDistance);
@@ -388,6 +389,8 @@ public class FishingTool : BasicObject
     {
         float randomTest = UnityEngine.Random.Range(1f, 100f);
         print("Fish Predction ==>" + randomTest);
+        // The last cast's catch, if it was let go and not shown, is destroyed before a new roll.
+        if (PredictedFish != null) Destroy(PredictedFish.gameObject);
         PredictionIconBG.SetActive(true);
 
         Debug.Log(BobberDistance);
@@ -663,6 +666,7 @@ public class FishingTool : BasicObject
     }
     public void DisableFishInfo()
     {
+        if (PredictedFish != null) Destroy(PredictedFish.gameObject);
         PredictedFish = null;
         FishInfoCanvas.SetActive(false);
         Player.intance.TooglePlayerMovement(true);

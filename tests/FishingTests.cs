@@ -117,6 +117,31 @@ public class FishingTests : TestWorld
         Assert.Empty(EngineLoop.errors);
     }
 
+    /// <summary>A fish let go, an other item taken at the bite, then a fish: each cast counts its own hits, and a
+    /// rolled catch goes from the scene once let go or shown.</summary>
+    [Fact]
+    public void EachCastCountsItsOwnHitsAndLeavesNoRolledCatchBehind()
+    {
+        FishingTool rod = AtThePond();
+        Assert.Same(rod, GameManager.intance.fishingTool);
+        CastAndStrike(rod, 3);
+        while (rod.ActiveBobber != null) Strike(rod, hit: false);
+        EngineLoop.Run(60);
+        CastAndStrike(rod, 11);
+        Assert.Same(rod.OtherIcon, rod.PredictionIcon.sprite);
+        EngineLoop.Step();
+        Assert.Empty(Object.FindObjectsOfType<Fish>());
+        EngineLoop.Run(160);   // its popup closes
+
+        Fish fish = CatchAFish(rod);
+
+        EngineLoop.Run(160);
+        Assert.Empty(Object.FindObjectsOfType<Fish>());
+        Assert.Equal(new[] { (fish.basicId, 1), ("Stone", 1) }, HUDBagPack.intance.hudItems.Where(s => !s.isEmpty).Select(s => (s.itemId, s.NoOfItem)));
+        Assert.Equal(2, Player.intance.fishingLevel);
+        Assert.Empty(EngineLoop.errors);
+    }
+
     [Fact]
     public void AFullBagDropsTheFishOnTheGround()
     {
