@@ -39,9 +39,7 @@ public class CraftItem : MonoBehaviour {
 
     public string getSaveString()
     {
-        // craftHours and craftMinutes are not written here, so a reload through setSavaString sets
-        // them to 0.
-        CraftItemData d = new CraftItemData { Id = this.Id, Type = this.Type, ingradients = ingradients, Icon = Icon };
+        CraftItemData d = new CraftItemData { Id = this.Id, Type = this.Type, ingradients = ingradients, Icon = Icon, craftHours = craftHours, craftMinutes = craftMinutes };
         return JsonUtility.ToJson(d);
     }
 
