@@ -30,7 +30,7 @@ public class questItemBox : MonoBehaviour
 
             infoBox.SetActive(true);
             Debug.Log(transform.position.y);
-            infoBox.transform.position = new Vector3(transform.localPosition.x, transform.position.y, transform.localPosition.z);
+            infoBox.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
             infoText.text = transform.GetChild(0).GetComponent<questItemInfo>().itemInfo;
             infoTitle.text = transform.GetChild(0).gameObject.name;
 
