@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A collection grid cell identified by Type and Id. The resource path is Type\Id.
+/// A collection grid cell identified by Type and Id. The resource path is Type/Id.
 /// </summary>
 public class CollectionItem : MonoBehaviour
 {
@@ -25,7 +25,7 @@ public class CollectionItem : MonoBehaviour
 		Id = item.Id;
 		if (GetComponentInChildren<UI2DSprite> () != null) {
 			Debug.Log (item.Type + @"\" + item.Id);
-			GameObject itemPrefeb = Resources.Load<GameObject> (item.Type + @"\" + item.Id);
+			GameObject itemPrefeb = Resources.Load<GameObject> (item.Type + "/" + item.Id);
 			GetComponentInChildren<UI2DSprite> ().sprite2D = itemPrefeb.GetComponentInChildren<SpriteRenderer> ().sprite;
 		}
 	}

@@ -42,7 +42,7 @@ public class CollectionUI : MonoBehaviour {
 				selectedCraftItem = go.GetComponent<CollectionItem>();
 				if (selectedCraftItem != null) {
 					panel.SetActive (true);
-					GameObject itemPrefab = Resources.Load<GameObject> (selectedCraftItem.Type + @"\" + selectedCraftItem.Id);
+					GameObject itemPrefab = Resources.Load<GameObject> (selectedCraftItem.Type + "/" + selectedCraftItem.Id);
 					rightItemimage.sprite2D = itemPrefab.GetComponentInChildren<SpriteRenderer> ().sprite;
 					HUDBasicInformation temp = itemPrefab.GetComponent<BasicObject>().hudInformation;
 						rightItemDesc.text = temp.ItemDetail;

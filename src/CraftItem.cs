@@ -26,11 +26,11 @@ public class CraftItem : MonoBehaviour {
         if (GetComponentInChildren<UI2DSprite>() != null)
         {
             Sprite icon;
-            Sprite[] romanSet = Resources.LoadAll<Sprite>("Crafting\\emeralds");
+            Sprite[] romanSet = Resources.LoadAll<Sprite>("Crafting/emeralds");
             if (Icon == string.Empty)
-                icon = Resources.Load<Sprite>("Crafting\\" + Id);
+                icon = Resources.Load<Sprite>("Crafting/" + Id);
             else if (!Icon.Contains("emeralds"))
-                icon = Resources.Load<Sprite>("Crafting\\" + Icon);
+                icon = Resources.Load<Sprite>("Crafting/" + Icon);
             else
                 icon = romanSet[int.Parse(Icon.Split('_')[1])];
             GetComponentInChildren<UI2DSprite>().sprite2D = icon;

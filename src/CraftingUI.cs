@@ -126,9 +126,9 @@ public class CraftingUI : MonoBehaviour {
                     {
                         
                         Debug.Log(selectedCraftItem.Type + "\\" + selectedCraftItem.Id);
-                        // Prefabs are loaded from Resources under the path "Type\Id". The same
+                        // Prefabs are loaded from Resources under the path "Type/Id". The same
                         // path rule is used for ingredients and device results.
-                        GameObject item = Resources.Load(selectedCraftItem.Type + "\\" + selectedCraftItem.Id, typeof(GameObject)) as GameObject;
+                        GameObject item = Resources.Load(selectedCraftItem.Type + "/" + selectedCraftItem.Id, typeof(GameObject)) as GameObject;
                         HUDBasicInformation tempHud = item.GetComponent<BasicObject>().hudInformation;
                         rightItemDesc.text = tempHud.ItemDetail + (useCraftTime ? "\n\nNeeds " + selectedCraftItem.craftHours + " Hours and " + selectedCraftItem.craftMinutes + " Minutes." : string.Empty);
                         // An empty name or type in the prefab's HUD info falls back to the
@@ -158,7 +158,7 @@ public class CraftingUI : MonoBehaviour {
                         // The first UILabel found shows the quantity.
                         if (_ingradient.GetComponentInChildren<UI2DSprite>() != null)
                         {
-                            GameObject item = Resources.Load(ingradient.Type + "\\" + ingradient.Id, typeof(GameObject)) as GameObject;
+                            GameObject item = Resources.Load(ingradient.Type + "/" + ingradient.Id, typeof(GameObject)) as GameObject;
                             Debug.Log(ingradient.Type + "\\" + ingradient.Id);
                             _ingradient.GetComponentInChildren<UI2DSprite>().sprite2D = item.GetComponentInChildren<SpriteRenderer>().sprite;
                             _ingradient.GetComponentsInChildren<UILabel>()[0].text = ingradient.quantity + string.Empty; 
@@ -263,7 +263,7 @@ public class CraftingUI : MonoBehaviour {
             craftTime.addMinute(frogInstance.fermentMinutes);
             craftTimeSet = true;
             createButton.SetActive(false);
-            GameObject item = Resources.Load(frogCraftItemData.Type + "\\" + frogCraftItemData.Id, typeof(GameObject)) as GameObject;
+            GameObject item = Resources.Load(frogCraftItemData.Type + "/" + frogCraftItemData.Id, typeof(GameObject)) as GameObject;
             HUDBasicInformation tempHud = item.GetComponent<BasicObject>().hudInformation;
             rightItemDesc.text = tempHud.ItemDetail + (useCraftTime ? "\n\nNeeds " + item.GetComponent<CraftItem>().craftHours + " Hours and " + item.GetComponent<CraftItem>().craftMinutes + " Minutes." : string.Empty);
             rightItemName.text = (tempHud.ItemName.Equals(string.Empty) ? selectedCraftItem.Id : tempHud.ItemName);
@@ -370,7 +370,7 @@ public class CraftingUI : MonoBehaviour {
             craftTime.addMinute(crocInstance.fermentMinutes);
             craftTimeSet = true;
             createButton.SetActive(false);
-            GameObject item = Resources.Load(crocCraftItemData.Type + "\\" + crocCraftItemData.Id, typeof(GameObject)) as GameObject;
+            GameObject item = Resources.Load(crocCraftItemData.Type + "/" + crocCraftItemData.Id, typeof(GameObject)) as GameObject;
             HUDBasicInformation tempHud = item.GetComponent<BasicObject>().hudInformation;
             rightItemDesc.text = tempHud.ItemDetail + (useCraftTime ? "\n\nNeeds " + item.GetComponent<CraftItem>().craftHours + " Hours and " + item.GetComponent<CraftItem>().craftMinutes + " Minutes." : string.Empty);
             rightItemName.text = (tempHud.ItemName.Equals(string.Empty) ? selectedCraftItem.Id : tempHud.ItemName);
@@ -450,7 +450,7 @@ public class CraftingUI : MonoBehaviour {
             craftTime.addMinute(wineInstance.fermentMinutes);
             craftTimeSet = true;
             createButton.SetActive(false);
-            GameObject item = Resources.Load(tempCratItemData.Type + "\\" + tempCratItemData.Id, typeof(GameObject)) as GameObject;
+            GameObject item = Resources.Load(tempCratItemData.Type + "/" + tempCratItemData.Id, typeof(GameObject)) as GameObject;
             HUDBasicInformation tempHud = item.GetComponent<BasicObject>().hudInformation;
             rightItemDesc.text = tempHud.ItemDetail + (useCraftTime ? "\n\nNeeds " + item.GetComponent<CraftItem>().craftHours + " Hours and " + item.GetComponent<CraftItem>().craftMinutes + " Minutes." : string.Empty);
             rightItemName.text = (tempHud.ItemName.Equals(string.Empty) ? selectedCraftItem.Id : tempHud.ItemName);
@@ -977,7 +977,7 @@ public class CraftingUI : MonoBehaviour {
                     {
                         
                         Debug.Log(selectedCraftItem.Type + "\\" + selectedCraftItem.Id);
-                        GameObject item = Resources.Load(selectedCraftItem.Type + "\\" + selectedCraftItem.Id, typeof(GameObject)) as GameObject;
+                        GameObject item = Resources.Load(selectedCraftItem.Type + "/" + selectedCraftItem.Id, typeof(GameObject)) as GameObject;
                         HUDBasicInformation tempHud = item.GetComponent<BasicObject>().hudInformation;
                         rightItemDesc.text = tempHud.ItemDetail + (useCraftTime ? "\n\nNeeds " + selectedCraftItem.craftHours + " Hours and " + selectedCraftItem.craftMinutes + " Minutes." : string.Empty);
                         rightItemName.text = (tempHud.ItemName.Equals(string.Empty) ? selectedCraftItem.Id : tempHud.ItemName);
@@ -1000,7 +1000,7 @@ public class CraftingUI : MonoBehaviour {
                         ingradientGrid.AddChild(_ingradient.transform);
                         if (_ingradient.GetComponentInChildren<UI2DSprite>() != null)
                         {
-                            GameObject item = Resources.Load(ingradient.Type + "\\" + ingradient.Id, typeof(GameObject)) as GameObject;
+                            GameObject item = Resources.Load(ingradient.Type + "/" + ingradient.Id, typeof(GameObject)) as GameObject;
                             Debug.Log(ingradient.Type + "\\" + ingradient.Id);
                             _ingradient.GetComponentInChildren<UI2DSprite>().sprite2D = item.GetComponentInChildren<SpriteRenderer>().sprite;
                             _ingradient.GetComponentsInChildren<UILabel>()[0].text = ingradient.quantity + string.Empty; 

@@ -499,7 +499,7 @@ public class FishingTool : BasicObject
                 // Integer division: distance 2, 4 or 6 costs 1, 2 or 3 energy.
                 Player.intance.DecreseEnergy(BobberDistance / 2);
 
-                GameObject temp = Instantiate(Resources.Load<GameObject>("Fishing\\Bobber"), positon, Quaternion.identity);
+                GameObject temp = Instantiate(Resources.Load<GameObject>("Fishing/Bobber"), positon, Quaternion.identity);
                 temp.transform.localScale = new Vector2(1, 1);
                 ActiveBobber = temp;
 

@@ -97,9 +97,9 @@ public class ObjectCreator : MonoBehaviour
 
 
         GameObject objectTobject = null;
-        // Loads the prefab from Resources under the path type\id; if the prefab is missing, null
+        // Loads the prefab from Resources under the path type/id; if the prefab is missing, null
         // is returned.
-        GameObject orignalObject = Resources.Load<GameObject>(objectType + "\\" + ObjectId);
+        GameObject orignalObject = Resources.Load<GameObject>(objectType + "/" + ObjectId);
         if (orignalObject != null)
         {
 

@@ -51,19 +51,19 @@ public class Playeritem : MonoBehaviour
 		// farming test below are never reached.
 		if (type.StartsWith("Rock") || type.Equals("Object")) //Mining List
 		{
-			var item = Resources.Load<GameObject>(type + @"\" + id);
+			var item = Resources.Load<GameObject>(type + "/" + id);
 			MiningCollected.Add(item);
 			MineSoldValue = MineSoldValue + price;
 		}
 		else if (type.Equals("Plant\\Collectable") || type.Equals("Plant\\Seed") || type.Equals("Plant\\Fruit") || type.Equals("Rock\\Collectable") || type.Equals("Plant\\DeadFruit") || type.Equals("Rock")) // Farming List
 		{
-			var item = Resources.Load<GameObject>(type + @"\" + id);
+			var item = Resources.Load<GameObject>(type + "/" + id);
 			FarmingCollected.Add(item);
 			FarmSoldValue = FarmSoldValue + price;
 		}
 		else if (type.StartsWith("Fishing")) // Fishing List
 		{
-			var item = Resources.Load<GameObject>(type + @"\" + id);
+			var item = Resources.Load<GameObject>(type + "/" + id);
 
 			FishingCollected.Add(item);
 			FishSoldValue = FishSoldValue + price;
