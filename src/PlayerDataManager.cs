@@ -98,6 +98,8 @@ public class PlayerDataManager : MonoBehaviour {
 		if (File.Exists (pD)) {
 			FileStream f_p = File.Open (pD, FileMode.Open);
 			BinaryFormatter bF = new BinaryFormatter ();
+			bF.Binder = new SaveBinder (typeof(PlayerData), typeof(List<string>), typeof(List<double>), typeof(List<int>), typeof(Dictionary<string, double>), typeof(KeyValuePair<string, double>),
+				System.Type.GetType("System.Collections.Generic.GenericEqualityComparer`1[System.String]"), typeof(SavedGameData), typeof(SavedGameData.SaveRecord), typeof(List<SavedGameData.SaveRecord>));
 			playerData = (PlayerData)bF.Deserialize (f_p);
             object t = bF.Deserialize(f_p);
             Debug.Log(t);

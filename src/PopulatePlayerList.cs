@@ -35,6 +35,7 @@ public class PopulatePlayerList : MonoBehaviour {
             }
             Debug.Log(path);
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new SaveBinder(typeof(GameData));
             GameData data = (GameData)formatter.Deserialize(file);
             file.Close();
             Debug.Log("session>>>" + data.session);
