@@ -102,6 +102,8 @@ public class CaveDoor : MonoBehaviour
         DateTime forceTime = DateTime.Parse(timestring, CultureInfo.CurrentCulture);
 
         if (openTime > closeTime) { closeTime = closeTime.AddDays(1); }
+        // In an overnight window, a time before the close is on the close's day too.
+        if (forceTime.AddDays(1) < closeTime) { forceTime = forceTime.AddDays(1); }
         // Strictly later: with OpenTime "08:00", game time 8:00 is closed and 8:01 is open.
         timeIsOpen = forceTime > openTime && (scheduleInfo.CloseTime == string.Empty || forceTime < closeTime);
 

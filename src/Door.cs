@@ -132,6 +132,10 @@ public class Door : MonoBehaviour
 		if(openTime>closeTime){
 			closeTime = closeTime.AddDays(1);
 		}
+		// In an overnight window, a time before the close is on the close's day too.
+		if(mCurrentTime.AddDays(1)<closeTime){
+			mCurrentTime = mCurrentTime.AddDays(1);
+		}
 
 		// Open after the open time (strictly, so the exact open minute still counts as closed) and
 		// before the close time when there is one.

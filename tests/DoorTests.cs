@@ -80,6 +80,31 @@ public class DoorTests : TestWorld
     }
 
     [Fact]
+    public void AnOvernightScheduleIsOpenAfterMidnightUntilItsCloseTime()
+    {
+        Start("A1@TeleportTarget");
+        GameObject cave = GameObject.Find("CaveDoor");
+        (cave.GetComponent<CaveDoor>().scheduleInfo.OpenTime, cave.GetComponent<CaveDoor>().scheduleInfo.CloseTime) = ("20:00", "04:00");
+        (cave.GetComponent<Door>().scheduleInfo.OpenTime, cave.GetComponent<Door>().scheduleInfo.CloseTime) = ("20:00", "04:00");
+        DayCycle.intance.currentDateTime._hour = 3;
+        Assert.True(cave.GetComponent<Door>().CheckSchedule());
+        Walk("Vertical", 1, 30);
+        Assert.Equal("Enter the caves?", CavemessageDailog.intance.messagelbl.text);
+        Click("CavemessageDailog/okBtn");
+        Click("Level1");
+        WaitFor("Level1");
+
+        CaveExitDoor exit = Object.FindObjectOfType<CaveExitDoor>();
+        (exit.scheduleInfo.followSchedule, exit.scheduleInfo.OpenTime, exit.scheduleInfo.CloseTime) = (true, "20:00", "04:00");
+        Assert.True(exit.CheckSchedule());
+        DayCycle.intance.currentDateTime._hour = 4;   // closed from 04:00
+        Walk("Vertical", -1, 25);
+        Assert.Equal("It will open between 20:00 - 04:00", MessageDialog.intance.messagelbl.text);
+        Assert.False(CaveExitDoorMessage.intance.isopen);
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
     public void TheCavePickerLoadsAnOpenLevelAndTheExitLeadsBackToTheCaveDoor()
     {
         Start("A1@TeleportTarget");
