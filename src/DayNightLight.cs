@@ -27,8 +27,7 @@ public class DayNightLight : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Falls back to hour 6 when no DayCycle exists, though the season check below still reads
-        // DayCycle.intance.
+        // Falls back to hour 6 when no DayCycle exists; the season then counts as not winter.
         gamehour = DayCycle.intance ? DayCycle.intance.currentDateTime.Hour : 6;
 
         // The player spotlight is on only in the listed scenes.
@@ -46,7 +45,7 @@ public class DayNightLight : MonoBehaviour
         }
 
         // Only Winter uses the material-switching branch; every other season uses Other.
-        if (DayCycle.intance.currentDateTime.seasonName.ToString() == "Winter")
+        if (DayCycle.intance && DayCycle.intance.currentDateTime.seasonName.ToString() == "Winter")
         {
             Winter();
         }
@@ -58,8 +57,8 @@ public class DayNightLight : MonoBehaviour
 
     void Other()
     {
-        // This compares the scene name string with the list object itself, not its contents.
-        if (SceneManager.GetActiveScene().name.Equals(SceneItem)) 
+        // The scenes in SceneItem keep the light they have.
+        if (SceneItem.Contains(SceneManager.GetActiveScene().name)) 
         {
         }
         else if (SceneManager.GetActiveScene().name.Equals("Spaceship_Interior") ||
@@ -134,7 +133,7 @@ public class DayNightLight : MonoBehaviour
         {
             RenderSettings.ambientLight = new Color32(40, 40, 40, 0);
         }
-        else if (gamehour == 0)
+        else if (gamehour >= 0 && gamehour < 6)
         {
             RenderSettings.ambientLight = new Color32(35, 35, 35, 0);
         }
@@ -142,7 +141,7 @@ public class DayNightLight : MonoBehaviour
 
     void Winter()
     {
-        if (SceneManager.GetActiveScene().name.Equals(SceneItem))
+        if (SceneItem.Contains(SceneManager.GetActiveScene().name))
         {
         }
         else if (SceneManager.GetActiveScene().name.Equals("Spaceship_Interior") ||

@@ -186,6 +186,25 @@ public class DayTests : TestWorld
     }
 
     [Fact]
+    public void TheNightLightLastsUntilSixAndASceneInTheLightsListKeepsItsOwn()
+    {
+        StartGame();
+        GoTo("SEEDS@Inside");
+        DayCycle.intance.currentDateTime._hour = 3;
+        EngineLoop.Step();
+        Assert.Equal(new Color32(35, 35, 35, 0), (Color)RenderSettings.ambientLight);
+
+        Object.FindObjectOfType<DayNightLight>().SceneItem.Add("SEEDS");
+        foreach (int season in new[] { 0, 4 })   // noon in spring, then in winter
+        {
+            DayCycle.intance.currentDateTime = new GameDateTime { _hour = 12, currentSession = season };
+            EngineLoop.Step();
+            Assert.Equal(new Color32(35, 35, 35, 0), (Color)RenderSettings.ambientLight);
+        }
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
     public void MusicPlaysARandomTrackInTheShipAndIsMutedOnTheFlightDeck()
     {
         StartGame();
