@@ -92,7 +92,7 @@ public class PopulatePlayerList : MonoBehaviour {
     public void DeleteFile(int deleteIndex) {
         File.Delete(files[deleteIndex]);
         GameObject entry = buttons[deleteIndex];
-        buttons.RemoveAt(deleteIndex);
+        buttons[deleteIndex] = null;   // the entries keep their indexes, as files does, until the screen reloads
         Destroy(entry);
     }
 }

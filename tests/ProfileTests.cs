@@ -97,6 +97,7 @@ public class ProfileTests : TestWorld
     public void HoldingAnEntryDeletesItsSlotAndTheCurrentProfileComesFirst()
     {
         PlayAndQuit("Alice");
+        PlayAndQuit("Carol");
         PlayAndQuit("Bob");
         GameObject.Find("Continue").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         Scenes.RunUntil(() => Object.FindObjectOfType<PopulatePlayerList>() != null);
@@ -106,9 +107,12 @@ public class ProfileTests : TestWorld
 
         EventTrigger bob = Scenes.Showing("Bob").GetComponentInParent<EventTrigger>();
         bob.OnPointerDown(null);
-        EngineLoop.Run(90);   // the fill is full after 20 frames; the screen reloads
+        EngineLoop.Run(25);   // the fill is full after 20 frames; the screen fades to reload
+        Scenes.Showing("Carol").GetComponentInParent<EventTrigger>().OnPointerDown(null);   // the entry after Bob's
+        EngineLoop.Run(150);
 
         Assert.False(File.Exists(Path.Combine(dataPath, "User", "Bob")));
+        Assert.False(File.Exists(Path.Combine(dataPath, "User", "Carol")));
         Assert.True(File.Exists(Path.Combine(dataPath, "User", "Alice")));
         Assert.Equal(new[] { "Alice" }, Object.FindObjectsOfType<MyButton>().Select(b => b.playername.text));
         Assert.Empty(EngineLoop.errors);
