@@ -78,8 +78,8 @@ public class PlayerDataManager : MonoBehaviour {
 		FileStream f_p = File.Create(pD);
 
 		BinaryFormatter bf = new BinaryFormatter();
-		if (playerData != null && FarmingTool.instance){
-			playerData.playerWater = FarmingTool.instance.currentWaterInGun;
+		if (playerData != null){
+			if (FarmingTool.instance) playerData.playerWater = FarmingTool.instance.currentWaterInGun;
 			bf.Serialize(f_p, playerData);
 			bf.Serialize(f_p, SaveSystem.RecordSavedGameData());
 		}
