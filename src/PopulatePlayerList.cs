@@ -35,6 +35,7 @@ public class PopulatePlayerList : MonoBehaviour {
             }
             Debug.Log(path);
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new SaveBinder(typeof(GameData));
             GameData data = (GameData)formatter.Deserialize(file);
             file.Close();
             Debug.Log("session>>>" + data.session);
@@ -91,7 +92,7 @@ public class PopulatePlayerList : MonoBehaviour {
     public void DeleteFile(int deleteIndex) {
         File.Delete(files[deleteIndex]);
         GameObject entry = buttons[deleteIndex];
-        buttons.RemoveAt(deleteIndex);
+        buttons[deleteIndex] = null;   // the entries keep their indexes, as files does, until the screen reloads
         Destroy(entry);
     }
 }
