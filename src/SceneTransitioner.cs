@@ -54,9 +54,9 @@ public static class SceneTransitioner
         // the animation finishes, the 'screen is closed' perpetually and only opens when the new scene is ready:
         yield return SaveSystem.instance.StartCoroutine(transitionManager.LeaveScene());
         // The operation is shared through SaveSystem so that other code can watch the load
-        // progress. It is cleared once the load is done.
-        SaveSystem.currentAsyncOperation = SceneManager.LoadSceneAsync(sceneName);
-        while (!SaveSystem.currentAsyncOperation.isDone)
+        // progress. It is cleared once the load is done; a second load in flight waits on its own.
+        var operation = SaveSystem.currentAsyncOperation = SceneManager.LoadSceneAsync(sceneName);
+        while (!operation.isDone)
         {
             yield return null;
         }

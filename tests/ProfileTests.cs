@@ -98,7 +98,11 @@ public class ProfileTests : TestWorld
     {
         PlayAndQuit("Alice");
         PlayAndQuit("Carol");
-        PlayAndQuit("Bob");
+        OpenTitleMenu();
+        Assert.True(Scenes.NewGame("Bob", false));
+        GameObject.Find("NewGameButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();   // to the title menu through the game's scene transition
+        Scenes.RunUntil(() => SceneManager.GetActiveScene().name == "MenuScreen");
+        EngineLoop.Run(2);
         GameObject.Find("Continue").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         Scenes.RunUntil(() => Object.FindObjectOfType<PopulatePlayerList>() != null);
         EngineLoop.Run(2);
