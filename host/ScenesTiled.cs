@@ -40,9 +40,9 @@ public static partial class Scenes
         grass.randomSpwnObjects = new List<BasicObject> { Resources.Load<GameObject>("Plant\\Fruit\\Grass").GetComponent<BasicObject>() };
         AutoEdgeTileRemove edges = map.AddComponent<AutoEdgeTileRemove>();
         edges.tileMap = tiled;
-        // a corner tile 900 + its corners (bottom left 1, top left 2, top right 4, bottom right 8) where grass meets bare ground
-        edges.autoEdgeDetail = new[] { new AutoEdgeDetail { EdgeRemoveTileID = new List<int> { 1, 832, 833, 834, 835 }, EdgeCornerAddTileID = 188,
-            autoTiles = Enumerable.Range(1, 15).Select(m => new AutoTileDetail { TileID = 900 + m, BottomLeft = (m & 1) != 0, TopLeft = (m & 2) != 0, TopRight = (m & 4) != 0, BottomRight = (m & 8) != 0 }).ToList() } };
+        // a corner tile 900 + its corners (bottom left 1, top left 2, top right 4, bottom right 8) where grass meets bare ground,
+        // 920 + its corners where grass meets the harvestable grass
+        edges.autoEdgeDetail = new[] { Edges(new List<int> { 1, 832, 833, 834, 835 }, 900), Edges(new List<int> { 856 }, 920) };
         RandomTreePlanting trees = map.AddComponent<RandomTreePlanting>();
         trees.restrictionArea = new[] { new RestrictionArea { startX = 0, startY = 0, endX = 8, endY = 8 } };
         trees.treePlanter = new[] { new RandomTreePlanter { treeSeeds = new List<Seed> { Resources.Load<GameObject>("Plant\\Seed\\TreeSeed").GetComponent<Seed>() },
@@ -50,4 +50,8 @@ public static partial class Scenes
             isotherItermPlaced = true, noOfTreeToPlant = 6, startX = 8, startY = 2, endX = 11, endY = 7 } };
         map.AddComponent<ObjectCreator>().firstTimeCreateObjects = new List<ObjectOnTile> { new ObjectOnTile { basicObject = Resources.Load<GameObject>("Rock\\Rock").GetComponent<BasicObject>(), tilePos = new Vector2(9, 1), loadString = "" } };
     }
+
+    /// <summary>Corner tiles on grass (188) beside the edge tiles: tile + the mask of the corners they touch.</summary>
+    static AutoEdgeDetail Edges(List<int> edgeTiles, int tile) => new AutoEdgeDetail { EdgeRemoveTileID = edgeTiles, EdgeCornerAddTileID = 188,
+        autoTiles = Enumerable.Range(1, 15).Select(m => new AutoTileDetail { TileID = tile + m, BottomLeft = (m & 1) != 0, TopLeft = (m & 2) != 0, TopRight = (m & 4) != 0, BottomRight = (m & 8) != 0 }).ToList() };
 }

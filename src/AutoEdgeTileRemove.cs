@@ -38,8 +38,21 @@ public class AutoEdgeTileRemove : MonoBehaviour
 	}
 	public void UpdateMapTile()
 	{
-			// Every detail clears the whole upper layer before placing tiles, so only the last
-			// entry in autoEdgeDetail keeps its tiles.
+			//Clear Upper Layer
+			for (int x = 0; x < upperLayer.Tiles.Width; x++)
+			{
+				for (int y = 0; y < upperLayer.Tiles.Height; y++)
+				{
+					if (upperLayer.Tiles[x, y] != null)
+					{
+						// Destroys the tile's GameObject as well as clearing the slot, so none
+						// are left orphaned in the scene.
+						Destroy(upperLayer.Tiles[x,y].TileGameObject);
+						upperLayer.Tiles[x, y] = null;
+					}
+				}
+			}
+			// The upper layer is cleared once, so every entry in autoEdgeDetail keeps its tiles.
 			foreach (AutoEdgeDetail detail in autoEdgeDetail)
 			{
 				// A corner tile that borders several edge tiles is added once per neighbour; the
@@ -73,21 +86,6 @@ public class AutoEdgeTileRemove : MonoBehaviour
 						}
 					}
 				}
-				//Clear Upper Layer
-				for (int x = 0; x < upperLayer.Tiles.Width; x++)
-				{
-					for (int y = 0; y < upperLayer.Tiles.Height; y++)
-					{
-						if (upperLayer.Tiles[x, y] != null)
-						{
-							// Destroys the tile's GameObject as well as clearing the slot, so none
-							// are left orphaned in the scene.
-							Destroy(upperLayer.Tiles[x,y].TileGameObject);
-							upperLayer.Tiles[x, y] = null;
-						}
-					}
-				}
-
 				foreach(Vector2 pos in positions)
 				{
 					BL = false;
@@ -141,11 +139,11 @@ public class AutoEdgeTileRemove : MonoBehaviour
 
 	/// <summary>
 	/// Index 0 fails the check on both axes, so row 0 and column 0 are never read or given a corner
-	/// tile.
+	/// tile. An empty cell of the main layer fails it too.
 	/// </summary>
 	private bool isValidPos(float x, float y)
 	{
-		return (x > 0 && x < mainLayer.Width && y > 0 && y < mainLayer.Height);
+		return (x > 0 && x < mainLayer.Width && y > 0 && y < mainLayer.Height && mainLayer.Tiles[x, y] != null);
 	}
 
 }

@@ -100,6 +100,7 @@ public class TiledTests : TestWorld
         X_UniTMX.Tile tile = Open();
         X_UniTMX.TileLayer upper = GameManager.currentMap.GetTileLayer("Upper1");
         Assert.Equal(909, upper.Tiles[2, 4].CurrentID);   // the grass above the dirt at (1..3, 5): a corner tile
+        Assert.Equal(932, upper.Tiles[5, 1].CurrentID);   // and left of the harvestable grass, the second detail's
         Assert.Null(upper.Tiles[5, 4]);
         ClickOn(Right);
         Assert.Equal(906, upper.Tiles[5, 4].CurrentID);   // under the vacuumed tile: its top corners
