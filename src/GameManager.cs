@@ -134,14 +134,15 @@ public class GameManager : MonoBehaviour
         Vector2 index = (Vector2)mainLayer.LayerGameObject.transform.InverseTransformPoint(currentMap.TiledPositionToWorldPoint(currentMap.WorldPointToTileIndex(WorldPosition)));
         index.y = -index.y;
 
-        index = new Vector2(Mathf.Clamp(index.x, 0, mainLayer.Tiles.Width - 1), Mathf.Clamp(index.y, 0, mainLayer.Tiles.Height - 1));
+        // A point off the map has no tile: clamping would move its index onto the map's edge.
+        if (index != new Vector2(Mathf.Clamp(index.x, 0, mainLayer.Tiles.Width - 1), Mathf.Clamp(index.y, 0, mainLayer.Tiles.Height - 1)))
+            return false;
 
-        // Because of the clamp above, the index is always in range, so this returns false only if
-        // the tile lookup throws for another reason.
+        // An empty cell of the layer holds no tile.
         try
         {
             X_UniTMX.Tile tile = mainLayer.Tiles[index.x, index.y];
-            return true;
+            return tile != null;
         }
         catch(Exception e)
         {

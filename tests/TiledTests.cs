@@ -44,7 +44,8 @@ public class TiledTests : TestWorld
         Assert.Same(GameManager.currentMap.GetTileLayer("Main"), GameManager.mainLayer);
         Assert.Equal(new Vector2(5, 3), GameManager.getTileIndex(Right));
         Assert.Equal((188, new Vector2(5, -3)), (tile.CurrentID, tile.tileLocalPosition));
-        Assert.True(GameManager.hasTile(new Vector2(50, 50)));   // clamped onto the map's edge
+        Assert.True(GameManager.hasTile(Right));
+        Assert.False(GameManager.hasTile(new Vector2(50, 50)));   // off the map
         GameObject grass = GameManager.createObjectOnTile(new Vector2(6, 1), "Plant\\Fruit", "Grass");
         Assert.Same(grass.GetComponent<BasicObject>(), GameManager.mainLayer.Tiles[6, 1].basicObject);
         Assert.Equal(new Vector3(6, -2, 0), grass.transform.position);
