@@ -233,9 +233,9 @@ public class FarmingGrid : MonoBehaviour
                 GameObject grassTileLayerSpace = GameObject.Find("SpaceGrassLayer");
 
 
-                // The block runs if any one of the five layers is found, but each branch
-                // dereferences all five, so a scene with seasonal grass needs every one of them.
-                if ((grassTileLayerSpring || grassTileLayerWinter || grassTileLayerSummer || grassTileLayerSpace || grassTileLayerFall))
+                // Each branch dereferences all five layers, so the block runs only when every one
+                // of them is found; otherwise grassLayer stays the one Awake found.
+                if ((grassTileLayerSpring && grassTileLayerWinter && grassTileLayerSummer && grassTileLayerSpace && grassTileLayerFall))
                 {
                     // Exactly one grass renderer is left enabled, and grassLayer is pointed at
                     // that layer's Tilemap so that later edits and saves use it.
@@ -380,7 +380,7 @@ public class FarmingGrid : MonoBehaviour
                 GameObject grassTileLayerSpace = GameObject.Find("SpaceGrassLayer");
 
 
-                if ((grassTileLayerSpring || grassTileLayerWinter || grassTileLayerSummer || grassTileLayerSpace || grassTileLayerFall))
+                if ((grassTileLayerSpring && grassTileLayerWinter && grassTileLayerSummer && grassTileLayerSpace && grassTileLayerFall))
                 {
 
                     if (DayCycle.intance && (DayCycle.intance.hasLoaded) && DayCycle.intance.currentDateTime.seasonName.ToString() == "Winter")
