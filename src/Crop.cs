@@ -158,11 +158,11 @@ public class Crop : Plant
             Harvest();
         }
 
-        // A dead crop hit with Pickage goes into the bag. If the bag refuses it, the dead fruit is
-        // thrown onto the ground instead.
+        // A dead crop hit with Pickage puts its dead fruit, at half quality but never below 30, into
+        // the bag. If the bag refuses it, the dead fruit is thrown onto the ground instead.
         if (isDeath && action.Equals("Pickage"))
         {
-            if (!HUDBagPack.intance.addItemToHDU(fruiteType, fruiteId, 1, quality))
+            if (!HUDBagPack.intance.addItemToHDU(deadFruiteType, deadFruiteId, 1, Mathf.Clamp(quality / 2, 30, 100)))
             {
                 StartCoroutine("ThrowBackPacks");
             }
@@ -473,8 +473,8 @@ public class Crop : Plant
     }
 
     /// <summary>
-    /// Keeps the crop only if a sprinkler is on its own tile. Any other collider hit first destroys
-    /// it.
+    /// Keeps the crop only if a sprinkler is on its own tile, whatever other colliders are hit
+    /// before it.
     /// </summary>
     IEnumerator Dying()
     {
@@ -521,15 +521,16 @@ public class Crop : Plant
                     }
                     break;
                 }
-                else
+                else if (!Array.Exists(hits, other => other.collider.tag.Equals("sprinkler")))
                 {
                     // Farming Grid
                     Debug.Log("Destroying Crop");
                     Debug.Log(deathIndex);
-                    // Any non-sprinkler collider on the tile ends the loop by destroying the crop.
-                    // The order of hits decides the outcome.
+                    // With no sprinkler among the hits, the crop is destroyed once and the loop
+                    // ends.
                     ChangeGrownCropTile();
                     Destroy(gameObject);
+                    break;
                 }
             }
         }

@@ -280,13 +280,22 @@ public class FarmTests : TestWorld
     }
 
     [Fact]
-    public void AFullBagThrowsTheHarvestOfADeadCropOnTheGround()
+    public void ADeadCropTakenUpWithThePickaxeGivesItsDeadFruitWhichAFullBagThrowsOnTheGround()
     {
         Sow("TomatoSeed", Cell);
+        Hold("FarmingTool");
+        Click(Up);   // the grass vacuumed
+        Sow("TomatoSeed", Up);
         for (int day = 0; day < 3; day++) NextDay();
-        Assert.True(CropOn(Cell).isDeath);
-        Assert.True(HUDBagPack.intance.addItemToHDU("Plant\\Collectable", "RedShroom", 7 * HUDBagPack.BAG_MAX_LIMIT));
+        Assert.True(CropOn(Cell).isDeath && CropOn(Up).isDeath);
         Key(KeyCode.Alpha2);
+        Click(Up);
+        Assert.Null(CropOn(Up));
+        HUDItem dead = HUDBagPack.intance.hudItems.First(s => s.itemId == "DeadTomato");
+        Assert.Equal((1, 0), (dead.NoOfItem, Count("Tomato")));
+
+        Assert.True(HUDBagPack.intance.addItemToHDU(dead.itemType, dead.itemId, HUDBagPack.BAG_MAX_LIMIT - 1, dead.Quality));
+        while (HUDBagPack.intance.addItemToHDU("Plant\\Collectable", "RedShroom", HUDBagPack.BAG_MAX_LIMIT)) { }   // the bag full
         Click(Cell);
         EngineLoop.Run(10);
         Assert.Null(CropOn(Cell));
