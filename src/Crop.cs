@@ -403,6 +403,9 @@ public class Crop : Plant
                         Debug.Log(complateFruitObject);
                         GameObject.Find("ClickSound").GetComponent<ClickSound>().cropPickupSound();
                         Player.intance.farmingLevel++;
+                        // The harvest's particles and reputation; a ripe renewable crop keeps its
+                        // tile.
+                        ChangeGrownCropTile();
                         // Resetting lastHarvest restarts the regrow wait. The crop stays planted.
                         lastHarvest = DayCycle.intance.currentDateTime;
                         Player.intance.playPickUPAnimation();
@@ -709,9 +712,10 @@ public class Crop : Plant
 
     /// <summary>
     /// Replaces the tile: in season it becomes the grown-crop tile, out of season it becomes grass.
-    /// Either way it plays the particles and raises reputation entry 3.
+    /// Either way it plays the particles, and it raises reputation entry 3 unless called for a
+    /// sprite refresh (gained false).
     /// </summary>
-    void ChangeGrownCropTile()
+    void ChangeGrownCropTile(bool gained = true)
     {
         // Handle agriculture tile change
         if (FarmingGrid.instance)
@@ -735,7 +739,8 @@ public class Crop : Plant
             GameObject.Find("GAIN-SMELLOS").GetComponent<ParticleSystem>().Play();
 
             //Player reputation Plant
-            PlayerDataManager.intance.playerData.PlayerReputationRacee[3]++;
+            if (gained)
+                PlayerDataManager.intance.playerData.PlayerReputationRacee[3]++;
         }
     }
 
@@ -827,7 +832,7 @@ public class Crop : Plant
         // 5 frames that is index 4 when regrown, otherwise 3.
         if (isRenewable && birthDate.getDayFromStart() != lastHarvest.getDayFromStart())
         {
-            if (DayCycle.intance.currentDateTime - lastWatering >= renewableDay)
+            if (DayCycle.intance.currentDateTime - lastHarvest >= renewableDay)
             {
                 index = HarvestDay - 1;
             }else
@@ -906,10 +911,11 @@ public class Crop : Plant
                 Destroy(airidAnimationObject);
             }
 
-            // A harvestable crop marks its tile and shows the ripe indicator.
+            // A harvestable crop marks its tile and shows the ripe indicator. Reputation comes from
+            // the harvest, not from each refresh.
             if (canHarvest())
             {
-                ChangeGrownCropTile();
+                ChangeGrownCropTile(false);
                 GameObject g = Resources.Load<GameObject>("Quest Item Prefabs\\Quest Item Trickle");
                 if(g != null)
                 {

@@ -113,13 +113,16 @@ public class FarmTests : TestWorld
         Assert.Equal(0, Count("TomatoSeed"));
         Assert.Equal("Tomato0", crop._spriteRender.sprite.name);
         Hold("FarmingTool");
-        for (int day = 1; day <= 5; day++)
+        double plants = PlayerDataManager.intance.playerData.PlayerReputationRacee[3];
+        for (int day = 1; day <= 7; day++)
         {
             NextDay();
             crop = CropOn(Cell);
-            Assert.Equal("Tomato" + Mathf.Min(day, 3), crop._spriteRender.sprite.name);
+            Assert.Equal((day, "Tomato" + (day == 6 ? 2 : Mathf.Min(day, 3))), (day, crop._spriteRender.sprite.name));   // regrown two days after its harvest
+            Assert.Equal(plants + Count("Tomato"), PlayerDataManager.intance.playerData.PlayerReputationRacee[3]);   // a gain per harvest, none per load
             Click(Cell, 1);   // a right click harvests only a ripe crop
-            Assert.Equal((day, day < 5 ? 0 : 1), (day, Count("Tomato")));
+            Assert.Equal((day, day < 5 ? 0 : day < 7 ? 1 : 2), (day, Count("Tomato")));
+            Assert.Equal(plants + Count("Tomato"), PlayerDataManager.intance.playerData.PlayerReputationRacee[3]);
             Click(Cell);
         }
         Assert.Equal("Tomato2", crop._spriteRender.sprite.name);   // renewable: it stays and grows back
