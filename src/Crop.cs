@@ -555,10 +555,7 @@ public class Crop : Plant
         gameObject.GetComponent<Transform>().transform.position += new Vector3(0, 0, 0);
 
         // Handle agriculture tile change
-        Vector3Int position3Int = new Vector3Int(
-            (int)transform.position.x,
-            (int)transform.position.y,
-            0);
+        Vector3Int position3Int = GetPosition();
         Vector2? pos = new Vector2(position3Int.x, position3Int.y);
 
 
@@ -786,10 +783,7 @@ public class Crop : Plant
     [ContextMenu("RefreshSprite")]
     public override void updateSprite()
     {
-        Vector3Int position3Int = new Vector3Int(
-            (int)transform.position.x,
-            (int)transform.position.y,
-            0);
+        Vector3Int position3Int = GetPosition();
         Vector2? pos = new Vector2(position3Int.x, position3Int.y);
 
         Debug.Log(pos.HasValue && FarmingGrid.instance);

@@ -12,10 +12,10 @@ public class Sprinkler : BasicObject
         // StartCoroutine runs Animation at once up to its first yield, so its first pass reads the
         // position before the half-tile shift below.
         StartCoroutine("Animation");
-        // The cast to int truncates, so after this shift x 3.0 becomes 3.5 and still maps to tile
-        // 3. Negative coordinates truncate toward zero, so -2.5 maps to -2.
+        // Flooring keeps the tile after this shift: x 3.0 becomes 3.5 and still maps to tile 3,
+        // and x -3.0 becomes -2.5 and still maps to tile -3.
         transform.position += new Vector3(0.5f, 0, 0);
-        Vector3Int pos = new Vector3Int((int)transform.position.x, (int)transform.position.y, 0);
+        Vector3Int pos = new Vector3Int(Mathf.FloorToInt(transform.position.x), Mathf.FloorToInt(transform.position.y), 0);
         Vector2? pos1 = new Vector2(pos.x, pos.y);
         // pos1 is always assigned, so only FarmingGrid.instance decides whether the tile gets
         // watered.
@@ -62,7 +62,7 @@ public class Sprinkler : BasicObject
     /// </summary>
     IEnumerator Animation()
     {
-        Vector3Int pos = new Vector3Int((int)transform.position.x, (int)transform.position.y, 0);
+        Vector3Int pos = new Vector3Int(Mathf.FloorToInt(transform.position.x), Mathf.FloorToInt(transform.position.y), 0);
         Vector2? pos1 = new Vector2(pos.x, pos.y);
         if (pos1 != null && FarmingGrid.instance)
         {

@@ -253,9 +253,17 @@ public class FarmTests : TestWorld
         EngineLoop.Run(5);
         Assert.Equal(100, PlayerDataManager.intance.playerData.PlayerGold);
         Assert.Null(GameObject.Find("Plot1"));
+        Player.intance.transform.position = new Vector3(0, -3, 0);
+        EngineLoop.Run(5);
+        if (MessageDialog.intance.isopen) MessageDialog.intance.okBtn.gameObject.SendMessage("OnClick");   // the collecting level's message
+        HUDBagPack.intance.addItemToHDU("Object", "Sprinkler", 1, 0);
+        Hold("Sprinkler");
+        Click(new Vector3Int(-1, -4, 0));   // on the bought plot
+        Assert.Equal(0, Count("Sprinkler"));
         Go("Spaceship_Interior@SpawnMorning");
         Go("02FarmingArea@SpawnMorning");
         Assert.Null(GameObject.Find("Plot1"));
+        Assert.Null(Farm.waterLayer.GetTile(new Vector3Int(0, -4, 0)));   // the farm's cell on its right: not its own
         Assert.NotNull(GameObject.Find("Plot2"));
         Assert.Empty(EngineLoop.errors);
     }
