@@ -83,6 +83,11 @@ public class ToolTests : TestWorld
         Assert.True(rock == null);
         Assert.Equal(energy - 1, player.Player_Energy);
         Assert.NotNull(GameManager.mainTileMap.GetComponentInChildren<CollectableItem>());   // the drop lies on the map
+
+        player.transform.position = new Vector3(0, -3, 0);   // beside the plot for sale
+        EngineLoop.Run(3);   // the camera follows
+        ClickOn(new Vector3Int(-1, -3, 0));   // a cell of it: only the plot's collider, no object, to hit
+        EngineLoop.Run(ShotSteps + 1);
         Assert.Empty(EngineLoop.errors);
     }
 }
