@@ -102,7 +102,7 @@ public class Seed : BasicObject {
 
 			// The action position is converted to integer grid cells, truncating toward zero.
 			Vector2? pos = Player.intance.getPlayerActionPosition();
-			print ("pos.HasValue " + pos.Value + "==#==" + FarmingGrid.instance.name);
+			print ("pos.HasValue " + pos.HasValue + "==#==" + (bool)FarmingGrid.instance);
 			if (pos.HasValue && FarmingGrid.instance) { 
 				Vector3Int mapPosition3 = new Vector3Int ((int)pos.Value.x, (int)pos.Value.y ,0);
 				Vector2 mapPosition = new Vector2 ((int)pos.Value.x, (int)pos.Value.y );
