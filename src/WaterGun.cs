@@ -52,10 +52,11 @@ public class WaterGun : BasicObject
 				}
         }
 
-        var pipeHitCollider = Physics2D.BoxCastAll((Vector2) transform.position,Vector2.one,0,Vector2.up);
+        // Only water within a tile above the gun refills it.
+        var pipeHitCollider = Physics2D.BoxCastAll((Vector2) transform.position,Vector2.one,0,Vector2.up,1);
         foreach(var item in pipeHitCollider){
             if(item.collider.tag.Equals("Water")){
-                    if(Mathf.Abs(Player.intance.difToPerformTile.x) <= 1.0f){
+                    if(currentTile != null && Mathf.Abs(Player.intance.difToPerformTile.x) <= 1.0f){
 					if(Mathf.Abs(Player.intance.difToPerformTile.y) <= 1.0f){
 						
 						var waterVacuumEffect = Instantiate(Resources.Load<GameObject>("Animation\\WateringVacuum"));
@@ -112,7 +113,7 @@ public class WaterGun : BasicObject
         }else{
 			
 			var position = Player.intance.getPlayerActionPosition();
-			if(position != null && FarmingGrid.instance){
+			if(position != null && FarmingGrid.instance && currentWaterInGun > 0){
 				if(Mathf.Abs(Player.intance.difToPerformTile.x) <= 1.0f){
 					if(Mathf.Abs(Player.intance.difToPerformTile.y) <= 1.0f){	
 						Vector3Int cellPosition = new Vector3Int((int) position.Value.x,(int) position.Value.y, 0);
@@ -125,7 +126,7 @@ public class WaterGun : BasicObject
 
 						bool hasObject = GameManager.mGridInfo.GetPositionProperty(cellPosition,"hasObject",0) == 1 ? true:false;
 							
-						var hitCollider = Physics2D.BoxCastAll(position.Value,new Vector2(.5f,.5f),0,Vector2.up);
+						var hitCollider = Physics2D.BoxCastAll(position.Value + new Vector2(.5f,.5f),new Vector2(.25f,.25f),0,Vector2.zero);
 						foreach(var item in hitCollider){
 							print(item.collider.tag);
 							if(item.collider.tag.Equals("Object")){

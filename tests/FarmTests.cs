@@ -205,6 +205,27 @@ public class FarmTests : TestWorld
     }
 
     [Fact]
+    public void TheWaterGunWatersTheAimedCellOnlyWithWaterInIt()
+    {
+        Vector3Int above = new Vector3Int(3, -2, 0), aimed = new Vector3Int(3, -3, 0);
+        Hold("FarmingTool");
+        Click(above);   // the grass vacuumed
+        Sow("TomatoSeed", above, false);
+        Hold("FarmingTool");
+        Click(aimed);
+        WaterGun gun = Object.Instantiate(Resources.Load<GameObject>("Tool\\WaterGun")).GetComponent<WaterGun>();
+        EngineLoop.Step();
+        gun.currentWaterInGun = 0;
+        gun.primaryAction("");
+        Assert.Null(Farm.waterLayer.GetTile(aimed));
+        gun.fillWaterGun();
+        gun.primaryAction("");
+        Assert.Same(Farm.wateredTile, Farm.waterLayer.GetTile(aimed));
+        Assert.False(CropOn(above).isWateredOnBithDay);
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
     public void TheStartingChestKeepsWhatItHoldsAndOnceTakenUpStaysInTheBag()
     {
         Object.FindObjectOfType<Chest>().items[0] = "{\"itemType\":\"Rock\",\"itemId\":\"Wood\",\"noOfItem\":1}";
