@@ -158,11 +158,11 @@ public class Crop : Plant
             Harvest();
         }
 
-        // A dead crop hit with Pickage goes into the bag. If the bag refuses it, the dead fruit is
-        // thrown onto the ground instead.
+        // A dead crop hit with Pickage puts its dead fruit, at half quality but never below 30, into
+        // the bag. If the bag refuses it, the dead fruit is thrown onto the ground instead.
         if (isDeath && action.Equals("Pickage"))
         {
-            if (!HUDBagPack.intance.addItemToHDU(fruiteType, fruiteId, 1, quality))
+            if (!HUDBagPack.intance.addItemToHDU(deadFruiteType, deadFruiteId, 1, Mathf.Clamp(quality / 2, 30, 100)))
             {
                 StartCoroutine("ThrowBackPacks");
             }
@@ -403,6 +403,9 @@ public class Crop : Plant
                         Debug.Log(complateFruitObject);
                         GameObject.Find("ClickSound").GetComponent<ClickSound>().cropPickupSound();
                         Player.intance.farmingLevel++;
+                        // The harvest's particles and reputation; a ripe renewable crop keeps its
+                        // tile.
+                        ChangeGrownCropTile();
                         // Resetting lastHarvest restarts the regrow wait. The crop stays planted.
                         lastHarvest = DayCycle.intance.currentDateTime;
                         Player.intance.playPickUPAnimation();
@@ -473,8 +476,8 @@ public class Crop : Plant
     }
 
     /// <summary>
-    /// Keeps the crop only if a sprinkler is on its own tile. Any other collider hit first destroys
-    /// it.
+    /// Keeps the crop only if a sprinkler is on its own tile, whatever other colliders are hit
+    /// before it.
     /// </summary>
     IEnumerator Dying()
     {
@@ -521,15 +524,16 @@ public class Crop : Plant
                     }
                     break;
                 }
-                else
+                else if (!Array.Exists(hits, other => other.collider.tag.Equals("sprinkler")))
                 {
                     // Farming Grid
                     Debug.Log("Destroying Crop");
                     Debug.Log(deathIndex);
-                    // Any non-sprinkler collider on the tile ends the loop by destroying the crop.
-                    // The order of hits decides the outcome.
+                    // With no sprinkler among the hits, the crop is destroyed once and the loop
+                    // ends.
                     ChangeGrownCropTile();
                     Destroy(gameObject);
+                    break;
                 }
             }
         }
@@ -551,10 +555,7 @@ public class Crop : Plant
         gameObject.GetComponent<Transform>().transform.position += new Vector3(0, 0, 0);
 
         // Handle agriculture tile change
-        Vector3Int position3Int = new Vector3Int(
-            (int)transform.position.x,
-            (int)transform.position.y,
-            0);
+        Vector3Int position3Int = GetPosition();
         Vector2? pos = new Vector2(position3Int.x, position3Int.y);
 
 
@@ -708,9 +709,10 @@ public class Crop : Plant
 
     /// <summary>
     /// Replaces the tile: in season it becomes the grown-crop tile, out of season it becomes grass.
-    /// Either way it plays the particles and raises reputation entry 3.
+    /// Either way it plays the particles, and it raises reputation entry 3 unless called for a
+    /// sprite refresh (gained false).
     /// </summary>
-    void ChangeGrownCropTile()
+    void ChangeGrownCropTile(bool gained = true)
     {
         // Handle agriculture tile change
         if (FarmingGrid.instance)
@@ -734,7 +736,8 @@ public class Crop : Plant
             GameObject.Find("GAIN-SMELLOS").GetComponent<ParticleSystem>().Play();
 
             //Player reputation Plant
-            PlayerDataManager.intance.playerData.PlayerReputationRacee[3]++;
+            if (gained)
+                PlayerDataManager.intance.playerData.PlayerReputationRacee[3]++;
         }
     }
 
@@ -780,10 +783,7 @@ public class Crop : Plant
     [ContextMenu("RefreshSprite")]
     public override void updateSprite()
     {
-        Vector3Int position3Int = new Vector3Int(
-            (int)transform.position.x,
-            (int)transform.position.y,
-            0);
+        Vector3Int position3Int = GetPosition();
         Vector2? pos = new Vector2(position3Int.x, position3Int.y);
 
         Debug.Log(pos.HasValue && FarmingGrid.instance);
@@ -826,7 +826,7 @@ public class Crop : Plant
         // 5 frames that is index 4 when regrown, otherwise 3.
         if (isRenewable && birthDate.getDayFromStart() != lastHarvest.getDayFromStart())
         {
-            if (DayCycle.intance.currentDateTime - lastWatering >= renewableDay)
+            if (DayCycle.intance.currentDateTime - lastHarvest >= renewableDay)
             {
                 index = HarvestDay - 1;
             }else
@@ -905,10 +905,11 @@ public class Crop : Plant
                 Destroy(airidAnimationObject);
             }
 
-            // A harvestable crop marks its tile and shows the ripe indicator.
+            // A harvestable crop marks its tile and shows the ripe indicator. Reputation comes from
+            // the harvest, not from each refresh.
             if (canHarvest())
             {
-                ChangeGrownCropTile();
+                ChangeGrownCropTile(false);
                 GameObject g = Resources.Load<GameObject>("Quest Item Prefabs\\Quest Item Trickle");
                 if(g != null)
                 {

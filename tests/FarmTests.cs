@@ -113,13 +113,16 @@ public class FarmTests : TestWorld
         Assert.Equal(0, Count("TomatoSeed"));
         Assert.Equal("Tomato0", crop._spriteRender.sprite.name);
         Hold("FarmingTool");
-        for (int day = 1; day <= 5; day++)
+        double plants = PlayerDataManager.intance.playerData.PlayerReputationRacee[3];
+        for (int day = 1; day <= 7; day++)
         {
             NextDay();
             crop = CropOn(Cell);
-            Assert.Equal("Tomato" + Mathf.Min(day, 3), crop._spriteRender.sprite.name);
+            Assert.Equal((day, "Tomato" + (day == 6 ? 2 : Mathf.Min(day, 3))), (day, crop._spriteRender.sprite.name));   // regrown two days after its harvest
+            Assert.Equal(plants + Count("Tomato"), PlayerDataManager.intance.playerData.PlayerReputationRacee[3]);   // a gain per harvest, none per load
             Click(Cell, 1);   // a right click harvests only a ripe crop
-            Assert.Equal((day, day < 5 ? 0 : 1), (day, Count("Tomato")));
+            Assert.Equal((day, day < 5 ? 0 : day < 7 ? 1 : 2), (day, Count("Tomato")));
+            Assert.Equal(plants + Count("Tomato"), PlayerDataManager.intance.playerData.PlayerReputationRacee[3]);
             Click(Cell);
         }
         Assert.Equal("Tomato2", crop._spriteRender.sprite.name);   // renewable: it stays and grows back
@@ -202,6 +205,27 @@ public class FarmTests : TestWorld
     }
 
     [Fact]
+    public void TheWaterGunWatersTheAimedCellOnlyWithWaterInIt()
+    {
+        Vector3Int above = new Vector3Int(3, -2, 0), aimed = new Vector3Int(3, -3, 0);
+        Hold("FarmingTool");
+        Click(above);   // the grass vacuumed
+        Sow("TomatoSeed", above, false);
+        Hold("FarmingTool");
+        Click(aimed);
+        WaterGun gun = Object.Instantiate(Resources.Load<GameObject>("Tool\\WaterGun")).GetComponent<WaterGun>();
+        EngineLoop.Step();
+        gun.currentWaterInGun = 0;
+        gun.primaryAction("");
+        Assert.Null(Farm.waterLayer.GetTile(aimed));
+        gun.fillWaterGun();
+        gun.primaryAction("");
+        Assert.Same(Farm.wateredTile, Farm.waterLayer.GetTile(aimed));
+        Assert.False(CropOn(above).isWateredOnBithDay);
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
     public void TheStartingChestKeepsWhatItHoldsAndOnceTakenUpStaysInTheBag()
     {
         Object.FindObjectOfType<Chest>().items[0] = "{\"itemType\":\"Rock\",\"itemId\":\"Wood\",\"noOfItem\":1}";
@@ -257,9 +281,17 @@ public class FarmTests : TestWorld
         EngineLoop.Run(5);
         Assert.Equal(100, PlayerDataManager.intance.playerData.PlayerGold);
         Assert.Null(GameObject.Find("Plot1"));
+        Player.intance.transform.position = new Vector3(0, -3, 0);
+        EngineLoop.Run(5);
+        if (MessageDialog.intance.isopen) MessageDialog.intance.okBtn.gameObject.SendMessage("OnClick");   // the collecting level's message
+        HUDBagPack.intance.addItemToHDU("Object", "Sprinkler", 1, 0);
+        Hold("Sprinkler");
+        Click(new Vector3Int(-1, -4, 0));   // on the bought plot
+        Assert.Equal(0, Count("Sprinkler"));
         Go("Spaceship_Interior@SpawnMorning");
         Go("02FarmingArea@SpawnMorning");
         Assert.Null(GameObject.Find("Plot1"));
+        Assert.Null(Farm.waterLayer.GetTile(new Vector3Int(0, -4, 0)));   // the farm's cell on its right: not its own
         Assert.NotNull(GameObject.Find("Plot2"));
         Assert.Empty(EngineLoop.errors);
     }
@@ -287,13 +319,22 @@ public class FarmTests : TestWorld
     }
 
     [Fact]
-    public void AFullBagThrowsTheHarvestOfADeadCropOnTheGround()
+    public void ADeadCropTakenUpWithThePickaxeGivesItsDeadFruitWhichAFullBagThrowsOnTheGround()
     {
         Sow("TomatoSeed", Cell);
+        Hold("FarmingTool");
+        Click(Up);   // the grass vacuumed
+        Sow("TomatoSeed", Up);
         for (int day = 0; day < 3; day++) NextDay();
-        Assert.True(CropOn(Cell).isDeath);
-        Assert.True(HUDBagPack.intance.addItemToHDU("Plant\\Collectable", "RedShroom", 7 * HUDBagPack.BAG_MAX_LIMIT));
+        Assert.True(CropOn(Cell).isDeath && CropOn(Up).isDeath);
         Key(KeyCode.Alpha2);
+        Click(Up);
+        Assert.Null(CropOn(Up));
+        HUDItem dead = HUDBagPack.intance.hudItems.First(s => s.itemId == "DeadTomato");
+        Assert.Equal((1, 0), (dead.NoOfItem, Count("Tomato")));
+
+        Assert.True(HUDBagPack.intance.addItemToHDU(dead.itemType, dead.itemId, HUDBagPack.BAG_MAX_LIMIT - 1, dead.Quality));
+        while (HUDBagPack.intance.addItemToHDU("Plant\\Collectable", "RedShroom", HUDBagPack.BAG_MAX_LIMIT)) { }   // the bag full
         Click(Cell);
         EngineLoop.Run(10);
         Assert.Null(CropOn(Cell));

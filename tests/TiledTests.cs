@@ -44,7 +44,8 @@ public class TiledTests : TestWorld
         Assert.Same(GameManager.currentMap.GetTileLayer("Main"), GameManager.mainLayer);
         Assert.Equal(new Vector2(5, 3), GameManager.getTileIndex(Right));
         Assert.Equal((188, new Vector2(5, -3)), (tile.CurrentID, tile.tileLocalPosition));
-        Assert.True(GameManager.hasTile(new Vector2(50, 50)));   // clamped onto the map's edge
+        Assert.True(GameManager.hasTile(Right));
+        Assert.False(GameManager.hasTile(new Vector2(50, 50)));   // off the map
         GameObject grass = GameManager.createObjectOnTile(new Vector2(6, 1), "Plant\\Fruit", "Grass");
         Assert.Same(grass.GetComponent<BasicObject>(), GameManager.mainLayer.Tiles[6, 1].basicObject);
         Assert.Equal(new Vector3(6, -2, 0), grass.transform.position);
@@ -100,6 +101,7 @@ public class TiledTests : TestWorld
         X_UniTMX.Tile tile = Open();
         X_UniTMX.TileLayer upper = GameManager.currentMap.GetTileLayer("Upper1");
         Assert.Equal(909, upper.Tiles[2, 4].CurrentID);   // the grass above the dirt at (1..3, 5): a corner tile
+        Assert.Equal(932, upper.Tiles[5, 1].CurrentID);   // and left of the harvestable grass, the second detail's
         Assert.Null(upper.Tiles[5, 4]);
         ClickOn(Right);
         Assert.Equal(906, upper.Tiles[5, 4].CurrentID);   // under the vacuumed tile: its top corners
