@@ -132,15 +132,15 @@ public class MarketPlaceUI : MonoBehaviour {
 
         for (int z = 0; z < 4; z++)
         {
-            int i = 0;
+            int soldToday = 0;
             // Sales are counted per item, day of year and group, so diminishing returns restart
             // each day and apply to each group separately.
-            DataSelledtem tempitem = history.todaySell.Find((DataSelledtem obj) =>{
+            DataSelledtem todaySale = history.todaySell.Find((DataSelledtem obj) =>{
                 return obj.DayOfYear == DayCycle.intance.currentDateTime._dayOfYear && obj.basicId.Equals(selectedItem.itemId) && obj.basicType.Equals(selectedItem.itemType) && obj.RaceNo == z;
             });
-            if(tempitem != null)
+            if(todaySale != null)
             {
-                i = tempitem.DaySell;
+                soldToday = todaySale.DaySell;
             }
             itemsToatlPrice[z] = 0;
 
@@ -180,30 +180,30 @@ public class MarketPlaceUI : MonoBehaviour {
                     // price of 10 to 8.
                     unitPriceByQuality = selectedItem.basicObject.hudInformation.Sell_Price * priceMultiple1[z] * (selectedItem.Quality == 0 ? 1 : (selectedItem.Quality / 100.0f));
                 }
-                float d = 0;
+                float lastUnitPrice = 0;
                 
                 lbls_SellPrice[z].text = unitPriceByQuality.ToString("C", GameManager.frenchCulture);
                 lbls_Reputation[z].text = (unitPriceByQuality * reputationMultiple1[z]).ToString("00.0");
 
                 // This shows the unit price of the last unit in the batch; the total comes from
                 // CountEarnings, which prices each unit on its own.
-                if (i + noOfItem.Value <= 10) {
-                    d = unitPriceByQuality;
+                if (soldToday + noOfItem.Value <= 10) {
+                    lastUnitPrice = unitPriceByQuality;
 
-                } else if (i + noOfItem.Value <= 20) {
-                    d = unitPriceByQuality * .9f;
+                } else if (soldToday + noOfItem.Value <= 20) {
+                    lastUnitPrice = unitPriceByQuality * .9f;
 
-                } else if (i + noOfItem.Value <= 30) {
-                    d = unitPriceByQuality * .75f;
+                } else if (soldToday + noOfItem.Value <= 30) {
+                    lastUnitPrice = unitPriceByQuality * .75f;
 
 
-                } else if (i + noOfItem.Value > 10) {
-                    d = unitPriceByQuality * .5f;
+                } else if (soldToday + noOfItem.Value > 10) {
+                    lastUnitPrice = unitPriceByQuality * .5f;
 
                 }
 
-                itemsToatlPrice[z] = CountEarnings(i, noOfItem.Value, unitPriceByQuality);
-                lbls_SellPrice[z].text = d.ToString("C", GameManager.frenchCulture);
+                itemsToatlPrice[z] = CountEarnings(soldToday, noOfItem.Value, unitPriceByQuality);
+                lbls_SellPrice[z].text = lastUnitPrice.ToString("C", GameManager.frenchCulture);
                 lbls_SellPriceByItem[z].text = itemsToatlPrice[z].ToString("C", GameManager.frenchCulture);
                 lbls_ReputationByItem[z].text = (itemsToatlPrice[z] * reputationMultiple1[z]).ToString("00.0");
 
@@ -215,13 +215,13 @@ public class MarketPlaceUI : MonoBehaviour {
 
 	public void sellBtn(int index){
 
-        int i = 0;
-        DataSelledtem tempitem = history.todaySell.Find((DataSelledtem obj) =>{
+        int soldToday = 0;
+        DataSelledtem todaySale = history.todaySell.Find((DataSelledtem obj) =>{
             return obj.DayOfYear == DayCycle.intance.currentDateTime._dayOfYear && obj.basicId.Equals(selectedItem.itemId) && obj.basicType.Equals(selectedItem.itemType) && obj.RaceNo == index;
         });
-        if(tempitem != null)
+        if(todaySale != null)
         {
-            i = tempitem.DaySell;
+            soldToday = todaySale.DaySell;
         }
         float unitPriceByQuality =0;
         if (selectedItem.basicObject.basicType.StartsWith("Fishing")) {
@@ -235,7 +235,7 @@ public class MarketPlaceUI : MonoBehaviour {
         }
         // The sale is priced before today's count is updated, so the tier starts after the units
         // already sold today.
-        float itemSellPrice = CountEarnings(i, noOfItem.Value, unitPriceByQuality);
+        float itemSellPrice = CountEarnings(soldToday, noOfItem.Value, unitPriceByQuality);
         float itemReputation = itemSellPrice * reputationMultiple1[index];
         Debug.Log ("Reputation >>>>."+ itemReputation);
 
@@ -245,9 +245,9 @@ public class MarketPlaceUI : MonoBehaviour {
         PlayerDataManager.intance.playerData.PlayerReputationRacee[index]  += itemReputation;
         PlayerDataManager.intance.checkForAchievements ();
         selectedItem.NoOfItem -= noOfItem.Value;
-        if (tempitem != null)
+        if (todaySale != null)
         {
-            tempitem.DaySell += noOfItem.Value;
+            todaySale.DaySell += noOfItem.Value;
         }
         else{
             DataSelledtem temp = new DataSelledtem();
