@@ -516,9 +516,9 @@ public class VendorSellUI : MonoBehaviour
 			var temp = sessionPrintItem.Find(o => o.Type == selectedPrintItem.Type && o.Id == selectedPrintItem.Id);
 			// Ids listed in craftItems go to the crafting grid. All other ids go to the 3D
 			// printer.
-			var b = craftItems.Find(s => s == selectedPrintItem.Id) == null ? false : true;
+			var isCraftItem = craftItems.Find(s => s == selectedPrintItem.Id) == null ? false : true;
 			temp.Unlocked = true;
-			if (!b)
+			if (!isCraftItem)
 			{
 				Printer3DUI.instance.AddUnlockedItem(temp);
 			}
@@ -759,26 +759,26 @@ public class VendorSellUI : MonoBehaviour
 	public void writeRandomItemData()
 	{
 		// One JSON PrintItemData per line. loadRandomItemData reads it back line by line.
-		StreamWriter login_data_Writer = new StreamWriter(GameManager.savePath + "//" + vendorName + "RandomItems");
+		StreamWriter writer = new StreamWriter(GameManager.savePath + "//" + vendorName + "RandomItems");
 		for (int k = 0; k < sessionPrintItem.Count; k++)
 		{
 
 			var tempS = JsonUtility.ToJson(sessionPrintItem[k]);
-			login_data_Writer.WriteLine(tempS);
+			writer.WriteLine(tempS);
 		}
-		login_data_Writer.Close();
+		writer.Close();
 	}
 
 	public void loadRandomItemData()
 	{
 		if (File.Exists(GameManager.savePath + "//" + vendorName + "RandomItems"))
 		{
-			StreamReader login = new StreamReader(GameManager.savePath + "//" + vendorName + "RandomItems");
-			while (!login.EndOfStream)
+			StreamReader reader = new StreamReader(GameManager.savePath + "//" + vendorName + "RandomItems");
+			while (!reader.EndOfStream)
 			{
 				// Reloaded items are filtered by the current season again. An entry whose season
 				// has passed is dropped.
-				var temp = JsonUtility.FromJson<PrintItemData>(login.ReadLine());
+				var temp = JsonUtility.FromJson<PrintItemData>(reader.ReadLine());
 				Debug.Log(temp.Type + "\\" + temp.Id);
 				var bo = Resources.Load<GameObject>(temp.Type + "\\" + temp.Id);
 				Debug.Log(bo);
@@ -800,7 +800,7 @@ public class VendorSellUI : MonoBehaviour
 					this.sessionPrintItem.Add(temp);
 				}
 			}
-			login.Close();
+			reader.Close();
 		}
 	}
 
@@ -836,7 +836,7 @@ public class VendorSellUI : MonoBehaviour
 	/// </summary>
 	public void setWineAmount(int newQuantity)
 	{
-		int seedCount = 0;
+		int wineCount = 0;
 
 		if (newQuantity < this.sessionPrintItem.Count)
 		{
@@ -844,15 +844,15 @@ public class VendorSellUI : MonoBehaviour
 			{
 				if (sessionPrintItem[i - 1].Type == "Plant\\DeadFruit" && sessionPrintItem[i - 1].Id.Contains("Wine") && sessionPrintItem[i - 1].VendorItem)
 				{
-					seedCount++;
+					wineCount++;
 				}
 			}
 			for (int i = sessionPrintItem.Count; i > 0; i--)
 			{
-				if (sessionPrintItem[i - 1].Type == "Plant\\DeadFruit" && sessionPrintItem[i - 1].Id.Contains("Wine") && sessionPrintItem[i - 1].VendorItem && seedCount > newQuantity)
+				if (sessionPrintItem[i - 1].Type == "Plant\\DeadFruit" && sessionPrintItem[i - 1].Id.Contains("Wine") && sessionPrintItem[i - 1].VendorItem && wineCount > newQuantity)
 				{
 					sessionPrintItem.RemoveAt(i - 1);
-					seedCount--;
+					wineCount--;
 				}
 			}
 		}
