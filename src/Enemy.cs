@@ -152,7 +152,7 @@ public class Enemy : MonoBehaviour
     {
         bool isPlayerOnRightSide = Player.intance.transform.position.x > this.transform.position.x;
         print("******WOOD " + nofFWood);
-        List<GameObject> createdObject = new List<GameObject>();
+        List<GameObject> createdObjects = new List<GameObject>();
         for (int i = 0; i < nofFWood; i++)
         {
             int no = i + 1;
@@ -182,12 +182,12 @@ public class Enemy : MonoBehaviour
             CreatedObject.GetComponent<CollectableItem>().playThrowAnim();
             CreatedObject.GetComponent<CollectableItem>().quantity = 1;
             CreatedObject.GetComponent<Transform>().localScale /= 1.5f;
-            createdObject.Add(CreatedObject);
+            createdObjects.Add(CreatedObject);
             // The first drop uses whatever randomIDIndex held beforehand; each later drop picks a
             // fresh index, with the upper bound excluded so it stays within woodId.
             randomIDIndex = UnityEngine.Random.RandomRange(0, woodId.Length);
         }
-        return createdObject;
+        return createdObjects;
     }
 
 
@@ -222,7 +222,7 @@ public class Enemy : MonoBehaviour
         // before the wood drops and the enemy is hidden.
         if (health <= 0)
         {
-          List<GameObject> goals=  giveRandomWood(3);
+            giveRandomWood(3);
             killed = true;
 
         }
