@@ -283,25 +283,24 @@ public class enemyWalk : MonoBehaviour
     /// </summary>
     private void UpdateLayerGrid()
     {
-        Collider2D[] grids = new Collider2D[4];
-        Physics2D.OverlapCircleNonAlloc(transform.position, 2f, grids);
+        Collider2D[] hitColliders = new Collider2D[4];
+        Physics2D.OverlapCircleNonAlloc(transform.position, 2f, hitColliders);
 
-        for (int i = 0; i < grids.Length; i++)
+        for (int i = 0; i < hitColliders.Length; i++)
         {
-            if (grids[i] != null)
+            if (hitColliders[i] != null)
             {
-                if (!grids[i].CompareTag("NPC"))
+                if (!hitColliders[i].CompareTag("NPC"))
                 {
-                    BasicObject grid = grids[i].GetComponent<BasicObject>();
-                    basicCharacter othergrid = grids[i].GetComponent<basicCharacter>();
-                    basicCharacter thisgrid = GetComponent<basicCharacter>();
-                    if (grid != null)
+                    BasicObject obj = hitColliders[i].GetComponent<BasicObject>();
+                    basicCharacter charObj = hitColliders[i].GetComponent<basicCharacter>();
+                    if (obj != null)
                     {
 
                         // A crop planted today is always drawn below the creature.
-                        if (DayCycle.intance && grid.basicType == "Plant\\Crop" && grids[i].GetComponent<Crop>() && grids[i].GetComponent<Crop>().birthDate.Date == DayCycle.intance.currentDateTime.Date && grids[i].GetComponent<Crop>().birthDate.currentSession == DayCycle.intance.currentDateTime.currentSession)
+                        if (DayCycle.intance && obj.basicType == "Plant\\Crop" && hitColliders[i].GetComponent<Crop>() && hitColliders[i].GetComponent<Crop>().birthDate.Date == DayCycle.intance.currentDateTime.Date && hitColliders[i].GetComponent<Crop>().birthDate.currentSession == DayCycle.intance.currentDateTime.currentSession)
                         {
-                            grid.setPlayerLowerLayer();
+                            obj.setPlayerLowerLayer();
 
 
                         }
@@ -310,27 +309,27 @@ public class enemyWalk : MonoBehaviour
 
                             // Objects whose position is more than 0.75 below the creature are put
                             // on the upper layer.
-                            if (this.transform.position.y > grids[i].transform.position.y + .75)
+                            if (this.transform.position.y > hitColliders[i].transform.position.y + .75)
                             {
-                                grid.setPlayerUpperLayer();
+                                obj.setPlayerUpperLayer();
                             }
                             else
                             {
-                                grid.setPlayerLowerLayer();
+                                obj.setPlayerLowerLayer();
                             }
                         }
 
                     }
-                    else if (othergrid != null && !grids[i].GetComponent<TilemapRenderer>())
+                    else if (charObj != null && !hitColliders[i].GetComponent<TilemapRenderer>())
                     {
-                        if (this.transform.position.y > grids[i].transform.position.y + .75)
+                        if (this.transform.position.y > hitColliders[i].transform.position.y + .75)
                         {
-                            othergrid.setPlayerUpperLayer();
+                            charObj.setPlayerUpperLayer();
                         }
                         else
                         {
 
-                            othergrid.setPlayerLowerLayer();
+                            charObj.setPlayerLowerLayer();
                         }
 
                     }
