@@ -57,7 +57,7 @@ public class WalkAI : MonoBehaviour
         sprites = spritesDown;
         play();
         walkDirection = Vector2.up;
-        wLength = Time.time;
+        lastTurnTime = Time.time;
     }
     public void play()
     {
@@ -83,7 +83,7 @@ public class WalkAI : MonoBehaviour
         {
             // Blocked turns are allowed only 2 s after the last turn, to stop spinning in place
             // against a wall.
-            if ((Time.time - wLength >= 2))
+            if ((Time.time - lastTurnTime >= 2))
             {
                 if (ignorePlayer)
                 {
@@ -101,7 +101,7 @@ public class WalkAI : MonoBehaviour
             }
         }
         // Turns after range seconds, or after half of that with a 1-in-100 chance each frame.
-        if (Time.time - wLength >= range||(Time.time - wLength > range / 2 && Random.Range(0, 100) == 20))
+        if (Time.time - lastTurnTime >= range||(Time.time - lastTurnTime > range / 2 && Random.Range(0, 100) == 20))
         {
             changeWalkDirection();
         }
@@ -123,7 +123,7 @@ public class WalkAI : MonoBehaviour
     private void changeWalkDirection()
     {
 
-        wLength = Time.time;
+        lastTurnTime = Time.time;
         // The turn is clockwise from faceDir: up to right, right to down, down to left, anything
         // else to up.
         if (faceDir == Vector2.up)
@@ -203,8 +203,7 @@ public class WalkAI : MonoBehaviour
     /// <returns>The pos.</returns>
     public int calcPos()
     {
-        int i = calcPos2();
-        return i % sprites.Length;
+        return calcPos2() % sprites.Length;
     }
 
 
@@ -219,7 +218,7 @@ public class WalkAI : MonoBehaviour
         // count in calcPos.
         return (int)(now * fps);
     }
-    private float wLength;
+    private float lastTurnTime;
     private bool isEndCall;
 
 
