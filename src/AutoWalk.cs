@@ -81,8 +81,7 @@ public class AutoWalk : MonoBehaviour {
 
     public int calcPos()
     {
-        int myposition = calcPos2();
-        return (myposition % sprites.Length );
+        return calcPos2() % sprites.Length;
     }
 
     /// <summary>
