@@ -114,9 +114,9 @@ public class randomItemControl : MonoBehaviour
             {
                     // The prefab path is Type plus Id under Resources and must hold a BasicObject,
                     // otherwise the next line throws.
-                    GameObject TestGO = Resources.Load<GameObject>(myRandomItems[itemIndexSelection].Type + "\\" + myRandomItems[itemIndexSelection].Id);
-                    Debug.Log(TestGO);
-                    HUDBasicInformation hudInformation = TestGO.GetComponent<BasicObject>().hudInformation;
+                    GameObject itemPrefab = Resources.Load<GameObject>(myRandomItems[itemIndexSelection].Type + "\\" + myRandomItems[itemIndexSelection].Id);
+                    Debug.Log(itemPrefab);
+                    HUDBasicInformation hudInformation = itemPrefab.GetComponent<BasicObject>().hudInformation;
                     // Winter has no branch here, so no item is added in winter.
                     if (DayCycle.intance.currentDateTime.seasonName == SeasonName.Spring && hudInformation.isSP)
                     {
@@ -175,15 +175,15 @@ public class randomItemControl : MonoBehaviour
 
     public void loadShopTime()
     {
-            StreamReader sw;
+            StreamReader reader;
             // Without a saved file the serialized mySeason and myDay values are kept.
             if (File.Exists(GameManager.savePath + "/" + VendorSellUI.instance.vendorName + "ShopTime"))
             {
-                sw = new StreamReader(GameManager.savePath + "/" + VendorSellUI.instance.vendorName + "ShopTime");
+                reader = new StreamReader(GameManager.savePath + "/" + VendorSellUI.instance.vendorName + "ShopTime");
                 
-                mySeason = int.Parse(sw.ReadLine());
-                myDay = int.Parse(sw.ReadLine());
-                sw.Close();
+                mySeason = int.Parse(reader.ReadLine());
+                myDay = int.Parse(reader.ReadLine());
+                reader.Close();
                 
             }
     }
