@@ -118,10 +118,10 @@ public class PlotDialogUiManager : MonoBehaviour
         if(Input.GetMouseButtonDown(1))
         {
        Vector2 point = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-       Vector2 point1 = Player.intance.transform.position;
+       Vector2 playerPoint = Player.intance.transform.position;
         GameObject.Find("ClickSound").GetComponent<ClickSound>().Open();
         // The dialogue opens only when the cursor is within 3 world units of the player.
-        if(Vector2.Distance(point,point1) < 3)
+        if(Vector2.Distance(point,playerPoint) < 3)
         {        
             // The price goes into copies of the entries, so the shared entries keep their
             // "price" token and each open shows the price for the plots owned now.
