@@ -32,7 +32,7 @@ public class FirstBagUpgrade : UpgradeBase
         // The bag holds at most 14 slots; an upgrade that would go past 14 is refused and charges
         // nothing.
         int newValue = HUDBagPack.intance.FirstBagSize + no;
-        if (newValue <= 14)
+        if (newValue <= HUDBagPack.SECOND_BAG_START)
         {
             // The price is read before the size grows: the one the shop showed for this step.
             PlayerDataManager.intance.playerData.PlayerGold -= GetPrice();
@@ -49,8 +49,8 @@ public class FirstBagUpgrade : UpgradeBase
     {
         // Slot sizes 7 to 13 map to indices 0 to 6; size 14 would wrap to 0, so it is pinned to 6.
         // For example, size 9 gives index 2.
-        int priceIndex = HUDBagPack.intance.FirstBagSize % 7;
-        priceIndex = HUDBagPack.intance.FirstBagSize == 14 ? 6 : priceIndex;
+        int priceIndex = HUDBagPack.intance.FirstBagSize % HUDBagPack.BAG_DEFAULT_SIZE;
+        priceIndex = HUDBagPack.intance.FirstBagSize == HUDBagPack.SECOND_BAG_START ? 6 : priceIndex;
         // The modulo of a non-negative size is never negative, so this branch always returns from
         // VPriceList, which needs at least 7 entries.
         if (priceIndex > -1)
@@ -70,7 +70,7 @@ public class SecondBagUpgrade : UpgradeBase
         print("Second bag updated");
         // Same 14-slot limit as the first bag; a refused upgrade charges nothing.
         int newValue = HUDBagPack.intance.SecondBagSize + no;
-        if (newValue <= 14)
+        if (newValue <= HUDBagPack.SECOND_BAG_START)
         {
             PlayerDataManager.intance.playerData.PlayerGold -= GetPrice();
             HUDBagPack.intance.SecondBagSize = newValue;
@@ -85,8 +85,8 @@ public class SecondBagUpgrade : UpgradeBase
     {
         // Same mapping as the first bag: size 14 is pinned to index 6 so it does not wrap back to
         // 0.
-        int priceIndex = HUDBagPack.intance.SecondBagSize % 7;
-        priceIndex = HUDBagPack.intance.SecondBagSize == 14 ? 6 : priceIndex;
+        int priceIndex = HUDBagPack.intance.SecondBagSize % HUDBagPack.BAG_DEFAULT_SIZE;
+        priceIndex = HUDBagPack.intance.SecondBagSize == HUDBagPack.SECOND_BAG_START ? 6 : priceIndex;
         if (priceIndex > -1)
         {
             return VPriceList[priceIndex];
