@@ -127,16 +127,16 @@ public class Winedevice : BasicObject
 
     public override void secondryAction(string actiondetail = "")
 	{
-		GameObject csp = GameObject.Find("WineUINew");
+		GameObject wineUI = GameObject.Find("WineUINew");
 		// The crafting menu opens only when the device is idle. If fermentDone is true while
 		// ferment is false, none of these branches does anything.
 		if (!fermentDone && !ferment)
 		{
 			GameObject.Find("ClickSound").GetComponent<ClickSound>().Open();
-			csp.GetComponent<CraftingUI>().wineInstance = this;
-			csp.transform.GetChild(0).gameObject.SetActive(true);
-			csp.GetComponent<TweenColor>().Toggle();
-			csp.GetComponent<CraftingUI>().toogleCraftMenu();
+			wineUI.GetComponent<CraftingUI>().wineInstance = this;
+			wineUI.transform.GetChild(0).gameObject.SetActive(true);
+			wineUI.GetComponent<TweenColor>().Toggle();
+			wineUI.GetComponent<CraftingUI>().toogleCraftMenu();
 		}
 		else if (!fermentDone && ferment)
 		{
@@ -150,13 +150,13 @@ public class Winedevice : BasicObject
 
 	public override string getSaveString()
 	{
-		var cc = new DataFermentTime(ferment, fermentDone, fermentSuccess, fermentDate, fermentHour, fermentMinutes, fermentSeason, fermentDays);
-		DataChest temp = new DataChest()
+		var fermentTime = new DataFermentTime(ferment, fermentDone, fermentSuccess, fermentDate, fermentHour, fermentMinutes, fermentSeason, fermentDays);
+		DataChest wineData = new DataChest()
 		{
 			myCraftItem = itemString,
-			myFermentData = cc,
+			myFermentData = fermentTime,
 		};
-		return JsonUtility.ToJson(temp);
+		return JsonUtility.ToJson(wineData);
 	}
 
 	/// <summary>
@@ -164,16 +164,16 @@ public class Winedevice : BasicObject
 	/// </summary>
 	public override void setSavaString(string s)
 	{
-		DataChest temp = JsonUtility.FromJson<DataChest>(s);
-		itemString = temp.myCraftItem;
-		ferment = temp.myFermentData.ferment;
-		fermentSuccess = temp.myFermentData.fermentSuccess;
-		fermentDone = temp.myFermentData.fermentDone;
-		fermentDate = temp.myFermentData.fermentDate;
-		fermentHour = temp.myFermentData.fermentHour;
-		fermentMinutes = temp.myFermentData.fermentMinutes;
-		fermentSeason = temp.myFermentData.fermentSeason;
-		fermentDays = temp.myFermentData.fermentDays;
+		DataChest wineData = JsonUtility.FromJson<DataChest>(s);
+		itemString = wineData.myCraftItem;
+		ferment = wineData.myFermentData.ferment;
+		fermentSuccess = wineData.myFermentData.fermentSuccess;
+		fermentDone = wineData.myFermentData.fermentDone;
+		fermentDate = wineData.myFermentData.fermentDate;
+		fermentHour = wineData.myFermentData.fermentHour;
+		fermentMinutes = wineData.myFermentData.fermentMinutes;
+		fermentSeason = wineData.myFermentData.fermentSeason;
+		fermentDays = wineData.myFermentData.fermentDays;
 	}
 
 	public void collectCraftItem()
@@ -181,8 +181,8 @@ public class Winedevice : BasicObject
 		GameObject.Find("PlacementAudio").GetComponent<AudioSource>().Play();
 		// itemString must hold CraftItemData JSON. It is cleared only after the item has been
 		// added successfully, so a full bag keeps the wine for another try.
-		CraftItemData temp = JsonUtility.FromJson<CraftItemData>(itemString);
-		if (HUDBagPack.intance.addItemToHDU(temp.Type, temp.Id, 1, 100))
+		CraftItemData wineCraftItemData = JsonUtility.FromJson<CraftItemData>(itemString);
+		if (HUDBagPack.intance.addItemToHDU(wineCraftItemData.Type, wineCraftItemData.Id, 1, 100))
 		{
 			itemString = string.Empty;
 			fermentDone = false;
