@@ -305,11 +305,11 @@ public class CraftingUI : MonoBehaviour {
 
         if (crocInstance && crocInstance.fermentDone)
         {
-            CraftItemData frogCraftItemData = JsonUtility.FromJson<CraftItemData>(crocInstance.itemString);
-            Debug.Log(frogCraftItemData.Id);
-            if (frogCraftItemData.Type != "Dust")
+            CraftItemData crocCraftItemData = JsonUtility.FromJson<CraftItemData>(crocInstance.itemString);
+            Debug.Log(crocCraftItemData.Id);
+            if (crocCraftItemData.Type != "Dust")
             {
-                bool added = HUDBagPack.intance.addItemToHDU(frogCraftItemData.Type, frogCraftItemData.Id, 1, 100);
+                bool added = HUDBagPack.intance.addItemToHDU(crocCraftItemData.Type, crocCraftItemData.Id, 1, 100);
                 if (added)
                 {
                     crocInstance.itemString = string.Empty;
@@ -411,12 +411,12 @@ public class CraftingUI : MonoBehaviour {
         // "Dust" results are paid at once.
         if (wineInstance && wineInstance.fermentDone)
         {
-            CraftItemData tempCratItemData = JsonUtility.FromJson<CraftItemData>(wineInstance.itemString);
+            CraftItemData wineCraftItemData = JsonUtility.FromJson<CraftItemData>(wineInstance.itemString);
            
-            if (tempCratItemData.Type != "Dust")
+            if (wineCraftItemData.Type != "Dust")
             {
-                tempID = tempCratItemData.Id;
-                tempType = tempCratItemData.Type;
+                tempID = wineCraftItemData.Id;
+                tempType = wineCraftItemData.Type;
                 collectButton.SetActive(true);
             }
             else
@@ -440,7 +440,7 @@ public class CraftingUI : MonoBehaviour {
         }
         else if (wineInstance && wineInstance.ferment && !wineInstance.fermentDone)
         {
-            CraftItemData tempCratItemData = JsonUtility.FromJson<CraftItemData>(wineInstance.itemString);
+            CraftItemData wineCraftItemData = JsonUtility.FromJson<CraftItemData>(wineInstance.itemString);
             Debug.Log((DayCycle.intance.currentDateTime - craftTime).ToString());
             craftTitle = "Please Wait";
             craftTime = new GameDateTime();
@@ -450,7 +450,7 @@ public class CraftingUI : MonoBehaviour {
             craftTime.addMinute(wineInstance.fermentMinutes);
             craftTimeSet = true;
             createButton.SetActive(false);
-            GameObject item = Resources.Load(tempCratItemData.Type + "/" + tempCratItemData.Id, typeof(GameObject)) as GameObject;
+            GameObject item = Resources.Load(wineCraftItemData.Type + "/" + wineCraftItemData.Id, typeof(GameObject)) as GameObject;
             HUDBasicInformation tempHud = item.GetComponent<BasicObject>().hudInformation;
             rightItemDesc.text = tempHud.ItemDetail + (useCraftTime ? "\n\nNeeds " + item.GetComponent<CraftItem>().craftHours + " Hours and " + item.GetComponent<CraftItem>().craftMinutes + " Minutes." : string.Empty);
             rightItemName.text = (tempHud.ItemName.Equals(string.Empty) ? selectedCraftItem.Id : tempHud.ItemName);
@@ -528,13 +528,13 @@ public class CraftingUI : MonoBehaviour {
         }
         if (crocInstance && craftTimeSet && myCraftTimeItem)
         {
-            CraftItemData frogCraftItemData = new CraftItemData();
-            frogCraftItemData.ingradients = myCraftTimeItem.ingradients;
-            frogCraftItemData.Id = myCraftTimeItem.Id;
-            frogCraftItemData.Type = myCraftTimeItem.Type;
-            frogCraftItemData.craftHours = myCraftTimeItem.craftHours;
-            frogCraftItemData.craftMinutes = myCraftTimeItem.craftMinutes;
-            crocInstance.itemString = JsonUtility.ToJson(frogCraftItemData);
+            CraftItemData crocCraftItemData = new CraftItemData();
+            crocCraftItemData.ingradients = myCraftTimeItem.ingradients;
+            crocCraftItemData.Id = myCraftTimeItem.Id;
+            crocCraftItemData.Type = myCraftTimeItem.Type;
+            crocCraftItemData.craftHours = myCraftTimeItem.craftHours;
+            crocCraftItemData.craftMinutes = myCraftTimeItem.craftMinutes;
+            crocInstance.itemString = JsonUtility.ToJson(crocCraftItemData);
             crocInstance.fermentDate = craftTime.Date;
             crocInstance.fermentHour = craftTime.Hour;
             crocInstance.fermentMinutes = craftTime.Minute;
@@ -545,13 +545,13 @@ public class CraftingUI : MonoBehaviour {
 
         if (wineInstance && craftTimeSet && myCraftTimeItem)
         {
-            CraftItemData frogCraftItemData = new CraftItemData();
-            frogCraftItemData.ingradients = myCraftTimeItem.ingradients;
-            frogCraftItemData.Id = myCraftTimeItem.Id;
-            frogCraftItemData.Type = myCraftTimeItem.Type;
-            frogCraftItemData.craftHours = myCraftTimeItem.craftHours;
-            frogCraftItemData.craftMinutes = myCraftTimeItem.craftMinutes;
-            wineInstance.itemString = JsonUtility.ToJson(frogCraftItemData);
+            CraftItemData wineCraftItemData = new CraftItemData();
+            wineCraftItemData.ingradients = myCraftTimeItem.ingradients;
+            wineCraftItemData.Id = myCraftTimeItem.Id;
+            wineCraftItemData.Type = myCraftTimeItem.Type;
+            wineCraftItemData.craftHours = myCraftTimeItem.craftHours;
+            wineCraftItemData.craftMinutes = myCraftTimeItem.craftMinutes;
+            wineInstance.itemString = JsonUtility.ToJson(wineCraftItemData);
             wineInstance.fermentDate = craftTime.Date;
             wineInstance.fermentHour = craftTime.Hour;
             wineInstance.fermentMinutes = craftTime.Minute;
@@ -941,13 +941,13 @@ public class CraftingUI : MonoBehaviour {
     /// </summary>
     public void addToCGrid(string craftItemName, bool saveData)
     {
-        CraftItemList temp = JsonUtility.FromJson<CraftItemList>(extraLoadString);
+        CraftItemList extraItems = JsonUtility.FromJson<CraftItemList>(extraLoadString);
         CraftItemData objectToAdd = null;
-        for (int i = 0; i < temp.items.Count; i++)
+        for (int i = 0; i < extraItems.items.Count; i++)
         {
-            if (craftItemName == temp.items[i].Id)
+            if (craftItemName == extraItems.items[i].Id)
             {
-                objectToAdd = temp.items[i];
+                objectToAdd = extraItems.items[i];
             }
         }
         if (objectToAdd == null)
