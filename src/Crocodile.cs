@@ -129,7 +129,7 @@ public class Crocodile : BasicObject
                 Vector3Int tilePosition = new Vector3Int((int)pos.Value.x, (int)pos.Value.y, 0);
                 // Checks what already sits under the mouse on the placement layer, not at the
                 // player action position.
-                RaycastHit2D hit = Physics2D.CircleCast(Camera.main.ScreenToWorldPoint(Input.mousePosition), 0.1f, Vector2.zero, 0, (int)Player.intance.placeLayerMask);
+                RaycastHit2D hit = Physics2D.CircleCast(Camera.main.ScreenToWorldPoint(Input.mousePosition), 0.1f, Vector2.zero, 0, Player.intance.placeLayerMask);
 
                 BasicObject item = null;
                 Debug.Log(hit.collider);
