@@ -125,7 +125,7 @@ public class Crocodile : BasicObject
             if (pos != null)
             {
                 Debug.Log((pos != null).ToString());
-                Vector2 vec2 = new Vector2((int)pos.Value.x, (int)pos.Value.y);
+                Vector2 tileIndex = new Vector2((int)pos.Value.x, (int)pos.Value.y);
                 Vector3Int tilePosition = new Vector3Int((int)pos.Value.x, (int)pos.Value.y, 0);
                 // Checks what already sits under the mouse on the placement layer, not at the
                 // player action position.
@@ -146,7 +146,7 @@ public class Crocodile : BasicObject
                 // Places only on an empty spot or on top of a Pathway object.
                 if (hit.collider == null || hasObject && (hit == null || walkable))
                 {
-                    GameObject newItem = GameManager.createObjectOnTileM(vec2, basicType, basicId);
+                    GameObject newItem = GameManager.createObjectOnTileM(tileIndex, basicType, basicId);
                     HUDItem hud = HUDBagPack.intance.currentSelectedHUDItem;
                     // Takes one from the selected stack; this does not check that the stack is
                     // above zero.
