@@ -10,10 +10,10 @@ public class CollectionItem : MonoBehaviour
 	public string Type { get; set; }
 
 	public string getSaveString() {
-		CollectionItemData obj = new CollectionItemData ();
-		obj.Id = Id;
-		obj.Type = Type;
-		return JsonUtility.ToJson (obj);
+		CollectionItemData data = new CollectionItemData ();
+		data.Id = Id;
+		data.Type = Type;
+		return JsonUtility.ToJson (data);
 	}
 
 	/// <summary>

@@ -44,12 +44,12 @@ public class CollectionUI : MonoBehaviour {
 					panel.SetActive (true);
 					GameObject itemPrefab = Resources.Load<GameObject> (selectedCraftItem.Type + "/" + selectedCraftItem.Id);
 					rightItemimage.sprite2D = itemPrefab.GetComponentInChildren<SpriteRenderer> ().sprite;
-					HUDBasicInformation temp = itemPrefab.GetComponent<BasicObject>().hudInformation;
-						rightItemDesc.text = temp.ItemDetail;
+					HUDBasicInformation info = itemPrefab.GetComponent<BasicObject>().hudInformation;
+						rightItemDesc.text = info.ItemDetail;
 					// An empty name or type in the HUD information falls back to the cell's Id or
 					// Type.
-					rightItemName.text = temp.ItemName.Equals (string.Empty) ? selectedCraftItem.Id : temp.ItemName;
-					rightItemType.text = temp.ItemType.Equals (string.Empty) ? selectedCraftItem.Type : temp.ItemType;
+					rightItemName.text = info.ItemName.Equals (string.Empty) ? selectedCraftItem.Id : info.ItemName;
+					rightItemType.text = info.ItemType.Equals (string.Empty) ? selectedCraftItem.Type : info.ItemType;
 
 				} else {
 					panel.SetActive (false);
