@@ -139,17 +139,17 @@ public class Printer3DUI : MonoBehaviour {
 		R_HID_SS.gameObject.SetActive(true);
 		R_HID_SU.gameObject.SetActive(true);
 		R_HID_FA.gameObject.SetActive(true);
-		var obj = Resources.Load<GameObject>(selectedPrintItem.Type + "\\" + selectedPrintItem.Id);
+		var prefab = Resources.Load<GameObject>(selectedPrintItem.Type + "\\" + selectedPrintItem.Id);
 		if (selectedObject != null && selectedObject)
 		{
-			selectedObject.transform.GetChild(0).GetComponent<UI2DSprite>().sprite2D = obj.GetComponentInChildren<SpriteRenderer>().sprite;
+			selectedObject.transform.GetChild(0).GetComponent<UI2DSprite>().sprite2D = prefab.GetComponentInChildren<SpriteRenderer>().sprite;
 			selectedObject.transform.GetChild(1).gameObject.SetActive(false);
 			selectedObject.transform.GetChild(2).GetComponent<UILabel>().text = selectedPrintItem.Id;
 			// This is the total for the chosen count. For example, price 10 with 3 copies shows "$
 			// 30".
 			sellPrice.text = "$ " + (selectedPrintItem.PrintPrice * noOfItem.Value).ToString();
 
-			var hudInformation = obj.GetComponent<BasicObject>().hudInformation;
+			var hudInformation = prefab.GetComponent<BasicObject>().hudInformation;
 			rightItemDesc.text = hudInformation.ItemDetail;
 			rightItemName.text = hudInformation.ItemName.Equals(string.Empty) ? selectedPrintItem.Id : hudInformation.ItemName;
 			rightItemType.text = hudInformation.ItemType.Equals(string.Empty) ? selectedPrintItem.Type : hudInformation.ItemType;
@@ -269,13 +269,13 @@ public class Printer3DUI : MonoBehaviour {
 
     public bool checkSeedSeason()
     {
-        var obj = Resources.Load<GameObject>(selectedPrintItem.Type + "\\" + selectedPrintItem.Id);
+        var prefab = Resources.Load<GameObject>(selectedPrintItem.Type + "\\" + selectedPrintItem.Id);
         // Each flag is matched with one season, and isSS goes with Winter. An item with no flag
         // set can never be printed.
-        if ((obj.GetComponent<BasicObject>().hudInformation.isSP && DayCycle.intance.currentDateTime.currentSession == TimeSession.Spring) ||
-            (obj.GetComponent<BasicObject>().hudInformation.isSU && DayCycle.intance.currentDateTime.currentSession == TimeSession.Summer) ||
-            (obj.GetComponent<BasicObject>().hudInformation.isFA && DayCycle.intance.currentDateTime.currentSession == TimeSession.Fall) ||
-            (obj.GetComponent<BasicObject>().hudInformation.isSS && DayCycle.intance.currentDateTime.currentSession == TimeSession.Winter))
+        if ((prefab.GetComponent<BasicObject>().hudInformation.isSP && DayCycle.intance.currentDateTime.currentSession == TimeSession.Spring) ||
+            (prefab.GetComponent<BasicObject>().hudInformation.isSU && DayCycle.intance.currentDateTime.currentSession == TimeSession.Summer) ||
+            (prefab.GetComponent<BasicObject>().hudInformation.isFA && DayCycle.intance.currentDateTime.currentSession == TimeSession.Fall) ||
+            (prefab.GetComponent<BasicObject>().hudInformation.isSS && DayCycle.intance.currentDateTime.currentSession == TimeSession.Winter))
         {
             return true;
         }else
