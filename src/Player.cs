@@ -182,12 +182,12 @@ public class Player : MonoBehaviour {
             intance = this;
         }
         Debug.Log(intance);
-        SpriteAnim[] s = GetComponentsInChildren<SpriteAnim>();
+        SpriteAnim[] childAnims = GetComponentsInChildren<SpriteAnim>();
 
-        foreach (SpriteAnim t in s) {
+        foreach (SpriteAnim anim in childAnims) {
             // Every child SpriteAnim prepares its sprites here, before Start runs PlayerAwake and
             // the first Update drives them.
-            t.setupMainSprites();
+            anim.setupMainSprites();
         }
 
         // Sampled once. A controller plugged in later is not detected.
@@ -1423,14 +1423,14 @@ public class Player : MonoBehaviour {
         foreach (RaycastHit2D hit in hits)
         {
             if (hit != null && hit.collider != null && !hit.collider.gameObject.CompareTag("Player")) {
-                basicCharacter l = hit.collider.gameObject.GetComponent<basicCharacter>();
-                if (l != null) {
+                basicCharacter character = hit.collider.gameObject.GetComponent<basicCharacter>();
+                if (character != null) {
                     Debug.Log(transform.position.y - hit.point.y);
                     if (transform.position.y - hit.point.y >= 0) {
-                        l.setPlayerUpperLayer();
+                        character.setPlayerUpperLayer();
                     }
                     else {
-                        l.setPlayerLowerLayer();
+                        character.setPlayerLowerLayer();
                     }
                 }
             }
@@ -1916,10 +1916,10 @@ public class Player : MonoBehaviour {
     /// <summary>
     /// Energy is only spent while a tool is held and no menu is open.
     /// </summary>
-    public void DecreseEnergy(int i) {
+    public void DecreseEnergy(int amount) {
         print("Current hud item ==>" + HUDBagPack.intance.currentSelectedHUDItem.getSaveString());
         if (HUDBagPack.intance.currentSelectedHUDItem.isTool && !GameManager.isMenuOpen) {
-            Player_Energy -= i;
+            Player_Energy -= amount;
         }
     }
     /// <summary>
