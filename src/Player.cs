@@ -1019,7 +1019,7 @@ public class Player : MonoBehaviour {
                 setCurrentAnimation(2);
                
                 // The animation faces the cursor.
-                playerAnimation[2].dir = (Vector2)(GameManager.mainCameraMousePosition - transform.position);
+                playerAnimation[2].dir = GameManager.mainCameraMousePosition - transform.position;
 
                 AnimationValue(playerAnimation[0].dir.x, playerAnimation[0].dir.y, 3);
                 rigb.velocity = Vector2.zero;
@@ -1033,7 +1033,7 @@ public class Player : MonoBehaviour {
                 }
                 setCurrentAnimation(2);
 
-                playerAnimation[2].dir = (Vector2)(GameManager.mainCameraMousePosition - transform.position);
+                playerAnimation[2].dir = GameManager.mainCameraMousePosition - transform.position;
 
                 AnimationValue(playerAnimation[0].dir.x, playerAnimation[0].dir.y, 3);
                 rigb.velocity = Vector2.zero;
@@ -1041,7 +1041,7 @@ public class Player : MonoBehaviour {
             }
             else if (Input.GetMouseButtonUp(0) && selectionImage.color.Equals(Color.green) && !isShooting && Player_Energy > 0 || (playerAnimation[3].enabled && !playerAnimation[3].isEnd()) && !isShooting && !isGrabbing && !isWalking && Player_Energy > 0) {
                 setCurrentAnimation(3);
-                playerAnimation[3].dir = (Vector2)(GameManager.mainCameraMousePosition - transform.position);
+                playerAnimation[3].dir = GameManager.mainCameraMousePosition - transform.position;
 
                 AnimationValue(playerAnimation[0].dir.x, playerAnimation[0].dir.y, 3);
                 rigb.velocity = Vector2.zero;
@@ -1049,7 +1049,7 @@ public class Player : MonoBehaviour {
             }
             else if ((playerAnimation[4].enabled && !playerAnimation[4].isEnd()) && !isShooting && !isGrabbing && !isWalking) {
                 setCurrentAnimation(4);
-                playerAnimation[4].dir = (Vector2)(GameManager.mainCameraMousePosition - transform.position);
+                playerAnimation[4].dir = GameManager.mainCameraMousePosition - transform.position;
 
                 AnimationValue(playerAnimation[0].dir.x, playerAnimation[0].dir.y, 4);
                 rigb.velocity = Vector2.zero;
@@ -1063,7 +1063,7 @@ public class Player : MonoBehaviour {
                 }
                 else {
                     setCurrentAnimation(0);
-                    playerAnimation[0].dir = (Vector2)(GameManager.mainCameraMousePosition - transform.position);
+                    playerAnimation[0].dir = GameManager.mainCameraMousePosition - transform.position;
 
                     AnimationValue(playerAnimation[0].dir.x, playerAnimation[0].dir.y, 0);
                     rigb.velocity = Vector2.zero;
@@ -1830,7 +1830,7 @@ public class Player : MonoBehaviour {
     /// </summary>
     public void playPickUPAnimation() {
         setCurrentAnimation(4);
-        playerAnimation[4].dir = (Vector2)(GameManager.mainCameraMousePosition - transform.position);
+        playerAnimation[4].dir = GameManager.mainCameraMousePosition - transform.position;
         rigb.velocity = Vector2.zero;
 
 
