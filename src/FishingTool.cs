@@ -374,9 +374,7 @@ public class FishingTool : BasicObject
         float x = (hit.point.x - targetSelectionPosition.x <= 0) ? Mathf.Round(Mathf.Abs(hit.point.x - (targetSelectionPosition.x + 1))) : Mathf.Round(Mathf.Abs(hit.point.x - (targetSelectionPosition.x)));
         float y = (hit.point.y - targetSelectionPosition.y < 0) ? Mathf.Round(Mathf.Abs(hit.point.y - (targetSelectionPosition.y + 1))) : Mathf.Round(Mathf.Abs(hit.point.y - (targetSelectionPosition.y)));
 
-        int dist = (int)((x > y) ? x : y);
-
-        return dist;
+        return (int)((x > y) ? x : y);
     }
     #endregion
 
@@ -869,8 +867,7 @@ public class FishingTool : BasicObject
     public void ShuffleHitRegionPosition()
     {
         float x = UnityEngine.Random.Range(-0.4f, 0.4f);
-        Vector2 v = new Vector2(x, HitRegion.transform.localPosition.y);
-        HitRegion.transform.localPosition = v;
+        HitRegion.transform.localPosition = new Vector2(x, HitRegion.transform.localPosition.y);
     }
     #endregion
     #region Shake Wiggle bar while selecting
