@@ -332,7 +332,7 @@ public class FishingTool : BasicObject
     public override void primaryAction(string action)
     {
 
-        System.Nullable<Vector2> playerActionPos = Player.intance.getPlayerActionPosition();
+        Vector2? playerActionPos = Player.intance.getPlayerActionPosition();
         Debug.Log(playerActionPos != null && CheckWaterArea(playerActionPos.Value));
         int bobberDistance = fishingRaycast();
 
