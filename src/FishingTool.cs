@@ -497,9 +497,9 @@ public class FishingTool : BasicObject
                 // Integer division: distance 2, 4 or 6 costs 1, 2 or 3 energy.
                 Player.intance.DecreseEnergy(BobberDistance / 2);
 
-                GameObject temp = Instantiate(Resources.Load<GameObject>("Fishing/Bobber"), positon, Quaternion.identity);
-                temp.transform.localScale = new Vector2(1, 1);
-                ActiveBobber = temp;
+                GameObject bobber = Instantiate(Resources.Load<GameObject>("Fishing/Bobber"), positon, Quaternion.identity);
+                bobber.transform.localScale = new Vector2(1, 1);
+                ActiveBobber = bobber;
 
                 // The bobber sits for one second before the water check removes it or the bite bar
                 // starts.
@@ -507,7 +507,7 @@ public class FishingTool : BasicObject
 
                 if (!water)
                 {
-                    Destroy(temp);
+                    Destroy(bobber);
                 }
                 else
                 {
