@@ -578,9 +578,9 @@ public class FishingTool : BasicObject
             DisableFishingControl();
             PredictionIconBG.SetActive(false);
         }
-        // This resets the attempts to a fixed 4, not the rain-adjusted value.
+        // This resets the attempts to DefaultCatchAllowed, not the rain-adjusted value.
         // EnablePredictionControl sets it again on the next cast.
-        ClickCatchAllowed = 4;
+        ClickCatchAllowed = DefaultCatchAllowed;
         ClickCatchCount = 0;
         FishPredictionDone = false;
         ResetHitDots();
