@@ -104,10 +104,10 @@ public class PrintItem : MonoBehaviour
             }
 
             // A printer tile shows the print price, any other tile the sell price, e.g. "$ 12.5".
-            float Print = isPrinter ? PrintPrice : SellPrice;
+            float shownPrice = isPrinter ? PrintPrice : SellPrice;
             print("isPrinter ==>" + isPrinter);
             transform.GetChild(0).gameObject.SetActive(true);
-            transform.GetChild(0).GetComponentsInChildren<UILabel>()[0].text = "$ " + Print;
+            transform.GetChild(0).GetComponentsInChildren<UILabel>()[0].text = "$ " + shownPrice;
             // Vendor items keep the badge hidden, since the branch above switched it off.
             if (!VendorItem)
             {
@@ -120,7 +120,7 @@ public class PrintItem : MonoBehaviour
     /// </summary>
     public string getSaveString()
     {
-        PrintItemData tmp = new PrintItemData()
+        PrintItemData data = new PrintItemData()
         {
             Id = this.Id,
             Type = this.Type,
@@ -130,7 +130,7 @@ public class PrintItem : MonoBehaviour
             VendorItem = this.VendorItem
         };
 
-        return JsonUtility.ToJson(tmp);
+        return JsonUtility.ToJson(data);
     }
 
     /// <summary>
@@ -138,13 +138,13 @@ public class PrintItem : MonoBehaviour
     /// </summary>
     public void setSavaString(string s)
     {
-        PrintItemData tmp = JsonUtility.FromJson<PrintItemData>(s);
-        this.Type = tmp.Type;
-        this.Id = tmp.Id;
-        this.SellPrice = tmp.SellPrice;
-        this.PrintPrice = tmp.PrintPrice;
-        this.Unlocked = tmp.Unlocked;
-        this.VendorItem = tmp.VendorItem;
+        PrintItemData data = JsonUtility.FromJson<PrintItemData>(s);
+        this.Type = data.Type;
+        this.Id = data.Id;
+        this.SellPrice = data.SellPrice;
+        this.PrintPrice = data.PrintPrice;
+        this.Unlocked = data.Unlocked;
+        this.VendorItem = data.VendorItem;
         
         updateUIView();
     }
