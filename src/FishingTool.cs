@@ -332,7 +332,7 @@ public class FishingTool : BasicObject
     public override void primaryAction(string action)
     {
 
-        System.Nullable<Vector2> playerActionPos = Player.intance.getPlayerActionPosition();
+        Vector2? playerActionPos = Player.intance.getPlayerActionPosition();
         Debug.Log(playerActionPos != null && CheckWaterArea(playerActionPos.Value));
         int bobberDistance = fishingRaycast();
 
@@ -374,9 +374,7 @@ public class FishingTool : BasicObject
         float x = (hit.point.x - targetSelectionPosition.x <= 0) ? Mathf.Round(Mathf.Abs(hit.point.x - (targetSelectionPosition.x + 1))) : Mathf.Round(Mathf.Abs(hit.point.x - (targetSelectionPosition.x)));
         float y = (hit.point.y - targetSelectionPosition.y < 0) ? Mathf.Round(Mathf.Abs(hit.point.y - (targetSelectionPosition.y + 1))) : Mathf.Round(Mathf.Abs(hit.point.y - (targetSelectionPosition.y)));
 
-        int dist = (int)((x > y) ? x : y);
-
-        return dist;
+        return (int)((x > y) ? x : y);
     }
     #endregion
 
@@ -499,9 +497,9 @@ public class FishingTool : BasicObject
                 // Integer division: distance 2, 4 or 6 costs 1, 2 or 3 energy.
                 Player.intance.DecreseEnergy(BobberDistance / 2);
 
-                GameObject temp = Instantiate(Resources.Load<GameObject>("Fishing/Bobber"), positon, Quaternion.identity);
-                temp.transform.localScale = new Vector2(1, 1);
-                ActiveBobber = temp;
+                GameObject bobber = Instantiate(Resources.Load<GameObject>("Fishing/Bobber"), positon, Quaternion.identity);
+                bobber.transform.localScale = new Vector2(1, 1);
+                ActiveBobber = bobber;
 
                 // The bobber sits for one second before the water check removes it or the bite bar
                 // starts.
@@ -509,7 +507,7 @@ public class FishingTool : BasicObject
 
                 if (!water)
                 {
-                    Destroy(temp);
+                    Destroy(bobber);
                 }
                 else
                 {
@@ -580,9 +578,9 @@ public class FishingTool : BasicObject
             DisableFishingControl();
             PredictionIconBG.SetActive(false);
         }
-        // This resets the attempts to a fixed 4, not the rain-adjusted value.
+        // This resets the attempts to DefaultCatchAllowed, not the rain-adjusted value.
         // EnablePredictionControl sets it again on the next cast.
-        ClickCatchAllowed = 4;
+        ClickCatchAllowed = DefaultCatchAllowed;
         ClickCatchCount = 0;
         FishPredictionDone = false;
         ResetHitDots();
@@ -869,8 +867,7 @@ public class FishingTool : BasicObject
     public void ShuffleHitRegionPosition()
     {
         float x = UnityEngine.Random.Range(-0.4f, 0.4f);
-        Vector2 v = new Vector2(x, HitRegion.transform.localPosition.y);
-        HitRegion.transform.localPosition = v;
+        HitRegion.transform.localPosition = new Vector2(x, HitRegion.transform.localPosition.y);
     }
     #endregion
     #region Shake Wiggle bar while selecting

@@ -182,12 +182,12 @@ public class Player : MonoBehaviour {
             intance = this;
         }
         Debug.Log(intance);
-        SpriteAnim[] s = GetComponentsInChildren<SpriteAnim>();
+        SpriteAnim[] childAnims = GetComponentsInChildren<SpriteAnim>();
 
-        foreach (SpriteAnim t in s) {
+        foreach (SpriteAnim anim in childAnims) {
             // Every child SpriteAnim prepares its sprites here, before Start runs PlayerAwake and
             // the first Update drives them.
-            t.setupMainSprites();
+            anim.setupMainSprites();
         }
 
         // Sampled once. A controller plugged in later is not detected.
@@ -1019,7 +1019,7 @@ public class Player : MonoBehaviour {
                 setCurrentAnimation(2);
                
                 // The animation faces the cursor.
-                playerAnimation[2].dir = (Vector2)(GameManager.mainCameraMousePosition - transform.position);
+                playerAnimation[2].dir = GameManager.mainCameraMousePosition - transform.position;
 
                 AnimationValue(playerAnimation[0].dir.x, playerAnimation[0].dir.y, 3);
                 rigb.velocity = Vector2.zero;
@@ -1033,7 +1033,7 @@ public class Player : MonoBehaviour {
                 }
                 setCurrentAnimation(2);
 
-                playerAnimation[2].dir = (Vector2)(GameManager.mainCameraMousePosition - transform.position);
+                playerAnimation[2].dir = GameManager.mainCameraMousePosition - transform.position;
 
                 AnimationValue(playerAnimation[0].dir.x, playerAnimation[0].dir.y, 3);
                 rigb.velocity = Vector2.zero;
@@ -1041,7 +1041,7 @@ public class Player : MonoBehaviour {
             }
             else if (Input.GetMouseButtonUp(0) && selectionImage.color.Equals(Color.green) && !isShooting && Player_Energy > 0 || (playerAnimation[3].enabled && !playerAnimation[3].isEnd()) && !isShooting && !isGrabbing && !isWalking && Player_Energy > 0) {
                 setCurrentAnimation(3);
-                playerAnimation[3].dir = (Vector2)(GameManager.mainCameraMousePosition - transform.position);
+                playerAnimation[3].dir = GameManager.mainCameraMousePosition - transform.position;
 
                 AnimationValue(playerAnimation[0].dir.x, playerAnimation[0].dir.y, 3);
                 rigb.velocity = Vector2.zero;
@@ -1049,7 +1049,7 @@ public class Player : MonoBehaviour {
             }
             else if ((playerAnimation[4].enabled && !playerAnimation[4].isEnd()) && !isShooting && !isGrabbing && !isWalking) {
                 setCurrentAnimation(4);
-                playerAnimation[4].dir = (Vector2)(GameManager.mainCameraMousePosition - transform.position);
+                playerAnimation[4].dir = GameManager.mainCameraMousePosition - transform.position;
 
                 AnimationValue(playerAnimation[0].dir.x, playerAnimation[0].dir.y, 4);
                 rigb.velocity = Vector2.zero;
@@ -1063,7 +1063,7 @@ public class Player : MonoBehaviour {
                 }
                 else {
                     setCurrentAnimation(0);
-                    playerAnimation[0].dir = (Vector2)(GameManager.mainCameraMousePosition - transform.position);
+                    playerAnimation[0].dir = GameManager.mainCameraMousePosition - transform.position;
 
                     AnimationValue(playerAnimation[0].dir.x, playerAnimation[0].dir.y, 0);
                     rigb.velocity = Vector2.zero;
@@ -1423,14 +1423,14 @@ public class Player : MonoBehaviour {
         foreach (RaycastHit2D hit in hits)
         {
             if (hit != null && hit.collider != null && !hit.collider.gameObject.CompareTag("Player")) {
-                basicCharacter l = hit.collider.gameObject.GetComponent<basicCharacter>();
-                if (l != null) {
+                basicCharacter character = hit.collider.gameObject.GetComponent<basicCharacter>();
+                if (character != null) {
                     Debug.Log(transform.position.y - hit.point.y);
                     if (transform.position.y - hit.point.y >= 0) {
-                        l.setPlayerUpperLayer();
+                        character.setPlayerUpperLayer();
                     }
                     else {
-                        l.setPlayerLowerLayer();
+                        character.setPlayerLowerLayer();
                     }
                 }
             }
@@ -1830,7 +1830,7 @@ public class Player : MonoBehaviour {
     /// </summary>
     public void playPickUPAnimation() {
         setCurrentAnimation(4);
-        playerAnimation[4].dir = (Vector2)(GameManager.mainCameraMousePosition - transform.position);
+        playerAnimation[4].dir = GameManager.mainCameraMousePosition - transform.position;
         rigb.velocity = Vector2.zero;
 
 
@@ -1916,10 +1916,10 @@ public class Player : MonoBehaviour {
     /// <summary>
     /// Energy is only spent while a tool is held and no menu is open.
     /// </summary>
-    public void DecreseEnergy(int i) {
+    public void DecreseEnergy(int amount) {
         print("Current hud item ==>" + HUDBagPack.intance.currentSelectedHUDItem.getSaveString());
         if (HUDBagPack.intance.currentSelectedHUDItem.isTool && !GameManager.isMenuOpen) {
-            Player_Energy -= i;
+            Player_Energy -= amount;
         }
     }
     /// <summary>
