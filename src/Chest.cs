@@ -99,9 +99,9 @@ public class Chest : BasicObject {
             Vector2? pos=Player.intance.getPlayerActionPosition();
             if(pos.HasValue)
             {
-                // IsChestEmpty returns true when some slot holds an item, so this toast appears
+                // HasItems returns true when some slot holds an item, so this toast appears
                 // while the chest has contents, and pickup happens only when every slot is empty.
-                if(IsChestEmpty())
+                if(HasItems())
                 {
                     MessageToast.intance.showToast("Sorry this chest needs to be empty to add to inventory",2f,0.5f,0.25f);
                 } 
@@ -195,7 +195,7 @@ public class Chest : BasicObject {
         }
     }
 
-    public bool IsChestEmpty() {
+    public bool HasItems() {
         // True when any slot is not an empty string; a missing list or a null slot holds nothing.
         return items != null && !((Array.Find(items, (string s) => {
             return !string.IsNullOrEmpty(s);
