@@ -124,7 +124,7 @@ public class Chest : BasicObject {
                 Vector3Int posVec3=new Vector3Int((int)pos.Value.x,(int)pos.Value.y,0);
                 // Hits under the mouse on the place layer. Placement is allowed on an empty spot,
                 // or over a Pathway object.
-                RaycastHit2D rayH=Physics2D.CircleCast (Camera.main.ScreenToWorldPoint(Input.mousePosition), 0.1f, Vector2.zero, 0f,(int)Player.intance.placeLayerMask);
+                RaycastHit2D rayH=Physics2D.CircleCast (Camera.main.ScreenToWorldPoint(Input.mousePosition), 0.1f, Vector2.zero, 0f,Player.intance.placeLayerMask);
                 BasicObject objHit=null;
                 Debug.Log(rayH.collider);
                 if(rayH)

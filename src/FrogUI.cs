@@ -791,7 +791,7 @@ public class FrogUI : MonoBehaviour
 
         if (isItemSelected)
         {
-            selectedItemPosition = (Vector2)GameManager.uiCameraMousePosition;
+            selectedItemPosition = GameManager.uiCameraMousePosition;
             selectedItemPosition.x -= 0.05f;
             selectedItemPosition.y += 0.05f;
             selectedItemSprite.transform.position = selectedItemPosition;

@@ -387,7 +387,7 @@ public class MainMenuInventory : MonoBehaviour
         if (isItemSelected)
         {
             transform.gameObject.transform.Find("RightPanel").gameObject.SetActive(true);
-            selectedItemPosition = (Vector2)GameManager.uiCameraMousePosition;
+            selectedItemPosition = GameManager.uiCameraMousePosition;
             selectedItemPosition.x -= 0.05f;
             selectedItemPosition.y += 0.05f;
             selectedItemSprite.transform.position = selectedItemPosition;

@@ -830,7 +830,7 @@ public class WineUI : MonoBehaviour
         if (isItemSelected)
         {
             // The held icon follows the UI-camera mouse with a small offset up and to the left.
-            selectedItemPosition = (Vector2)GameManager.uiCameraMousePosition;
+            selectedItemPosition = GameManager.uiCameraMousePosition;
             selectedItemPosition.x = selectedItemPosition.x - .05f;
             selectedItemPosition.y = selectedItemPosition.y + .05f;
             selectedItemSprite.transform.position = selectedItemPosition;
