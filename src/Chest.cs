@@ -139,7 +139,7 @@ public class Chest : BasicObject {
                     tileHit=objHit!=null&&(objHit.basicType=="Object"&&objHit.basicId=="Pathway");
 
                 }
-                if(rayH.collider==null&& !colliderAvalible || ((rayH==true)==true&&colliderAvalible&&tileHit))
+                if(rayH.collider==null&& !colliderAvalible || (rayH&&colliderAvalible&&tileHit))
                 {
                     GameObject newlyPlaced =    GameManager.createObjectOnTileM( poss,basicType,basicId);
                     if(basicType=="Object"&&basicId=="Chest")
