@@ -134,21 +134,21 @@ public class ChestUI : MonoBehaviour {
 						bool isTransfered = false;
 						int chunk = temp.NoOfItem;
 						while (chunk > 0) {
-							HUDItem tempItem = chestItem.Find ((obj) => {
+							HUDItem targetSlot = chestItem.Find ((obj) => {
 								return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty));
 							});
-							if (tempItem == null) {
+							if (targetSlot == null) {
 								break;
 							}
 							// This caps the amount so the target never goes above BAG_MAX_LIMIT.
 							// For example, with a limit of 99, a target of 95 and a chunk of 10, 4
 							// are moved and 6 stay in the chunk.
-							int size = (tempItem.NoOfItem + chunk > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - tempItem.NoOfItem : chunk);
-							if (tempItem.isEmpty) {
-								tempItem.setSavaString (temp.getSaveString ());
-								tempItem.NoOfItem = size;
+							int size = (targetSlot.NoOfItem + chunk > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - targetSlot.NoOfItem : chunk);
+							if (targetSlot.isEmpty) {
+								targetSlot.setSavaString (temp.getSaveString ());
+								targetSlot.NoOfItem = size;
 							} else {
-								tempItem.NoOfItem += size;
+								targetSlot.NoOfItem += size;
 							}
 							chunk -= size;
 							isTransfered = true;
@@ -199,7 +199,7 @@ public class ChestUI : MonoBehaviour {
 													goto JUMP;
 												}
 											}
-											var tempItem = howerItem.getSaveString ();
+											var hoverData = howerItem.getSaveString ();
 											if (howerItem.itemType.Equals (lastSelect.itemType) && howerItem.itemId.Equals (lastSelect.itemId)) {
 												// Strict less-than: a merge that would reach exactly
 												// the limit is also refused. The units go back to
@@ -219,7 +219,7 @@ public class ChestUI : MonoBehaviour {
 												// strings.
 												howerItem.setSavaString (selectedItem);
 												selectedItem = string.Empty;
-												lastSelect.setSavaString (tempItem);
+												lastSelect.setSavaString (hoverData);
 											}
 										JUMP:
 											;
@@ -243,7 +243,7 @@ public class ChestUI : MonoBehaviour {
 											goto JUMP;
 										}
 									}
-									var tempItem = howerItem.getSaveString ();
+									var hoverData = howerItem.getSaveString ();
 									if (howerItem.itemType.Equals (lastSelect.itemType) && howerItem.itemId.Equals (lastSelect.itemId)) {
 										if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT) {
 											howerItem.NoOfItem += noOfSelectedItem;
@@ -257,7 +257,7 @@ public class ChestUI : MonoBehaviour {
 									} else {
 										howerItem.setSavaString (selectedItem);
 										selectedItem = string.Empty;
-										lastSelect.setSavaString (tempItem);
+										lastSelect.setSavaString (hoverData);
 									}
 								JUMP:
 									;
@@ -336,25 +336,25 @@ public class ChestUI : MonoBehaviour {
 						var secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
 						int chunk = temp.NoOfItem;
 						while (chunk > 0) {
-							HUDItem tempItem = null;
+							HUDItem targetSlot = null;
 							if (firstBag) {
-								tempItem = inventoryItems.Find ((obj) => {
+								targetSlot = inventoryItems.Find ((obj) => {
 									return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) < firstBagLimit));
 								});
 							} else {
-								tempItem = inventoryItems.Find ((obj) => {
+								targetSlot = inventoryItems.Find ((obj) => {
 									return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) >= 14 && inventoryItems.IndexOf (obj) < secondBagLimit));
 								});
 							}
-							if (tempItem == null) {
+							if (targetSlot == null) {
 								break;
 							}
-							int size = (tempItem.NoOfItem + chunk > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - tempItem.NoOfItem : chunk);
-							if (tempItem.isEmpty) {
-								tempItem.setSavaString (temp.getSaveString ());
-								tempItem.NoOfItem = size;
+							int size = (targetSlot.NoOfItem + chunk > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - targetSlot.NoOfItem : chunk);
+							if (targetSlot.isEmpty) {
+								targetSlot.setSavaString (temp.getSaveString ());
+								targetSlot.NoOfItem = size;
 							} else {
-								tempItem.NoOfItem += size;
+								targetSlot.NoOfItem += size;
 							}
 							chunk -= size;
 							isTransfered = true;
@@ -397,7 +397,7 @@ public class ChestUI : MonoBehaviour {
 												goto JUMP;
 											}
 										}
-										var tempItem = howerItem.getSaveString ();
+										var hoverData = howerItem.getSaveString ();
 										if (howerItem.itemType.Equals (lastSelect.itemType) && howerItem.itemId.Equals (lastSelect.itemId)) {
 											if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT) {
 												howerItem.NoOfItem += noOfSelectedItem;
@@ -407,7 +407,7 @@ public class ChestUI : MonoBehaviour {
 										} else {
 											howerItem.setSavaString (selectedItem);
 											selectedItem = string.Empty;
-											lastSelect.setSavaString (tempItem);  
+											lastSelect.setSavaString (hoverData);  
 										}
 									JUMP:
 										;
@@ -425,7 +425,7 @@ public class ChestUI : MonoBehaviour {
 											goto JUMP;
 										}
 									}
-									var tempItem = howerItem.getSaveString ();
+									var hoverData = howerItem.getSaveString ();
 									if (howerItem.itemType.Equals (lastSelect.itemType) && howerItem.itemId.Equals (lastSelect.itemId)) {
 										if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT) {
 											howerItem.NoOfItem += noOfSelectedItem;
@@ -435,7 +435,7 @@ public class ChestUI : MonoBehaviour {
 									} else {
 										howerItem.setSavaString (selectedItem);
 										selectedItem = string.Empty;
-										lastSelect.setSavaString (tempItem);
+										lastSelect.setSavaString (hoverData);
 
 									}
 								JUMP:
@@ -537,16 +537,16 @@ public class ChestUI : MonoBehaviour {
 			selectedItemPosition.y += 0.05f;
 			selectedItemSprite.transform.position = selectedItemPosition;
 
-			int tempNOI = 0;
+			int selectedCount = 0;
 			if (lastSelect != null) {
-				tempNOI = noOfSelectedItem;
+				selectedCount = noOfSelectedItem;
 				DataHUDItem currentSelected = JsonUtility.FromJson<DataHUDItem> (selectedItem);
 				// The source slot shows what is left: for example, with 10 stored and 3 picked, it
 				// shows 7. Rewriting this every frame keeps the count right after right-click
 				// increments.
-				lastSelect.NoOfItem = currentSelected.noOfItem - tempNOI;
+				lastSelect.NoOfItem = currentSelected.noOfItem - selectedCount;
 			}
-			selectedItemSprite.GetComponentInChildren<UILabel> ().text = string.Empty + tempNOI;
+			selectedItemSprite.GetComponentInChildren<UILabel> ().text = string.Empty + selectedCount;
 			// Modifier flags are not refreshed during a drag, so the split mode chosen at pick-up
 			// holds until release.
 			return;
@@ -623,12 +623,12 @@ public class ChestUI : MonoBehaviour {
 		for (int i = 0; i < inventoryItems.Count; i++) {
 			mainInventoryItems [i].setSavaString (inventoryItems [i].getSaveString ());
 		}
-		string[] tempItem = new string[chestItem.Count];
+		string[] chestSaveStrings = new string[chestItem.Count];
 		for (int i = 0; i < chestItem.Count; i++) {
 			// Empty slots are reported as empty strings, the same form OnLoadItem accepts.
-			tempItem[i] = chestItem [i].isEmpty ? string.Empty : chestItem [i].getSaveString ();
+			chestSaveStrings[i] = chestItem [i].isEmpty ? string.Empty : chestItem [i].getSaveString ();
 		}
-		onChestUIClose.Invoke (tempItem);
+		onChestUIClose.Invoke (chestSaveStrings);
 	}
 
 	/// <summary>
