@@ -247,7 +247,7 @@ public class WineUI : MonoBehaviour
                                             }
                                             else
                                             {
-                                                string temp1 = howerItem.getSaveString();
+                                                string hoverData = howerItem.getSaveString();
                                                 // The same type and id merge only if the sum stays
                                                 // below BAG_MAX_LIMIT. Otherwise the held count is
                                                 // added back to the source slot.
@@ -274,7 +274,7 @@ public class WineUI : MonoBehaviour
                                                     // go to the source.
                                                     howerItem.setSavaString(selectedItem);
                                                     selectedItem = string.Empty;
-                                                    lastSelect.setSavaString(temp1);
+                                                    lastSelect.setSavaString(hoverData);
                                                 }
                                             }
                                         }
@@ -302,7 +302,7 @@ public class WineUI : MonoBehaviour
                                     }
                                     else
                                     {
-                                        string temp1 = howerItem.getSaveString();
+                                        string hoverData = howerItem.getSaveString();
                                         if (howerItem.itemType.Equals(lastSelect.itemType) && lastSelect.itemType.Contains("DeadFruit") && howerItem.itemId.Equals(lastSelect.itemId))
                                         {
                                             if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT)
@@ -322,7 +322,7 @@ public class WineUI : MonoBehaviour
                                         {
                                             howerItem.setSavaString(selectedItem);
                                             selectedItem = string.Empty;
-                                            lastSelect.setSavaString(temp1);
+                                            lastSelect.setSavaString(hoverData);
                                         }
                                     }
                                 }
@@ -354,11 +354,11 @@ public class WineUI : MonoBehaviour
                     // non-tool slots whose prefab loads as a BasicObject.
                     if (!temp.isEmpty && !temp.isTool)
                     {
-                        BasicObject temp1 = Resources.Load<BasicObject>(temp.itemType + "\\" + temp.itemId);
-                        if (temp1 != null)
+                        BasicObject basic = Resources.Load<BasicObject>(temp.itemType + "\\" + temp.itemId);
+                        if (basic != null)
                         {
                             temp.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1.1f, 1.1f, 0);
-                            resetHIDDetail(temp.transform, temp1.hudInformation, temp);
+                            resetHIDDetail(temp.transform, basic.hudInformation, temp);
                         }
 
                         // Holding the right button while hovering picks the slot up at once.
@@ -519,7 +519,7 @@ public class WineUI : MonoBehaviour
                                         }
                                         else
                                         {
-                                            string temp1 = howerItem.getSaveString();
+                                            string hoverData = howerItem.getSaveString();
 
                                             print(howerItem.itemType);
                                             if (howerItem.itemType.Equals(lastSelect.itemType) && lastSelect.itemType.Contains("DeadFruit") && howerItem.itemId.Equals(lastSelect.itemId))
@@ -541,7 +541,7 @@ public class WineUI : MonoBehaviour
                                             {
                                                 howerItem.setSavaString(selectedItem);
                                                 selectedItem = string.Empty;
-                                                lastSelect.setSavaString(temp1);
+                                                lastSelect.setSavaString(hoverData);
                                             }
                                         }
                                     }
@@ -563,7 +563,7 @@ public class WineUI : MonoBehaviour
                                     }
                                     else
                                     {
-                                        string temp1 = howerItem.getSaveString();
+                                        string hoverData = howerItem.getSaveString();
                                         if (howerItem.itemType.Equals(lastSelect.itemType) && lastSelect.itemType.Contains("DeadFruit") && howerItem.itemId.Equals(lastSelect.itemId))
                                         {
                                             if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT)
@@ -583,7 +583,7 @@ public class WineUI : MonoBehaviour
                                         {
                                             howerItem.setSavaString(selectedItem);
                                             selectedItem = string.Empty;
-                                            lastSelect.setSavaString(temp1);
+                                            lastSelect.setSavaString(hoverData);
                                         }
                                     }
                                 }
@@ -609,10 +609,10 @@ public class WineUI : MonoBehaviour
                 {
                     if (!temp.isEmpty && !temp.isTool)
                     {
-                        BasicObject temp1 = Resources.Load<BasicObject>(temp.itemType + "\\" + temp.itemId);
-                        if (temp1 != null)
+                        BasicObject basic = Resources.Load<BasicObject>(temp.itemType + "\\" + temp.itemId);
+                        if (basic != null)
                         {
-                            resetHIDDetail(temp.transform, temp1.hudInformation, temp);
+                            resetHIDDetail(temp.transform, basic.hudInformation, temp);
                             temp.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1.1f, 1.1f, 0);
                         }
 
