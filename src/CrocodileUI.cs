@@ -306,7 +306,7 @@ public class CrocodileUI : MonoBehaviour
 									}
 									else
 									{
-										string saveString2 = this.howerItem.getSaveString();
+										string saveString = this.howerItem.getSaveString();
 										if (this.howerItem.itemType.Equals(this.lastSelect.itemType) && this.howerItem.itemId.Equals(this.lastSelect.itemId))
 										{
 											if (this.howerItem.NoOfItem + this.noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT)
@@ -326,7 +326,7 @@ public class CrocodileUI : MonoBehaviour
 										{
 											this.howerItem.setSavaString(this.selectedItem);
 											this.selectedItem = string.Empty;
-											this.lastSelect.setSavaString(saveString2);
+											this.lastSelect.setSavaString(saveString);
 										}
 									}
 								}
@@ -541,7 +541,7 @@ public class CrocodileUI : MonoBehaviour
 									}
 									else
 									{
-										string saveString2 = this.howerItem.getSaveString();
+										string saveString = this.howerItem.getSaveString();
 										if (this.howerItem.itemType.Equals(this.lastSelect.itemType) && this.howerItem.itemId.Equals(this.lastSelect.itemId))
 										{
 											if (this.howerItem.NoOfItem + this.noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT)
@@ -561,7 +561,7 @@ public class CrocodileUI : MonoBehaviour
 										{
 											this.howerItem.setSavaString(this.selectedItem);
 											this.selectedItem = string.Empty;
-											this.lastSelect.setSavaString(saveString2);
+											this.lastSelect.setSavaString(saveString);
 										}
 									}
 								}
