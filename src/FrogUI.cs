@@ -199,9 +199,9 @@ public class FrogUI : MonoBehaviour
 
 
                                     firstBag = HUDItem.firstBagTypes.Contains(lastSelect.itemType);
-                                    int current_last_item_index = inventoryItems.IndexOf(howerItem);
+                                    int hoverIndex = inventoryItems.IndexOf(howerItem);
 
-                                    if ((firstBag && current_last_item_index < firstBagLimit) || (!firstBag && current_last_item_index >= 14 && (current_last_item_index < secondBagLimit)))
+                                    if ((firstBag && hoverIndex < firstBagLimit) || (!firstBag && hoverIndex >= 14 && (hoverIndex < secondBagLimit)))
                                     {
                                         // Dropping with Right or Shift on an empty slot places
                                         // only the held count. The rest stays in the source
