@@ -217,7 +217,7 @@ public class MainMenuInventory : MonoBehaviour
                                 }
                                 else
                                 {
-                                    string temp = howerItem.getSaveString();
+                                    string hoverData = howerItem.getSaveString();
                                     // The same item merges only while the total stays below
                                     // BAG_MAX_LIMIT, and a source left with none is emptied as
                                     // the trash bin empties it. Otherwise the held count goes back
@@ -245,7 +245,7 @@ public class MainMenuInventory : MonoBehaviour
                                         // the source takes the target's old contents.
                                         howerItem.setSavaString(selectedItem);
                                         selectedItem = string.Empty;
-                                        lastSelect.setSavaString(temp);
+                                        lastSelect.setSavaString(hoverData);
                                     }
                                 }
                             }
