@@ -180,13 +180,13 @@ public class ChestUI : MonoBehaviour {
 								// to 14+SecondBagSize.
 								bool firstBag = HUDItem.firstBagTypes.Contains (lastSelect.itemType);
 								var firstBagLimit = HUDBagPack.intance.FirstBagSize ;
-								var secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+								var secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
 								var hoverItemIndex = inventoryItems.IndexOf (howerItem);
 								if (inventoryItems.Contains (howerItem)) {
-									if (((firstBag) && (hoverItemIndex < firstBagLimit)) || ((!firstBag) && (hoverItemIndex >= 14) && (hoverItemIndex < secondBagLimit))) {
+									if (((firstBag) && (hoverItemIndex < firstBagLimit)) || ((!firstBag) && (hoverItemIndex >= HUDBagPack.SECOND_BAG_START) && (hoverItemIndex < secondBagLimit))) {
 										firstBag = HUDItem.firstBagTypes.Contains (lastSelect.itemType);
 										var keepHoverItemIndex = inventoryItems.IndexOf (howerItem);
-										if (((firstBag) && (keepHoverItemIndex < firstBagLimit)) || ((!firstBag) && (keepHoverItemIndex >= 14) && (keepHoverItemIndex < secondBagLimit))) {
+										if (((firstBag) && (keepHoverItemIndex < firstBagLimit)) || ((!firstBag) && (keepHoverItemIndex >= HUDBagPack.SECOND_BAG_START) && (keepHoverItemIndex < secondBagLimit))) {
 											if (howerItem.isEmpty) {
 												// A right or shift drag onto an empty slot places
 												// only the picked count. The remainder stays in
@@ -333,7 +333,7 @@ public class ChestUI : MonoBehaviour {
 						// item's bag range. Matching stacks, however, are accepted from any index.
 						bool firstBag = HUDItem.firstBagTypes.Contains (temp.itemType);
 						var firstBagLimit = HUDBagPack.intance.FirstBagSize ;
-						var secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+						var secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
 						int chunk = temp.NoOfItem;
 						while (chunk > 0) {
 							HUDItem targetSlot = null;
@@ -343,7 +343,7 @@ public class ChestUI : MonoBehaviour {
 								});
 							} else {
 								targetSlot = inventoryItems.Find ((obj) => {
-									return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) >= 14 && inventoryItems.IndexOf (obj) < secondBagLimit));
+									return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) >= HUDBagPack.SECOND_BAG_START && inventoryItems.IndexOf (obj) < secondBagLimit));
 								});
 							}
 							if (targetSlot == null) {
@@ -381,14 +381,14 @@ public class ChestUI : MonoBehaviour {
 							if (howerItem != null && !howerItem.Equals (lastSelect)) {
 								bool firstBag = HUDItem.firstBagTypes.Contains (lastSelect.itemType);
 								var firstBagLimit = HUDBagPack.intance.FirstBagSize ;
-								var secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+								var secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
 								print ("Bag Limits ===>" + firstBagLimit + "secondBagLimit==>" + secondBagLimit);
 								var hoverItemIndex = inventoryItems.IndexOf (howerItem);
 								if (inventoryItems.Contains (howerItem)) {
 									print ("inside farming hoverItemIndex" + hoverItemIndex);
 									print ("===> (firstBag && hoverItemIndex < firstBagLimit) " + ((firstBag) && (hoverItemIndex < firstBagLimit)));
-									print ("===> (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit) " + ((!firstBag) && (hoverItemIndex >= 14) && (hoverItemIndex < secondBagLimit)));
-									if (((firstBag) && (hoverItemIndex < firstBagLimit)) || ((!firstBag) && (hoverItemIndex >= 14) && (hoverItemIndex < secondBagLimit))) {
+									print ("===> (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit) " + ((!firstBag) && (hoverItemIndex >= HUDBagPack.SECOND_BAG_START) && (hoverItemIndex < secondBagLimit)));
+									if (((firstBag) && (hoverItemIndex < firstBagLimit)) || ((!firstBag) && (hoverItemIndex >= HUDBagPack.SECOND_BAG_START) && (hoverItemIndex < secondBagLimit))) {
 										if (howerItem.isEmpty) {
 											if (isRightClick || isShiftClicked) {
 												howerItem.setSavaString (selectedItem);
@@ -644,7 +644,7 @@ public class ChestUI : MonoBehaviour {
 			}
 		}
 		for (int i = 21; i < 28; i++) {
-			if (i < 14 + HUDBagPack.intance.SecondBagSize) {
+			if (i < HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize) {
 				inventoryItems [i].GetComponent<UISprite> ().color = Color.white;
 			} else {
 				inventoryItems [i].GetComponent<UISprite> ().color = Color.black;

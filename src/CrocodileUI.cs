@@ -240,14 +240,14 @@ public class CrocodileUI : MonoBehaviour
 							{
 								bool firstBag = HUDItem.firstBagTypes.Contains(this.lastSelect.itemType);
 								int firstBagLimit = HUDBagPack.intance.FirstBagSize;
-								int secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+								int secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
 								int hoverItemIndex = this.inventoryItems.IndexOf(this.howerItem);
 								bool inInventory = this.inventoryItems.Contains(this.howerItem);
 								if (inInventory)
 								{
 									// A drop into an inventory slot outside the bag allowed for
 									// the item's type sends the item back to its source slot.
-									if ((firstBag && hoverItemIndex < firstBagLimit) || (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit))
+									if ((firstBag && hoverItemIndex < firstBagLimit) || (!firstBag && hoverItemIndex >= HUDBagPack.SECOND_BAG_START && hoverItemIndex < secondBagLimit))
 									{
 										string saveString;
 										// A split (right-click or shift) dropped into an empty
@@ -411,7 +411,7 @@ public class CrocodileUI : MonoBehaviour
 						bool moved = false;
 						bool firstBag = HUDItem.firstBagTypes.Contains(temp.itemType);
 						int firstBagLimit = HUDBagPack.intance.FirstBagSize;
-						int secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+						int secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
 						int remaining = temp.NoOfItem;
 						while (remaining > 0)
 						{
@@ -427,7 +427,7 @@ public class CrocodileUI : MonoBehaviour
 								// Other types may only go into empty slots from 14 up to 14 +
 								// SecondBagSize, so the inventory list is laid out as the first
 								// bag at 0 to 13 and the second bag at 14 to 27.
-								targetSlot = this.inventoryItems.Find((HUDItem obj) => (obj.itemType.Equals(temp.itemType) && obj.itemId.Equals(temp.itemId) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && this.inventoryItems.IndexOf(obj) >= 14 && this.inventoryItems.IndexOf(obj) < secondBagLimit));
+								targetSlot = this.inventoryItems.Find((HUDItem obj) => (obj.itemType.Equals(temp.itemType) && obj.itemId.Equals(temp.itemId) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && this.inventoryItems.IndexOf(obj) >= HUDBagPack.SECOND_BAG_START && this.inventoryItems.IndexOf(obj) < secondBagLimit));
 							}
 							if (targetSlot == null)
 							{
@@ -476,7 +476,7 @@ public class CrocodileUI : MonoBehaviour
 							{
 								bool firstBag = HUDItem.firstBagTypes.Contains(this.lastSelect.itemType);
 								int firstBagLimit = HUDBagPack.intance.FirstBagSize;
-								int secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+								int secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
 								UnityEngine.Debug.Log(string.Concat(new object[]
 								{
 									"Bag Limits ===>",
@@ -489,8 +489,8 @@ public class CrocodileUI : MonoBehaviour
 								{
 									UnityEngine.Debug.Log("inside farming hoverItemIndex" + hoverItemIndex);
 									UnityEngine.Debug.Log("===> (firstBag && hoverItemIndex < firstBagLimit) " + (firstBag && hoverItemIndex < firstBagLimit));
-									UnityEngine.Debug.Log("===> (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit) " + (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit));
-									if ((firstBag && hoverItemIndex < firstBagLimit) || (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit))
+									UnityEngine.Debug.Log("===> (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit) " + (!firstBag && hoverItemIndex >= HUDBagPack.SECOND_BAG_START && hoverItemIndex < secondBagLimit));
+									if ((firstBag && hoverItemIndex < firstBagLimit) || (!firstBag && hoverItemIndex >= HUDBagPack.SECOND_BAG_START && hoverItemIndex < secondBagLimit))
 									{
 										string saveString;
 										if (this.howerItem.isEmpty && (this.isRightClick || this.isShiftClicked))
@@ -1039,7 +1039,7 @@ public class CrocodileUI : MonoBehaviour
 		}
 		for (int i = 21; i < 28; i++)
 		{
-			if (i < 14 + HUDBagPack.intance.SecondBagSize)
+			if (i < HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize)
 			{
 				this.inventoryItems[i].GetComponent<UISprite>().color = UnityEngine.Color.white;
 			}

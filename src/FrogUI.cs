@@ -185,7 +185,7 @@ public class FrogUI : MonoBehaviour
                         {
                             bool firstBag = HUDItem.firstBagTypes.Contains(lastSelect.itemType);
                             int firstBagLimit = HUDBagPack.intance.FirstBagSize;
-                            int secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+                            int secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
 
                             int hoverItemIndex = inventoryItems.IndexOf(howerItem);
                             if (inventoryItems.Contains(howerItem))
@@ -194,14 +194,14 @@ public class FrogUI : MonoBehaviour
                                 // second. Only the first FirstBagSize slots of bag one and
                                 // 14..(14+SecondBagSize-1) of bag two are usable. With
                                 // SecondBagSize 7, that is indices 14..20.
-                                if ((firstBag && hoverItemIndex < firstBagLimit) || (!firstBag && (hoverItemIndex >= 14) && (hoverItemIndex < secondBagLimit)))
+                                if ((firstBag && hoverItemIndex < firstBagLimit) || (!firstBag && (hoverItemIndex >= HUDBagPack.SECOND_BAG_START) && (hoverItemIndex < secondBagLimit)))
                                 {
 
 
                                     firstBag = HUDItem.firstBagTypes.Contains(lastSelect.itemType);
                                     int hoverIndex = inventoryItems.IndexOf(howerItem);
 
-                                    if ((firstBag && hoverIndex < firstBagLimit) || (!firstBag && hoverIndex >= 14 && (hoverIndex < secondBagLimit)))
+                                    if ((firstBag && hoverIndex < firstBagLimit) || (!firstBag && hoverIndex >= HUDBagPack.SECOND_BAG_START && (hoverIndex < secondBagLimit)))
                                     {
                                         // Dropping with Right or Shift on an empty slot places
                                         // only the held count. The rest stays in the source
@@ -376,7 +376,7 @@ public class FrogUI : MonoBehaviour
                         // only accepted inside that bag's unlocked index range.
                         bool firstBag = HUDItem.firstBagTypes.Contains(item.itemType);
                         int firstBagLimit = HUDBagPack.intance.FirstBagSize;
-                        int secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+                        int secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
                         int quentity = item.NoOfItem;
                         while (quentity > 0)
                         {
@@ -387,7 +387,7 @@ public class FrogUI : MonoBehaviour
                             }
                             else
                             {
-                                inventoryItem = this.inventoryItems.Find(obj => obj.itemType.Equals(item.itemType) && obj.itemId.Equals(item.itemId) && (obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && (this.inventoryItems.IndexOf(obj) >= 14 && this.inventoryItems.IndexOf(obj) < secondBagLimit)));
+                                inventoryItem = this.inventoryItems.Find(obj => obj.itemType.Equals(item.itemType) && obj.itemId.Equals(item.itemId) && (obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && (this.inventoryItems.IndexOf(obj) >= HUDBagPack.SECOND_BAG_START && this.inventoryItems.IndexOf(obj) < secondBagLimit)));
                             }
                             if (inventoryItem == null)
                                 break;
@@ -437,7 +437,7 @@ public class FrogUI : MonoBehaviour
                         {
                             bool firstBag = HUDItem.firstBagTypes.Contains(lastSelect.itemType);
                             int firstBagLimit = HUDBagPack.intance.FirstBagSize;
-                            int secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+                            int secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
 
                             print("Bag Limits ===>" + firstBagLimit + "secondBagLimit==>" + secondBagLimit);
                             int hoverItemIndex = inventoryItems.IndexOf(howerItem);
@@ -446,8 +446,8 @@ public class FrogUI : MonoBehaviour
                                 print("inside farming hoverItemIndex" + hoverItemIndex);
 
                                 print("===> (firstBag && hoverItemIndex < firstBagLimit) " + (firstBag && hoverItemIndex < firstBagLimit));
-                                print("===> (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit) " + (!firstBag && hoverItemIndex >= 14 && (hoverItemIndex < secondBagLimit)));
-                                if ((firstBag && hoverItemIndex < firstBagLimit) || ((!firstBag && hoverItemIndex >= 14) && (hoverItemIndex < secondBagLimit)))
+                                print("===> (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit) " + (!firstBag && hoverItemIndex >= HUDBagPack.SECOND_BAG_START && (hoverItemIndex < secondBagLimit)));
+                                if ((firstBag && hoverItemIndex < firstBagLimit) || ((!firstBag && hoverItemIndex >= HUDBagPack.SECOND_BAG_START) && (hoverItemIndex < secondBagLimit)))
                                 {
                                     if (howerItem.isEmpty && (isRightClick || isShiftClicked))
                                     {
@@ -952,7 +952,7 @@ public class FrogUI : MonoBehaviour
 
         for (int i = (7 + 14); i < (14 + 14); i++)
         {
-            if (i < 14 + HUDBagPack.intance.SecondBagSize)
+            if (i < HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize)
             {
                 inventoryItems[i].GetComponent<UISprite>().color = Color.white;
             }

@@ -203,9 +203,9 @@ public class MainMenuInventory : MonoBehaviour
                             // 23.
                             bool isfirstBag = HUDItem.firstBagTypes.Contains(lastSelect.itemType);
                             int firstBagSize = HUDBagPack.intance.FirstBagSize;
-                            int secondBagSize = 14 + HUDBagPack.intance.SecondBagSize;
+                            int secondBagSize = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
                             int index = inventoryMenuItems.IndexOf(howerItem);
-                            if ((isfirstBag && index < firstBagSize) || (!isfirstBag && index >= 14 && index < secondBagSize))
+                            if ((isfirstBag && index < firstBagSize) || (!isfirstBag && index >= HUDBagPack.SECOND_BAG_START && index < secondBagSize))
                             {
                                 // A split pickup dropped on an empty slot places only the held
                                 // count.
@@ -514,7 +514,7 @@ public class MainMenuInventory : MonoBehaviour
 
         for (int i = 21; i < 28; i++)
         {
-            if (i < 14 + HUDBagPack.intance.SecondBagSize)
+            if (i < HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize)
             {
                 inventoryMenuItems[i].GetComponent<UISprite>().color = Color.white;
             }

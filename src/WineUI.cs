@@ -222,18 +222,18 @@ public class WineUI : MonoBehaviour
                                 // Types in firstBagTypes may only enter the first bag.
                                 bool firstBag = HUDItem.firstBagTypes.Contains(lastSelect.itemType);
                                 int firstBagLimit = HUDBagPack.intance.FirstBagSize;
-                                int secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+                                int secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
                                 int hoverItemIndex = inventoryItems.IndexOf(howerItem);
                                 if (inventoryItems.Contains(howerItem))
                                 {
                                     // A drop outside the bag this type belongs to, or onto a
                                     // locked slot, returns the held item to its source.
-                                    if ((firstBag && hoverItemIndex < firstBagLimit) || (!firstBag && (hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit)))
+                                    if ((firstBag && hoverItemIndex < firstBagLimit) || (!firstBag && (hoverItemIndex >= HUDBagPack.SECOND_BAG_START && hoverItemIndex < secondBagLimit)))
                                     {
                                         //CHECKING FOR swiping
                                         firstBag = HUDItem.firstBagTypes.Contains(lastSelect.itemType);
                                         hoverItemIndex = inventoryItems.IndexOf(howerItem);
-                                        if ((firstBag && hoverItemIndex < firstBagLimit) || (!firstBag && (hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit)))
+                                        if ((firstBag && hoverItemIndex < firstBagLimit) || (!firstBag && (hoverItemIndex >= HUDBagPack.SECOND_BAG_START && hoverItemIndex < secondBagLimit)))
                                         {
                                             // A right or Shift drop onto an empty slot places only
                                             // the held count. The rest stays in the source,
@@ -422,7 +422,7 @@ public class WineUI : MonoBehaviour
                         bool added = false;
                         bool firstBag = HUDItem.firstBagTypes.Contains(temp.itemType);
                         int firstBagLimit = HUDBagPack.intance.FirstBagSize;
-                        int secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+                        int secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
                         int counter = temp.NoOfItem;
                         while (counter > 0)
                         {
@@ -435,7 +435,7 @@ public class WineUI : MonoBehaviour
                             }
                             else
                             {
-                                availableSlot = inventoryItems.Find(obj => (obj.itemType.Equals(temp.itemType) && obj.itemId.Equals(temp.itemId) && (obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT)) || (obj.isEmpty && (inventoryItems.IndexOf(obj) >= 14 && inventoryItems.IndexOf(obj) < secondBagLimit)));
+                                availableSlot = inventoryItems.Find(obj => (obj.itemType.Equals(temp.itemType) && obj.itemId.Equals(temp.itemId) && (obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT)) || (obj.isEmpty && (inventoryItems.IndexOf(obj) >= HUDBagPack.SECOND_BAG_START && inventoryItems.IndexOf(obj) < secondBagLimit)));
                             }
 
                             if (availableSlot == null)
@@ -495,7 +495,7 @@ public class WineUI : MonoBehaviour
                             {
                                 bool firstBag = HUDItem.firstBagTypes.Contains(lastSelect.itemType);
                                 int firstBagLimit = HUDBagPack.intance.FirstBagSize;
-                                int secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+                                int secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
 
                                 print("Bag Limits ===>" + firstBagLimit + "secondBagLimit==>" + secondBagLimit);
 
@@ -504,12 +504,12 @@ public class WineUI : MonoBehaviour
                                 {
                                     print("inside farming hoverItemIndex" + hoverItemIndex);
                                     print("===> (firstBag && hoverItemIndex < firstBagLimit) " + (firstBag && hoverItemIndex < firstBagLimit));
-                                    print("===> (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit) " + (!firstBag && (hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit)));
+                                    print("===> (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit) " + (!firstBag && (hoverItemIndex >= HUDBagPack.SECOND_BAG_START && hoverItemIndex < secondBagLimit)));
 
                                     // Wine follows the same bag rule as other items: the bag is
                                     // chosen by firstBagTypes, and the second bag starts at index
                                     // 14.
-                                    if ((firstBag && hoverItemIndex < firstBagLimit) || (!firstBag && (hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit)))
+                                    if ((firstBag && hoverItemIndex < firstBagLimit) || (!firstBag && (hoverItemIndex >= HUDBagPack.SECOND_BAG_START && hoverItemIndex < secondBagLimit)))
                                     {
                                         if (howerItem.isEmpty && (isRightClick || isShiftClicked))
                                         {
@@ -1003,7 +1003,7 @@ public class WineUI : MonoBehaviour
         {
             // The second bag is unlocked up to index 14 + SecondBagSize. SecondBagSize 10 unlocks
             // 21 to 23 of this range.
-            if (i < (14 + HUDBagPack.intance.SecondBagSize))
+            if (i < (HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize))
             {
                 inventoryItems[i].GetComponent<UISprite>().color = Color.white;
             }
