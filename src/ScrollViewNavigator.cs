@@ -73,14 +73,12 @@ public class ScrollViewNavigator : MonoBehaviour
 
     public void Next()
     {
-        var v = Mathf.Clamp(scrollBar.value + (scrollAmount * scrollItem), 0, 1f);
-        scrollBar.value = v;
+        scrollBar.value = Mathf.Clamp(scrollBar.value + (scrollAmount * scrollItem), 0, 1f);
     }
 
     public void Prev()
     {
-        var v = Mathf.Clamp(scrollBar.value - (scrollAmount * scrollItem), 0, 1f);
-        scrollBar.value = v;
+        scrollBar.value = Mathf.Clamp(scrollBar.value - (scrollAmount * scrollItem), 0, 1f);
     }
 
 }
