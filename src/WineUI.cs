@@ -121,40 +121,40 @@ public class WineUI : MonoBehaviour
         //ADD LISTENER TO INVENTORY ITEM
         for (int i = 0; i < inventoryItems.Count; i++)
         {
-            HUDItem temp = inventoryItems[i];
+            HUDItem item = inventoryItems[i];
 
-            if (!temp.isTool && temp.GetComponent<UIEventTrigger>() != null)
+            if (!item.isTool && item.GetComponent<UIEventTrigger>() != null)
             {
                 //REMOVE OLD EVENT LISTNER                
-                temp.GetComponent<UIEventTrigger>().onDragStart.Clear();
-                temp.GetComponent<UIEventTrigger>().onDrag.Clear();
-                temp.GetComponent<UIEventTrigger>().onDragEnd.Clear();
-                temp.GetComponent<UIEventTrigger>().onDragOut.Clear();
-                temp.GetComponent<UIEventTrigger>().onDoubleClick.Clear();
-                temp.GetComponent<UIEventTrigger>().onHoverOver.Clear();
-                temp.GetComponent<UIEventTrigger>().onHoverOut.Clear();
-                temp.GetComponent<UIEventTrigger>().onDragOver.Clear();
+                item.GetComponent<UIEventTrigger>().onDragStart.Clear();
+                item.GetComponent<UIEventTrigger>().onDrag.Clear();
+                item.GetComponent<UIEventTrigger>().onDragEnd.Clear();
+                item.GetComponent<UIEventTrigger>().onDragOut.Clear();
+                item.GetComponent<UIEventTrigger>().onDoubleClick.Clear();
+                item.GetComponent<UIEventTrigger>().onHoverOver.Clear();
+                item.GetComponent<UIEventTrigger>().onHoverOut.Clear();
+                item.GetComponent<UIEventTrigger>().onDragOver.Clear();
 
                 //ADD NEW EVENT LISTENS
-                EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onDragOver, () => { howerItem = temp; });
+                EventDelegate.Add(item.GetComponent<UIEventTrigger>().onDragOver, () => { howerItem = item; });
 
-                temp.GetComponent<UIEventTrigger>().onPress.Clear();
-                EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onPress, () =>
+                item.GetComponent<UIEventTrigger>().onPress.Clear();
+                EventDelegate.Add(item.GetComponent<UIEventTrigger>().onPress, () =>
                 {
                     pressTime = Time.time;
-                    pressedItem = temp;
+                    pressedItem = item;
                     // Ctrl-press moves the whole stack into the chest. It is blocked while
                     // fermenting so fruit cannot be added to a running batch.
-                    if (ctrlClicked && temp.NoOfItem > 0 && !ferment)
+                    if (ctrlClicked && item.NoOfItem > 0 && !ferment)
                     {
                         bool added = false;
-                        int counter = temp.NoOfItem;
+                        int counter = item.NoOfItem;
                         while (counter > 0)
                         {
                             // The first chest slot that fits is used: either the same type and id
                             // below BAG_MAX_LIMIT, or any empty slot. The loop ends when
                             // everything is placed or no slot is left.
-                            HUDItem availableSlot = chestItem.Find(obj => (obj.itemType.Equals(temp.itemType) && obj.itemId.Equals(temp.itemId) && (obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT)) || obj.isEmpty);
+                            HUDItem availableSlot = chestItem.Find(obj => (obj.itemType.Equals(item.itemType) && obj.itemId.Equals(item.itemId) && (obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT)) || obj.isEmpty);
                             if (availableSlot == null)
                             {
                                 break;
@@ -165,7 +165,7 @@ public class WineUI : MonoBehaviour
                             int remain = availableSlot.NoOfItem + counter > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - availableSlot.NoOfItem : counter;
                             if (availableSlot.isEmpty)
                             {
-                                availableSlot.setSavaString(temp.getSaveString());
+                                availableSlot.setSavaString(item.getSaveString());
                                 availableSlot.NoOfItem = remain;
                             }
                             else
@@ -181,7 +181,7 @@ public class WineUI : MonoBehaviour
 
                         if (added)
                         {
-                            temp.NoOfItem = counter;
+                            item.NoOfItem = counter;
                         }
                         else
                         {
@@ -191,8 +191,8 @@ public class WineUI : MonoBehaviour
                     }
                 });
 
-                temp.GetComponent<UIEventTrigger>().onRelease.Clear();
-                EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onRelease, () =>
+                item.GetComponent<UIEventTrigger>().onRelease.Clear();
+                EventDelegate.Add(item.GetComponent<UIEventTrigger>().onRelease, () =>
                 {
 
                     if (isItemSelected)
@@ -347,27 +347,27 @@ public class WineUI : MonoBehaviour
                     pressedItem = null;
                 });
 
-                temp.GetComponent<UIEventTrigger>().onHoverOver.Clear();
-                EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onHoverOver, () =>
+                item.GetComponent<UIEventTrigger>().onHoverOver.Clear();
+                EventDelegate.Add(item.GetComponent<UIEventTrigger>().onHoverOver, () =>
                 {
                     // Hover enlarges the icon and shows the info panel only for non-empty,
                     // non-tool slots whose prefab loads as a BasicObject.
-                    if (!temp.isEmpty && !temp.isTool)
+                    if (!item.isEmpty && !item.isTool)
                     {
-                        BasicObject basic = Resources.Load<BasicObject>(temp.itemType + "\\" + temp.itemId);
+                        BasicObject basic = Resources.Load<BasicObject>(item.itemType + "\\" + item.itemId);
                         if (basic != null)
                         {
-                            temp.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1.1f, 1.1f, 0);
-                            resetHIDDetail(temp.transform, basic.hudInformation, temp);
+                            item.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1.1f, 1.1f, 0);
+                            resetHIDDetail(item.transform, basic.hudInformation, item);
                         }
 
                         // Holding the right button while hovering picks the slot up at once.
                         // lastSelect is set before selectedItem because the setter reads it.
                         if (isRightClick && !isItemSelected)
                         {
-                            lastSelect = temp;
-                            pressedItem = temp;
-                            selectedItem = temp.getSaveString();
+                            lastSelect = item;
+                            pressedItem = item;
+                            selectedItem = item.getSaveString();
                         }
                     }
 
@@ -375,15 +375,15 @@ public class WineUI : MonoBehaviour
                     // target comes only from onDragOver.
                     if (isRightClick)
                     {
-                        howerItem = temp;
+                        howerItem = item;
                     }
                 });
 
-                temp.GetComponent<UIEventTrigger>().onHoverOut.Clear();
-                EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onHoverOut, () =>
+                item.GetComponent<UIEventTrigger>().onHoverOut.Clear();
+                EventDelegate.Add(item.GetComponent<UIEventTrigger>().onHoverOut, () =>
                 {
                     // Hover-out restores the icon scale and hides the info panel.
-                    temp.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1, 1, 0);
+                    item.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1, 1, 0);
                     HideHID();
                 });
             }
@@ -393,37 +393,37 @@ public class WineUI : MonoBehaviour
         //ADD LISTENER TO CHEST ITEM
         for (int i = 0; i < chestItem.Count; i++)
         {
-            HUDItem temp = chestItem[i];
-            if (!temp.isTool && temp.GetComponent<UIEventTrigger>() != null)
+            HUDItem item = chestItem[i];
+            if (!item.isTool && item.GetComponent<UIEventTrigger>() != null)
             {
                 //REMOVE OLD EVENT LISTNER                
-                temp.GetComponent<UIEventTrigger>().onDragStart.Clear();
-                temp.GetComponent<UIEventTrigger>().onDrag.Clear();
-                temp.GetComponent<UIEventTrigger>().onDragEnd.Clear();
-                temp.GetComponent<UIEventTrigger>().onDragOut.Clear();
-                temp.GetComponent<UIEventTrigger>().onDoubleClick.Clear();
-                temp.GetComponent<UIEventTrigger>().onHoverOver.Clear();
-                temp.GetComponent<UIEventTrigger>().onHoverOut.Clear();
-                temp.GetComponent<UIEventTrigger>().onDragOver.Clear();
+                item.GetComponent<UIEventTrigger>().onDragStart.Clear();
+                item.GetComponent<UIEventTrigger>().onDrag.Clear();
+                item.GetComponent<UIEventTrigger>().onDragEnd.Clear();
+                item.GetComponent<UIEventTrigger>().onDragOut.Clear();
+                item.GetComponent<UIEventTrigger>().onDoubleClick.Clear();
+                item.GetComponent<UIEventTrigger>().onHoverOver.Clear();
+                item.GetComponent<UIEventTrigger>().onHoverOut.Clear();
+                item.GetComponent<UIEventTrigger>().onDragOver.Clear();
 
                 //ADD NEW EVENT LISTENS
-                EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onDragOver, () => { print(temp.name); howerItem = temp; });
+                EventDelegate.Add(item.GetComponent<UIEventTrigger>().onDragOver, () => { print(item.name); howerItem = item; });
 
-                temp.GetComponent<UIEventTrigger>().onPress.Clear();
-                EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onPress, () =>
+                item.GetComponent<UIEventTrigger>().onPress.Clear();
+                EventDelegate.Add(item.GetComponent<UIEventTrigger>().onPress, () =>
                 {
                     pressTime = Time.time;
-                    pressedItem = temp;
+                    pressedItem = item;
                     print("=== ON PRESS" + ctrlClicked);
                     // Ctrl-press in the chest moves the stack back into the inventory. Unlike the
                     // inventory side, this is allowed while fermenting.
-                    if (ctrlClicked && temp.NoOfItem > 0)
+                    if (ctrlClicked && item.NoOfItem > 0)
                     {
                         bool added = false;
-                        bool firstBag = HUDItem.firstBagTypes.Contains(temp.itemType);
+                        bool firstBag = HUDItem.firstBagTypes.Contains(item.itemType);
                         int firstBagLimit = HUDBagPack.intance.FirstBagSize;
                         int secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
-                        int counter = temp.NoOfItem;
+                        int counter = item.NoOfItem;
                         while (counter > 0)
                         {
                             HUDItem availableSlot = null;
@@ -431,11 +431,11 @@ public class WineUI : MonoBehaviour
                             {
                                 // Empty slots only qualify inside the bag this type belongs to.
                                 // Partial stacks of the same item qualify at any index.
-                                availableSlot = inventoryItems.Find(obj => (obj.itemType.Equals(temp.itemType) && obj.itemId.Equals(temp.itemId) && (obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT)) || (obj.isEmpty && inventoryItems.IndexOf(obj) < firstBagLimit));
+                                availableSlot = inventoryItems.Find(obj => (obj.itemType.Equals(item.itemType) && obj.itemId.Equals(item.itemId) && (obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT)) || (obj.isEmpty && inventoryItems.IndexOf(obj) < firstBagLimit));
                             }
                             else
                             {
-                                availableSlot = inventoryItems.Find(obj => (obj.itemType.Equals(temp.itemType) && obj.itemId.Equals(temp.itemId) && (obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT)) || (obj.isEmpty && (inventoryItems.IndexOf(obj) >= HUDBagPack.SECOND_BAG_START && inventoryItems.IndexOf(obj) < secondBagLimit)));
+                                availableSlot = inventoryItems.Find(obj => (obj.itemType.Equals(item.itemType) && obj.itemId.Equals(item.itemId) && (obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT)) || (obj.isEmpty && (inventoryItems.IndexOf(obj) >= HUDBagPack.SECOND_BAG_START && inventoryItems.IndexOf(obj) < secondBagLimit)));
                             }
 
                             if (availableSlot == null)
@@ -448,7 +448,7 @@ public class WineUI : MonoBehaviour
                             int remain = availableSlot.NoOfItem + counter > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - availableSlot.NoOfItem : counter;
                             if (availableSlot.isEmpty)
                             {
-                                availableSlot.setSavaString(temp.getSaveString());
+                                availableSlot.setSavaString(item.getSaveString());
                                 availableSlot.NoOfItem = remain;
                             }
                             else
@@ -462,7 +462,7 @@ public class WineUI : MonoBehaviour
 
                         if (added)
                         {
-                            temp.NoOfItem = counter;
+                            item.NoOfItem = counter;
                         }
                         else
                         {
@@ -473,8 +473,8 @@ public class WineUI : MonoBehaviour
                     }
                 });
 
-                temp.GetComponent<UIEventTrigger>().onRelease.Clear();
-                EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onRelease, () =>
+                item.GetComponent<UIEventTrigger>().onRelease.Clear();
+                EventDelegate.Add(item.GetComponent<UIEventTrigger>().onRelease, () =>
                 {
                     print("ON release chest items");
                     if (isItemSelected)
@@ -604,37 +604,37 @@ public class WineUI : MonoBehaviour
                     pressedItem = null;
                 });
 
-                temp.GetComponent<UIEventTrigger>().onHoverOver.Clear();
-                EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onHoverOver, () =>
+                item.GetComponent<UIEventTrigger>().onHoverOver.Clear();
+                EventDelegate.Add(item.GetComponent<UIEventTrigger>().onHoverOver, () =>
                 {
-                    if (!temp.isEmpty && !temp.isTool)
+                    if (!item.isEmpty && !item.isTool)
                     {
-                        BasicObject basic = Resources.Load<BasicObject>(temp.itemType + "\\" + temp.itemId);
+                        BasicObject basic = Resources.Load<BasicObject>(item.itemType + "\\" + item.itemId);
                         if (basic != null)
                         {
-                            resetHIDDetail(temp.transform, basic.hudInformation, temp);
-                            temp.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1.1f, 1.1f, 0);
+                            resetHIDDetail(item.transform, basic.hudInformation, item);
+                            item.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1.1f, 1.1f, 0);
                         }
 
                         if (isRightClick && !isItemSelected)
                         {
-                            lastSelect = temp;
-                            pressedItem = temp;
-                            selectedItem = temp.getSaveString();
+                            lastSelect = item;
+                            pressedItem = item;
+                            selectedItem = item.getSaveString();
                         }
                     }
 
                     if (isRightClick)
                     {
-                        howerItem = temp;
+                        howerItem = item;
                     }
                 });
 
-                temp.GetComponent<UIEventTrigger>().onHoverOut.Clear();
-                EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onHoverOut, () =>
+                item.GetComponent<UIEventTrigger>().onHoverOut.Clear();
+                EventDelegate.Add(item.GetComponent<UIEventTrigger>().onHoverOut, () =>
                 {
                     HideHID();
-                    temp.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1, 1, 0);
+                    item.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1, 1, 0);
                 });
             }
         }
