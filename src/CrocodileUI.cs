@@ -160,36 +160,36 @@ public class CrocodileUI : MonoBehaviour
 		});
 		for (int i = 0; i < this.inventoryItems.Count; i++)
 		{
-			HUDItem temp = this.inventoryItems[i];
-			if (temp != null && !temp.isTool && temp.GetComponent<UIEventTrigger>() != null)
+			HUDItem item = this.inventoryItems[i];
+			if (item != null && !item.isTool && item.GetComponent<UIEventTrigger>() != null)
 			{
-				temp.GetComponent<UIEventTrigger>().onDragStart.Clear();
-				temp.GetComponent<UIEventTrigger>().onDrag.Clear();
-				temp.GetComponent<UIEventTrigger>().onDragEnd.Clear();
-				temp.GetComponent<UIEventTrigger>().onDragOut.Clear();
-				temp.GetComponent<UIEventTrigger>().onDoubleClick.Clear();
-				temp.GetComponent<UIEventTrigger>().onHoverOver.Clear();
-				temp.GetComponent<UIEventTrigger>().onHoverOut.Clear();
-				temp.GetComponent<UIEventTrigger>().onDragOver.Clear();
-				EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onDragOver, delegate
+				item.GetComponent<UIEventTrigger>().onDragStart.Clear();
+				item.GetComponent<UIEventTrigger>().onDrag.Clear();
+				item.GetComponent<UIEventTrigger>().onDragEnd.Clear();
+				item.GetComponent<UIEventTrigger>().onDragOut.Clear();
+				item.GetComponent<UIEventTrigger>().onDoubleClick.Clear();
+				item.GetComponent<UIEventTrigger>().onHoverOver.Clear();
+				item.GetComponent<UIEventTrigger>().onHoverOut.Clear();
+				item.GetComponent<UIEventTrigger>().onDragOver.Clear();
+				EventDelegate.Add(item.GetComponent<UIEventTrigger>().onDragOver, delegate
 				{
-					this.howerItem = temp;
+					this.howerItem = item;
 				});
-				temp.GetComponent<UIEventTrigger>().onPress.Clear();
-				EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onPress, delegate
+				item.GetComponent<UIEventTrigger>().onPress.Clear();
+				EventDelegate.Add(item.GetComponent<UIEventTrigger>().onPress, delegate
 				{
 					this.pressTime = Time.time;
-					this.pressedItem = temp;
-					if (this.ctrlClicked && temp.NoOfItem > 0 && !this.ferment)
+					this.pressedItem = item;
+					if (this.ctrlClicked && item.NoOfItem > 0 && !this.ferment)
 					{
 						bool moved = false;
-						int remaining = temp.NoOfItem;
+						int remaining = item.NoOfItem;
 						while (remaining > 0)
 						{
 							// Ctrl-press moves the whole stack into chest slots: matching stacks
 							// under BAG_MAX_LIMIT first in list order, else empty slots. Whatever
 							// is left when no slot is found stays in the source.
-							HUDItem targetSlot = this.chestItem.Find((HUDItem obj) => (obj.itemType.Equals(temp.itemType) && obj.itemId.Equals(temp.itemId) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || obj.isEmpty);
+							HUDItem targetSlot = this.chestItem.Find((HUDItem obj) => (obj.itemType.Equals(item.itemType) && obj.itemId.Equals(item.itemId) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || obj.isEmpty);
 							if (targetSlot == null)
 							{
 								break;
@@ -199,7 +199,7 @@ public class CrocodileUI : MonoBehaviour
 							int moveCount = (targetSlot.NoOfItem + remaining <= HUDBagPack.BAG_MAX_LIMIT) ? remaining : (HUDBagPack.BAG_MAX_LIMIT - targetSlot.NoOfItem);
 							if (targetSlot.isEmpty)
 							{
-								targetSlot.setSavaString(temp.getSaveString());
+								targetSlot.setSavaString(item.getSaveString());
 								targetSlot.NoOfItem = moveCount;
 							}
 							else
@@ -211,7 +211,7 @@ public class CrocodileUI : MonoBehaviour
 						}
 						if (moved)
 						{
-							temp.NoOfItem = remaining;
+							item.NoOfItem = remaining;
 						}
 						else
 						{
@@ -219,8 +219,8 @@ public class CrocodileUI : MonoBehaviour
 						}
 					}
 				});
-				temp.GetComponent<UIEventTrigger>().onRelease.Clear();
-				EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onRelease, delegate
+				item.GetComponent<UIEventTrigger>().onRelease.Clear();
+				EventDelegate.Add(item.GetComponent<UIEventTrigger>().onRelease, delegate
 				{
 					if (this.isItemSelected)
 					{
@@ -346,73 +346,73 @@ public class CrocodileUI : MonoBehaviour
 					this.selectedItem = string.Empty;
 					this.pressedItem = null;
 				});
-				temp.GetComponent<UIEventTrigger>().onHoverOver.Clear();
-				EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onHoverOver, delegate
+				item.GetComponent<UIEventTrigger>().onHoverOver.Clear();
+				EventDelegate.Add(item.GetComponent<UIEventTrigger>().onHoverOver, delegate
 				{
-					if (!temp.isEmpty && !temp.isTool)
+					if (!item.isEmpty && !item.isTool)
 					{
-						BasicObject basicObject = Resources.Load<BasicObject>(temp.itemType + "\\" + temp.itemId);
+						BasicObject basicObject = Resources.Load<BasicObject>(item.itemType + "\\" + item.itemId);
 						if (basicObject != null)
 						{
 							// The icon is scaled up while hovered; hover-out sets it back to 1.
-							temp.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1.1f, 1.1f, 0f);
-							this.resetHIDDetail(temp.transform, basicObject.hudInformation, temp);
+							item.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1.1f, 1.1f, 0f);
+							this.resetHIDDetail(item.transform, basicObject.hudInformation, item);
 						}
 						// Right-click hover picks up the slot's item at once, so right-drag works
 						// without waiting for a long press.
 						if (this.isRightClick && !this.isItemSelected)
 						{
-							this.lastSelect = temp;
-							this.pressedItem = temp;
-							this.selectedItem = temp.getSaveString();
+							this.lastSelect = item;
+							this.pressedItem = item;
+							this.selectedItem = item.getSaveString();
 						}
 					}
 					if (this.isRightClick)
 					{
-						this.howerItem = temp;
+						this.howerItem = item;
 					}
 				});
-				temp.GetComponent<UIEventTrigger>().onHoverOut.Clear();
-				EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onHoverOut, delegate
+				item.GetComponent<UIEventTrigger>().onHoverOut.Clear();
+				EventDelegate.Add(item.GetComponent<UIEventTrigger>().onHoverOut, delegate
 				{
-					temp.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1f, 1f, 0f);
+					item.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1f, 1f, 0f);
 					this.HideHID();
 				});
 			}
 		}
 		for (int j = 0; j < this.chestItem.Count; j++)
 		{
-			HUDItem temp = this.chestItem[j];
-			if (!temp.isTool && temp.GetComponent<UIEventTrigger>() != null)
+			HUDItem item = this.chestItem[j];
+			if (!item.isTool && item.GetComponent<UIEventTrigger>() != null)
 			{
-				temp.GetComponent<UIEventTrigger>().onDragStart.Clear();
-				temp.GetComponent<UIEventTrigger>().onDrag.Clear();
-				temp.GetComponent<UIEventTrigger>().onDragEnd.Clear();
-				temp.GetComponent<UIEventTrigger>().onDragOut.Clear();
-				temp.GetComponent<UIEventTrigger>().onDoubleClick.Clear();
-				temp.GetComponent<UIEventTrigger>().onHoverOver.Clear();
-				temp.GetComponent<UIEventTrigger>().onHoverOut.Clear();
-				temp.GetComponent<UIEventTrigger>().onDragOver.Clear();
-				EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onDragOver, delegate
+				item.GetComponent<UIEventTrigger>().onDragStart.Clear();
+				item.GetComponent<UIEventTrigger>().onDrag.Clear();
+				item.GetComponent<UIEventTrigger>().onDragEnd.Clear();
+				item.GetComponent<UIEventTrigger>().onDragOut.Clear();
+				item.GetComponent<UIEventTrigger>().onDoubleClick.Clear();
+				item.GetComponent<UIEventTrigger>().onHoverOver.Clear();
+				item.GetComponent<UIEventTrigger>().onHoverOut.Clear();
+				item.GetComponent<UIEventTrigger>().onDragOver.Clear();
+				EventDelegate.Add(item.GetComponent<UIEventTrigger>().onDragOver, delegate
 				{
-					UnityEngine.Debug.Log(temp.name);
-					this.howerItem = temp;
+					UnityEngine.Debug.Log(item.name);
+					this.howerItem = item;
 				});
-				temp.GetComponent<UIEventTrigger>().onPress.Clear();
-				EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onPress, delegate
+				item.GetComponent<UIEventTrigger>().onPress.Clear();
+				EventDelegate.Add(item.GetComponent<UIEventTrigger>().onPress, delegate
 				{
 					this.pressTime = Time.time;
-					this.pressedItem = temp;
+					this.pressedItem = item;
 					UnityEngine.Debug.Log("=== ON PRESS" + this.ctrlClicked);
 					// Dust cannot be ctrl-moved out of the chest; it is collected through
 					// takeDust.
-					if (this.ctrlClicked && temp.NoOfItem > 0 && !this.ferment && !temp.itemType.Equals("Dust"))
+					if (this.ctrlClicked && item.NoOfItem > 0 && !this.ferment && !item.itemType.Equals("Dust"))
 					{
 						bool moved = false;
-						bool firstBag = HUDItem.firstBagTypes.Contains(temp.itemType);
+						bool firstBag = HUDItem.firstBagTypes.Contains(item.itemType);
 						int firstBagLimit = HUDBagPack.intance.FirstBagSize;
 						int secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
-						int remaining = temp.NoOfItem;
+						int remaining = item.NoOfItem;
 						while (remaining > 0)
 						{
 							HUDItem targetSlot;
@@ -420,14 +420,14 @@ public class CrocodileUI : MonoBehaviour
 							{
 								// First-bag item types may only go into empty inventory slots
 								// below FirstBagSize.
-								targetSlot = this.inventoryItems.Find((HUDItem obj) => (obj.itemType.Equals(temp.itemType) && obj.itemId.Equals(temp.itemId) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && this.inventoryItems.IndexOf(obj) < firstBagLimit));
+								targetSlot = this.inventoryItems.Find((HUDItem obj) => (obj.itemType.Equals(item.itemType) && obj.itemId.Equals(item.itemId) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && this.inventoryItems.IndexOf(obj) < firstBagLimit));
 							}
 							else
 							{
 								// Other types may only go into empty slots from 14 up to 14 +
 								// SecondBagSize, so the inventory list is laid out as the first
 								// bag at 0 to 13 and the second bag at 14 to 27.
-								targetSlot = this.inventoryItems.Find((HUDItem obj) => (obj.itemType.Equals(temp.itemType) && obj.itemId.Equals(temp.itemId) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && this.inventoryItems.IndexOf(obj) >= HUDBagPack.SECOND_BAG_START && this.inventoryItems.IndexOf(obj) < secondBagLimit));
+								targetSlot = this.inventoryItems.Find((HUDItem obj) => (obj.itemType.Equals(item.itemType) && obj.itemId.Equals(item.itemId) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && this.inventoryItems.IndexOf(obj) >= HUDBagPack.SECOND_BAG_START && this.inventoryItems.IndexOf(obj) < secondBagLimit));
 							}
 							if (targetSlot == null)
 							{
@@ -436,7 +436,7 @@ public class CrocodileUI : MonoBehaviour
 							int moveCount = (targetSlot.NoOfItem + remaining <= HUDBagPack.BAG_MAX_LIMIT) ? remaining : (HUDBagPack.BAG_MAX_LIMIT - targetSlot.NoOfItem);
 							if (targetSlot.isEmpty)
 							{
-								targetSlot.setSavaString(temp.getSaveString());
+								targetSlot.setSavaString(item.getSaveString());
 								targetSlot.NoOfItem = moveCount;
 							}
 							else
@@ -448,7 +448,7 @@ public class CrocodileUI : MonoBehaviour
 						}
 						if (moved)
 						{
-							temp.NoOfItem = remaining;
+							item.NoOfItem = remaining;
 						}
 						else
 						{
@@ -456,8 +456,8 @@ public class CrocodileUI : MonoBehaviour
 						}
 					}
 				});
-				temp.GetComponent<UIEventTrigger>().onRelease.Clear();
-				EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onRelease, delegate
+				item.GetComponent<UIEventTrigger>().onRelease.Clear();
+				EventDelegate.Add(item.GetComponent<UIEventTrigger>().onRelease, delegate
 				{
 					UnityEngine.Debug.Log("ON release chest items");
 					if (this.isItemSelected)
@@ -579,34 +579,34 @@ public class CrocodileUI : MonoBehaviour
 					this.selectedItem = string.Empty;
 					this.pressedItem = null;
 				});
-				temp.GetComponent<UIEventTrigger>().onHoverOver.Clear();
-				EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onHoverOver, delegate
+				item.GetComponent<UIEventTrigger>().onHoverOver.Clear();
+				EventDelegate.Add(item.GetComponent<UIEventTrigger>().onHoverOver, delegate
 				{
-					if (!temp.isEmpty && !temp.isTool)
+					if (!item.isEmpty && !item.isTool)
 					{
-						BasicObject basicObject = Resources.Load<BasicObject>(temp.itemType + "\\" + temp.itemId);
+						BasicObject basicObject = Resources.Load<BasicObject>(item.itemType + "\\" + item.itemId);
 						if (basicObject != null)
 						{
-							this.resetHIDDetail(temp.transform, basicObject.hudInformation, temp);
-							temp.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1.1f, 1.1f, 0f);
+							this.resetHIDDetail(item.transform, basicObject.hudInformation, item);
+							item.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1.1f, 1.1f, 0f);
 						}
 						if (this.isRightClick && !this.isItemSelected)
 						{
-							this.lastSelect = temp;
-							this.pressedItem = temp;
-							this.selectedItem = temp.getSaveString();
+							this.lastSelect = item;
+							this.pressedItem = item;
+							this.selectedItem = item.getSaveString();
 						}
 					}
 					if (this.isRightClick)
 					{
-						this.howerItem = temp;
+						this.howerItem = item;
 					}
 				});
-				temp.GetComponent<UIEventTrigger>().onHoverOut.Clear();
-				EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onHoverOut, delegate
+				item.GetComponent<UIEventTrigger>().onHoverOut.Clear();
+				EventDelegate.Add(item.GetComponent<UIEventTrigger>().onHoverOut, delegate
 				{
 					this.HideHID();
-					temp.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1f, 1f, 0f);
+					item.GetComponentInChildren<UI2DSprite>().transform.localScale = new Vector3(1f, 1f, 0f);
 				});
 			}
 		}
