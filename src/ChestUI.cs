@@ -109,33 +109,33 @@ public class ChestUI : MonoBehaviour {
 			isPlaying = false;
 		});
 		for (int i = 0; i < inventoryItems.Count; i++) {
-			var temp = inventoryItems [i];
-			if (!temp.isTool && temp.GetComponent<UIEventTrigger> () != null) {
+			var item = inventoryItems [i];
+			if (!item.isTool && item.GetComponent<UIEventTrigger> () != null) {
 
-				temp.GetComponent<UIEventTrigger> ().onDragStart.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDrag.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDragEnd.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDragOut.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDoubleClick.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDragOver.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onDragOver, () => {
-					howerItem = temp;
+				item.GetComponent<UIEventTrigger> ().onDragStart.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDrag.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDragEnd.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDragOut.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDoubleClick.Clear ();
+				item.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
+				item.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDragOver.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onDragOver, () => {
+					howerItem = item;
 				});
-				temp.GetComponent<UIEventTrigger> ().onPress.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onPress, () => {
+				item.GetComponent<UIEventTrigger> ().onPress.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onPress, () => {
 					pressTime = Time.time;
-					pressedItem = temp;
+					pressedItem = item;
 					// Ctrl+press quick-moves the whole stack into the chest. It tops up matching
 					// stacks below BAG_MAX_LIMIT or fills empty slots, whichever List.Find meets
 					// first.
-					if (ctrlClicked && temp.NoOfItem > 0) {
+					if (ctrlClicked && item.NoOfItem > 0) {
 						bool isTransfered = false;
-						int chunk = temp.NoOfItem;
+						int chunk = item.NoOfItem;
 						while (chunk > 0) {
 							HUDItem targetSlot = chestItem.Find ((obj) => {
-								return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty));
+								return (((obj.itemType.Equals (item.itemType) && obj.itemId.Equals (item.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty));
 							});
 							if (targetSlot == null) {
 								break;
@@ -145,7 +145,7 @@ public class ChestUI : MonoBehaviour {
 							// are moved and 6 stay in the chunk.
 							int size = (targetSlot.NoOfItem + chunk > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - targetSlot.NoOfItem : chunk);
 							if (targetSlot.isEmpty) {
-								targetSlot.setSavaString (temp.getSaveString ());
+								targetSlot.setSavaString (item.getSaveString ());
 								targetSlot.NoOfItem = size;
 							} else {
 								targetSlot.NoOfItem += size;
@@ -156,15 +156,15 @@ public class ChestUI : MonoBehaviour {
 						// The source keeps the units still left in the chunk when the targets ran out
 						// partway.
 						if (isTransfered) {
-							temp.NoOfItem = chunk;
+							item.NoOfItem = chunk;
 						} else {
 							MessageToast.intance.showToast ("All chest bag  is Full !!", 2, 0.5f, 0.25f);
 						}
 					}
 				        
 				});
-				temp.GetComponent<UIEventTrigger> ().onRelease.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onRelease, () => {
+				item.GetComponent<UIEventTrigger> ().onRelease.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onRelease, () => {
 					if (isItemSelected) {
 						// A right-button release over the source slot picks up one more unit, up
 						// to the stack size, and keeps the drag alive.
@@ -277,29 +277,29 @@ public class ChestUI : MonoBehaviour {
 					pressedItem = null;
 				});
 
-				temp.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onHoverOver, () => {
-					if (!temp.isEmpty && !temp.isTool) {
-						BasicObject prefab = Resources.Load<BasicObject> (temp.itemType + @"\" + temp.itemId);
+				item.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onHoverOver, () => {
+					if (!item.isEmpty && !item.isTool) {
+						BasicObject prefab = Resources.Load<BasicObject> (item.itemType + @"\" + item.itemId);
 						if (prefab != null) {
-							temp.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.1f,1.1f,0);
-							resetHIDDetail (temp.transform,prefab.hudInformation, temp);
+							item.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.1f,1.1f,0);
+							resetHIDDetail (item.transform,prefab.hudInformation, item);
 						} 
 						// Hovering with the right button held starts a drag from the hovered slot
 						// without a press.
 						if (isRightClick && !isItemSelected) {
-							lastSelect = temp;
-							pressedItem = temp;
-							selectedItem = temp.getSaveString ();
+							lastSelect = item;
+							pressedItem = item;
+							selectedItem = item.getSaveString ();
 						}
 					} 
 					if (isRightClick) {
-						howerItem = temp;
+						howerItem = item;
 					}
 				});
-				temp.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onHoverOut, () => {
-					temp.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.0f,1.0f,0);
+				item.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onHoverOut, () => {
+					item.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.0f,1.0f,0);
 					HideHID ();
 				});
 
@@ -307,43 +307,43 @@ public class ChestUI : MonoBehaviour {
 		}
 
 		for (int i = 0; i < chestItem.Count; i++) {
-			var temp = chestItem [i];
-			if (!temp.isTool && temp.GetComponent<UIEventTrigger> () != null) {
+			var item = chestItem [i];
+			if (!item.isTool && item.GetComponent<UIEventTrigger> () != null) {
 
-				temp.GetComponent<UIEventTrigger> ().onDragStart.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDrag.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDragEnd.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDragOut.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDoubleClick.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDragOver.Clear ();
-				EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onDragOver, () => {
-					print(temp.name);
-					howerItem = temp;
+				item.GetComponent<UIEventTrigger> ().onDragStart.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDrag.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDragEnd.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDragOut.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDoubleClick.Clear ();
+				item.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
+				item.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDragOver.Clear ();
+				EventDelegate.Add(item.GetComponent<UIEventTrigger>().onDragOver, () => {
+					print(item.name);
+					howerItem = item;
 				});
-				temp.GetComponent<UIEventTrigger> ().onPress.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onPress, () => {
+				item.GetComponent<UIEventTrigger> ().onPress.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onPress, () => {
 					pressTime = Time.time;
-					pressedItem = temp;
+					pressedItem = item;
 					print ("=== ON PRESS" + ctrlClicked);
-					if (ctrlClicked && temp.NoOfItem > 0) {
+					if (ctrlClicked && item.NoOfItem > 0) {
 						bool isTransfered = false;
 						// Going the other way, the chest-to-backpack quick move must respect the
 						// item's bag range. Matching stacks, however, are accepted from any index.
-						bool firstBag = HUDItem.firstBagTypes.Contains (temp.itemType);
+						bool firstBag = HUDItem.firstBagTypes.Contains (item.itemType);
 						var firstBagLimit = HUDBagPack.intance.FirstBagSize ;
 						var secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
-						int chunk = temp.NoOfItem;
+						int chunk = item.NoOfItem;
 						while (chunk > 0) {
 							HUDItem targetSlot = null;
 							if (firstBag) {
 								targetSlot = inventoryItems.Find ((obj) => {
-									return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) < firstBagLimit));
+									return (((obj.itemType.Equals (item.itemType) && obj.itemId.Equals (item.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) < firstBagLimit));
 								});
 							} else {
 								targetSlot = inventoryItems.Find ((obj) => {
-									return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) >= HUDBagPack.SECOND_BAG_START && inventoryItems.IndexOf (obj) < secondBagLimit));
+									return (((obj.itemType.Equals (item.itemType) && obj.itemId.Equals (item.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) >= HUDBagPack.SECOND_BAG_START && inventoryItems.IndexOf (obj) < secondBagLimit));
 								});
 							}
 							if (targetSlot == null) {
@@ -351,7 +351,7 @@ public class ChestUI : MonoBehaviour {
 							}
 							int size = (targetSlot.NoOfItem + chunk > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - targetSlot.NoOfItem : chunk);
 							if (targetSlot.isEmpty) {
-								targetSlot.setSavaString (temp.getSaveString ());
+								targetSlot.setSavaString (item.getSaveString ());
 								targetSlot.NoOfItem = size;
 							} else {
 								targetSlot.NoOfItem += size;
@@ -360,15 +360,15 @@ public class ChestUI : MonoBehaviour {
 							isTransfered = true;
 						}
 						if (isTransfered) {
-							temp.NoOfItem = chunk;
+							item.NoOfItem = chunk;
 						} else {
 							MessageToast.intance.showToast ("Your " + (firstBag ? "First" : "Second") + " Bag inventory is Full !!", 2, 0.5f, 0.25f);
 						}
 					}
 
 				});
-				temp.GetComponent<UIEventTrigger> ().onRelease.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onRelease, () => {
+				item.GetComponent<UIEventTrigger> ().onRelease.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onRelease, () => {
 					MonoBehaviour.print ("ON release chest items");
 					if (isItemSelected) {
 						print ("HOVER ITEM " + (howerItem == null ? string.Empty : howerItem.getSaveString ()));
@@ -455,29 +455,29 @@ public class ChestUI : MonoBehaviour {
 					pressedItem = null;
 				});
 
-				temp.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onHoverOver, () => {
-					if (!temp.isEmpty && !temp.isTool) {
-						BasicObject prefab = Resources.Load<BasicObject> (temp.itemType + @"\" + temp.itemId);
+				item.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onHoverOver, () => {
+					if (!item.isEmpty && !item.isTool) {
+						BasicObject prefab = Resources.Load<BasicObject> (item.itemType + @"\" + item.itemId);
 						if (prefab != null) {
-							resetHIDDetail (temp.transform, prefab.hudInformation, temp);
-							temp.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.1f,1.1f,0);
+							resetHIDDetail (item.transform, prefab.hudInformation, item);
+							item.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.1f,1.1f,0);
 						} 
 						if (isRightClick && !isItemSelected) {
-							lastSelect = temp;
-							pressedItem = temp;
-							selectedItem = temp.getSaveString ();
+							lastSelect = item;
+							pressedItem = item;
+							selectedItem = item.getSaveString ();
 						}
 					} 
 					if (isRightClick) {
-						howerItem = temp;
+						howerItem = item;
 					}
 				});
-				temp.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onHoverOut, () => {
+				item.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onHoverOut, () => {
 					HideHID ();
 				
-					temp.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.0f,1.0f,0);
+					item.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.0f,1.0f,0);
 				});
 
 			}
