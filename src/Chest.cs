@@ -99,9 +99,9 @@ public class Chest : BasicObject {
             Vector2? pos=Player.intance.getPlayerActionPosition();
             if(pos.HasValue)
             {
-                // IsChestEmpty returns true when some slot holds an item, so this toast appears
+                // HasItems returns true when some slot holds an item, so this toast appears
                 // while the chest has contents, and pickup happens only when every slot is empty.
-                if(IsChestEmpty())
+                if(HasItems())
                 {
                     MessageToast.intance.showToast("Sorry this chest needs to be empty to add to inventory",2f,0.5f,0.25f);
                 } 
@@ -124,7 +124,7 @@ public class Chest : BasicObject {
                 Vector3Int posVec3=new Vector3Int((int)pos.Value.x,(int)pos.Value.y,0);
                 // Hits under the mouse on the place layer. Placement is allowed on an empty spot,
                 // or over a Pathway object.
-                RaycastHit2D rayH=Physics2D.CircleCast (Camera.main.ScreenToWorldPoint(Input.mousePosition), 0.1f, Vector2.zero, 0f,(int)Player.intance.placeLayerMask);
+                RaycastHit2D rayH=Physics2D.CircleCast (Camera.main.ScreenToWorldPoint(Input.mousePosition), 0.1f, Vector2.zero, 0f,Player.intance.placeLayerMask);
                 BasicObject objHit=null;
                 Debug.Log(rayH.collider);
                 if(rayH)
@@ -139,7 +139,7 @@ public class Chest : BasicObject {
                     tileHit=objHit!=null&&(objHit.basicType=="Object"&&objHit.basicId=="Pathway");
 
                 }
-                if(rayH.collider==null&& !colliderAvalible || ((rayH==true)==true&&colliderAvalible&&tileHit))
+                if(rayH.collider==null&& !colliderAvalible || (rayH&&colliderAvalible&&tileHit))
                 {
                     GameObject newlyPlaced =    GameManager.createObjectOnTileM( poss,basicType,basicId);
                     if(basicType=="Object"&&basicId=="Chest")
@@ -195,7 +195,7 @@ public class Chest : BasicObject {
         }
     }
 
-    public bool IsChestEmpty() {
+    public bool HasItems() {
         // True when any slot is not an empty string; a missing list or a null slot holds nothing.
         return items != null && !((Array.Find(items, (string s) => {
             return !string.IsNullOrEmpty(s);

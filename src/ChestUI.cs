@@ -109,46 +109,46 @@ public class ChestUI : MonoBehaviour {
 			isPlaying = false;
 		});
 		for (int i = 0; i < inventoryItems.Count; i++) {
-			var temp = inventoryItems [i];
-			if (!temp.isTool && temp.GetComponent<UIEventTrigger> () != null) {
+			var item = inventoryItems [i];
+			if (!item.isTool && item.GetComponent<UIEventTrigger> () != null) {
 
-				temp.GetComponent<UIEventTrigger> ().onDragStart.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDrag.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDragEnd.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDragOut.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDoubleClick.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDragOver.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onDragOver, () => {
-					howerItem = temp;
+				item.GetComponent<UIEventTrigger> ().onDragStart.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDrag.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDragEnd.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDragOut.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDoubleClick.Clear ();
+				item.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
+				item.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDragOver.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onDragOver, () => {
+					howerItem = item;
 				});
-				temp.GetComponent<UIEventTrigger> ().onPress.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onPress, () => {
+				item.GetComponent<UIEventTrigger> ().onPress.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onPress, () => {
 					pressTime = Time.time;
-					pressedItem = temp;
+					pressedItem = item;
 					// Ctrl+press quick-moves the whole stack into the chest. It tops up matching
 					// stacks below BAG_MAX_LIMIT or fills empty slots, whichever List.Find meets
 					// first.
-					if (ctrlClicked && temp.NoOfItem > 0) {
+					if (ctrlClicked && item.NoOfItem > 0) {
 						bool isTransfered = false;
-						int chunk = temp.NoOfItem;
+						int chunk = item.NoOfItem;
 						while (chunk > 0) {
-							HUDItem tempItem = chestItem.Find ((obj) => {
-								return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty));
+							HUDItem targetSlot = chestItem.Find ((obj) => {
+								return (((obj.itemType.Equals (item.itemType) && obj.itemId.Equals (item.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty));
 							});
-							if (tempItem == null) {
+							if (targetSlot == null) {
 								break;
 							}
 							// This caps the amount so the target never goes above BAG_MAX_LIMIT.
 							// For example, with a limit of 99, a target of 95 and a chunk of 10, 4
 							// are moved and 6 stay in the chunk.
-							int size = (tempItem.NoOfItem + chunk > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - tempItem.NoOfItem : chunk);
-							if (tempItem.isEmpty) {
-								tempItem.setSavaString (temp.getSaveString ());
-								tempItem.NoOfItem = size;
+							int size = (targetSlot.NoOfItem + chunk > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - targetSlot.NoOfItem : chunk);
+							if (targetSlot.isEmpty) {
+								targetSlot.setSavaString (item.getSaveString ());
+								targetSlot.NoOfItem = size;
 							} else {
-								tempItem.NoOfItem += size;
+								targetSlot.NoOfItem += size;
 							}
 							chunk -= size;
 							isTransfered = true;
@@ -156,15 +156,15 @@ public class ChestUI : MonoBehaviour {
 						// The source keeps the units still left in the chunk when the targets ran out
 						// partway.
 						if (isTransfered) {
-							temp.NoOfItem = chunk;
+							item.NoOfItem = chunk;
 						} else {
 							MessageToast.intance.showToast ("All chest bag  is Full !!", 2, 0.5f, 0.25f);
 						}
 					}
 				        
 				});
-				temp.GetComponent<UIEventTrigger> ().onRelease.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onRelease, () => {
+				item.GetComponent<UIEventTrigger> ().onRelease.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onRelease, () => {
 					if (isItemSelected) {
 						// A right-button release over the source slot picks up one more unit, up
 						// to the stack size, and keeps the drag alive.
@@ -180,13 +180,13 @@ public class ChestUI : MonoBehaviour {
 								// to 14+SecondBagSize.
 								bool firstBag = HUDItem.firstBagTypes.Contains (lastSelect.itemType);
 								var firstBagLimit = HUDBagPack.intance.FirstBagSize ;
-								var secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+								var secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
 								var hoverItemIndex = inventoryItems.IndexOf (howerItem);
 								if (inventoryItems.Contains (howerItem)) {
-									if (((firstBag) && (hoverItemIndex < firstBagLimit)) || ((!firstBag) && (hoverItemIndex >= 14) && (hoverItemIndex < secondBagLimit))) {
+									if (((firstBag) && (hoverItemIndex < firstBagLimit)) || ((!firstBag) && (hoverItemIndex >= HUDBagPack.SECOND_BAG_START) && (hoverItemIndex < secondBagLimit))) {
 										firstBag = HUDItem.firstBagTypes.Contains (lastSelect.itemType);
 										var keepHoverItemIndex = inventoryItems.IndexOf (howerItem);
-										if (((firstBag) && (keepHoverItemIndex < firstBagLimit)) || ((!firstBag) && (keepHoverItemIndex >= 14) && (keepHoverItemIndex < secondBagLimit))) {
+										if (((firstBag) && (keepHoverItemIndex < firstBagLimit)) || ((!firstBag) && (keepHoverItemIndex >= HUDBagPack.SECOND_BAG_START) && (keepHoverItemIndex < secondBagLimit))) {
 											if (howerItem.isEmpty) {
 												// A right or shift drag onto an empty slot places
 												// only the picked count. The remainder stays in
@@ -199,7 +199,7 @@ public class ChestUI : MonoBehaviour {
 													goto JUMP;
 												}
 											}
-											var tempItem = howerItem.getSaveString ();
+											var hoverData = howerItem.getSaveString ();
 											if (howerItem.itemType.Equals (lastSelect.itemType) && howerItem.itemId.Equals (lastSelect.itemId)) {
 												// Strict less-than: a merge that would reach exactly
 												// the limit is also refused. The units go back to
@@ -219,7 +219,7 @@ public class ChestUI : MonoBehaviour {
 												// strings.
 												howerItem.setSavaString (selectedItem);
 												selectedItem = string.Empty;
-												lastSelect.setSavaString (tempItem);
+												lastSelect.setSavaString (hoverData);
 											}
 										JUMP:
 											;
@@ -243,7 +243,7 @@ public class ChestUI : MonoBehaviour {
 											goto JUMP;
 										}
 									}
-									var tempItem = howerItem.getSaveString ();
+									var hoverData = howerItem.getSaveString ();
 									if (howerItem.itemType.Equals (lastSelect.itemType) && howerItem.itemId.Equals (lastSelect.itemId)) {
 										if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT) {
 											howerItem.NoOfItem += noOfSelectedItem;
@@ -257,7 +257,7 @@ public class ChestUI : MonoBehaviour {
 									} else {
 										howerItem.setSavaString (selectedItem);
 										selectedItem = string.Empty;
-										lastSelect.setSavaString (tempItem);
+										lastSelect.setSavaString (hoverData);
 									}
 								JUMP:
 									;
@@ -277,29 +277,29 @@ public class ChestUI : MonoBehaviour {
 					pressedItem = null;
 				});
 
-				temp.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onHoverOver, () => {
-					if (!temp.isEmpty && !temp.isTool) {
-						BasicObject prefab = Resources.Load<BasicObject> (temp.itemType + @"\" + temp.itemId);
+				item.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onHoverOver, () => {
+					if (!item.isEmpty && !item.isTool) {
+						BasicObject prefab = Resources.Load<BasicObject> (item.itemType + @"\" + item.itemId);
 						if (prefab != null) {
-							temp.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.1f,1.1f,0);
-							resetHIDDetail (temp.transform,prefab.hudInformation, temp);
+							item.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.1f,1.1f,0);
+							resetHIDDetail (item.transform,prefab.hudInformation, item);
 						} 
 						// Hovering with the right button held starts a drag from the hovered slot
 						// without a press.
 						if (isRightClick && !isItemSelected) {
-							lastSelect = temp;
-							pressedItem = temp;
-							selectedItem = temp.getSaveString ();
+							lastSelect = item;
+							pressedItem = item;
+							selectedItem = item.getSaveString ();
 						}
 					} 
 					if (isRightClick) {
-						howerItem = temp;
+						howerItem = item;
 					}
 				});
-				temp.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onHoverOut, () => {
-					temp.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.0f,1.0f,0);
+				item.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onHoverOut, () => {
+					item.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.0f,1.0f,0);
 					HideHID ();
 				});
 
@@ -307,68 +307,68 @@ public class ChestUI : MonoBehaviour {
 		}
 
 		for (int i = 0; i < chestItem.Count; i++) {
-			var temp = chestItem [i];
-			if (!temp.isTool && temp.GetComponent<UIEventTrigger> () != null) {
+			var item = chestItem [i];
+			if (!item.isTool && item.GetComponent<UIEventTrigger> () != null) {
 
-				temp.GetComponent<UIEventTrigger> ().onDragStart.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDrag.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDragEnd.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDragOut.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDoubleClick.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
-				temp.GetComponent<UIEventTrigger> ().onDragOver.Clear ();
-				EventDelegate.Add(temp.GetComponent<UIEventTrigger>().onDragOver, () => {
-					print(temp.name);
-					howerItem = temp;
+				item.GetComponent<UIEventTrigger> ().onDragStart.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDrag.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDragEnd.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDragOut.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDoubleClick.Clear ();
+				item.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
+				item.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
+				item.GetComponent<UIEventTrigger> ().onDragOver.Clear ();
+				EventDelegate.Add(item.GetComponent<UIEventTrigger>().onDragOver, () => {
+					print(item.name);
+					howerItem = item;
 				});
-				temp.GetComponent<UIEventTrigger> ().onPress.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onPress, () => {
+				item.GetComponent<UIEventTrigger> ().onPress.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onPress, () => {
 					pressTime = Time.time;
-					pressedItem = temp;
+					pressedItem = item;
 					print ("=== ON PRESS" + ctrlClicked);
-					if (ctrlClicked && temp.NoOfItem > 0) {
+					if (ctrlClicked && item.NoOfItem > 0) {
 						bool isTransfered = false;
 						// Going the other way, the chest-to-backpack quick move must respect the
 						// item's bag range. Matching stacks, however, are accepted from any index.
-						bool firstBag = HUDItem.firstBagTypes.Contains (temp.itemType);
+						bool firstBag = HUDItem.firstBagTypes.Contains (item.itemType);
 						var firstBagLimit = HUDBagPack.intance.FirstBagSize ;
-						var secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
-						int chunk = temp.NoOfItem;
+						var secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
+						int chunk = item.NoOfItem;
 						while (chunk > 0) {
-							HUDItem tempItem = null;
+							HUDItem targetSlot = null;
 							if (firstBag) {
-								tempItem = inventoryItems.Find ((obj) => {
-									return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) < firstBagLimit));
+								targetSlot = inventoryItems.Find ((obj) => {
+									return (((obj.itemType.Equals (item.itemType) && obj.itemId.Equals (item.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) < firstBagLimit));
 								});
 							} else {
-								tempItem = inventoryItems.Find ((obj) => {
-									return (((obj.itemType.Equals (temp.itemType) && obj.itemId.Equals (temp.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) >= 14 && inventoryItems.IndexOf (obj) < secondBagLimit));
+								targetSlot = inventoryItems.Find ((obj) => {
+									return (((obj.itemType.Equals (item.itemType) && obj.itemId.Equals (item.itemId)) && obj.NoOfItem < HUDBagPack.BAG_MAX_LIMIT) || (obj.isEmpty && inventoryItems.IndexOf (obj) >= HUDBagPack.SECOND_BAG_START && inventoryItems.IndexOf (obj) < secondBagLimit));
 								});
 							}
-							if (tempItem == null) {
+							if (targetSlot == null) {
 								break;
 							}
-							int size = (tempItem.NoOfItem + chunk > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - tempItem.NoOfItem : chunk);
-							if (tempItem.isEmpty) {
-								tempItem.setSavaString (temp.getSaveString ());
-								tempItem.NoOfItem = size;
+							int size = (targetSlot.NoOfItem + chunk > HUDBagPack.BAG_MAX_LIMIT ? HUDBagPack.BAG_MAX_LIMIT - targetSlot.NoOfItem : chunk);
+							if (targetSlot.isEmpty) {
+								targetSlot.setSavaString (item.getSaveString ());
+								targetSlot.NoOfItem = size;
 							} else {
-								tempItem.NoOfItem += size;
+								targetSlot.NoOfItem += size;
 							}
 							chunk -= size;
 							isTransfered = true;
 						}
 						if (isTransfered) {
-							temp.NoOfItem = chunk;
+							item.NoOfItem = chunk;
 						} else {
 							MessageToast.intance.showToast ("Your " + (firstBag ? "First" : "Second") + " Bag inventory is Full !!", 2, 0.5f, 0.25f);
 						}
 					}
 
 				});
-				temp.GetComponent<UIEventTrigger> ().onRelease.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onRelease, () => {
+				item.GetComponent<UIEventTrigger> ().onRelease.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onRelease, () => {
 					MonoBehaviour.print ("ON release chest items");
 					if (isItemSelected) {
 						print ("HOVER ITEM " + (howerItem == null ? string.Empty : howerItem.getSaveString ()));
@@ -381,14 +381,14 @@ public class ChestUI : MonoBehaviour {
 							if (howerItem != null && !howerItem.Equals (lastSelect)) {
 								bool firstBag = HUDItem.firstBagTypes.Contains (lastSelect.itemType);
 								var firstBagLimit = HUDBagPack.intance.FirstBagSize ;
-								var secondBagLimit = 14 + HUDBagPack.intance.SecondBagSize;
+								var secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
 								print ("Bag Limits ===>" + firstBagLimit + "secondBagLimit==>" + secondBagLimit);
 								var hoverItemIndex = inventoryItems.IndexOf (howerItem);
 								if (inventoryItems.Contains (howerItem)) {
 									print ("inside farming hoverItemIndex" + hoverItemIndex);
 									print ("===> (firstBag && hoverItemIndex < firstBagLimit) " + ((firstBag) && (hoverItemIndex < firstBagLimit)));
-									print ("===> (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit) " + ((!firstBag) && (hoverItemIndex >= 14) && (hoverItemIndex < secondBagLimit)));
-									if (((firstBag) && (hoverItemIndex < firstBagLimit)) || ((!firstBag) && (hoverItemIndex >= 14) && (hoverItemIndex < secondBagLimit))) {
+									print ("===> (!firstBag && hoverItemIndex >= 14 && hoverItemIndex < secondBagLimit) " + ((!firstBag) && (hoverItemIndex >= HUDBagPack.SECOND_BAG_START) && (hoverItemIndex < secondBagLimit)));
+									if (((firstBag) && (hoverItemIndex < firstBagLimit)) || ((!firstBag) && (hoverItemIndex >= HUDBagPack.SECOND_BAG_START) && (hoverItemIndex < secondBagLimit))) {
 										if (howerItem.isEmpty) {
 											if (isRightClick || isShiftClicked) {
 												howerItem.setSavaString (selectedItem);
@@ -397,7 +397,7 @@ public class ChestUI : MonoBehaviour {
 												goto JUMP;
 											}
 										}
-										var tempItem = howerItem.getSaveString ();
+										var hoverData = howerItem.getSaveString ();
 										if (howerItem.itemType.Equals (lastSelect.itemType) && howerItem.itemId.Equals (lastSelect.itemId)) {
 											if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT) {
 												howerItem.NoOfItem += noOfSelectedItem;
@@ -407,7 +407,7 @@ public class ChestUI : MonoBehaviour {
 										} else {
 											howerItem.setSavaString (selectedItem);
 											selectedItem = string.Empty;
-											lastSelect.setSavaString (tempItem);  
+											lastSelect.setSavaString (hoverData);  
 										}
 									JUMP:
 										;
@@ -425,7 +425,7 @@ public class ChestUI : MonoBehaviour {
 											goto JUMP;
 										}
 									}
-									var tempItem = howerItem.getSaveString ();
+									var hoverData = howerItem.getSaveString ();
 									if (howerItem.itemType.Equals (lastSelect.itemType) && howerItem.itemId.Equals (lastSelect.itemId)) {
 										if (howerItem.NoOfItem + noOfSelectedItem < HUDBagPack.BAG_MAX_LIMIT) {
 											howerItem.NoOfItem += noOfSelectedItem;
@@ -435,7 +435,7 @@ public class ChestUI : MonoBehaviour {
 									} else {
 										howerItem.setSavaString (selectedItem);
 										selectedItem = string.Empty;
-										lastSelect.setSavaString (tempItem);
+										lastSelect.setSavaString (hoverData);
 
 									}
 								JUMP:
@@ -455,29 +455,29 @@ public class ChestUI : MonoBehaviour {
 					pressedItem = null;
 				});
 
-				temp.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onHoverOver, () => {
-					if (!temp.isEmpty && !temp.isTool) {
-						BasicObject prefab = Resources.Load<BasicObject> (temp.itemType + @"\" + temp.itemId);
+				item.GetComponent<UIEventTrigger> ().onHoverOver.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onHoverOver, () => {
+					if (!item.isEmpty && !item.isTool) {
+						BasicObject prefab = Resources.Load<BasicObject> (item.itemType + @"\" + item.itemId);
 						if (prefab != null) {
-							resetHIDDetail (temp.transform, prefab.hudInformation, temp);
-							temp.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.1f,1.1f,0);
+							resetHIDDetail (item.transform, prefab.hudInformation, item);
+							item.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.1f,1.1f,0);
 						} 
 						if (isRightClick && !isItemSelected) {
-							lastSelect = temp;
-							pressedItem = temp;
-							selectedItem = temp.getSaveString ();
+							lastSelect = item;
+							pressedItem = item;
+							selectedItem = item.getSaveString ();
 						}
 					} 
 					if (isRightClick) {
-						howerItem = temp;
+						howerItem = item;
 					}
 				});
-				temp.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
-				EventDelegate.Add (temp.GetComponent<UIEventTrigger> ().onHoverOut, () => {
+				item.GetComponent<UIEventTrigger> ().onHoverOut.Clear ();
+				EventDelegate.Add (item.GetComponent<UIEventTrigger> ().onHoverOut, () => {
 					HideHID ();
 				
-					temp.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.0f,1.0f,0);
+					item.GetComponentInChildren<UI2DSprite> ().transform.localScale = new Vector3 (1.0f,1.0f,0);
 				});
 
 			}
@@ -537,16 +537,16 @@ public class ChestUI : MonoBehaviour {
 			selectedItemPosition.y += 0.05f;
 			selectedItemSprite.transform.position = selectedItemPosition;
 
-			int tempNOI = 0;
+			int selectedCount = 0;
 			if (lastSelect != null) {
-				tempNOI = noOfSelectedItem;
+				selectedCount = noOfSelectedItem;
 				DataHUDItem currentSelected = JsonUtility.FromJson<DataHUDItem> (selectedItem);
 				// The source slot shows what is left: for example, with 10 stored and 3 picked, it
 				// shows 7. Rewriting this every frame keeps the count right after right-click
 				// increments.
-				lastSelect.NoOfItem = currentSelected.noOfItem - tempNOI;
+				lastSelect.NoOfItem = currentSelected.noOfItem - selectedCount;
 			}
-			selectedItemSprite.GetComponentInChildren<UILabel> ().text = string.Empty + tempNOI;
+			selectedItemSprite.GetComponentInChildren<UILabel> ().text = string.Empty + selectedCount;
 			// Modifier flags are not refreshed during a drag, so the split mode chosen at pick-up
 			// holds until release.
 			return;
@@ -623,12 +623,12 @@ public class ChestUI : MonoBehaviour {
 		for (int i = 0; i < inventoryItems.Count; i++) {
 			mainInventoryItems [i].setSavaString (inventoryItems [i].getSaveString ());
 		}
-		string[] tempItem = new string[chestItem.Count];
+		string[] chestSaveStrings = new string[chestItem.Count];
 		for (int i = 0; i < chestItem.Count; i++) {
 			// Empty slots are reported as empty strings, the same form OnLoadItem accepts.
-			tempItem[i] = chestItem [i].isEmpty ? string.Empty : chestItem [i].getSaveString ();
+			chestSaveStrings[i] = chestItem [i].isEmpty ? string.Empty : chestItem [i].getSaveString ();
 		}
-		onChestUIClose.Invoke (tempItem);
+		onChestUIClose.Invoke (chestSaveStrings);
 	}
 
 	/// <summary>
@@ -644,7 +644,7 @@ public class ChestUI : MonoBehaviour {
 			}
 		}
 		for (int i = 21; i < 28; i++) {
-			if (i < 14 + HUDBagPack.intance.SecondBagSize) {
+			if (i < HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize) {
 				inventoryItems [i].GetComponent<UISprite> ().color = Color.white;
 			} else {
 				inventoryItems [i].GetComponent<UISprite> ().color = Color.black;

@@ -203,9 +203,9 @@ public class MainMenuInventory : MonoBehaviour
                             // 23.
                             bool isfirstBag = HUDItem.firstBagTypes.Contains(lastSelect.itemType);
                             int firstBagSize = HUDBagPack.intance.FirstBagSize;
-                            int secondBagSize = 14 + HUDBagPack.intance.SecondBagSize;
+                            int secondBagSize = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
                             int index = inventoryMenuItems.IndexOf(howerItem);
-                            if ((isfirstBag && index < firstBagSize) || (!isfirstBag && index >= 14 && index < secondBagSize))
+                            if ((isfirstBag && index < firstBagSize) || (!isfirstBag && index >= HUDBagPack.SECOND_BAG_START && index < secondBagSize))
                             {
                                 // A split pickup dropped on an empty slot places only the held
                                 // count.
@@ -217,7 +217,7 @@ public class MainMenuInventory : MonoBehaviour
                                 }
                                 else
                                 {
-                                    string temp = howerItem.getSaveString();
+                                    string hoverData = howerItem.getSaveString();
                                     // The same item merges only while the total stays below
                                     // BAG_MAX_LIMIT, and a source left with none is emptied as
                                     // the trash bin empties it. Otherwise the held count goes back
@@ -245,7 +245,7 @@ public class MainMenuInventory : MonoBehaviour
                                         // the source takes the target's old contents.
                                         howerItem.setSavaString(selectedItem);
                                         selectedItem = string.Empty;
-                                        lastSelect.setSavaString(temp);
+                                        lastSelect.setSavaString(hoverData);
                                     }
                                 }
                             }
@@ -387,7 +387,7 @@ public class MainMenuInventory : MonoBehaviour
         if (isItemSelected)
         {
             transform.gameObject.transform.Find("RightPanel").gameObject.SetActive(true);
-            selectedItemPosition = (Vector2)GameManager.uiCameraMousePosition;
+            selectedItemPosition = GameManager.uiCameraMousePosition;
             selectedItemPosition.x -= 0.05f;
             selectedItemPosition.y += 0.05f;
             selectedItemSprite.transform.position = selectedItemPosition;
@@ -514,7 +514,7 @@ public class MainMenuInventory : MonoBehaviour
 
         for (int i = 21; i < 28; i++)
         {
-            if (i < 14 + HUDBagPack.intance.SecondBagSize)
+            if (i < HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize)
             {
                 inventoryMenuItems[i].GetComponent<UISprite>().color = Color.white;
             }
