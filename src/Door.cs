@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Globalization;
-using System.Collections.Generic;
 
 /// <summary>
 /// Loads another scene when the player touches it, optionally limited to scheduled days and hours.
@@ -39,8 +38,6 @@ public class Door : MonoBehaviour
 		public string CloseTime = string.Empty;
 		public string CloseTimeMessage = string.Empty;
 	}
-
-    static Dictionary<string, int> jv;
 
 	// Use this for initialization
 	void Start()
