@@ -72,25 +72,25 @@ public class MapGPS : MonoBehaviour
     [ContextMenu("RefreshBuildingPositions")]
     void setupBuildings()
     {
-        foreach (MapBuilding obj in buildings)
+        foreach (MapBuilding building in buildings)
         {
             // Find returns null when no part matches the building's mapPartName, and reading
             // firstTilePostion then throws, so every building needs a matching part.
-            Vector2 buildingGpsPos = parts.Find((MapPart obj1) => { return obj1.mapName.Equals(obj.mapPartName.ToString()); }).firstTilePostion;
-            buildingGpsPos += obj.TilePos;
+            Vector2 buildingGpsPos = parts.Find((MapPart part) => { return part.mapName.Equals(building.mapPartName.ToString()); }).firstTilePostion;
+            buildingGpsPos += building.TilePos;
             // Tile coordinates are scaled by image size over tile-map size; y is negated because
             // map tile rows grow downward while NGUI local y grows upward.
-            obj.BuildingObject.localPosition = new Vector2(mapOffset.x + buildingGpsPos.x * (mapImagesize.x / tileMapsize.x), -mapOffset.y - buildingGpsPos.y * (mapImagesize.y / tileMapsize.y));
+            building.BuildingObject.localPosition = new Vector2(mapOffset.x + buildingGpsPos.x * (mapImagesize.x / tileMapsize.x), -mapOffset.y - buildingGpsPos.y * (mapImagesize.y / tileMapsize.y));
 
             // Clearing before adding keeps repeated runs from the context menu from stacking
             // duplicate hover handlers.
-            obj.BuildingObject.GetComponent<UIEventTrigger>().onHoverOver.Clear();
-            obj.BuildingObject.GetComponent<UIEventTrigger>().onHoverOut.Clear();
-            obj.BuildingObject.GetComponent<UIEventTrigger>().onHoverOver.Add(new EventDelegate(delegate ()
+            building.BuildingObject.GetComponent<UIEventTrigger>().onHoverOver.Clear();
+            building.BuildingObject.GetComponent<UIEventTrigger>().onHoverOut.Clear();
+            building.BuildingObject.GetComponent<UIEventTrigger>().onHoverOver.Add(new EventDelegate(delegate ()
             {
-                showInformation(obj.BuildingObject, obj.BuildingName);
+                showInformation(building.BuildingObject, building.BuildingName);
             }));
-            obj.BuildingObject.GetComponent<UIEventTrigger>().onHoverOut.Add(new EventDelegate(delegate ()
+            building.BuildingObject.GetComponent<UIEventTrigger>().onHoverOut.Add(new EventDelegate(delegate ()
             {
                 hideInfromation();
             }));
