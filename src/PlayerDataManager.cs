@@ -43,7 +43,7 @@ public class PlayerDataManager : MonoBehaviour {
             LoadPlayerData();
         }
 
-		string sT = "Level 0 : 500";
+		string costTable = "Level 0 : 500";
 
 		double costt = 500;
 
@@ -51,10 +51,10 @@ public class PlayerDataManager : MonoBehaviour {
 		for(int i = 1; i < 100; i++)
 		{
 			costt = ((costt * 1.67f) + costt);
-			sT += " , \n Level " + i + " : " + costt.ToString("F0");
+			costTable += " , \n Level " + i + " : " + costt.ToString("F0");
 		}
 
-		print(sT);
+		print(costTable);
 
 	}
 
@@ -72,48 +72,48 @@ public class PlayerDataManager : MonoBehaviour {
 	public void SavePlayerData()
 	{
 		GameObject.Find("DayPanel").GetComponent<DayCycle>().SaveFile(PlayerPrefs.GetString("Titlesummarys"), PlayerPrefs.GetString("newgame"), intance.playerData.PlayerGold.ToString("C", GameManager.frenchCulture),intance.playerData.PlayerReputationRaceLevel(1).ToString("0") ,intance.playerData.PlayerReputationRaceLevel(3).ToString("0"), intance.playerData.PlayerReputationRaceLevel(4).ToString("0"), intance.playerData.PlayerReputationRaceLevel(0).ToString("0"), intance.playerData.PlayerReputationRaceLevel(5).ToString("0"), intance.playerData.PlayerReputationRaceLevel(2).ToString("0"));
-		string pD = GameManager.savePath + "\\playerData.ms";
-		string pdi = GameManager.savePath + "\\playerDialogue.ms";
+		string playerDataPath = GameManager.savePath + "\\playerData.ms";
+		string dialogueDataPath = GameManager.savePath + "\\playerDialogue.ms";
 
-		FileStream f_p = File.Create(pD);
+		FileStream file = File.Create(playerDataPath);
 
 		BinaryFormatter bf = new BinaryFormatter();
 		if (playerData != null){
 			if (FarmingTool.instance) playerData.playerWater = FarmingTool.instance.currentWaterInGun;
-			bf.Serialize(f_p, playerData);
-			bf.Serialize(f_p, SaveSystem.RecordSavedGameData());
+			bf.Serialize(file, playerData);
+			bf.Serialize(file, SaveSystem.RecordSavedGameData());
 		}
-		f_p.Close();
+		file.Close();
 	}
 
 	public void LoadPlayerData()
 	{
 		GameManager.savePath = Application.persistentDataPath + "//" + PlayerPrefs.GetString("newgame");
-		string pD = null;
-		pD = GameManager.savePath + "\\playerData.ms";
-		string pdi = GameManager.savePath + "\\playerDialogue.ms";
+		string playerDataPath = null;
+		playerDataPath = GameManager.savePath + "\\playerData.ms";
+		string dialogueDataPath = GameManager.savePath + "\\playerDialogue.ms";
 
-		Debug.Log(pD);
+		Debug.Log(playerDataPath);
 		playerData.PlayerName = PlayerPrefs.GetString ("newgame");		
-		if (File.Exists (pD)) {
-			FileStream f_p = File.Open (pD, FileMode.Open);
+		if (File.Exists (playerDataPath)) {
+			FileStream file = File.Open (playerDataPath, FileMode.Open);
 			BinaryFormatter bF = new BinaryFormatter ();
 			bF.Binder = new SaveBinder (typeof(PlayerData), typeof(List<string>), typeof(List<double>), typeof(List<int>), typeof(Dictionary<string, double>), typeof(KeyValuePair<string, double>),
 				System.Type.GetType("System.Collections.Generic.GenericEqualityComparer`1[System.String]"), typeof(SavedGameData), typeof(SavedGameData.SaveRecord), typeof(List<SavedGameData.SaveRecord>));
-			playerData = (PlayerData)bF.Deserialize (f_p);
-            object t = bF.Deserialize(f_p);
-            Debug.Log(t);
-            if ((t as SavedGameData) != null)
+			playerData = (PlayerData)bF.Deserialize (file);
+            object dialogueData = bF.Deserialize(file);
+            Debug.Log(dialogueData);
+            if ((dialogueData as SavedGameData) != null)
             {
                 Debug.Log("Dialogue Manager Loading");
 
-                SaveSystem.ApplySavedGameData(t as SavedGameData);
+                SaveSystem.ApplySavedGameData(dialogueData as SavedGameData);
             }
             else
             {
                 Debug.LogError("Loaded invalid Dialogue System data.");
             }
-			f_p.Close ();
+			file.Close ();
 
 			if (playerData.PlayerReputationLevel.Count == 0) {
 				playerData.PlayerReputationLevel = new List<int>{ 0, 0, 0, 0, 0, 0 };
