@@ -29,13 +29,13 @@ public class CameraController : MonoBehaviour {
         // Viewport (1,1) with the camera at the origin gives the half-extents of the view.
         // Shrinking the limits by them keeps the whole view inside the area when bounds are
         // clamped.
-        var Vec2 = GetComponent<Camera>().ViewportToWorldPoint(new Vector2(1, 1));
+        var halfExtents = GetComponent<Camera>().ViewportToWorldPoint(new Vector2(1, 1));
 
-        minCamPos.x += Vec2.x;
-        maxCamPos.x -= Vec2.x;
+        minCamPos.x += halfExtents.x;
+        maxCamPos.x -= halfExtents.x;
 
-        minCamPos.y += Vec2.y;
-        maxCamPos.y -= Vec2.y;
+        minCamPos.y += halfExtents.y;
+        maxCamPos.y -= halfExtents.y;
 
         // Spawns the player only once per request; the flag is cleared right after.
         if(GameManager.willSpawn)
