@@ -65,13 +65,13 @@ public class NewGame : MonoBehaviour
                 Directory.CreateDirectory(path);
             }
 
-            string files = Application.persistentDataPath + "//User//" + nameText.text;
+            string userFile = Application.persistentDataPath + "//User//" + nameText.text;
 
             PlayerDataManager.intance.playerData.PlayerName = nameText.text;
-            if (!File.Exists(files))
+            if (!File.Exists(userFile))
             {
                 // The empty file under User is what lets MainLoad enable Continue on the menu.
-                File.Create(files).Close();
+                File.Create(userFile).Close();
             }
 
 
@@ -136,10 +136,10 @@ public class NewGame : MonoBehaviour
                 Directory.CreateDirectory(path);
             }
 
-            string files = Application.persistentDataPath + "//User//" + nameText.text;
-            if (!File.Exists(files))
+            string userFile = Application.persistentDataPath + "//User//" + nameText.text;
+            if (!File.Exists(userFile))
             {
-                File.Create(files).Close();
+                File.Create(userFile).Close();
             }
 
             GameObject.Find("menuclick").GetComponent<menuclick>().Click();
