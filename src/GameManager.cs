@@ -343,7 +343,7 @@ public class GameManager : MonoBehaviour
     {
         // The pause flag is restored to its earlier value one second after the fade, not forced to
         // false.
-        bool temp = GameManager.isGamePause;
+        bool wasPaused = GameManager.isGamePause;
         GameManager.isGamePause = true;
         saveData();
         FootStepmusic.intance.audio.enabled = false;
@@ -370,7 +370,7 @@ public class GameManager : MonoBehaviour
             yield return StartCoroutine(m_blackScreenCover.FadeOut());
         }
         yield return new WaitForSeconds(1);
-        GameManager.isGamePause = temp;
+        GameManager.isGamePause = wasPaused;
         Debug.Log("fade out complete");
         yield return null;
     }
@@ -381,7 +381,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public IEnumerator LoadBlack( UnityEngine.Events.UnityAction runAfterFadeIN)
     {
-        bool temp = GameManager.isGamePause;
+        bool wasPaused = GameManager.isGamePause;
         GameManager.isGamePause = true;
         saveData();
         FootStepmusic.intance.audio.enabled = false;
@@ -389,7 +389,7 @@ public class GameManager : MonoBehaviour
         yield return StartCoroutine(m_blackScreenCover.FadeIn());
         // Throws if runAfterFadeIN is null.
         runAfterFadeIN();
-        GameManager.isGamePause = temp;
+        GameManager.isGamePause = wasPaused;
         yield return null;
     }
 
