@@ -256,8 +256,7 @@ public class DayCycle : MonoBehaviour {
         if (currentDateTime.seasonName == SeasonName.Spring)
         {
             snowTime = false;
-            float rand = Random.Range(0, 1.0f);
-            if (rand <= 0.15f)
+            if (Random.Range(0, 1.0f) <= 0.15f)
             {
                 RainTime = true;
             }
@@ -348,8 +347,7 @@ public class DayCycle : MonoBehaviour {
     {
         // Fallback used when no rain day has been stored: date, season and year all zero.
         string defValue = "{\"_date\":0,\"currentSession\":0,\"_year\":0,\"_dayOfYear\":0}";
-        GameDateTime time = JsonUtility.FromJson<GameDateTime>(PlayerPrefs.GetString(STR_LAST_RAIN_DAY, defValue));
-        return time;
+        return JsonUtility.FromJson<GameDateTime>(PlayerPrefs.GetString(STR_LAST_RAIN_DAY, defValue));
     }
 
     public static void saveData()

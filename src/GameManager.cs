@@ -116,8 +116,7 @@ public class GameManager : MonoBehaviour
 
     public static UnityEngine.Tilemaps.Tile getTileM(Vector2 pos)
     {
-        TileBase t = mainTileMap.GetTile(new Vector3Int((int)pos.x, (int)pos.y, 0));
-        return (UnityEngine.Tilemaps.Tile)t;
+        return (UnityEngine.Tilemaps.Tile)mainTileMap.GetTile(new Vector3Int((int)pos.x, (int)pos.y, 0));
     }
 
     public static X_UniTMX.Tile getTile(Vector2 WorldPosition)
@@ -198,13 +197,9 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public static GameObject createObjectOnTile(Vector2 tilePosition, string objectType, string objectId)
     {
-        GameObject gameObject = null;
-
         X_UniTMX.Tile t = mainLayer.Tiles[tilePosition.x, tilePosition.y];
 
-        gameObject = createObjectOnTile(t, objectType, objectId);
-
-        return gameObject;
+        return createObjectOnTile(t, objectType, objectId);
     }
 
     public static GameObject createObjectOnTile(X_UniTMX.Tile t, string objectType, string objectId)

@@ -142,8 +142,7 @@ public class MapDataManager : MonoBehaviour
 
 
         dataMap.tileLayer.tiles = tiles.ToArray();
-        string path = null;
-        path = GameManager.savePath + Path.DirectorySeparatorChar + Application.loadedLevelName + "_Change.ms";
+        string path = GameManager.savePath + Path.DirectorySeparatorChar + Application.loadedLevelName + "_Change.ms";
         System.IO.FileStream file = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite, System.IO.FileShare.None);
         using (StreamWriter writer = new StreamWriter(file))
         {
