@@ -42,8 +42,7 @@ public class CaveDoor : MonoBehaviour
 
 
 
-            ClickSound Cs = GameObject.Find("ClickSound").GetComponent<ClickSound>();
-            Cs.DoorOpen();
+            GameObject.Find("ClickSound").GetComponent<ClickSound>().DoorOpen();
             CavemessageDailog.intance.show(Message);
         }
 

@@ -39,8 +39,7 @@ public class CaveExitDoor : MonoBehaviour
                 bool displayQuestionDialog = CheckSchedule();
                 if (!displayQuestionDialog) { return; }
             }
-            ClickSound Cs = GameObject.Find("ClickSound").GetComponent<ClickSound>();
-            Cs.DoorOpen();
+            GameObject.Find("ClickSound").GetComponent<ClickSound>().DoorOpen();
             CaveExitDoorMessage.intance.show(Message, index, scence);
         }
 

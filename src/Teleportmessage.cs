@@ -17,27 +17,19 @@ public class Teleportmessage : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("telemessage1") == 1)
         {
-            GameObject notCompleteTask;
-            notCompleteTask = GameObject.Find("TeleportMessage1");
-            notCompleteTask.SetActive(false);
+            GameObject.Find("TeleportMessage1").SetActive(false);
         }
         else
         {
-            GameObject notCompleteTask;
-            notCompleteTask = GameObject.Find("TeleportMessage1");
-            notCompleteTask.SetActive(true);
+            GameObject.Find("TeleportMessage1").SetActive(true);
         }
         if (PlayerPrefs.GetInt("telemessage2") == 2)
         {
-            GameObject notCompleteTask;
-            notCompleteTask = GameObject.Find("TeleportMessage2");
-            notCompleteTask.SetActive(false);
+            GameObject.Find("TeleportMessage2").SetActive(false);
         }
         else
         {
-            GameObject notCompleteTask;
-            notCompleteTask = GameObject.Find("TeleportMessage2");
-            notCompleteTask.SetActive(true);
+            GameObject.Find("TeleportMessage2").SetActive(true);
         }
     }
 
@@ -64,9 +56,7 @@ public class Teleportmessage : MonoBehaviour
     {
         if (PlayerDataManager.intance.playerData.PlayerGold >= price)
         {
-            GameObject notCompleteTask;
-            notCompleteTask = GameObject.Find("TeleportMessage1");
-            notCompleteTask.SetActive(false);
+            GameObject.Find("TeleportMessage1").SetActive(false);
             PlayerDataManager.intance.playerData.PlayerGold -= price;
             PlayerPrefs.SetInt("telemessage1", 1);
         }
@@ -79,9 +69,7 @@ public class Teleportmessage : MonoBehaviour
     {
         if (PlayerDataManager.intance.playerData.PlayerGold >= price)
         {
-            GameObject notCompleteTask;
-            notCompleteTask = GameObject.Find("TeleportMessage2");
-            notCompleteTask.SetActive(false);
+            GameObject.Find("TeleportMessage2").SetActive(false);
             PlayerDataManager.intance.playerData.PlayerGold -= price;
             PlayerPrefs.SetInt("telemessage2", 2);
         }
