@@ -103,7 +103,7 @@ public class GameManager : MonoBehaviour
     {
         // Round-trips world to tile index to world and then to the layer's local space to snap
         // onto a tile corner.
-        Vector2 index = (Vector2)mainLayer.LayerGameObject.transform.InverseTransformPoint(currentMap.TiledPositionToWorldPoint(currentMap.WorldPointToTileIndex(WorldPosition)));
+        Vector2 index = mainLayer.LayerGameObject.transform.InverseTransformPoint(currentMap.TiledPositionToWorldPoint(currentMap.WorldPointToTileIndex(WorldPosition)));
         // Tiled counts rows downward, so y is flipped to get a positive row index.
         index.y = -index.y;
 
@@ -121,7 +121,7 @@ public class GameManager : MonoBehaviour
 
     public static X_UniTMX.Tile getTile(Vector2 WorldPosition)
     {
-        Vector2 index = (Vector2)mainLayer.LayerGameObject.transform.InverseTransformPoint(currentMap.TiledPositionToWorldPoint(currentMap.WorldPointToTileIndex(WorldPosition)));
+        Vector2 index = mainLayer.LayerGameObject.transform.InverseTransformPoint(currentMap.TiledPositionToWorldPoint(currentMap.WorldPointToTileIndex(WorldPosition)));
         index.y = -index.y;
 
         index = new Vector2(Mathf.Clamp(index.x, 0, mainLayer.Tiles.Width - 1), Mathf.Clamp(index.y, 0, mainLayer.Tiles.Height - 1));
@@ -130,7 +130,7 @@ public class GameManager : MonoBehaviour
     }
     public static bool hasTile(Vector2 WorldPosition)
     {
-        Vector2 index = (Vector2)mainLayer.LayerGameObject.transform.InverseTransformPoint(currentMap.TiledPositionToWorldPoint(currentMap.WorldPointToTileIndex(WorldPosition)));
+        Vector2 index = mainLayer.LayerGameObject.transform.InverseTransformPoint(currentMap.TiledPositionToWorldPoint(currentMap.WorldPointToTileIndex(WorldPosition)));
         index.y = -index.y;
 
         // A point off the map has no tile: clamping would move its index onto the map's edge.
