@@ -89,8 +89,7 @@ public class PlayerDataManager : MonoBehaviour {
 	public void LoadPlayerData()
 	{
 		GameManager.savePath = Application.persistentDataPath + "//" + PlayerPrefs.GetString("newgame");
-		string playerDataPath = null;
-		playerDataPath = GameManager.savePath + "\\playerData.ms";
+		string playerDataPath = GameManager.savePath + "\\playerData.ms";
 		string dialogueDataPath = GameManager.savePath + "\\playerDialogue.ms";
 
 		Debug.Log(playerDataPath);
