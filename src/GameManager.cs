@@ -103,7 +103,7 @@ public class GameManager : MonoBehaviour
     {
         // Round-trips world to tile index to world and then to the layer's local space to snap
         // onto a tile corner.
-        Vector2 index = (Vector2)mainLayer.LayerGameObject.transform.InverseTransformPoint(currentMap.TiledPositionToWorldPoint(currentMap.WorldPointToTileIndex(WorldPosition)));
+        Vector2 index = mainLayer.LayerGameObject.transform.InverseTransformPoint(currentMap.TiledPositionToWorldPoint(currentMap.WorldPointToTileIndex(WorldPosition)));
         // Tiled counts rows downward, so y is flipped to get a positive row index.
         index.y = -index.y;
 
@@ -116,13 +116,12 @@ public class GameManager : MonoBehaviour
 
     public static UnityEngine.Tilemaps.Tile getTileM(Vector2 pos)
     {
-        TileBase t = mainTileMap.GetTile(new Vector3Int((int)pos.x, (int)pos.y, 0));
-        return (UnityEngine.Tilemaps.Tile)t;
+        return (UnityEngine.Tilemaps.Tile)mainTileMap.GetTile(new Vector3Int((int)pos.x, (int)pos.y, 0));
     }
 
     public static X_UniTMX.Tile getTile(Vector2 WorldPosition)
     {
-        Vector2 index = (Vector2)mainLayer.LayerGameObject.transform.InverseTransformPoint(currentMap.TiledPositionToWorldPoint(currentMap.WorldPointToTileIndex(WorldPosition)));
+        Vector2 index = mainLayer.LayerGameObject.transform.InverseTransformPoint(currentMap.TiledPositionToWorldPoint(currentMap.WorldPointToTileIndex(WorldPosition)));
         index.y = -index.y;
 
         index = new Vector2(Mathf.Clamp(index.x, 0, mainLayer.Tiles.Width - 1), Mathf.Clamp(index.y, 0, mainLayer.Tiles.Height - 1));
@@ -131,7 +130,7 @@ public class GameManager : MonoBehaviour
     }
     public static bool hasTile(Vector2 WorldPosition)
     {
-        Vector2 index = (Vector2)mainLayer.LayerGameObject.transform.InverseTransformPoint(currentMap.TiledPositionToWorldPoint(currentMap.WorldPointToTileIndex(WorldPosition)));
+        Vector2 index = mainLayer.LayerGameObject.transform.InverseTransformPoint(currentMap.TiledPositionToWorldPoint(currentMap.WorldPointToTileIndex(WorldPosition)));
         index.y = -index.y;
 
         // A point off the map has no tile: clamping would move its index onto the map's edge.
@@ -198,13 +197,9 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public static GameObject createObjectOnTile(Vector2 tilePosition, string objectType, string objectId)
     {
-        GameObject gameObject = null;
-
         X_UniTMX.Tile t = mainLayer.Tiles[tilePosition.x, tilePosition.y];
 
-        gameObject = createObjectOnTile(t, objectType, objectId);
-
-        return gameObject;
+        return createObjectOnTile(t, objectType, objectId);
     }
 
     public static GameObject createObjectOnTile(X_UniTMX.Tile t, string objectType, string objectId)
@@ -343,7 +338,7 @@ public class GameManager : MonoBehaviour
     {
         // The pause flag is restored to its earlier value one second after the fade, not forced to
         // false.
-        bool temp = GameManager.isGamePause;
+        bool wasPaused = GameManager.isGamePause;
         GameManager.isGamePause = true;
         saveData();
         FootStepmusic.intance.audio.enabled = false;
@@ -370,7 +365,7 @@ public class GameManager : MonoBehaviour
             yield return StartCoroutine(m_blackScreenCover.FadeOut());
         }
         yield return new WaitForSeconds(1);
-        GameManager.isGamePause = temp;
+        GameManager.isGamePause = wasPaused;
         Debug.Log("fade out complete");
         yield return null;
     }
@@ -381,7 +376,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public IEnumerator LoadBlack( UnityEngine.Events.UnityAction runAfterFadeIN)
     {
-        bool temp = GameManager.isGamePause;
+        bool wasPaused = GameManager.isGamePause;
         GameManager.isGamePause = true;
         saveData();
         FootStepmusic.intance.audio.enabled = false;
@@ -389,7 +384,7 @@ public class GameManager : MonoBehaviour
         yield return StartCoroutine(m_blackScreenCover.FadeIn());
         // Throws if runAfterFadeIN is null.
         runAfterFadeIN();
-        GameManager.isGamePause = temp;
+        GameManager.isGamePause = wasPaused;
         yield return null;
     }
 
