@@ -477,13 +477,7 @@ public class CrocodileUI : MonoBehaviour
 								bool firstBag = HUDItem.firstBagTypes.Contains(this.lastSelect.itemType);
 								int firstBagLimit = HUDBagPack.intance.FirstBagSize;
 								int secondBagLimit = HUDBagPack.SECOND_BAG_START + HUDBagPack.intance.SecondBagSize;
-								UnityEngine.Debug.Log(string.Concat(new object[]
-								{
-									"Bag Limits ===>",
-									firstBagLimit,
-									"secondBagLimit==>",
-									secondBagLimit
-								}));
+								UnityEngine.Debug.Log("Bag Limits ===>" + firstBagLimit + "secondBagLimit==>" + secondBagLimit);
 								int hoverItemIndex = this.inventoryItems.IndexOf(this.howerItem);
 								if (this.inventoryItems.Contains(this.howerItem))
 								{
