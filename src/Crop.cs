@@ -44,7 +44,7 @@ public class Crop : Plant
             lastWatering = lastWatering == null ? birthDate : lastWatering;
             // Whole days since the last watering, using the GameDateTime subtraction operator. For
             // example, watered on day 5 and now day 8 gives 3.
-            int wateredDate = DayCycle.intance.currentDateTime - lastWatering;
+            int daysSinceWatering = DayCycle.intance.currentDateTime - lastWatering;
 
 
             // A non-renewable crop dies once it reaches HarvestDay + 2 days after birth, watered
@@ -52,12 +52,12 @@ public class Crop : Plant
             if (!isRenewable && (DayCycle.intance.currentDateTime - birthDate) >= HarvestDay + 2)
                 return true;
             // Renewable crops die only from going dry: more than 2 days without water.
-            if (isRenewable && wateredDate > 2)
+            if (isRenewable && daysSinceWatering > 2)
                 return true;
 
             // Order matters here: any crop watered within 2 days survives from this point on, so
             // the age rules below apply only to dry crops.
-            if (wateredDate <= 2)
+            if (daysSinceWatering <= 2)
                 return false;
 
             // A dry crop that has not passed its harvest day is dead.
@@ -70,8 +70,8 @@ public class Crop : Plant
 
             // Days between birth and last watering. The crop is dead when that plus one falls
             // short of HarvestDay.
-            int lastDeathDay = lastWatering - birthDate;
-            return (lastDeathDay + 1) < HarvestDay;
+            int ageAtLastWatering = lastWatering - birthDate;
+            return (ageAtLastWatering + 1) < HarvestDay;
         }
     }
 
@@ -188,32 +188,32 @@ public class Crop : Plant
 
         // spawn type out of player
         Vector2 position = GameManager.getTileIndexM(new Vector2(playerPosition.x + (isPlayerRightSide ? -2 : 2), (int)playerPosition.y - 1));
-        GameObject g1 = GameManager.createObjectOnTileM(position, deadFruiteType, deadFruiteId);
+        GameObject deadFruit = GameManager.createObjectOnTileM(position, deadFruiteType, deadFruiteId);
         // The spawned object is started at the player's position and scale 0, then tweened out
         // over 0.1 s.
-        Vector2 positions = g1.transform.position;
-        g1.transform.position = Player.intance.transform.position;
-        g1.transform.localScale = Vector2.zero;
-        LeanTween.scale(g1, new Vector3(0.65f, 0.65f, 0.65f), .1f);
-        LeanTween.move(g1, this.transform.position + new Vector3(1, 2, 0), 0.1f);
+        Vector2 positions = deadFruit.transform.position;
+        deadFruit.transform.position = Player.intance.transform.position;
+        deadFruit.transform.localScale = Vector2.zero;
+        LeanTween.scale(deadFruit, new Vector3(0.65f, 0.65f, 0.65f), .1f);
+        LeanTween.move(deadFruit, this.transform.position + new Vector3(1, 2, 0), 0.1f);
 
         // Prefabs that lack a CollectableItem get one plus a trigger collider, so the drop can be
         // picked up.
-        if (g1.GetComponent<CollectableItem>() == null)
+        if (deadFruit.GetComponent<CollectableItem>() == null)
         {
-            g1.AddComponent<CollectableItem>();
-            g1.GetComponent<CollectableItem>().ItemId = deadFruiteId;
-            g1.GetComponent<CollectableItem>().ItemType = deadFruiteType;
-            g1.AddComponent<CircleCollider2D>();
+            deadFruit.AddComponent<CollectableItem>();
+            deadFruit.GetComponent<CollectableItem>().ItemId = deadFruiteId;
+            deadFruit.GetComponent<CollectableItem>().ItemType = deadFruiteType;
+            deadFruit.AddComponent<CircleCollider2D>();
         }
-        g1.GetComponent<CircleCollider2D>().enabled = true;
-        g1.GetComponent<CircleCollider2D>().isTrigger = true;
-        g1.GetComponent<CircleCollider2D>().radius = 3;
-        g1.GetComponent<CollectableItem>().quantity = 1;
-        g1.GetComponent<CollectableItem>().thrownDate = DayCycle.intance.currentDateTime.Date;
-        g1.transform.localScale = new Vector3(.65f, .65f, .65f);
-        g1.GetComponent<CollectableItem>().playThrowAnim();
-        StartCoroutine(AllowThrownItemAsCollactable(g1));
+        deadFruit.GetComponent<CircleCollider2D>().enabled = true;
+        deadFruit.GetComponent<CircleCollider2D>().isTrigger = true;
+        deadFruit.GetComponent<CircleCollider2D>().radius = 3;
+        deadFruit.GetComponent<CollectableItem>().quantity = 1;
+        deadFruit.GetComponent<CollectableItem>().thrownDate = DayCycle.intance.currentDateTime.Date;
+        deadFruit.transform.localScale = new Vector3(.65f, .65f, .65f);
+        deadFruit.GetComponent<CollectableItem>().playThrowAnim();
+        StartCoroutine(AllowThrownItemAsCollactable(deadFruit));
         // The crop is destroyed after the throw tween's 0.1 s. Any later coroutine on it ends
         // there.
         yield return new WaitForSeconds(0.1f);
@@ -847,10 +847,10 @@ public class Crop : Plant
         if (isDeath)
         {
             _spriteRender.sprite = deathImage;
-            GameObject g = Resources.Load<GameObject>("Animation\\FlyingBug");
-            if(g != null)
+            GameObject flyingBugPrefab = Resources.Load<GameObject>("Animation\\FlyingBug");
+            if(flyingBugPrefab != null)
             {
-                GameObject flyingBug = Instantiate(g);
+                GameObject flyingBug = Instantiate(flyingBugPrefab);
                 flyingBug.transform.parent = transform;
                 flyingBug.transform.localScale = Vector2.one;
                 flyingBug.transform.localPosition = Vector2.zero;
@@ -878,8 +878,8 @@ public class Crop : Plant
             if ((DayCycle.intance.currentDateTime - birthDate) >= (HarvestDay + 1) && (!isRenewable))
             {
                 print("airidAnimationObject is On1");
-                GameObject g1 = Resources.Load<GameObject>("Animation\\Airid");
-                airidAnimationObject = Instantiate(g1);
+                GameObject airidPrefab = Resources.Load<GameObject>("Animation\\Airid");
+                airidAnimationObject = Instantiate(airidPrefab);
                 airidAnimationObject.transform.parent = transform;
                 airidAnimationObject.transform.localScale = Vector2.one;
                 airidAnimationObject.transform.localPosition = Vector2.zero;
@@ -889,8 +889,8 @@ public class Crop : Plant
                 ((DayCycle.intance.currentDateTime - lastWatering == 2) && ((lastHarvest.Date < Age)) && isRenewable))
             {
                print("airidAnimationObject is On2");
-                GameObject g1 = Resources.Load<GameObject>("Animation\\Airid");
-                airidAnimationObject = Instantiate(g1);
+                GameObject airidPrefab = Resources.Load<GameObject>("Animation\\Airid");
+                airidAnimationObject = Instantiate(airidPrefab);
                 airidAnimationObject.transform.parent = transform;
                 airidAnimationObject.transform.localScale = Vector2.one;
                 airidAnimationObject.transform.localPosition = Vector2.zero;
@@ -910,10 +910,10 @@ public class Crop : Plant
             if (canHarvest())
             {
                 ChangeGrownCropTile(false);
-                GameObject g = Resources.Load<GameObject>("Quest Item Prefabs\\Quest Item Trickle");
-                if(g != null)
+                GameObject ripeMarkerPrefab = Resources.Load<GameObject>("Quest Item Prefabs\\Quest Item Trickle");
+                if(ripeMarkerPrefab != null)
                 {
-                    complateFruitObject = Instantiate(g);
+                    complateFruitObject = Instantiate(ripeMarkerPrefab);
                     complateFruitObject.transform.parent = transform;
                     complateFruitObject.transform.localScale = Vector3.one;
                     complateFruitObject.transform.localPosition = new Vector2(.5f, .5f);
