@@ -559,14 +559,14 @@ public class Crop : Plant
         Vector2? pos = new Vector2(position3Int.x, position3Int.y);
 
 
-        Vector2? position1 = new Vector2(pos.Value.x + 1, pos.Value.y);
-        Vector2? position2 = new Vector2(pos.Value.x - 1, pos.Value.y);
-        Vector2? position = new Vector2(pos.Value.x, pos.Value.y + 1);
-        Vector2? position4 = new Vector2(pos.Value.x, pos.Value.y - 1);
-        Vector2? position5 = new Vector2(pos.Value.x - 1, pos.Value.y + 1);
-        Vector2? position6 = new Vector2(pos.Value.x + 1, pos.Value.y + 1);
-        Vector2? position7 = new Vector2(pos.Value.x + 1, pos.Value.y - 1);
-        Vector2? position8 = new Vector2(pos.Value.x - 1, pos.Value.y - 1);
+        Vector2? right = new Vector2(pos.Value.x + 1, pos.Value.y);
+        Vector2? left = new Vector2(pos.Value.x - 1, pos.Value.y);
+        Vector2? top = new Vector2(pos.Value.x, pos.Value.y + 1);
+        Vector2? bottom = new Vector2(pos.Value.x, pos.Value.y - 1);
+        Vector2? topLeft = new Vector2(pos.Value.x - 1, pos.Value.y + 1);
+        Vector2? topRight = new Vector2(pos.Value.x + 1, pos.Value.y + 1);
+        Vector2? bottomRight = new Vector2(pos.Value.x + 1, pos.Value.y - 1);
+        Vector2? bottomLeft = new Vector2(pos.Value.x - 1, pos.Value.y - 1);
 
         if (pos.HasValue && FarmingGrid.instance)
         {
@@ -589,8 +589,8 @@ public class Crop : Plant
                 }
             }
 
-            RaycastHit2D[] hits1 = Physics2D.BoxCastAll(position1.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (var hit in hits1)
+            RaycastHit2D[] rightHits = Physics2D.BoxCastAll(right.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (var hit in rightHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.tag.Equals("sprinkler"))
@@ -603,8 +603,8 @@ public class Crop : Plant
                     break;
                 }
             }
-            RaycastHit2D[] hits2 = Physics2D.BoxCastAll(position2.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (var hit in hits2)
+            RaycastHit2D[] leftHits = Physics2D.BoxCastAll(left.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (var hit in leftHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.tag.Equals("sprinkler"))
@@ -617,8 +617,8 @@ public class Crop : Plant
                     break;
                 }
             }
-            RaycastHit2D[] hits3 = Physics2D.BoxCastAll(position.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (var hit in hits3)
+            RaycastHit2D[] topHits = Physics2D.BoxCastAll(top.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (var hit in topHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.tag.Equals("sprinkler"))
@@ -631,8 +631,8 @@ public class Crop : Plant
                     break;
                 }
             }
-            RaycastHit2D[] hits4 = Physics2D.BoxCastAll(position4.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (var hit in hits4)
+            RaycastHit2D[] bottomHits = Physics2D.BoxCastAll(bottom.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (var hit in bottomHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.tag.Equals("sprinkler"))
@@ -645,8 +645,8 @@ public class Crop : Plant
                     break;
                 }
             }
-            RaycastHit2D[] hits5 = Physics2D.BoxCastAll(position5.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (var hit in hits5)
+            RaycastHit2D[] topLeftHits = Physics2D.BoxCastAll(topLeft.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (var hit in topLeftHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.tag.Equals("sprinkler"))
@@ -659,8 +659,8 @@ public class Crop : Plant
                     break;
                 }
             }
-            RaycastHit2D[] hits6 = Physics2D.BoxCastAll(position6.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (var hit in hits6)
+            RaycastHit2D[] topRightHits = Physics2D.BoxCastAll(topRight.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (var hit in topRightHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.tag.Equals("sprinkler"))
@@ -673,8 +673,8 @@ public class Crop : Plant
                     break;
                 }
             }
-            RaycastHit2D[] hits7 = Physics2D.BoxCastAll(position7.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (var hit in hits7)
+            RaycastHit2D[] bottomRightHits = Physics2D.BoxCastAll(bottomRight.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (var hit in bottomRightHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.tag.Equals("sprinkler"))
@@ -687,8 +687,8 @@ public class Crop : Plant
                     break;
                 }
             }
-            RaycastHit2D[] hits8 = Physics2D.BoxCastAll(position8.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (var hit in hits8)
+            RaycastHit2D[] bottomLeftHits = Physics2D.BoxCastAll(bottomLeft.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (var hit in bottomLeftHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.tag.Equals("sprinkler"))
