@@ -16,19 +16,19 @@ public class Sprinkler : BasicObject
         // and x -3.0 becomes -2.5 and still maps to tile -3.
         transform.position += new Vector3(0.5f, 0, 0);
         Vector3Int pos = new Vector3Int(Mathf.FloorToInt(transform.position.x), Mathf.FloorToInt(transform.position.y), 0);
-        Vector2? pos1 = new Vector2(pos.x, pos.y);
-        // pos1 is always assigned, so only FarmingGrid.instance decides whether the tile gets
+        Vector2? tilePos = new Vector2(pos.x, pos.y);
+        // tilePos is always assigned, so only FarmingGrid.instance decides whether the tile gets
         // watered.
-        if (pos1 != null && FarmingGrid.instance)
+        if (tilePos != null && FarmingGrid.instance)
         {
-            Vector3Int pos2 = new Vector3Int((int)pos1.Value.x, (int)pos1.Value.y,0);
-            FarmingGrid.instance.applyWaters(pos2);
-            GameManager.mGridInfo.SetPositionProperty(pos2, "isWatered", 1);
+            Vector3Int cell = new Vector3Int((int)tilePos.Value.x, (int)tilePos.Value.y,0);
+            FarmingGrid.instance.applyWaters(cell);
+            GameManager.mGridInfo.SetPositionProperty(cell, "isWatered", 1);
 
             // A zero-angle, zero-distance cast is a plain overlap test: a 0.25 box at the tile
             // centre. For tile (3,4) it spans 3.375–3.625 by 4.375–4.625.
-            RaycastHit2D[] hit1 = Physics2D.BoxCastAll(pos1.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (RaycastHit2D hit in hit1)
+            RaycastHit2D[] ownHits = Physics2D.BoxCastAll(tilePos.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (RaycastHit2D hit in ownHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.CompareTag("Object"))
@@ -63,29 +63,29 @@ public class Sprinkler : BasicObject
     IEnumerator Animation()
     {
         Vector3Int pos = new Vector3Int(Mathf.FloorToInt(transform.position.x), Mathf.FloorToInt(transform.position.y), 0);
-        Vector2? pos1 = new Vector2(pos.x, pos.y);
-        if (pos1 != null && FarmingGrid.instance)
+        Vector2? tilePos = new Vector2(pos.x, pos.y);
+        if (tilePos != null && FarmingGrid.instance)
         {
-            Vector3Int pos2 = new Vector3Int((int)pos1.Value.x, (int)pos1.Value.y, 0);
+            Vector3Int cell = new Vector3Int((int)tilePos.Value.x, (int)tilePos.Value.y, 0);
 
-            // pos3..pos6 are the edge neighbours and pos7..pos10 the diagonals. For tile (3,4)
-            // they are (4,4),(2,4),(3,5),(3,3),(2,5),(4,5),(4,3),(2,3).
-            Vector2? pos3 = pos1 + new Vector2(1, 0);
-            Vector2? pos4 = pos1 + new Vector2(-1, 0);
-            Vector2? pos5 = pos1 + new Vector2(0, 1);
-            Vector2? pos6 = pos1 + new Vector2(0, -1);
-            Vector2? pos7 = pos1 + new Vector2(-1, +1);
-            Vector2? pos8 = pos1 + new Vector2(+1, +1);
-            Vector2? pos9 = pos1 + new Vector2(+1, -1);
-            Vector2? pos10 = pos1 + new Vector2(-1, -1);
+            // right, left, top and bottom are the edge neighbours, the other four the diagonals. For
+            // tile (3,4) they are (4,4),(2,4),(3,5),(3,3),(2,5),(4,5),(4,3),(2,3).
+            Vector2? right = tilePos + new Vector2(1, 0);
+            Vector2? left = tilePos + new Vector2(-1, 0);
+            Vector2? top = tilePos + new Vector2(0, 1);
+            Vector2? bottom = tilePos + new Vector2(0, -1);
+            Vector2? topLeft = tilePos + new Vector2(-1, +1);
+            Vector2? topRight = tilePos + new Vector2(+1, +1);
+            Vector2? bottomRight = tilePos + new Vector2(+1, -1);
+            Vector2? bottomLeft = tilePos + new Vector2(-1, -1);
 
             // Only the sprinkler's own tile gets applyWaters and the isWatered grid property.
             // Neighbours are reached only through their colliders.
-            FarmingGrid.instance.applyWaters(pos2);
-            GameManager.mGridInfo.SetPositionProperty(pos2, "isWatered", 1);
+            FarmingGrid.instance.applyWaters(cell);
+            GameManager.mGridInfo.SetPositionProperty(cell, "isWatered", 1);
 
-            RaycastHit2D[] hit1 = Physics2D.BoxCastAll(pos1.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (RaycastHit2D hit in hit1)
+            RaycastHit2D[] ownHits = Physics2D.BoxCastAll(tilePos.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (RaycastHit2D hit in ownHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.CompareTag("Object"))
@@ -109,8 +109,8 @@ public class Sprinkler : BasicObject
                 }
             }
 
-            RaycastHit2D[] hit2 = Physics2D.BoxCastAll(pos3.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (RaycastHit2D hit in hit2)
+            RaycastHit2D[] rightHits = Physics2D.BoxCastAll(right.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (RaycastHit2D hit in rightHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.CompareTag("Object"))
@@ -121,8 +121,8 @@ public class Sprinkler : BasicObject
                 }
             }
 
-            RaycastHit2D[] hit3 = Physics2D.BoxCastAll(pos4.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (RaycastHit2D hit in hit3)
+            RaycastHit2D[] leftHits = Physics2D.BoxCastAll(left.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (RaycastHit2D hit in leftHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.CompareTag("Object"))
@@ -133,8 +133,8 @@ public class Sprinkler : BasicObject
                 }
             }
 
-            RaycastHit2D[] hit4 = Physics2D.BoxCastAll(pos5.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (RaycastHit2D hit in hit4)
+            RaycastHit2D[] topHits = Physics2D.BoxCastAll(top.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (RaycastHit2D hit in topHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.CompareTag("Object"))
@@ -145,8 +145,8 @@ public class Sprinkler : BasicObject
                 }
             }
 
-            RaycastHit2D[] hit5 = Physics2D.BoxCastAll(pos6.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (RaycastHit2D hit in hit5)
+            RaycastHit2D[] bottomHits = Physics2D.BoxCastAll(bottom.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (RaycastHit2D hit in bottomHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.CompareTag("Object"))
@@ -157,8 +157,8 @@ public class Sprinkler : BasicObject
                 }
             }
 
-            RaycastHit2D[] hit6 = Physics2D.BoxCastAll(pos7.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (RaycastHit2D hit in hit6)
+            RaycastHit2D[] topLeftHits = Physics2D.BoxCastAll(topLeft.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (RaycastHit2D hit in topLeftHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.CompareTag("Object"))
@@ -169,8 +169,8 @@ public class Sprinkler : BasicObject
                 }
             }
 
-            RaycastHit2D[] hit7 = Physics2D.BoxCastAll(pos8.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (RaycastHit2D hit in hit7)
+            RaycastHit2D[] topRightHits = Physics2D.BoxCastAll(topRight.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (RaycastHit2D hit in topRightHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.CompareTag("Object"))
@@ -181,8 +181,8 @@ public class Sprinkler : BasicObject
                 }
             }
 
-            RaycastHit2D[] hit8 = Physics2D.BoxCastAll(pos9.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (RaycastHit2D hit in hit8)
+            RaycastHit2D[] bottomRightHits = Physics2D.BoxCastAll(bottomRight.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (RaycastHit2D hit in bottomRightHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.CompareTag("Object"))
@@ -193,8 +193,8 @@ public class Sprinkler : BasicObject
                 }
             }
 
-            RaycastHit2D[] hit9 = Physics2D.BoxCastAll(pos10.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
-            foreach (RaycastHit2D hit in hit9)
+            RaycastHit2D[] bottomLeftHits = Physics2D.BoxCastAll(bottomLeft.Value + new Vector2(0.5f, 0.5f), new Vector2(0.25f, 0.25f), 0, Vector2.zero);
+            foreach (RaycastHit2D hit in bottomLeftHits)
             {
                 print("tag>>>" + hit.collider.tag);
                 if (hit.collider.CompareTag("Object"))
