@@ -104,16 +104,16 @@ public class Seed : BasicObject {
 			Vector2? pos = Player.intance.getPlayerActionPosition();
 			print ("pos.HasValue " + pos.HasValue + "==#==" + (bool)FarmingGrid.instance);
 			if (pos.HasValue && FarmingGrid.instance) { 
-				Vector3Int mapPosition3 = new Vector3Int ((int)pos.Value.x, (int)pos.Value.y ,0);
+				Vector3Int mapCell = new Vector3Int ((int)pos.Value.x, (int)pos.Value.y ,0);
 				Vector2 mapPosition = new Vector2 ((int)pos.Value.x, (int)pos.Value.y );
                 // A cell with no stored "hasObject" property reads as 0, meaning empty.
-                bool hasObject = GameManager.mGridInfo.GetPositionProperty(mapPosition3, "hasObject", 0) == 1;
+                bool hasObject = GameManager.mGridInfo.GetPositionProperty(mapCell, "hasObject", 0) == 1;
 				Debug.Log (hasObject);
 				if (!hasObject) {
 					Debug.Log ("Has No Object");
 
 					// Crops need ploughed ground here; trees only need the 3x3 check.
-					if (requireEmptyTile == 1 && FarmingGrid.instance.isPositionPlaugh (mapPosition3)) {//只有锄过的地，并且農地才算
+					if (requireEmptyTile == 1 && FarmingGrid.instance.isPositionPlaugh (mapCell)) {//只有锄过的地，并且農地才算
 						Debug.Log ("ploughed");
                         Player.intance.farmingLevel++;
 
@@ -148,8 +148,8 @@ public class Seed : BasicObject {
                             break;
                         }
                     } else {
-                        bool hasPlauguh = GameManager.mGridInfo.GetPositionProperty(mapPosition3, "hasObject", 0) == 1;
-                        if (requireEmptyTile == 1 && FarmingGrid.instance.isPositionPlaugh(mapPosition3)) {  //只有锄过的地，并且農地才算
+                        bool hasPlauguh = GameManager.mGridInfo.GetPositionProperty(mapCell, "hasObject", 0) == 1;
+                        if (requireEmptyTile == 1 && FarmingGrid.instance.isPositionPlaugh(mapCell)) {  //只有锄过的地，并且農地才算
 							Debug.Log ("ploughed");
                             Player.intance.farmingLevel++;
 
@@ -236,17 +236,17 @@ public class Seed : BasicObject {
     /// </summary>
     public bool checkTreeValidation() {
         Vector2? pos = Player.intance.getPlayerActionPosition();
-        Vector2 tmpPos = pos.Value;
+        Vector2 scanStart = pos.Value;
 
         // Tile arrays are indexed from the lower-left corner, so the scan starts at x-1, y-1 and
         // counts up.
         if (SceneManager.GetActiveScene().name.Equals("Framing_Area")) {
-            tmpPos.x = tmpPos.x - 1;
-            tmpPos.y = tmpPos.y - 1;
+            scanStart.x = scanStart.x - 1;
+            scanStart.y = scanStart.y - 1;
             for (int i = 0; i < 3; i++) {
                 for (int j = 0; j < 3; j++) {
-                    if (GameManager.mainLayer.Tiles[(int)tmpPos.x + i, (int)tmpPos.y + j].hasObject) {
-                        print(((int)tmpPos.x + i) + " " + tmpPos.y + j + GameManager.mainLayer.Tiles[(int)tmpPos.x + i, (int)tmpPos.y + j].basicObject.basicId);
+                    if (GameManager.mainLayer.Tiles[(int)scanStart.x + i, (int)scanStart.y + j].hasObject) {
+                        print(((int)scanStart.x + i) + " " + scanStart.y + j + GameManager.mainLayer.Tiles[(int)scanStart.x + i, (int)scanStart.y + j].basicObject.basicId);
                         return false;
                     }
                 }
@@ -255,12 +255,12 @@ public class Seed : BasicObject {
         } else {
             // The grid scan starts at the top-left (x-1, y+1) and walks y downward; e.g. target
             // (5,5) covers x 4..6, y 6..4.
-            tmpPos.x = tmpPos.x - 1;
-            tmpPos.y = tmpPos.y + 1;
+            scanStart.x = scanStart.x - 1;
+            scanStart.y = scanStart.y + 1;
             for (int i = 0; i < 3; i++) {
                 for (int j = 0; j < 3; j++) {
-                    Vector3Int v3int = new Vector3Int((int)tmpPos.x + i, (int)tmpPos.y - j, 0);
-                    bool hasObject = GameManager.mGridInfo.GetPositionProperty(v3int, "hasObject", 0) == 1;
+                    Vector3Int cell = new Vector3Int((int)scanStart.x + i, (int)scanStart.y - j, 0);
+                    bool hasObject = GameManager.mGridInfo.GetPositionProperty(cell, "hasObject", 0) == 1;
                     if (hasObject) {
                         return false;
                     }
