@@ -54,21 +54,21 @@ public class RandomTreePlanterNew
                     var plantObj = GameManager.createObjectOnTileM(new Vector2(tilepos.x, tilepos.y), seed.plantType, seed.plantId);
                     plantObj.GetComponent<Plant>().planting();
 
-                    var age = JsonUtility.FromJson<GameDateTime>(JsonUtility.ToJson(DayCycle.intance.currentDateTime));
+                    var birthDate = JsonUtility.FromJson<GameDateTime>(JsonUtility.ToJson(DayCycle.intance.currentDateTime));
                     // Range(1, 3) returns 1 or 2, so about half the trees get a random age of 1 to
                     // 29 days and the rest are set back 31 days.
                     if (UnityEngine.Random.Range(1, 3) == 2)
                     {
-                        age._dayOfYear -= UnityEngine.Random.Range(1,30);
+                        birthDate._dayOfYear -= UnityEngine.Random.Range(1,30);
                     }
                     else
                     {
-                        age._dayOfYear -= 31;
+                        birthDate._dayOfYear -= 31;
                     }
 
-                    plantObj.GetComponent<Tree>().birthDate = age;
-                    plantObj.GetComponent<Tree>().lastHarvest = age;
-                    plantObj.GetComponent<Tree>().lastSeedGiven = age;
+                    plantObj.GetComponent<Tree>().birthDate = birthDate;
+                    plantObj.GetComponent<Tree>().lastHarvest = birthDate;
+                    plantObj.GetComponent<Tree>().lastSeedGiven = birthDate;
                     plantObj.GetComponent<Tree>().updateSprite();
                 }
 
@@ -137,13 +137,13 @@ public class RandomTreePlanterNew
                     {
                         var plantObj = GameManager.createObjectOnTileM(new Vector2(tilepos.x, tilepos.y), seed.plantType, seed.plantId);
                         plantObj.GetComponent<Plant>().planting();
-                        var age = JsonUtility.FromJson<GameDateTime>(JsonUtility.ToJson(DayCycle.intance.currentDateTime));
+                        var birthDate = JsonUtility.FromJson<GameDateTime>(JsonUtility.ToJson(DayCycle.intance.currentDateTime));
                         // Trees added later are at most 4 days old, so they start younger than the
                         // first batch.
-                        age._dayOfYear -= UnityEngine.Random.Range(1,5);
-                        plantObj.GetComponent<Tree>().birthDate = age;
-                        plantObj.GetComponent<Tree>().lastHarvest = age;
-                        plantObj.GetComponent<Tree>().lastSeedGiven = age;
+                        birthDate._dayOfYear -= UnityEngine.Random.Range(1,5);
+                        plantObj.GetComponent<Tree>().birthDate = birthDate;
+                        plantObj.GetComponent<Tree>().lastHarvest = birthDate;
+                        plantObj.GetComponent<Tree>().lastSeedGiven = birthDate;
                         plantObj.GetComponent<Tree>().updateSprite();
                     }
 

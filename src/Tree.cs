@@ -67,17 +67,17 @@ public class Tree : Plant
     private void Start()
     {
         trunkRenderer = transform.GetChild(0).GetComponent<SpriteRenderer>(); //for task and demo wip 
-        var age = 0;
+        var stage = 0;
         if (!isMatuare)
         {
             // Growth stage is min(Age, 30) divided by the whole-number days per image, all in
             // integer maths. With 5 images that is 30/5 = 6, so Age 13 gives stage 2. With 4
             // images 30/4 = 7, so Age 29 gives stage 4.
-            age = Mathf.RoundToInt((Age > 30 ? 30 : Age) / Mathf.RoundToInt(30 / progressImage.Count));
+            stage = Mathf.RoundToInt((Age > 30 ? 30 : Age) / Mathf.RoundToInt(30 / progressImage.Count));
             // The stage sets how many hits an immature tree takes. Only stage 4 shows the trunk.
             // Stage 3 keeps whatever strogness already holds, so a loaded or inspector value
             // survives there. Every other stage overwrites the saved value.
-            switch (age)
+            switch (stage)
             {
                 case 0:
                     strogness = 1;
@@ -261,28 +261,28 @@ public class Tree : Plant
             else
             {
                 // Same stage formula as Start. Stage 0 drops a seed instead of wood.
-                var age = Mathf.RoundToInt((Age > 30 ? 30 : Age) / Mathf.RoundToInt(30 / progressImage.Count));
-                if (age >= 1)
+                var stage = Mathf.RoundToInt((Age > 30 ? 30 : Age) / Mathf.RoundToInt(30 / progressImage.Count));
+                if (stage >= 1)
                 {
                     // The roll is 1 to 9. Stage 1 drops wood on 1 or 2 (2 in 9), stage 2 on 1 to 5
                     // (5 in 9), and stage 3 on 1 to 6 (6 in 9). Stage 4 always drops wood.
                     var random = UnityEngine.Random.Range(1, 10);
                     print("Probablity== " + random);
-                    if (age == 1 && random < 3)
+                    if (stage == 1 && random < 3)
                     {
                         // Integer ranges exclude the max: (1,1) and (1,2) give 1, (2,3) gives 2,
                         // and (3,4) gives 3.
                         tree_woods = giveRandomWood(UnityEngine.Random.Range(1, 1));
                     }
-                    else if (age == 2 && random < 6)
+                    else if (stage == 2 && random < 6)
                     {
                         tree_woods = giveRandomWood(UnityEngine.Random.Range(1, 2));
                     }
-                    else if (age == 3 && random < 7)
+                    else if (stage == 3 && random < 7)
                     {
                         tree_woods = giveRandomWood(UnityEngine.Random.Range(2, 3));
                     }
-                    else if (age == 4)
+                    else if (stage == 4)
                     {
                         tree_woods = giveRandomWood(UnityEngine.Random.Range(3, 4));
                     }
