@@ -144,8 +144,8 @@ public class FarmingGrid : MonoBehaviour
             // grass area are never saved.
             foreach (var pos in grassLayer.cellBounds.allPositionsWithin)
             {
-                var go = grassLayer.GetTile(pos);
-                if (go == null)
+                var grass = grassLayer.GetTile(pos);
+                if (grass == null)
                 {
                     FDataTile tile = new FDataTile();
                     tile.x = pos.x;
@@ -193,14 +193,14 @@ public class FarmingGrid : MonoBehaviour
 
         data.tileLayer.tiles = tiles.ToArray();
 
-        string json = null;
+        string filePath = null;
 
         // This path uses GameManager.savePath and the scene name, with the same "_Farming.ms"
         // suffix that Start and Update look for.
-        json = GameManager.savePath + "//" + SceneManager.GetActiveScene().name + "_Farming.ms";
+        filePath = GameManager.savePath + "//" + SceneManager.GetActiveScene().name + "_Farming.ms";
 
 
-        FileStream file = new FileStream(json, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
+        FileStream file = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
         using (StreamWriter sw = new StreamWriter(file))
         {
             // The file is a single line of Base64 wrapping JSON that was encoded with
@@ -223,7 +223,7 @@ public class FarmingGrid : MonoBehaviour
         {
             if (File.Exists(path))
             {
-                var newPath = File.Open(path, FileMode.Open);
+                var file = File.Open(path, FileMode.Open);
                 FDataMap data = new FDataMap();
 
                 GameObject grassTileLayerSpring = GameObject.Find("SpringGrassLayer");
@@ -297,7 +297,7 @@ public class FarmingGrid : MonoBehaviour
 
                 }
 
-                using (StreamReader sr = new StreamReader(newPath))
+                using (StreamReader sr = new StreamReader(file))
                 {
                     // Convert.FromBase64String ignores the trailing newline that WriteLine adds.
                     data = JsonUtility.FromJson<FDataMap>(Encoding.Default.GetString(System.Convert.FromBase64String(sr.ReadToEnd())));
@@ -311,7 +311,7 @@ public class FarmingGrid : MonoBehaviour
                     Vector3Int pos = new Vector3Int(tile.x, tile.y, 0);
                     // This is the number of days since ploughing. Without a DayCycle it is 0,
                     // which always counts as recent.
-                    var dateCalc = DayCycle.intance != null ? DayCycle.intance.currentDateTime.Date - tile.plaughDate : 0;
+                    var daysSincePlough = DayCycle.intance != null ? DayCycle.intance.currentDateTime.Date - tile.plaughDate : 0;
 
                     if (!tile.hasGrass)
                     {
@@ -319,7 +319,7 @@ public class FarmingGrid : MonoBehaviour
                         // holds a crop. For example, a cell ploughed on day 10 is restored on day
                         // 13 (difference 3) but skipped on day 14 (difference 4), so it keeps
                         // whatever grass the scene has.
-                        if (dateCalc < 4 || tile.hasCrop)
+                        if (daysSincePlough < 4 || tile.hasCrop)
                         {
 
                             if (grassLayer)

@@ -183,13 +183,13 @@ public class OtherFarming : MonoBehaviour
                 Vector3Int position = new Vector3Int(otiles.x, otiles.y, 0);
                 // Days since ploughing; for example, ploughed on day 10 and loaded on day 13 gives
                 // 3.
-                int ploughDate = (DayCycle.intance.currentDateTime.Date - otiles.plaughDate);
+                int daysSincePlough = (DayCycle.intance.currentDateTime.Date - otiles.plaughDate);
                 
                 if ( !otiles.hasGrass )
                 {
                     // A bare cell is restored only if ploughed fewer than 4 days ago or holding a
                     // crop; otherwise it is skipped and keeps its scene tile.
-                    if ( ploughDate < 4 || otiles.hasCrop )
+                    if ( daysSincePlough < 4 || otiles.hasCrop )
                     {
                         grassLayer.SetTile(position, null);
 
