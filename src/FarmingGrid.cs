@@ -180,9 +180,7 @@ public class FarmingGrid : MonoBehaviour
 
                     // The plough date is copied as is, with 0 when the grid has no value. Load
                     // uses it to decide whether a bare cell is old enough to be left alone.
-                    int plaughDate = GameManager.mGridInfo.GetPositionProperty(pos, "plaughDate", 0);
-
-                    tile.plaughDate = plaughDate;
+                    tile.plaughDate = GameManager.mGridInfo.GetPositionProperty(pos, "plaughDate", 0);
                     tile.hasCrop = GameManager.mGridInfo.GetPositionProperty(pos, "hasObject", 0) == 1;
 
                     tiles.Add(tile);
@@ -333,10 +331,7 @@ public class FarmingGrid : MonoBehaviour
                             {
                                 // 1 maps back to tilledTile, and any other positive value maps to
                                 // grownCropTile, matching how the save encodes them.
-                                TileBase base1 = tile.tilled == 1 ? this.tilledTile : this.grownCropTile;
-
-
-                                tilledLayer.SetTile(pos, base1);
+                                tilledLayer.SetTile(pos, tile.tilled == 1 ? this.tilledTile : this.grownCropTile);
                             }
                             // Water is restored only on cells inside the farming-allowed area.
                             if (DayCycle.intance && this.allowedLayer.GetTile(pos) != null)

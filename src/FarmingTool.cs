@@ -258,9 +258,8 @@ public class FarmingTool: BasicObject
                         }
                         else
                         {
-                            Vector3Int tilePositionv = new Vector3Int((int)playerActionTilePosition.Value.x, (int)playerActionTilePosition.Value.y, 0);
                             Debug.Log("Applying Vacuum");
-                            if (FarmingGrid.instance.applyVacuum(tilePositionv) && HUDBagPack.intance.addItemToHDU("Plant\\Fruit", "Grass", 1, 0))
+                            if (FarmingGrid.instance.applyVacuum(tilePosition) && HUDBagPack.intance.addItemToHDU("Plant\\Fruit", "Grass", 1, 0))
                             {
                                 StartCoroutine(collectgrass());
                                 Player.intance.DecreseEnergy(1);

@@ -80,7 +80,7 @@ public class GridDataManager : MonoBehaviour
                 Vector3Int index = new Vector3Int(item.x, item.y,0);
                 // Resets isWatered to 0 on each child's cell during the save; the return value is
                 // not used.
-                bool apply = GameManager.mGridInfo.SetPositionProperty(index,"isWatered", 0);
+                GameManager.mGridInfo.SetPositionProperty(index,"isWatered", 0);
 
                 item.hasObject = true;
                 if (obj.GetComponent<BasicObject>() != null)

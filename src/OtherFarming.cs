@@ -130,9 +130,7 @@ public class OtherFarming : MonoBehaviour
                     otile.fertilize = true;
                 }
 
-                int plaughdate = GameManager.mGridInfo.GetPositionProperty(position, "plaughDate", 0);
-
-                otile.plaughDate = plaughdate;
+                otile.plaughDate = GameManager.mGridInfo.GetPositionProperty(position, "plaughDate", 0);
 
                 otile.hasCrop = (GameManager.mGridInfo.GetPositionProperty(position, "hasObject", 0) == 1);
 
@@ -197,8 +195,7 @@ public class OtherFarming : MonoBehaviour
                         {
                             // Matches the tilled encoding in saveMapChanges: 1 becomes tilledTile,
                             // 2 becomes grownCropTile.
-                            TileBase t = otiles.tilled == 1 ? tilledTile : grownCropTile;
-                            tilledLayer.SetTile(position, t);
+                            tilledLayer.SetTile(position, otiles.tilled == 1 ? tilledTile : grownCropTile);
                         }
 
 

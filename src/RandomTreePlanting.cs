@@ -188,8 +188,7 @@ public class RandomTreePlanter
             // MinMaxRect builds the rectangle from the start and end corners; Contains counts the
             // min edges as inside and excludes the max edges.
             Rect rArea_rect = Rect.MinMaxRect(rArea[i].startX, rArea[i].startY, rArea[i].endX, rArea[i].endY);
-            Vector2 playerPos = new Vector2(x, y);
-            if (rArea_rect.Contains(playerPos))
+            if (rArea_rect.Contains(new Vector2(x, y)))
             {
                 return true;
             }

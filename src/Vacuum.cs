@@ -70,8 +70,7 @@ public class Vacuum : BasicObject
 								 }
 							}
 						}else{
-							Vector3Int position2 = new Vector3Int((int) position.Value.x,(int) position.Value.y, 0);
-							FarmingGrid.instance.applyVacuum(position2);
+							FarmingGrid.instance.applyVacuum(cellPosition);
 						}
 					}
 				}
