@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 public class Pickage : BasicObject {
     public override void primaryAction(string action) {
         Vector2 worldPosition = (Vector2)GameManager.mainCameraMousePosition;
-        GameObject vaccuumEffect = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Animation/Vaccuum Effect"));
+        GameObject vaccuumEffect = GameObject.Instantiate(Resources.Load<GameObject>("Animation/Vaccuum Effect"));
         vaccuumEffect.transform.parent = GameManager.mainTileMap ? GameManager.mainTileMap.transform : null;   // none on the Tiled farm
         // Flooring drops the fraction to snap onto the tile, so x 3.7 gives 3.5 and x -2.3 gives
         // -2.5, the horizontal middle of that tile.
