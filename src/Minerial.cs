@@ -192,16 +192,16 @@ public class Minerial : BasicObject {
 				X_UniTMX.Tile tile = Player.intance.getPlayerActionTile ();
 			} else {
 				Debug.Log ("Rocks from level1");
-				GameObject temp = (GameObject)Instantiate (Resources.Load ("Animation\\RockBreak"));
-				temp.transform.parent = GameManager.mainTileMap.transform;
-				temp.transform.localPosition = this.transform.position + new Vector3 (0.5f, 0.5f);
-				temp.transform.localScale = new Vector2 (1, 1);
+				GameObject rockBreak = (GameObject)Instantiate (Resources.Load ("Animation\\RockBreak"));
+				rockBreak.transform.parent = GameManager.mainTileMap.transform;
+				rockBreak.transform.localPosition = this.transform.position + new Vector3 (0.5f, 0.5f);
+				rockBreak.transform.localScale = new Vector2 (1, 1);
 
 
-				GameObject temp1 = (GameObject)Instantiate (Resources.Load ("Animation\\RockSmokeTest"));
-				temp1.transform.parent = GameManager.mainTileMap.transform;
-				temp1.transform.localPosition = this.transform.position + new Vector3 (0.5f, 0.5f);
-				temp1.transform.localScale = new Vector2 (1, 1);
+				GameObject rockSmoke = (GameObject)Instantiate (Resources.Load ("Animation\\RockSmokeTest"));
+				rockSmoke.transform.parent = GameManager.mainTileMap.transform;
+				rockSmoke.transform.localPosition = this.transform.position + new Vector3 (0.5f, 0.5f);
+				rockSmoke.transform.localScale = new Vector2 (1, 1);
 				// The roll is a float from 1 to 100. Values of 85 or less pick from the fifteen
 				// gem slots, values above 85 from the five metal slots. A roll of exactly 1 meets
 				// none of the gem ranges, so nothing drops.

@@ -44,13 +44,13 @@ public class RandomItem : MonoBehaviour
     /// </summary>
     void LoadData()
     {
-        string tmpPath = null;
-        tmpPath = GameManager.savePath + "//Random_Items_Change.ms";
+        string filePath = null;
+        filePath = GameManager.savePath + "//Random_Items_Change.ms";
         
         FiveRandomItems = new List<RandomItemInfo>();
-        if(File.Exists(tmpPath))
+        if(File.Exists(filePath))
         {
-            FileStream fileStream = File.Open(tmpPath, FileMode.Open);
+            FileStream fileStream = File.Open(filePath, FileMode.Open);
             using (StreamReader stream = new StreamReader(fileStream))
             {
                 RandomItemInfoData data =
@@ -94,17 +94,17 @@ public class RandomItem : MonoBehaviour
         string Id = basic.basicId;
         // A pick is rejected when the same item is already listed or the room already has an item,
         // which keeps one item per room and no repeated item.
-        RandomItemInfo tmp = FiveRandomItems.Find((o) => (o.Type.Equals(Type) && o.Id.Equals(Id)) || o.SceneName == scene);
-        if (tmp != null)
+        RandomItemInfo takenItem = FiveRandomItems.Find((o) => (o.Type.Equals(Type) && o.Id.Equals(Id)) || o.SceneName == scene);
+        if (takenItem != null)
         {
             return false;
         }
         
-        RandomItemInfo tmp2 = new RandomItemInfo();
-        tmp2.Id = Id;
-        tmp2.Type = Type;
-        tmp2.SceneName = scene;
-        FiveRandomItems.Add(tmp2);
+        RandomItemInfo newItem = new RandomItemInfo();
+        newItem.Id = Id;
+        newItem.Type = Type;
+        newItem.SceneName = scene;
+        FiveRandomItems.Add(newItem);
         return true;
     }
     
@@ -146,17 +146,17 @@ public class RandomItem : MonoBehaviour
     void SpawnAvailableItemInToScene()
     {
         string scene = SceneManager.GetActiveScene().name;
-        RandomItemInfo tmp = FiveRandomItems.Find((o) => o.SceneName == scene);
-        if (tmp != null)
+        RandomItemInfo roomItem = FiveRandomItems.Find((o) => o.SceneName == scene);
+        if (roomItem != null)
         {
 
             Vector2 position;
             
             // The position is rolled once and stored, so the item comes back in the same place on
             // later visits and sessions.
-            if (tmp.HasPosition)
+            if (roomItem.HasPosition)
             {
-                position = new Vector2(tmp.x,tmp.y);
+                position = new Vector2(roomItem.x,roomItem.y);
             }
             else
             {
@@ -164,11 +164,11 @@ public class RandomItem : MonoBehaviour
                 float x = Random.Range(20, 50);
                 float y = Random.Range(-20, -50);
                 position = new Vector2(x,y);
-                tmp.x = (int) x;
-                tmp.y = (int)y;
-                tmp.HasPosition = true;
+                roomItem.x = (int) x;
+                roomItem.y = (int)y;
+                roomItem.HasPosition = true;
             }
-            GameObject go = Instantiate(Resources.Load<GameObject>(tmp.Type + "/"+ tmp.Id), position, Quaternion.identity);
+            GameObject go = Instantiate(Resources.Load<GameObject>(roomItem.Type + "/"+ roomItem.Id), position, Quaternion.identity);
             
         }
     }
@@ -180,12 +180,12 @@ public class RandomItem : MonoBehaviour
     
     void SaveDataChnges()
     {
-        string tmpPath = null;
-        tmpPath = GameManager.savePath + "//Random_Items_Change.ms";
+        string filePath = null;
+        filePath = GameManager.savePath + "//Random_Items_Change.ms";
         
         // Each save replaces the file, so the list's later changes (an item taken, a new day's item) are kept.
         {
-            FileStream fs = new FileStream(tmpPath, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
+            FileStream fs = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
             RandomItemInfoData data = new RandomItemInfoData();
             data.Items = FiveRandomItems;
             using (StreamWriter sw = new StreamWriter(fs))
@@ -202,11 +202,11 @@ public class RandomItem : MonoBehaviour
     {
         print("Removed cAlled  ==>");
         // The item is matched by Type and Id in the current room, so the same item picked up elsewhere keeps it.
-        RandomItemInfo tmp = FiveRandomItems.Find((o) => o.Type.Equals(Type) && o.Id.Equals(Id) && o.SceneName == SceneManager.GetActiveScene().name);
-        print("OBJECT ==>" + JsonUtility.ToJson(tmp));
-        if (tmp != null)
+        RandomItemInfo pickedItem = FiveRandomItems.Find((o) => o.Type.Equals(Type) && o.Id.Equals(Id) && o.SceneName == SceneManager.GetActiveScene().name);
+        print("OBJECT ==>" + JsonUtility.ToJson(pickedItem));
+        if (pickedItem != null)
         {
-            FiveRandomItems.Remove(tmp);
+            FiveRandomItems.Remove(pickedItem);
         }
     }
 }
