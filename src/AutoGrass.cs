@@ -93,11 +93,11 @@ public class AutoGrass : MonoBehaviour
                         // its three-day count.
                         if (dataGrass.Find(obj => obj.x == x && obj.y == y) == null)
                         {
-                            DataAutoGrassTile a = new DataAutoGrassTile();
-                            a.x = x;
-                            a.y = y;
-                            a.day = DayCycle.intance.currentDateTime.getDayFromStart();
-                            dataGrass.Add(a);
+                            DataAutoGrassTile newTile = new DataAutoGrassTile();
+                            newTile.x = x;
+                            newTile.y = y;
+                            newTile.day = DayCycle.intance.currentDateTime.getDayFromStart();
+                            dataGrass.Add(newTile);
                         }
                     }
                 }

@@ -283,9 +283,9 @@ public class FarmingTool: BasicObject
         Vector2? GrassPos2 = Player.intance.transform.position;
         Vector3Int GrassPos3 = new Vector3Int((int)GrassPos2.Value.x, (int)GrassPos2.Value.y, 0);
 
-        var test = GameObject.Find("GrassLayer").GetComponent<UnityEngine.Tilemaps.Tilemap>().GetTile(GrassPos3);
+        var grassTile = GameObject.Find("GrassLayer").GetComponent<UnityEngine.Tilemaps.Tilemap>().GetTile(GrassPos3);
 
-        if (test != null)                        
+        if (grassTile != null)                        
             GameObject.Find("ClickSound").GetComponent<ClickSound>().Grassing();
 
         yield return new WaitForSeconds(.1f);
@@ -434,10 +434,10 @@ public class FarmingTool: BasicObject
     /// <summary>
     /// The setter clamps this amount to totalWaterInGun and never below zero.
     /// </summary>
-    public void fillWaterGun2(int totalWaterInGun2)
+    public void fillWaterGun2(int waterAmount)
     {
         //UI Water gun Bar slider
-        currentWaterInGun = totalWaterInGun2;
+        currentWaterInGun = waterAmount;
     }
 
     public void updateWaterBar()

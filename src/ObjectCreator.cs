@@ -96,7 +96,7 @@ public class ObjectCreator : MonoBehaviour
 
 
 
-        GameObject objectTobject = null;
+        GameObject newObject = null;
         // Loads the prefab from Resources under the path type/id; if the prefab is missing, null
         // is returned.
         GameObject orignalObject = Resources.Load<GameObject>(objectType + "/" + ObjectId);
@@ -106,19 +106,19 @@ public class ObjectCreator : MonoBehaviour
             // Y is negated before the object is placed, so callers pass a row that counts
             // downward.
             position.y = -position.y;
-            objectTobject = Instantiate(orignalObject, tileMap.transform);
-            objectTobject.transform.localScale = Vector2.one;
-            objectTobject.transform.localPosition = position;
-            if (objectTobject.GetComponent<SpriteRenderer>() != null)
+            newObject = Instantiate(orignalObject, tileMap.transform);
+            newObject.transform.localScale = Vector2.one;
+            newObject.transform.localPosition = position;
+            if (newObject.GetComponent<SpriteRenderer>() != null)
             {
                 // Sorting order 40 draws the object above lower layers of the tilemap.
-                objectTobject.GetComponent<SpriteRenderer>().sortingOrder = 40;
+                newObject.GetComponent<SpriteRenderer>().sortingOrder = 40;
             }
 
         }
 
 
-        return objectTobject;
+        return newObject;
 
     }
 }

@@ -460,10 +460,10 @@ public class RandomRockPlanting : MonoBehaviour
     [ContextMenu("ClearAllRock")]
     void ClearAllRock() {
         // Removes every Seed and Rock in the scene, not only the ones this component planted.
-        Seed[] downGameObjects = FindObjectsOfType<Seed>();
-        for (int i = 0; i < downGameObjects.Length; i++)
+        Seed[] seedGameObjects = FindObjectsOfType<Seed>();
+        for (int i = 0; i < seedGameObjects.Length; i++)
         {
-            Destroy(downGameObjects[i].gameObject);
+            Destroy(seedGameObjects[i].gameObject);
         }
 
         Rock[] rockGameObjects = FindObjectsOfType<Rock>();

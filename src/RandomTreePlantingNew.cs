@@ -99,10 +99,10 @@ public class RandomTreePlantingNew : MonoBehaviour
             Destroy(treeGameObjects[i].gameObject);
         }
 
-        Seed[] downGameObjects = FindObjectsOfType<Seed>();
-        for (int i = 0; i < downGameObjects.Length; i++)
+        Seed[] seedGameObjects = FindObjectsOfType<Seed>();
+        for (int i = 0; i < seedGameObjects.Length; i++)
         {
-            Destroy(downGameObjects[i].gameObject);
+            Destroy(seedGameObjects[i].gameObject);
         }
 
         Rock[] rockGameObjects = FindObjectsOfType<Rock>();
@@ -110,16 +110,16 @@ public class RandomTreePlantingNew : MonoBehaviour
         {
             Destroy(rockGameObjects[i].gameObject);
         }
-        Grass[] gGameObjects = FindObjectsOfType<Grass>();
-        for (int i = 0; i < gGameObjects.Length; i++)
+        Grass[] grassGameObjects = FindObjectsOfType<Grass>();
+        for (int i = 0; i < grassGameObjects.Length; i++)
         {
-            Destroy(gGameObjects[i].gameObject);
+            Destroy(grassGameObjects[i].gameObject);
         }
 
-        TreeRoot[] downGameObjectsTreeRoot = FindObjectsOfType<TreeRoot>();
-        for (int i = 0; i < downGameObjectsTreeRoot.Length; i++)
+        TreeRoot[] rootGameObjects = FindObjectsOfType<TreeRoot>();
+        for (int i = 0; i < rootGameObjects.Length; i++)
         {
-            Destroy(downGameObjectsTreeRoot[i].gameObject);
+            Destroy(rootGameObjects[i].gameObject);
         }
     }
 

@@ -102,18 +102,18 @@ public class Randomglass : MonoBehaviour
     {
         // Destroy is deferred to the end of the frame, so these objects still exist while planting
         // runs.
-        Seed[] r = FindObjectsOfType<Seed>();
+        Seed[] seeds = FindObjectsOfType<Seed>();
 
-        for (int i = 0; i < r.Length; i++)
+        for (int i = 0; i < seeds.Length; i++)
         {
-            Destroy(r[i].gameObject);
+            Destroy(seeds[i].gameObject);
         }
 
-        Rock[] rr = FindObjectsOfType<Rock>();
+        Rock[] rocks = FindObjectsOfType<Rock>();
 
-        for (int i = 0; i < rr.Length; i++)
+        for (int i = 0; i < rocks.Length; i++)
         {
-            Destroy(rr[i].gameObject);
+            Destroy(rocks[i].gameObject);
         }
     }
 }
