@@ -144,8 +144,8 @@ public class FarmingGrid : MonoBehaviour
             // grass area are never saved.
             foreach (var pos in grassLayer.cellBounds.allPositionsWithin)
             {
-                var go = grassLayer.GetTile(pos);
-                if (go == null)
+                var grass = grassLayer.GetTile(pos);
+                if (grass == null)
                 {
                     FDataTile tile = new FDataTile();
                     tile.x = pos.x;
@@ -180,9 +180,7 @@ public class FarmingGrid : MonoBehaviour
 
                     // The plough date is copied as is, with 0 when the grid has no value. Load
                     // uses it to decide whether a bare cell is old enough to be left alone.
-                    int plaughDate = GameManager.mGridInfo.GetPositionProperty(pos, "plaughDate", 0);
-
-                    tile.plaughDate = plaughDate;
+                    tile.plaughDate = GameManager.mGridInfo.GetPositionProperty(pos, "plaughDate", 0);
                     tile.hasCrop = GameManager.mGridInfo.GetPositionProperty(pos, "hasObject", 0) == 1;
 
                     tiles.Add(tile);
@@ -193,14 +191,14 @@ public class FarmingGrid : MonoBehaviour
 
         data.tileLayer.tiles = tiles.ToArray();
 
-        string json = null;
+        string filePath = null;
 
         // This path uses GameManager.savePath and the scene name, with the same "_Farming.ms"
         // suffix that Start and Update look for.
-        json = GameManager.savePath + "//" + SceneManager.GetActiveScene().name + "_Farming.ms";
+        filePath = GameManager.savePath + "//" + SceneManager.GetActiveScene().name + "_Farming.ms";
 
 
-        FileStream file = new FileStream(json, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
+        FileStream file = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
         using (StreamWriter sw = new StreamWriter(file))
         {
             // The file is a single line of Base64 wrapping JSON that was encoded with
@@ -223,7 +221,7 @@ public class FarmingGrid : MonoBehaviour
         {
             if (File.Exists(path))
             {
-                var newPath = File.Open(path, FileMode.Open);
+                var file = File.Open(path, FileMode.Open);
                 FDataMap data = new FDataMap();
 
                 GameObject grassTileLayerSpring = GameObject.Find("SpringGrassLayer");
@@ -297,7 +295,7 @@ public class FarmingGrid : MonoBehaviour
 
                 }
 
-                using (StreamReader sr = new StreamReader(newPath))
+                using (StreamReader sr = new StreamReader(file))
                 {
                     // Convert.FromBase64String ignores the trailing newline that WriteLine adds.
                     data = JsonUtility.FromJson<FDataMap>(Encoding.Default.GetString(System.Convert.FromBase64String(sr.ReadToEnd())));
@@ -311,7 +309,7 @@ public class FarmingGrid : MonoBehaviour
                     Vector3Int pos = new Vector3Int(tile.x, tile.y, 0);
                     // This is the number of days since ploughing. Without a DayCycle it is 0,
                     // which always counts as recent.
-                    var dateCalc = DayCycle.intance != null ? DayCycle.intance.currentDateTime.Date - tile.plaughDate : 0;
+                    var daysSincePlough = DayCycle.intance != null ? DayCycle.intance.currentDateTime.Date - tile.plaughDate : 0;
 
                     if (!tile.hasGrass)
                     {
@@ -319,7 +317,7 @@ public class FarmingGrid : MonoBehaviour
                         // holds a crop. For example, a cell ploughed on day 10 is restored on day
                         // 13 (difference 3) but skipped on day 14 (difference 4), so it keeps
                         // whatever grass the scene has.
-                        if (dateCalc < 4 || tile.hasCrop)
+                        if (daysSincePlough < 4 || tile.hasCrop)
                         {
 
                             if (grassLayer)
@@ -333,10 +331,7 @@ public class FarmingGrid : MonoBehaviour
                             {
                                 // 1 maps back to tilledTile, and any other positive value maps to
                                 // grownCropTile, matching how the save encodes them.
-                                TileBase base1 = tile.tilled == 1 ? this.tilledTile : this.grownCropTile;
-
-
-                                tilledLayer.SetTile(pos, base1);
+                                tilledLayer.SetTile(pos, tile.tilled == 1 ? this.tilledTile : this.grownCropTile);
                             }
                             // Water is restored only on cells inside the farming-allowed area.
                             if (DayCycle.intance && this.allowedLayer.GetTile(pos) != null)
