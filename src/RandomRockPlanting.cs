@@ -49,8 +49,6 @@ public class RandomRockPlanting : MonoBehaviour
     public int rockGetCountLevel8;
     public int rockGetCountLevel9;
     public int rockGetCountLevel10;
-    static Dictionary<string, int> kr;
-    static Dictionary<string, int> ks;
     /// <summary>
     /// Cleared once an unlock fires. After that the whole scene check below is skipped for the rest
     /// of this component's life, including re-showing the lock item.
