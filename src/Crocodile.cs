@@ -141,7 +141,7 @@ public class Crocodile : BasicObject
                 bool walkable = false;
                 if (hasObject)
                 {
-                    walkable = item != null && item.basicType == "Object" && item.basicId == "Pathway" ? true : false;
+                    walkable = item != null && item.basicType == "Object" && item.basicId == "Pathway";
                 }
                 // Places only on an empty spot or on top of a Pathway object.
                 if (hit.collider == null || hasObject && (hit == null || walkable))
