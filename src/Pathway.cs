@@ -58,7 +58,7 @@ public class Pathway : BasicObject
                 var hasObjectPos = new Vector3Int((int)pos.Value.x, (int)pos.Value.y, 0);
 
                 // A new path is placed only on a cell not marked with hasObject.
-                bool hasObject = (GameManager.mGridInfo.GetPositionProperty(hasObjectPos, hasObjectKey, 0) == 1) ? true : false;
+                bool hasObject = GameManager.mGridInfo.GetPositionProperty(hasObjectPos, hasObjectKey, 0) == 1;
 
                 if (!hasObject)
                 {

@@ -516,7 +516,7 @@ public class VendorSellUI : MonoBehaviour
 			var temp = sessionPrintItem.Find(o => o.Type == selectedPrintItem.Type && o.Id == selectedPrintItem.Id);
 			// Ids listed in craftItems go to the crafting grid. All other ids go to the 3D
 			// printer.
-			var isCraftItem = craftItems.Find(s => s == selectedPrintItem.Id) == null ? false : true;
+			var isCraftItem = craftItems.Find(s => s == selectedPrintItem.Id) != null;
 			temp.Unlocked = true;
 			if (!isCraftItem)
 			{
