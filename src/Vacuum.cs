@@ -57,7 +57,7 @@ public class Vacuum : BasicObject
 				if(Mathf.Abs(Player.intance.difToPerformTile.x) <= 1.0f){
 					if(Mathf.Abs(Player.intance.difToPerformTile.y) <= 1.0f){
 						Vector3Int cellPosition = new Vector3Int((int) position.Value.x,(int) position.Value.y, 0);
-						bool hasObject = GameManager.mGridInfo.GetPositionProperty(cellPosition,"hasObject",0) == 1 ? true:false;
+						bool hasObject = GameManager.mGridInfo.GetPositionProperty(cellPosition,"hasObject",0) == 1;
 						print("hasObject  =="+hasObject);
 						if(hasObject){
 							var hitCollider = Physics2D.CircleCastAll(position.Value,.25f,Vector2.zero);

@@ -124,7 +124,7 @@ public class WaterGun : BasicObject
 						waterVacuumEffect.transform.localScale = new Vector2(1,1);
 						GameManager.mGridInfo.SetPositionProperty(cellPosition,"isWatered",1);
 
-						bool hasObject = GameManager.mGridInfo.GetPositionProperty(cellPosition,"hasObject",0) == 1 ? true:false;
+						bool hasObject = GameManager.mGridInfo.GetPositionProperty(cellPosition,"hasObject",0) == 1;
 							
 						var hitCollider = Physics2D.BoxCastAll(position.Value + new Vector2(.5f,.5f),new Vector2(.25f,.25f),0,Vector2.zero);
 						foreach(var item in hitCollider){
